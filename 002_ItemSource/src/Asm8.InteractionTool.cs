@@ -1,0 +1,133 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+internal sealed partial class InteractionTool : ItemBase
+{
+	private sealed partial class InteractionStepper : IEnumerable<IEventHub>, IEnumerator<IEventHub>, IEnumerable, IEnumerator, IDisposable
+	{
+		private IEventHub current;
+
+		private int state;
+
+		private int initialThreadId;
+
+		public InteractionTool owner;
+
+		private DragMonitor monitor;
+
+		private PointF point;
+
+		[DebuggerHidden]
+		public InteractionStepper(int initialState)
+		{
+			state = initialState;
+			initialThreadId = Thread.CurrentThread.ManagedThreadId;
+		}
+
+		/// <summary>
+		/// The first call sets up a DragMonitor with its handlers and yields it. Every later call
+		/// reacts to the monitor's last mouse event and yields the monitor again. States 1 and 2
+		/// both lead back to 2 with true, so the sequence never ends by itself.
+		/// </summary>
+		bool IEnumerator.MoveNext()
+		{
+			switch (state)
+			{
+			default:
+				return false;
+			case 0:
+				state = -1;
+				owner.Host.BeginSession();
+				monitor = new DragMonitor(owner);
+				monitor.AddPrimaryHandler(new MouseEventHandler(owner.TrackDrag));
+				monitor.AddSecondaryHandler(new MouseEventHandler(owner.ShowContextMenu));
+				monitor.AddCommandHandler(new EventHandler<SelectionEventArgs2>(owner.HandleCommand));
+				monitor.AddSecondaryHandler(new EventHandler<CommandEventArgs>(owner.QueryCanCopy));
+				monitor.AddCommandHandler(new EventHandler<CommandEventArgs>(owner.ExecuteCopy));
+				monitor.AddPasteQueryHandler(new EventHandler<CommandEventArgs>(owner.QueryCanPaste));
+				monitor.AddDeleteQueryHandler(new EventHandler<CommandEventArgs>(owner.QueryCanDelete));
+				monitor.AddPrimaryHandler(new EventHandler(owner.EndSession));
+				owner.FinishOperation(true);
+				current = monitor;
+				state = 1;
+				return true;
+			case 1:
+				state = -1;
+				break;
+			case 2:
+				state = -1;
+				break;
+			}
+			// point is in model coordinates. The raw event Location is still passed alongside it
+			// to DragItems and SelectInRectangle.
+			point = owner.Host.GetProject().ToModelPoint(monitor.LastMouseEvent().Location);
+			// The order of branches matters: inputLocked wins over a nonzero DragMode, and
+			// DragMode wins over the layout checks.
+			if (owner.inputLocked)
+			{
+				owner.Host.Draw(new PointRange(owner.Host.GetAnchorPoint(), point));
+				owner.FinishOperation(true);
+			}
+			else if (owner.Host.DragMode != 0)
+			{
+				owner.EndDrag(false, point);
+				owner.FinishOperation(true);
+			}
+			else if (owner.Host.GetProject().Layout == Project.PaperLayout.Horizontal || owner.Host.GetProject().Layout == Project.PaperLayout.Vertical)
+			{
+				// If the rectangle overlay is already shown, this click completes it. Horizontal
+				// layout drags items and Vertical selects inside the rectangle.
+				if (owner.Host.HasOverlay(owner.selectionRect))
+				{
+					if (owner.Host.GetProject().Layout == Project.PaperLayout.Horizontal)
+					{
+						owner.DragItems(monitor.LastMouseEvent().Location, point, false);
+					}
+					else
+					{
+						owner.SelectInRectangle(monitor.LastMouseEvent().Location, point, false);
+					}
+					owner.Host.StatusBar.SetMessage(StringResourceLoader.LookupString(-622427593));
+				}
+				else
+				{
+					if (owner.selectionRect == null)
+					{
+						// The rectangle path is created once and reused on later clicks.
+						owner.selectionRect = new PathShape(Color.Empty, new PointF[4], true);
+					}
+					// All four corners start at the click point, so the rectangle begins with zero
+					// size.
+					owner.selectionRect.GetBasePath()[0] = point;
+					owner.selectionRect.GetBasePath()[1] = point;
+					owner.selectionRect.GetBasePath()[2] = point;
+					owner.selectionRect.GetBasePath()[3] = point;
+					owner.Host.AddOverlay(owner.selectionRect);
+					owner.Host.SetAction(EditorHost.ActionKind.Select);
+					owner.Host.RefreshView();
+					if (owner.Host.Settings.IsEnabled())
+					{
+						owner.Host.StatusBar.SetMessage(StringResourceLoader.LookupString(-622427536));
+					}
+					else
+					{
+						owner.Host.StatusBar.SetMessage(StringResourceLoader.LookupString(-622427493));
+					}
+				}
+			}
+			else
+			{
+				// Any other layout hit-tests at the model point instead.
+				owner.HitTestItems(monitor, point);
+			}
+			current = monitor;
+			state = 2;
+			return true;
+		}
+	}
+}

@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+internal sealed partial class DragSelectionTool : ItemBase
+{
+    /// <summary>
+    /// This is an iterator with a loop that never exits on its own. After each yield, the code runs
+    /// once for the latest event, and the consumer decides when to stop enumerating.
+    /// </summary>
+    private IEnumerable<IEventHub> EnumerateItems()
+    {
+        this.ResetSelection(false);
+        this.ctrlHeld = false;
+        PointF point;
+        // When snapping is on, snap state is seeded from the current cursor position before the
+        // first click, so the snap gates below see a current value.
+        if (this.Host.IsSnapEnabled())
+        {
+            point = this.Host.GetCanvas().ToModel(this.Host.PointToClient(Cursor.Position));
+            if (this.Host.TrySnap(ref point, null))
+            {
+                this.Host.SnapCursor.Position = point;
+                this.Host.IsSnapped = true;
+            }
+            else if (this.Host.IsSnapped)
+            {
+                this.Host.IsSnapped = false;
+            }
+            this.ctrlHeld = true;
+        }
+        DragMonitor monitor = new DragMonitor(this);
+        monitor.AddMouseMoveHandler(new MouseEventHandler(this.HandleMouseMove));
+        monitor.AddMouseUpHandler(new MouseEventHandler(this.HandleRightClick));
+        monitor.AddKeyDownHandler(new KeyEventHandler(this.HandleKeyDown));
+        monitor.AddKeyUpHandler(new KeyEventHandler(this.HandleKeyUp));
+        monitor.AddSelectionHandler(new EventHandler<SelectionEventArgs2>(this.HandleInput));
+        monitor.AddCommandStateHandler(new EventHandler<CommandEventArgs>(this.UpdateCheckedState));
+        monitor.AddCommandHandler(new EventHandler<CommandEventArgs>(this.ClearOnRequest));
+        monitor.AddCommandVisibilityHandler(new EventHandler<CommandEventArgs>(this.UpdateVisibility));
+        monitor.AddCommandActivatedHandler(new EventHandler<CommandEventArgs>(this.MarkActive));
+        monitor.AddCancelHandler(new EventHandler(this.ClearAll));
+        this.stateController.UpdateStatus(SelectionEventArgs2.ItemInfo.LabelPlacement, false);
+        this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
+        this.Host.Tools.SetToolsEnabled(true);
+        this.Host.SetActionState(EditorHost.ActionKind.Started);
+        while (true)
+        {
+            yield return monitor;
+            // Model coordinates of the last mouse event, computed once per wake-up. Locate and
+            // ResetStyle hit-test against them.
+            point = this.Host.GetCanvas().ToModel(monitor.GetLastMouseEvent().Location);
+            switch (this.currentMode)
+            {
+                case ToolMode.Place:
+                case ToolMode.Resume:
+                    // Resume first commits and finishes the previous action, then continues as an
+                    // ordinary placement.
+                    if (this.currentMode == ToolMode.Resume)
+                    {
+                        this.Host.CommitPending();
+                        this.Host.SetActionState(EditorHost.ActionKind.Finished);
+                        this.currentMode = ToolMode.Place;
+                    }
+                    if (this.pendingItem == null)
+                    {
+                        this.ResetSelection(true);
+                    }
+                    else if (!string.IsNullOrEmpty(this.pendingItem.GetText()))
+                    {
+                        // With snapping enabled, placement and moving wait until the cursor is
+                        // snapped. Otherwise nothing changes and the state is kept.
+                        if (!this.Host.IsSnapEnabled() || this.Host.IsSnapped)
+                        {
+                            // Everything is deselected before the new label is committed.
+                            this.Host.GetCanvas().DeselectAll();
+                            ((ISelectable)this.pendingItem).Commit();
+                            this.pendingItem.ApplyStroke(Bounds2.None);
+                            this.Host.Execute(new RecordView(this.pendingItem, this.Host.ItemTree.GetCurrentLayer()));
+                            this.stateController.RememberText(this.pendingItem.GetText());
+                            // Clearing the pending label lets the next click start a fresh one.
+                            this.pendingItem = null;
+                            this.Host.ItemTree.Refresh();
+                            this.ResetSelection(false);
+                        }
+                    }
+                    break;
+                case ToolMode.Move:
+                    // A move needs both a hovered and a selected item; otherwise the selection is
+                    // only reset.
+                    if (this.hoverItem == null || this.selectedItem == null)
+                    {
+                        this.ResetSelection(true);
+                    }
+                    else if (!this.Host.IsSnapEnabled() || this.Host.IsSnapped)
+                    {
+                        this.Host.Execute(new ItemPainter(new IShape[]
+                        {
+                            this.selectedItem
+                        }, null, true, null, this.selectedItem.GetLocation(), this.selectedItem.GetOffset(), false));
+                        this.ResetSelection(true);
+                    }
+                    break;
+                case ToolMode.Rotate:
+                    // The finally block resets the selection even if the command throws.
+                    try
+                    {
+                        if (this.selectedItem != null && this.hoverItem != null)
+                        {
+                            PointF location;
+                            bool flag = this.hoverItem.TryGetLocation(out location);
+                            float num = this.Host.GetCanvas().GetAngle(location, monitor.GetLastMouseEvent().Location, this.Host.GetCanvas().Orientation);
+                            // When no location is returned, the angle is turned by 180 and wrapped
+                            // once. For example, 270 becomes 450, then 90.
+                            if (!flag)
+                            {
+                                num += 180f;
+                                if (num >= 360f)
+                                {
+                                    num -= 360f;
+                                }
+                            }
+                            // Every style of the label is kept except rotation, which becomes the
+                            // computed angle.
+                            CellDefinition definition = new CellDefinition(this.selectedItem.GetText(), this.selectedItem.FirstIndex(), this.selectedItem.fontName, this.selectedItem.IsItalic(), this.selectedItem.IsBold(), this.selectedItem.GetSize(), this.selectedItem.GetBorderWidth(), num, false, this.selectedItem.GetAlignment());
+                            this.Host.Execute(new ApplyFontCommand(this.Host, new TextLabel[]
+                            {
+                                this.selectedItem
+                            }, definition, false, false));
+                        }
+                    }
+                    finally
+                    {
+                        this.ResetSelection(true);
+                    }
+                    break;
+                case ToolMode.Locate:
+                    {
+                        // The tolerance is five screen pixels in model units. For example, a pixel
+                        // size of 0.2 gives 1.0.
+                        float tolerance = 5f * this.Host.GetCanvas().GetPixelSize();
+                        using (Graphics graphics = this.Host.CreateGraphics())
+                        {
+                            // Only the first label hit is used; break stops the scan.
+                            foreach (IShape item in this.Host.GetCanvas().GetItems(ItemFilter.All))
+                            {
+                                if (item.GetKind() == ShapeKind.Label && item.HitTest(graphics, this.Host, monitor.GetLastMouseEvent().Location, point, tolerance))
+                                {
+                                    item.Bind(this.Host);
+                                    this.Host.ItemTree.SelectNode(item.GetNode());
+                                    // The parent is expanded so the selected node is visible.
+                                    item.GetNode().Parent.Expand();
+                                    this.stateController.UpdateStatus();
+                                    break;
+                                }
+                            }
+                        }
+                        this.ResetSelection(true);
+                        break;
+                    }
+                case ToolMode.ResetStyle:
+                    {
+                        float tolerance2 = 5f * this.Host.GetCanvas().GetPixelSize();
+                        using (Graphics graphics2 = this.Host.CreateGraphics())
+                        {
+                            foreach (IShape item2 in this.Host.GetCanvas().GetItems(ItemFilter.All))
+                            {
+                                TextLabel label = item2 as TextLabel;
+                                if (label != null && item2.HitTest(graphics2, this.Host, monitor.GetLastMouseEvent().Location, point, tolerance2))
+                                {
+                                    // Text and rotation are kept. Everything else reverts to the
+                                    // canvas defaults, with bottom-left alignment.
+                                    CellDefinition definition2 = new CellDefinition(label.GetText(), this.Host.GetCanvas().DefaultIndex, this.Host.GetCanvas().DefaultFontName, this.Host.GetCanvas().DefaultItalic, this.Host.GetCanvas().DefaultBold, this.Host.GetCanvas().DefaultSize, this.Host.GetCanvas().DefaultBorderWidth, label.GetRotation(), false, ContentAlignment.BottomLeft);
+                                    this.Host.Execute(new ApplyFontCommand(this.Host, new TextLabel[]
+                                    {
+                                        label
+                                    }, definition2, false, false));
+                                    break;
+                                }
+                            }
+                        }
+                        // Unlike Locate, this leaves the selection untouched.
+                        break;
+                    }
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+internal class ErrorMessageException : Exception
+{
+	/// <summary>
+	/// Default message from the localized text table; subclasses may override.
+	/// </summary>
+	public virtual string GetErrorMessage()
+	{
+
+		return StringResourceLoader.LookupString(-622420890);
+	}
+}

@@ -1,0 +1,164 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+/// <summary>
+/// ポイント編集ツールのうちの、マウス・キー入力に対する処理を表します。
+/// </summary>
+internal sealed partial class PointEditorTool : ItemBase {
+  /// <summary>
+  /// 入力イベントごとの処理を行い、イベントの待機先を列挙します。
+  /// </summary>
+  private IEnumerable<IEventHub> CreateEnumerator() {
+    this.ResetEditing(false);
+    this.ctrlPressed=false;
+
+    // While the canvas is locked, the initial cursor position is checked against the lock area so
+    // that the lock-area flag is correct before the first event.
+    if (this.Host.IsCanvasLocked()) {
+      var pt=this.Host.GetDocument().ClientToCanvasCoord(this.Host.PointToClient(Cursor.Position));
+      if (this.Host.IsInsideCanvasLock(ref pt, null)) {
+        this.Host.MouseTrackInfo.PresentPosition=pt;
+        this.Host.MouseInLockArea=true;
+      } else if (this.Host.MouseInLockArea) {
+        this.Host.MouseInLockArea=false;
+      }
+      this.ctrlPressed=true;
+    }
+
+    var eventTask=new DragMonitor(this);
+    eventTask.AddMouseMove(new MouseEventHandler(this.OnMouseMove));
+    eventTask.AddMouseUp(new MouseEventHandler(this.ShowContextMenu));
+    eventTask.AddKeyDown(new KeyEventHandler(this.OnKeyDown));
+    eventTask.AddKeyUp(new KeyEventHandler(this.OnKeyUp));
+    eventTask.AddToolCommand(new System.EventHandler<SelectionEventArgs2>(this.OnToolCommand));
+    eventTask.AddEnabledQuery(new System.EventHandler<CommandEventArgs>(this.OnEnableCheck));
+    eventTask.AddCheckedQuery(new System.EventHandler<CommandEventArgs>(this.OnToggleCheck));
+    eventTask.AddEditableQuery(new System.EventHandler<CommandEventArgs>(this.OnEditableCheck));
+    eventTask.AddActiveQuery(new System.EventHandler<CommandEventArgs>(this.OnActiveCheck));
+    eventTask.AddClear(new System.EventHandler(this.OnClearClicked));
+
+    this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
+    this.Host.Tools.SetToolsEnabled(true);
+    this.Host.SetActionKind(EditorHost.ActionKind.Active);
+
+    // Each resume handles one input event, then the loop yields the same monitor again; the caller
+    // decides when the enumeration stops.
+    while (true) {
+      yield return eventTask;
+
+      var point=this.Host.GetDocument().ClientToCanvasCoord(eventTask.GetEventArgs().Location);
+
+      switch (this.mode) {
+      case EditMode.Create:
+      case EditMode.CreatePending:
+        // A pending creation ends its preview and then falls through to the same commit path as
+        // Create.
+        if (this.mode==EditMode.CreatePending) {
+          this.Host.EndPreview();
+          this.Host.SetActionKind(EditorHost.ActionKind.Idle);
+          this.mode=EditMode.Create;
+        }
+        if (this.tempPoint==null) {
+          this.ResetEditing(true);
+        } else if (!this.Host.IsCanvasLocked() || this.Host.MouseInLockArea) {
+          if (!this.ValidateCount()) {
+            this.ResetEditing(true);
+          } else {
+            this.Host.GetDocument().BeginEdit();
+            ((ISelectable)this.tempPoint).Select();
+            this.tempPoint.SetMode(Bounds2.None);
+            this.Host.Execute(new RecordView(this.tempPoint, this.Host.ItemTree.GetCurrentGroup()));
+            // The temporary point is cleared after it is recorded, so a later event cannot add it
+            // twice.
+            this.tempPoint=null;
+            this.Host.GetDocument().EditCount++;
+            this.Host.ItemTree.Refresh();
+            this.ResetEditing(false);
+          }
+        }
+        break;
+
+      case EditMode.Move:
+        if (this.hoverPoint==null || this.selectedPoint==null) {
+          this.ResetEditing(true);
+        } else if (!this.Host.IsCanvasLocked() || this.Host.MouseInLockArea) {
+          this.Host.Execute(new PointMoveAction(this.Host, this.selectedPoint, PointMoveAction.MoveKind.Absolute, true, this.hoverPoint.TargetPosition(), null));
+          this.ResetEditing(true);
+        }
+        break;
+
+      case EditMode.Anchor:
+        // The finally block resets editing even when the action throws.
+        try {
+          if (this.selectedPoint!=null && this.hoverPoint!=null) {
+            this.Host.Execute(new PointAnchor(this.selectedPoint, this.hoverPoint.GetSecondaryPosition()));
+          }
+        } finally {
+          this.ResetEditing(true);
+        }
+        break;
+
+      case EditMode.Rotate:
+        try {
+          if (this.selectedPoint!=null && this.hoverPoint!=null) {
+            PointF textPoint;
+            // The return value only chooses the direction; textPoint is used either way.
+            bool forward=this.hoverPoint.TryGetTextPoint(out textPoint);
+            float angle=this.Host.GetDocument().ComputeAngle(textPoint, eventTask.GetEventArgs().Location, this.Host.GetDocument().ViewAngle);
+            // For the reverse direction the angle is flipped by half a turn, so 270 becomes 90.
+            if (!forward) {
+              angle+=180f;
+              if (angle>=360f) {
+                angle-=360f;
+              }
+            }
+            this.hoverPoint.SetSecondaryAngle(angle);
+            this.selectedPoint.IsSelected(false);
+            this.Host.Execute(new ScalarTween(this.selectedPoint, this.hoverPoint.GetSecondaryAngle()));
+          }
+        } finally {
+          this.ResetEditing(true);
+        }
+        break;
+
+      case EditMode.Select: {
+          // The 5-pixel tolerance is scaled to canvas units, so a scale of 0.5 gives 2.5.
+          float tolerance=5f*this.Host.GetDocument().GetPixelScale();
+          using (Graphics graphics=this.Host.CreateGraphics()) {
+            foreach (IShape shape in this.Host.GetDocument().GetItems(ItemFilter.Visible)) {
+              if (shape.GetKind()==ShapeKind.Label && shape.HitTest(graphics, this.Host, eventTask.GetEventArgs().Location, point, tolerance)) {
+                shape.Bind(this.Host);
+                this.Host.ItemTree.SelectNode(shape.GetTreeNode());
+                shape.GetTreeNode().Parent.Expand();
+                this.undoCommand.Complete();
+                // Only the first visible label that is hit gets selected.
+                break;
+              }
+            }
+          }
+          // Select mode always resets, but Align mode does not, so Align stays active for further
+          // clicks.
+          this.ResetEditing(true);
+          break;
+        }
+
+      case EditMode.Align: {
+          float tolerance=5f*this.Host.GetDocument().GetPixelScale();
+          using (Graphics graphics=this.Host.CreateGraphics()) {
+            foreach (IShape shape in this.Host.GetDocument().GetItems(ItemFilter.Visible)) {
+              PointHandle handle=shape as PointHandle;
+              if (handle!=null && shape.HitTest(graphics, this.Host, eventTask.GetEventArgs().Location, point, tolerance)) {
+                ViewSettings settings=this.Host.GetDocument().ViewSettings;
+                AlignmentOption option=new AlignmentOption(settings.SecondaryPath, false, ContentAlignment.BottomLeft);
+                this.Host.Execute(new AlternateApplyAction(this.Host, new PointHandle[] { handle }, option, false, false));
+                break;
+              }
+            }
+          }
+          break;
+        }
+      }
+    }
+  }
+}

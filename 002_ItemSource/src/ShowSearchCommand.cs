@@ -1,0 +1,13 @@
+sealed class ShowSearchCommand : ListEntry
+{
+    protected override void Execute()
+    {
+        // Unlike the properties dialog, no selected item is applied first. A redraw follows the
+        // close.
+        using (var form = new SheetEditorForm2(this.owner, this.owner.cqy.jgu()))
+        {
+            form.ShowDialog();
+            this.owner.cru(EditorHost.ActionKind.app描);
+        }
+    }
+}

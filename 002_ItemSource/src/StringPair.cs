@@ -1,0 +1,12 @@
+internal struct StringPair
+{
+	public string First;
+
+	public string Second;
+
+	internal StringPair(string first, string second)
+	{
+		First = first;
+		Second = second;
+	}
+}

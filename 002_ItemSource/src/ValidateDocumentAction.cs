@@ -1,0 +1,24 @@
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+internal sealed class ValidateDocumentAction : ListEntry
+{
+    protected override void GetEnabled()
+    {
+        AccessCheck.hii();
+
+        // Nothing else runs when cry() returns false.
+        if (!owner.cry()) return;
+
+        ItemBase.DisposeSelected(owner);
+
+        if (!owner.jgi())
+        {
+            MessageBox.Show(StringResourceLoader.LookupString(-622453265), StringResourceLoader.LookupString(-622460422), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        }
+
+        // Change notification and cru run whether or not jgi() succeeded.
+        owner.__nd6b5d523260e7184915dbd85().RaiseChanged();
+        owner.cru(EditorHost.ActionKind.ail);
+    }
+}

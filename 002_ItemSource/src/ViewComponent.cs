@@ -1,0 +1,17 @@
+internal sealed class ViewComponent : ListEntry
+{
+	protected override void NotifyOwner()
+	{
+		owner.jgc();
+	}
+
+	internal override bool GetEnabled()
+	{
+		return base.GetEnabled();
+	}
+
+	internal override void SetEnabled(bool value)
+	{
+		base.SetEnabled(value);
+	}
+}

@@ -1,0 +1,234 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+
+internal interface IControlWindow
+{
+	void Initialize();
+	void Paint(Graphics graphics, StyleConfig style);
+	bool CanAccept(SheetSettings.SummaryTable table);
+	void ProcessMessage(ref Message message);
+}
+
+internal delegate void ValueChangedHandler(int value);
+
+/// <summary>
+/// Disposable, so a transaction can sit in a using block around the work it covers.
+/// </summary>
+internal interface ITransaction : IDisposable
+{
+	bool Commit();
+}
+
+/// <summary>
+/// Shapes compare to each other, so lists of them sort with the default comparer.
+/// </summary>
+internal interface IShape : IComparable<IShape>
+{
+	void SetId(ulong id);
+	void SetVisible(bool visible);
+	void SetLocked(bool locked);
+	void ApplyStroke(Bounds2 bounds);
+	void AddSegment(FilterableTreeNode node);
+	void SetOpacity(float? opacity);
+	void Attach(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 origin);
+	void Move(Vector2 offset);
+	void Scale(PointF center, EditorHost.MoveMode mode, float factor, PointF offset);
+	void Render(Graphics graphics, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float zoom, PointF offset);
+	bool HitTest(Graphics graphics, IRefreshable view, Point point, PointF origin, float zoom);
+	bool Intersects(Graphics graphics, IRefreshable view, Vector2 start1, Vector2 end1, PointF offset1, Vector2 start2, Vector2 end2, PointF offset2);
+	bool IsInside(Graphics graphics, IRefreshable view, Rectangle screenArea, RectangleF modelArea);
+	/// <summary>
+	/// The point is passed by ref so an implementation can write the snapped position back to the
+	/// caller.
+	/// </summary>
+	bool TrySnap(Graphics graphics, IRefreshable view, ref PointF point, float tolerance);
+	bool ReadXml(XmlNode node, StyleConfig style, Dictionary<int, string> names);
+	bool ReadXmlAttributes(XmlNode node, StyleConfig style, Dictionary<int, string> names);
+	bool Load(Stream stream, StyleConfig style, ExportFormat format, float zoom, int version);
+	bool LoadWithOffset(Stream stream, StyleConfig style, ExportFormat format, PointF offset, float zoom);
+	bool Import(DataModel model, Graphics graphics, StyleConfig style, PointF offset, float zoom);
+	bool Validate(StyleConfig style);
+	void Bind(IRefreshable view);
+	void Drag(Graphics graphics, IRefreshable view, ref PointF start, ref PointF end);
+	bool IsSameAs(IShape other);
+	/// <summary>
+	/// Both sizes are ref, so the caller's values reach the implementation and can be overwritten.
+	/// </summary>
+	void GetSize(ref int width, ref int height);
+	void SetSelected(bool selected);
+	void Highlight(Graphics graphics, IRefreshable view, TransformMatrix matrix, bool on);
+	void RenderWithShadow(Graphics graphics, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float zoom, PointF offset, bool shadow);
+}
+
+internal struct NameEntry
+{
+	public string Name;
+	public uint Offset;
+	public uint Length;
+}
+
+internal struct ColumnRecord
+{
+	public string Label;
+	public uint Start;
+	public uint End;
+	public double Weight;
+	public uint Flags;
+}
+
+internal interface IElementContainer
+{
+	void Reset();
+	void SetBusy(bool busy);
+	/// <summary>
+	/// state must always be assigned; changed is ref, so it keeps the caller's value unless the
+	/// implementation sets it.
+	/// </summary>
+	bool TryGetState(out bool state, ref bool changed);
+	void Populate(bool clear, List<FilterableTreeNode> nodes);
+	void Adopt(IElementContainer child);
+	void InsertChild(int index, IElementContainer child);
+	void Flush();
+	IEnumerable<IShape> Query(ItemFilter filter);
+	IEnumerable<IShape> QueryAll(ItemFilter filter);
+	IEnumerable<IShape> QueryFiltered(ItemFilter filter);
+}
+
+internal interface IEventHub
+{
+	void Subscribe(ValueChangedHandler handler);
+	void ClearHandlers();
+	void Start();
+	void Stop();
+}
+
+internal struct SpatialSample
+{
+	public double X;
+	public double Y;
+	public double Z;
+	public uint Kind;
+}
+
+internal struct SizePair
+{
+	public uint Width;
+	public uint Height;
+}
+
+internal struct TimedSample
+{
+	public uint Index;
+	public uint Count;
+	public double Duration;
+}
+
+internal struct IndexBlock
+{
+	public uint FirstRow;
+	public uint LastRow;
+	public uint FirstColumn;
+	public uint LastColumn;
+	public uint StartIndex;
+	public uint EndIndex;
+}
+
+internal struct Transform
+{
+	public double OffsetX;
+	public double OffsetY;
+	public double Scale;
+	public uint Mode;
+}
+
+internal abstract class HeaderBase
+{
+	public uint Id;
+	public byte Kind;
+	public ushort Left;
+	public ushort Top;
+	public ushort Right;
+	public ushort Bottom;
+	public ushort Depth;
+}
+
+internal interface IHitTarget
+{
+	int Priority();
+	/// <summary>
+	/// Overload pair: the parameterless form reads the priority, this one sets it.
+	/// </summary>
+	void Priority(int priority);
+	void HitTest(Graphics graphics, IRefreshable view, Point point, PointF origin, ref HitInfo hit);
+}
+
+internal interface IChildProvider
+{
+	ICollection<ContainerItemBase> GetChildren();
+}
+
+internal interface IRefreshable
+{
+	void Refresh();
+}
+
+internal interface IResolver<TFirst, TSecond>
+{
+	int Resolve(TFirst first, TSecond second);
+}
+
+internal delegate void NotifyHandler(object state);
+
+internal delegate void ItemActionHandler(FormInvoker invoker, object state);
+
+internal delegate bool PairPredicate<T>(T first, T second);
+
+internal interface IDisplayState
+{
+	void Activate();
+	bool IsEnabledFor(SelectionEventArgs2.ItemInfo item);
+	void SetEnabledFor(SelectionEventArgs2.ItemInfo item, bool enabled);
+	void SetLevel(float level);
+	void Deactivate();
+}
+
+internal struct ChannelHandle
+{
+	public uint Channel;
+}
+
+internal interface IRenderSink : IDisposable
+{
+	void Acquire(EditorHost host);
+	void Release(EditorHost host);
+}
+
+internal static partial class GridClipboard
+{
+	private sealed partial class CatalogScope : IDisposable
+	{
+		/// <summary>
+		/// Lazy iterator: nothing runs until enumeration starts, and each pass builds a new header,
+		/// so no two passes share one. The header always comes first, then the formats in their own
+		/// order; with no formats the sequence holds only the header.
+		/// </summary>
+		internal IEnumerable<CatalogItem> GetItems()
+		{
+			// Color.Empty and the default sort kind leave colour and sort unset for the header;
+			// both texts are looked up by resource id.
+			CatalogItem header = new CatalogItem(StringResourceLoader.LookupString(-622422602), 11, false, false, Color.Empty, Color.Empty, default(SortKey.SortKind));
+			header.Notes = StringResourceLoader.LookupString(-622452975);
+			yield return header;
+			// formats is read while the caller enumerates, not when GetItems is called, so changes
+			// made to it before iteration show up in the result.
+			foreach (CatalogItem item in formats)
+			{
+				yield return item;
+			}
+		}
+	}
+}
