@@ -1,0 +1,49 @@
+// Stand-in for the program's hidden string resource, which is not in the code. No string is decoded:
+// each id answers a stable placeholder, unique per id, of 8 letters and digits starting with a letter,
+// so that it also serves as an XML name, a file name, a key and SaveFile's 8-character signature.
+// The few ids handed only to something that takes one form of value answer a placeholder of that form.
+using System;
+using System.Collections.Generic;
+
+public static class StringResourceLoader
+{
+    // Ids whose callers take only one form of value.
+    static readonly Dictionary<int, string> formed = new Dictionary<int, string>
+    {
+        // Encoding.GetEncoding: ____.cs:90; StreamCodec, ArchiveReader, ArchiveWriter, MachineKeyCodec.
+        { -622420674, "utf-8" },
+        { -622453736, "utf-8" },
+        // File-dialog filters: FileTransferForm.cs:40,83; SourceSelectorForm.cs:607,634,665 (a format string).
+        { -622416925, Placeholder(-622416925) + "|*.*" },
+        { -622436724, Placeholder(-622436724) + "|*.*" },
+        // EditorTool.cs:464-470 joins these seven pieces into one filter.
+        { -622431683, Placeholder(-622431683) + "|*.*" },
+        { -622431626, "|" + Placeholder(-622431626) + "|*.*" },
+        { -622431587, "|" + Placeholder(-622431587) + "|*.*" },
+        { -622431974, "|" + Placeholder(-622431974) + "|*.*" },
+        { -622431867, "|" + Placeholder(-622431867) + "|*.*" },
+        { -622432218, "|" + Placeholder(-622432218) + "|*.*" },
+        { -622432177, "|" + Placeholder(-622432177) + "|*.*" },
+    };
+
+    public static string LookupString(int id)
+    {
+        string text;
+        return formed.TryGetValue(id, out text) ? text : Placeholder(id);
+    }
+
+    // "S" and the id's 32 bits in base 36, seven digits.
+    static string Placeholder(int id)
+    {
+        const string digits = "0123456789abcdefghijklmnopqrstuvwxyz";
+        char[] text = new char[8];
+        text[0] = 'S';
+        uint value = unchecked((uint)id);
+        for (int i = 7; i > 0; i--)
+        {
+            text[i] = digits[(int)(value % 36)];
+            value /= 36;
+        }
+        return new string(text);
+    }
+}
