@@ -73,9 +73,9 @@ internal abstract class AnnotationLabel : EngineHolder
   }
 
   /// <summary>エンジンを解放します。</summary>
-  protected override void ReleaseEngine()
+  protected override void ReleaseResources()
   {
-    base.ReleaseEngine();
+    base.ReleaseResources();
   }
 
   /// <summary>タイトルオフセットを取得します。</summary>
@@ -189,7 +189,7 @@ internal abstract class AnnotationLabel : EngineHolder
 
   /// <summary>移動中の位置情報を用意または破棄します。</summary>
   /// <param name="tracking">移動中であるかどうかを指定します。</param>
-  protected override void SetTracking(bool tracking)
+  protected override void OnEditingChanged(bool tracking)
   {
     if (tracking)
     {
@@ -204,9 +204,9 @@ internal abstract class AnnotationLabel : EngineHolder
 
   /// <summary>モードを取得します。</summary>
   /// <returns>モードが返ります。</returns>
-  public override Bounds2 GetMode()
+  public override Bounds2 GetEditMode()
   {
-    return base.GetMode();
+    return base.GetEditMode();
   }
 
   /// <summary>モードを設定します。固定以外の場合は表示状態を元に戻します。</summary>
@@ -215,7 +215,7 @@ internal abstract class AnnotationLabel : EngineHolder
   {
     base.SetMode(mode);
     // Leaving Fixed resets Visibility, since Draw reads it only in Fixed mode.
-    if (base.GetMode() != Bounds2.Fixed)
+    if (base.GetEditMode() != Bounds2.Fixed)
       Visibility = HandleMode.Primary;
   }
 
@@ -490,11 +490,11 @@ internal abstract class AnnotationLabel : EngineHolder
   /// <param name="view">表示を指定します。</param>
   /// <param name="mode">描画モードを指定します。</param>
   /// <param name="shift">描画位置のずれを指定します。</param>
-  public override void Draw(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 shift)
+  public override void Attach(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 shift)
   {
     // Visibility is read only in Fixed mode: the Secondary pass draws only labels marked
     // Secondary, every other pass only those marked Primary.
-    if (base.GetMode() == Bounds2.Fixed)
+    if (base.GetEditMode() == Bounds2.Fixed)
     {
       if (mode == DrawMode2.Secondary)
       {
@@ -505,7 +505,7 @@ internal abstract class AnnotationLabel : EngineHolder
         return;
     }
 
-    StyleConfig style = view.GetStyle();
+    StyleConfig style = view.Style;
     string text = BuildText(style);
     // Empty text means BuildText's layout flags hide this label.
     if (string.IsNullOrEmpty(text))
@@ -607,7 +607,7 @@ internal abstract class AnnotationLabel : EngineHolder
     float angle;
     // While tracking, the in-progress offset and angle are drawn, except in Moving mode, where
     // only the Secondary pass shows them and every other pass keeps the committed position.
-    if (((ISelectable)this).IsTracking() && (base.GetMode() != Bounds2.Moving || mode == DrawMode2.Secondary))
+    if (((ISelectable)this).IsEditing() && (base.GetEditMode() != Bounds2.Moving || mode == DrawMode2.Secondary))
     {
       Vector2 offset = GetSecondaryOffset();
       textPoint = new PointF(basePoint.X + offset.GetX(), basePoint.Y + offset.GetY());
@@ -863,7 +863,7 @@ internal abstract class AnnotationLabel : EngineHolder
 
   /// <summary>指定した位置がラベルに近いかどうかを返します。</summary>
   /// <returns>指定した距離より近い場合はtrueが返ります。</returns>
-  public override bool IsNear(Graphics g, IRefreshable view, Point pixel, PointF point, float tolerance)
+  public override bool HitTest(Graphics g, IRefreshable view, Point pixel, PointF point, float tolerance)
   {
     // distance is squared, so tolerance must be passed as a squared value too.
     float distance;
@@ -875,7 +875,7 @@ internal abstract class AnnotationLabel : EngineHolder
   Canvas.OrientedBox GetTextBox(Graphics g, IRefreshable view)
   {
     PointF basePoint = GetBasePoint();
-    string text = BuildText(view.GetStyle());
+    string text = BuildText(view.Style);
     Canvas.OrientedBox box;
     // A hidden or empty label returns a box with Origin.X set to NaN; every caller checks that
     // value.
@@ -922,7 +922,7 @@ internal abstract class AnnotationLabel : EngineHolder
     PointF textPoint;
     float angle;
     // Unlike Draw, the tracking position is used whenever tracking, whatever the mode.
-    if (((ISelectable)this).IsTracking())
+    if (((ISelectable)this).IsEditing())
     {
       Vector2 offset = GetSecondaryOffset();
       textPoint = new PointF(basePoint.X + offset.GetX(), basePoint.Y + offset.GetY());
@@ -1018,7 +1018,7 @@ internal abstract class AnnotationLabel : EngineHolder
   }
 
   /// <summary>指定した矩形とラベルまたは引出線が交差するかどうかを返します。</summary>
-  public override bool IntersectsSegment(Graphics g, IRefreshable view, Vector2 start, Vector2 end, PointF point, Vector2 half1, Vector2 half2, PointF center)
+  public override bool Intersects(Graphics g, IRefreshable view, Vector2 start, Vector2 end, PointF point, Vector2 half1, Vector2 half2, PointF center)
   {
     Canvas.OrientedBox box = GetTextBox(g, view);
     if (float.IsNaN(box.Origin.X))
@@ -1058,7 +1058,7 @@ internal abstract class AnnotationLabel : EngineHolder
     // The leader is tested as a thin box: axis2 is axis1 turned 90° and rescaled to the length
     // thickness, three pixel sizes. Example: a leader 20 long gives axis1 length 10, ratio 10/3
     // and axis2 length 3.
-    float thickness = 3f * view.GetStyle().GetPixelSize();
+    float thickness = 3f * view.Style.GetPixelSize();
     axis1 = new Vector2((to.X - from.X) / 2f, (to.Y - from.Y) / 2f);
     float ratio = (float)Math.Sqrt(axis1.GetX() * axis1.GetX() + axis1.GetY() * axis1.GetY()) / thickness;
     axis2 = new Vector2(-axis1.GetY() / ratio, axis1.GetX() / ratio);
@@ -1079,7 +1079,7 @@ internal abstract class AnnotationLabel : EngineHolder
   }
 
   /// <summary>ラベルが指定した矩形の内側にあるかどうかを返します。</summary>
-  public override bool IsWithin(Graphics g, IRefreshable view, Rectangle pixelRect, RectangleF rect)
+  public override bool IsInside(Graphics g, IRefreshable view, Rectangle pixelRect, RectangleF rect)
   {
     Canvas.OrientedBox box = GetTextBox(g, view);
     // A label with no box counts as contained. RectangleF.Contains excludes the right and bottom
@@ -1098,7 +1098,7 @@ internal abstract class AnnotationLabel : EngineHolder
   /// <summary>参照している項目を再度関連付けます。</summary>
   /// <param name="style">スタイル情報を指定します。</param>
   /// <returns>関連付けできた場合はtrueが返ります。</returns>
-  public override bool Relink(StyleConfig style)
+  public override bool Validate(StyleConfig style)
   {
     if (_entry == null || _reference == null)
       return true;
@@ -1164,7 +1164,7 @@ internal abstract class AnnotationLabel : EngineHolder
 
   /// <summary>参照している経路を表示設定に反映します。</summary>
   /// <param name="view">表示を指定します。</param>
-  public override void AssignTarget(IRefreshable view)
+  public override void Bind(IRefreshable view)
   {
     if (_reference == null)
       return;
@@ -1172,15 +1172,15 @@ internal abstract class AnnotationLabel : EngineHolder
     // Total labels select through SecondaryPath, others through PrimaryPath; the style is marked
     // modified in both cases.
     if (IsTotalLabel())
-      view.GetStyle().layout.SecondaryPath = _reference;
+      view.Style.layout.SecondaryPath = _reference;
     else
-      view.GetStyle().layout.PrimaryPath = _reference;
+      view.Style.layout.PrimaryPath = _reference;
 
-    view.GetStyle().Modified = true;
+    view.Style.Modified = true;
   }
 
   /// <summary>ラベルの枠を含むように範囲を広げます。</summary>
-  public override void ExpandBounds(Graphics g, IRefreshable view, ref PointF min, ref PointF max)
+  public override void Drag(Graphics g, IRefreshable view, ref PointF min, ref PointF max)
   {
     Canvas.OrientedBox box = GetTextBox(g, view);
     // min and max must already hold a starting range; a hidden label leaves them unchanged.
@@ -1224,7 +1224,7 @@ internal abstract class AnnotationLabel : EngineHolder
   /// <summary>種類ごとの番号を割り当てます。</summary>
   /// <param name="index">通常のラベルの次の番号を指定します。</param>
   /// <param name="totalIndex">集計ラベルの次の番号を指定します。</param>
-  public override void RenumberWith(ref int index, ref int totalIndex)
+  public override void GetSize(ref int index, ref int totalIndex)
   {
     // Total and other labels are numbered separately; the counter is assigned, then advanced.
     // Example: index 5 gives this label 5 and leaves 6.
@@ -1258,7 +1258,7 @@ internal abstract class AnnotationLabel : EngineHolder
   }
 
   /// <summary>移動や回転に合わせて移動中のオフセットと角度を計算します。</summary>
-  public override void RenderRotated(Graphics g, IRefreshable view, PointF origin, TransformMatrix transform, EditorHost.MoveMode moveMode, float factor, PointF pivot)
+  public override void Render(Graphics g, IRefreshable view, PointF origin, TransformMatrix transform, EditorHost.MoveMode moveMode, float factor, PointF pivot)
   {
     Vector2 offset = GetOffset();
     if (transform == null)
@@ -1336,7 +1336,7 @@ internal abstract class AnnotationLabel : EngineHolder
   }
 
   /// <summary>移動中の位置と角度を確定します。</summary>
-  protected override void SyncPositions()
+  protected override void CommitEdit()
   {
     // Both reads need the tracking copy, so this must run before SetTracking(false) discards it.
     SetAngle(GetSecondaryAngle());
@@ -1426,7 +1426,7 @@ internal abstract class AnnotationLabel : EngineHolder
   }
 
   /// <summary>ストリームから内容を読み込みます。</summary>
-  public override bool Load(Stream stream, StyleConfig style, ExportFormat format, float scale, int version)
+  public override bool ReadBinary(Stream stream, StyleConfig style, ExportFormat format, float scale, int version)
   {
     ((ISelectable)this).CurrentEngine = null;
 
@@ -1486,7 +1486,7 @@ internal abstract class AnnotationLabel : EngineHolder
   }
 
   /// <summary>ストリームに内容を書き込みます。</summary>
-  public override bool Save(Stream stream, StyleConfig style, ExportFormat format, PointF origin, float scale)
+  public override bool WriteBinary(Stream stream, StyleConfig style, ExportFormat format, PointF origin, float scale)
   {
     if (_reference == null)
       ItemSequence.Write(stream, false);

@@ -1,23 +1,28 @@
 internal sealed class ApplyCommand : ListEntry
 {
+    public ApplyCommand(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
     // Methods
     internal override bool GetEnabled()
     {
         // While DisplayState is active, EditState is not consulted at all.
-        if (base.owner.DisplayState.IsActive())
+        if (base.owner.cqm.IsActive())
         {
-            return base.owner.DisplayState.IsEnabledFor(SelectionEventArgs2.ItemInfo.Apply);
+            return base.owner.cqm.IsEnabledFor(SelectionEventArgs2.ItemInfo.Apply);
         }
-        return base.owner.EditState.IsActive();
+        return base.owner.cqn.IsActive();
     }
     internal override void SetEnabled(bool value) { }
     protected override void Execute()
     {
         // Repeats the GetEnabled condition so Apply is never raised when GetEnabled would report
         // false.
-        if ((base.owner.DisplayState.IsActive() && base.owner.DisplayState.IsEnabledFor(SelectionEventArgs2.ItemInfo.Apply)) || base.owner.EditState.IsActive())
+        if ((base.owner.cqm.IsActive() && base.owner.cqm.IsEnabledFor(SelectionEventArgs2.ItemInfo.Apply)) || base.owner.cqn.IsActive())
         {
-            base.owner.Raise(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Apply));
+            base.owner.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Apply));
         }
     }
 }

@@ -1,14 +1,19 @@
 internal sealed class ApplyOptionsState : ListEntry
 {
+	public ApplyOptionsState(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
 	protected override void Execute()
 	{
-		if (owner.PrimaryItem.IsAvailable())
+		if (owner.cqo.IsAvailable())
 		{
-			owner.PrimaryItem.SetActive(true);
+			owner.cqo.SetActive(true);
 		}
-		else if (owner.SecondaryItem.IsAvailable())
+		else if (owner.cqp.IsAvailable())
 		{
-			owner.SecondaryItem.SetActive(true);
+			owner.cqp.SetActive(true);
 		}
 	}
 
@@ -17,9 +22,9 @@ internal sealed class ApplyOptionsState : ListEntry
 	/// </summary>
 	internal override bool GetEnabled()
 	{
-		if (!owner.PrimaryItem.IsAvailable())
+		if (!owner.cqo.IsAvailable())
 		{
-			return owner.SecondaryItem.IsAvailable();
+			return owner.cqp.IsAvailable();
 		}
 		return true;
 	}

@@ -170,47 +170,47 @@ internal sealed partial class ArcShape : ReferenceSlot {
     /// Reading any pending value creates the pending copy if there is none.
     /// </summary>
     public PointF PendingCenter() {
-        EnablePending(true);
+        SetEditing(true);
         return mj_pending_arc.Center;
     }
     public void PendingCenter(PointF value) {
-        EnablePending(true);
+        SetEditing(true);
         mj_pending_arc.Center = value;
     }
     public SizeF PendingRadius() {
-        EnablePending(true);
+        SetEditing(true);
         return mj_pending_arc.Radius;
     }
     public void PendingRadius(SizeF value) {
-        EnablePending(true);
+        SetEditing(true);
         mj_pending_arc.Radius = value;
     }
     public float PendingStartAngle() {
-        EnablePending(true);
+        SetEditing(true);
         return mj_pending_arc.StartAngle;
     }
     public void PendingStartAngle(float value) {
-        EnablePending(true);
+        SetEditing(true);
         mj_pending_arc.StartAngle = value;
     }
     public float PendingSweepAngle() {
-        EnablePending(true);
+        SetEditing(true);
         return mj_pending_arc.SweepAngle;
     }
     public void PendingSweepAngle(float value) {
-        EnablePending(true);
+        SetEditing(true);
         mj_pending_arc.SweepAngle = value;
     }
     public float PendingRotation() {
-        EnablePending(true);
+        SetEditing(true);
         return mj_pending_arc.Rotation;
     }
     public void PendingRotation(float value) {
-        EnablePending(true);
+        SetEditing(true);
         mj_pending_arc.Rotation = value;
     }
 #endregion Colective Quantity
-    protected override void SetPendingEnabled(bool enabled) {
+    protected override void OnEditingChanged(bool enabled) {
         if (enabled) {
             if (mj_arc == null) {
                 mj_arc = new ArcGeometry();
@@ -224,23 +224,21 @@ internal sealed partial class ArcShape : ReferenceSlot {
             mj_pending_arc = null;
         }
     }
-    public override Bounds2 InteractionMode {
-        get {
-            return base.InteractionMode;
-        }
-        set {
-            base.InteractionMode = value;
+    public override Bounds2 GetEditMode() {
+            return base.GetEditMode();
+    }
+    public override void SetMode(Bounds2 value) {
+            base.SetMode(value);
             // Leaving the Creating state always resets HitMode to Normal.
-            if (base.InteractionMode != Bounds2.Creating) {
+            if (base.GetEditMode() != Bounds2.Creating) {
                 HitMode = HandleMode.Normal;
             }
-        }
     }
-    public override void DrawArc(Canvas canvas, IRefreshable host, DrawMode2 mode, Vector2 offset) {
+    public override void Attach(Canvas canvas, IRefreshable host, DrawMode2 mode, Vector2 offset) {
         // While the shape is being created, the preview is drawn only in Editing hit mode, and
         // every other mode draws only in Normal hit mode.
-        if (base.InteractionMode == Bounds2.Creating) {
-            if (mode == DrawMode2.Preview) {
+        if (base.GetEditMode() == Bounds2.Creating) {
+            if (mode == DrawMode2.Secondary) {
                 if (HitMode != HandleMode.Editing) {
                     return;
                 }
@@ -254,7 +252,7 @@ internal sealed partial class ArcShape : ReferenceSlot {
         if (mj_stroke == null) {
             return;
         }
-        StyleConfig style = host.GetStyle();
+        StyleConfig style = host.Style;
         PenSpec pen;
         switch (mode) {
         // Draw modes not listed here draw nothing.
@@ -273,7 +271,7 @@ internal sealed partial class ArcShape : ReferenceSlot {
         case DrawMode2.Selected:
             pen = new PenSpec(style.PrimaryStyle.Color, 3f);
             break;
-        case DrawMode2.Preview:
+        case DrawMode2.Secondary:
             pen = new PenSpec(style.SecondaryStyle.Color, 3f);
             break;
         }
@@ -283,7 +281,7 @@ internal sealed partial class ArcShape : ReferenceSlot {
         // During a move, ordinary drawing keeps the committed geometry at its old place and only
         // the preview shows the pending copy. In any other editing state, both use the pending
         // copy.
-        if (((ISelectable)this).IsEditing() && (base.InteractionMode != Bounds2.Moving || mode == DrawMode2.Preview)) {
+        if (((ISelectable)this).IsEditing() && (base.GetEditMode() != Bounds2.Moving || mode == DrawMode2.Secondary)) {
             center = PendingCenter();
             radius = PendingRadius();
             start = PendingStartAngle();
@@ -317,13 +315,13 @@ internal sealed partial class ArcShape : ReferenceSlot {
     }
     public override bool HitTest(Graphics graphics, IRefreshable host, Point screenPoint, PointF point, float tolerance) {
         HitInfo hit = new HitInfo();
-        hit.NearestHandleDistance = float.MaxValue;
-        hit.NearestDistance = float.MaxValue;
+        hit.PointDistance = float.MaxValue;
+        hit.SegmentDistance = float.MaxValue;
         UpdateHitResult(graphics, host, screenPoint, point, ref hit);
         // Every distance in HitInfo is squared, so the tolerance is squared as well; a tolerance
         // of 3 is compared against 9.
         tolerance *= tolerance;
-        return hit.NearestHandleDistance < tolerance || hit.NearestDistance < tolerance;
+        return hit.PointDistance < tolerance || hit.SegmentDistance < tolerance;
     }
     public void UpdateHitResult(Graphics graphics, IRefreshable host, Point screenPoint, PointF point, ref HitInfo hit) {
         if (!((ISelectable)this).IsVisible()) {
@@ -357,9 +355,9 @@ internal sealed partial class ArcShape : ReferenceSlot {
         if (!isEllipse && isFullCircle) {
             distance -= radius.Width;
             distance *= distance;
-            if (distance < hit.NearestDistance) {
-                hit.NearestDistance = distance;
-                hit.NearestSegment = 0;
+            if (distance < hit.SegmentDistance) {
+                hit.SegmentDistance = distance;
+                hit.SegmentIndex = 0;
             }
             return;
         }
@@ -397,13 +395,13 @@ internal sealed partial class ArcShape : ReferenceSlot {
             float endDistance = dx * dx + dy * dy;
             // Handle 0 is the arc's begin point and handle 1 its end point, matching the indices
             // GetHandlePoint takes.
-            if (endDistance < hit.NearestHandleDistance) {
-                hit.NearestHandleDistance = endDistance;
-                hit.NearestHandle = 0;
+            if (endDistance < hit.PointDistance) {
+                hit.PointDistance = endDistance;
+                hit.PointIndex = 0;
             }
-            if (endDistance < hit.NearestDistance) {
-                hit.NearestDistance = endDistance;
-                hit.NearestSegment = 0;
+            if (endDistance < hit.SegmentDistance) {
+                hit.SegmentDistance = endDistance;
+                hit.SegmentIndex = 0;
             }
             // A point lying exactly on an end point needs no further checks.
             if (FloatComparer.AlmostEqual((double)endDistance, 0d)) {
@@ -417,13 +415,13 @@ internal sealed partial class ArcShape : ReferenceSlot {
             dx = end.X - point.X;
             dy = end.Y - point.Y;
             endDistance = dx * dx + dy * dy;
-            if (endDistance < hit.NearestHandleDistance) {
-                hit.NearestHandleDistance = endDistance;
-                hit.NearestHandle = 1;
+            if (endDistance < hit.PointDistance) {
+                hit.PointDistance = endDistance;
+                hit.PointIndex = 1;
             }
-            if (endDistance < hit.NearestDistance) {
-                hit.NearestDistance = endDistance;
-                hit.NearestSegment = 0;
+            if (endDistance < hit.SegmentDistance) {
+                hit.SegmentDistance = endDistance;
+                hit.SegmentIndex = 0;
             }
             if (FloatComparer.AlmostEqual((double)endDistance, 0d)) {
                 return;
@@ -445,12 +443,12 @@ internal sealed partial class ArcShape : ReferenceSlot {
             distance -= (float)Math.Sqrt((double)(onCurve.X * onCurve.X + onCurve.Y * onCurve.Y));
         }
         distance *= distance;
-        if (distance < hit.NearestDistance) {
-            hit.NearestDistance = distance;
-            hit.NearestSegment = 0;
+        if (distance < hit.SegmentDistance) {
+            hit.SegmentDistance = distance;
+            hit.SegmentIndex = 0;
         }
     }
-    public override bool IntersectsArea(Graphics graphics, IRefreshable host, Vector2 corner1, Vector2 corner2, PointF origin, Vector2 extentY, Vector2 extentX, PointF areaCenter) {
+    public override bool Intersects(Graphics graphics, IRefreshable host, Vector2 corner1, Vector2 corner2, PointF origin, Vector2 extentY, Vector2 extentX, PointF areaCenter) {
         AngleFilter filter = null;
         AngleRange range = new AngleRange();
         if (!((ISelectable)this).IsVisible()) {
@@ -665,7 +663,7 @@ internal sealed partial class ArcShape : ReferenceSlot {
             return hit;
         }
     }
-    public override bool IsInsideRect(Graphics graphics, IRefreshable host, Rectangle screenRect, RectangleF area) {
+    public override bool IsInside(Graphics graphics, IRefreshable host, Rectangle screenRect, RectangleF area) {
         if (!((ISelectable)this).IsVisible()) {
             return false;
         }
@@ -696,11 +694,11 @@ internal sealed partial class ArcShape : ReferenceSlot {
         Canvas.GetArcBounds(center, radius, start, sweep, rotation, out bounds, out arcStart, out arcEnd);
         return area.Contains(bounds);
     }
-    public override bool TrySnapTo(Graphics graphics, IRefreshable host, ref PointF point, float tolerance) {
+    public override bool TrySnap(Graphics graphics, IRefreshable host, ref PointF point, float tolerance) {
         if (mj_stroke == null) {
             return false;
         }
-        if (base.InteractionMode == Bounds2.Creating) {
+        if (base.GetEditMode() == Bounds2.Creating) {
             return false;
         }
         PointF center;
@@ -740,28 +738,28 @@ internal sealed partial class ArcShape : ReferenceSlot {
         return false;
     }
 #region Reader
-    public override bool LoadFromXml(XmlNode node, StyleConfig style, Dictionary<int, string> map) {
+    public override bool LoadXml(XmlNode node, StyleConfig style, Dictionary<int, string> map) {
         return false;
     }
-    public override bool SaveToXml(XmlNode node, StyleConfig style, Dictionary<int, string> map) {
+    public override bool SaveXml(XmlNode node, StyleConfig style, Dictionary<int, string> map) {
         return false;
     }
-    public override bool ReadFromStream(Stream stream, StyleConfig style, ExportFormat format, float scale, int version) {
+    public override bool ReadBinary(Stream stream, StyleConfig style, ExportFormat format, float scale, int version) {
         return false;
     }
-    public override bool ReadFromStreamAt(Stream stream, StyleConfig style, ExportFormat format, PointF offset, float scale) {
+    public override bool WriteBinary(Stream stream, StyleConfig style, ExportFormat format, PointF offset, float scale) {
         return false;
     }
-    public override bool HitTestChild(DataModel model, Graphics graphics, StyleConfig style, PointF point, float tolerance) {
+    public override bool Import(DataModel model, Graphics graphics, StyleConfig style, PointF point, float tolerance) {
         return false;
     }
 #endregion Reader
-    public override bool IsSupported(StyleConfig style) {
+    public override bool Validate(StyleConfig style) {
         return true;
     }
-    public override void Initialize(IRefreshable host) {
+    public override void Bind(IRefreshable host) {
     }
-    public override void GetBounds(Graphics graphics, IRefreshable host, ref PointF topLeft, ref PointF bottomRight) {
+    public override void Drag(Graphics graphics, IRefreshable host, ref PointF topLeft, ref PointF bottomRight) {
         PointF center;
         SizeF radius;
         float start, sweep, rotation;
@@ -792,16 +790,16 @@ internal sealed partial class ArcShape : ReferenceSlot {
         bottomRight = new PointF(bounds.X + bounds.Width, bounds.Y + bounds.Height);
     }
 #region Compare
-    public override IShape GetOwner() {
+    public override IShape Clone() {
         return null;
     }
-    public override bool IsOwnedBy(IShape shape) {
+    public override bool CopyTo(IShape shape) {
         return false;
     }
 #endregion Compare
-    public override void Normalize(ref int first, ref int second) {
+    public override void GetSize(ref int first, ref int second) {
     }
-    public override void ApplyTransform(Graphics graphics, IRefreshable host, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float scale, PointF offset) {
+    public override void Render(Graphics graphics, IRefreshable host, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float scale, PointF offset) {
         if (mj_arc == null) {
             mj_pending_arc = null;
             return;
@@ -817,7 +815,7 @@ internal sealed partial class ArcShape : ReferenceSlot {
         SizeF radius = PendingRadius();
         if (matrix == null) {
             PointF[] centers = new PointF[] { center };
-            ISelectable.ScaleAbout(centers, origin, matrix, scale, offset);
+            ISelectable.TransformPoints(centers, origin, matrix, scale, offset);
             mj_pending_arc.Center = centers[0];
             // Near-equal radii are scaled as one value so that a circle stays a circle.
             if (FloatComparer.AlmostEqual(radius.Width, radius.Height)) {
@@ -826,7 +824,7 @@ internal sealed partial class ArcShape : ReferenceSlot {
                 return;
             }
             float[] sizes = new float[] { radius.Width, radius.Height };
-            ISelectable.ScaleAbout(sizes, origin, matrix, scale, offset);
+            ISelectable.TransformPoints(sizes, origin, matrix, scale, offset);
             PendingRadius(new SizeF(sizes[0], sizes[1]));
             return;
         }
@@ -911,7 +909,7 @@ internal sealed partial class ArcShape : ReferenceSlot {
     /// <summary>
     /// The values are copied over, and the pending copy is left in place.
     /// </summary>
-    protected override void CommitPending() {
+    protected override void CommitEdit() {
         if (mj_pending_arc == null) {
             return;
         }

@@ -1357,31 +1357,31 @@ internal sealed partial class ArrayBackedStore : StoreBase
 		NodeLink nodeLink = element as NodeLink;
 		if (nodeLink != null)
 		{
-			recordList.Add(nodeLink.LinkHeader);
+			recordList.Add(nodeLink.Record);
 			return;
 		}
 		ValueOverrideRecord overrideRecord = element as ValueOverrideRecord;
 		if (overrideRecord != null)
 		{
-			recordList.Add(overrideRecord.OverrideHeader);
+			recordList.Add(overrideRecord.summary);
 			return;
 		}
 		PricedRecordWrapper pricedWrapper = element as PricedRecordWrapper;
 		if (pricedWrapper != null)
 		{
-			recordList.Add(pricedWrapper.PricedHeader);
+			recordList.Add(pricedWrapper.Period);
 			return;
 		}
 		PayloadLink payloadLink = element as PayloadLink;
 		if (payloadLink != null)
 		{
-			recordList.Add(payloadLink.PayloadHeader);
+			recordList.Add(payloadLink.Record);
 			return;
 		}
 		RecordWrapper wrapper = element as RecordWrapper;
 		if (wrapper != null)
 		{
-			recordList.Add(wrapper.WrapperHeader);
+			recordList.Add(wrapper.Contract);
 			return;
 		}
 		StateProxy proxy = element as StateProxy;

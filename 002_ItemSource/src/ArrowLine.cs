@@ -140,7 +140,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		}
 		line.SetMovedBend(point);
 	}
-	protected override void SetTracking(bool tracking)
+	protected override void OnEditingChanged(bool tracking)
 	{
 		if (line == null)
 		{
@@ -148,11 +148,11 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		}
 		// The line's active state is set before the base reacts to tracking.
 		line.SetActive(tracking);
-		base.SetTracking(tracking);
+		base.OnEditingChanged(tracking);
 	}
-	public override Bounds2 GetMode()
+	public override Bounds2 GetEditMode()
 	{
-		return base.GetMode();
+		return base.GetEditMode();
 	}
 	public override void SetMode(Bounds2 mode)
 	{
@@ -219,9 +219,9 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 			line.Priority = value;
 		}
 	}
-	protected override void ReleaseEngine()
+	protected override void ReleaseResources()
 	{
-		base.ReleaseEngine();
+		base.ReleaseResources();
 		if (line != null)
 		{
 			((ISelectable)line).Release();
@@ -229,7 +229,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 			line = null;
 		}
 	}
-	public override ShapeKind GetShapeKind()
+	public override ShapeKind GetKind()
 	{
 		return ShapeKind.ArrowLine;
 	}
@@ -247,7 +247,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		start = default(System.Drawing.PointF);
 		System.Drawing.PointF end;
 		end = default(System.Drawing.PointF);
-		if (((ISelectable)line).IsMoved())
+		if (((ISelectable)line).IsEditing())
 		{
 			start = line.GetMovedStart();
 			end = line.GetMovedEnd();
@@ -294,7 +294,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		}
 		line.PointMode = mode;
 	}
-	public override void Draw(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 offset)
+	public override void Attach(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 offset)
 	{
 		if (!((ISelectable)this).IsVisible())
 		{
@@ -310,10 +310,10 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		}
 		// The pen is rebuilt from the current style and mode on every draw, so the empty pen given
 		// at construction is never used for drawing.
-		line.GetPen().CopyFrom(CreatePen(view.GetStyle(), mode));
+		line.GetPen().CopyFrom(CreatePen(view.Style, mode));
 		line.DrawShape(canvas, view, mode, offset);
 		// The base is drawn after the line, so it paints over it.
-		base.Draw(canvas, view, mode, offset);
+		base.Attach(canvas, view, mode, offset);
 	}
 	public void FindHit(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Point point, System.Drawing.PointF location, ref HitInfo hit)
 	{
@@ -329,16 +329,16 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		{
 			return;
 		}
-		GetDistanceTo(graphics, view, point, location, out hit.Distance);
+		GetDistanceTo(graphics, view, point, location, out hit.LabelDistance);
 		// A distance of effectively zero is already an exact hit, so the line's own test is
 		// skipped and hit keeps that zero distance.
-		if (FloatComparer.AlmostEqual(hit.Distance, 0f))
+		if (FloatComparer.AlmostEqual(hit.LabelDistance, 0f))
 		{
 			return;
 		}
 		line.FindHit(graphics, view, point, location, ref hit);
 	}
-	public override bool IsNear(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Point point, System.Drawing.PointF location, float tolerance)
+	public override bool HitTest(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Point point, System.Drawing.PointF location, float tolerance)
 	{
 		if (!((ISelectable)this).IsVisible())
 		{
@@ -357,9 +357,9 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		{
 			return true;
 		}
-		return base.IsNear(graphics, view, point, location, tolerance);
+		return base.HitTest(graphics, view, point, location, tolerance);
 	}
-	public override bool IntersectsSegment(System.Drawing.Graphics graphics, IRefreshable view, Vector2 first1, Vector2 first2, System.Drawing.PointF firstPoint, Vector2 second1, Vector2 second2, System.Drawing.PointF secondPoint)
+	public override bool Intersects(System.Drawing.Graphics graphics, IRefreshable view, Vector2 first1, Vector2 first2, System.Drawing.PointF firstPoint, Vector2 second1, Vector2 second2, System.Drawing.PointF secondPoint)
 	{
 		if (!((ISelectable)this).IsVisible())
 		{
@@ -377,9 +377,9 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		{
 			return true;
 		}
-		return base.IntersectsSegment(graphics, view, first1, first2, firstPoint, second1, second2, secondPoint);
+		return base.Intersects(graphics, view, first1, first2, firstPoint, second1, second2, secondPoint);
 	}
-	public override bool IsWithin(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Rectangle rectangle, System.Drawing.RectangleF area)
+	public override bool IsInside(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Rectangle rectangle, System.Drawing.RectangleF area)
 	{
 		if (!((ISelectable)this).IsVisible())
 		{
@@ -398,7 +398,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		{
 			return false;
 		}
-		return base.IsWithin(graphics, view, rectangle, area);
+		return base.IsInside(graphics, view, rectangle, area);
 	}
 	public override bool TrySnap(System.Drawing.Graphics graphics, IRefreshable view, ref System.Drawing.PointF point, float tolerance)
 	{
@@ -416,9 +416,9 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		}
 		return line.TrySnapToEndpoint(graphics, view, ref point, tolerance);
 	}
-	public override void ExpandBounds(System.Drawing.Graphics graphics, IRefreshable view, ref System.Drawing.PointF min, ref System.Drawing.PointF max)
+	public override void Drag(System.Drawing.Graphics graphics, IRefreshable view, ref System.Drawing.PointF min, ref System.Drawing.PointF max)
 	{
-		base.ExpandBounds(graphics, view, ref min, ref max);
+		base.Drag(graphics, view, ref min, ref max);
 		if (line != null)
 		{
 			line.ExpandBounds(graphics, view, ref min, ref max);
@@ -471,17 +471,17 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		}
 		return true;
 	}
-	public override void RenderRotated(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float scale, System.Drawing.PointF pivot)
+	public override void Render(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float scale, System.Drawing.PointF pivot)
 	{
-		base.RenderRotated(graphics, view, origin, matrix, moveMode, scale, pivot);
+		base.Render(graphics, view, origin, matrix, moveMode, scale, pivot);
 		if (line != null)
 		{
 			line.RenderWithShadow(graphics, view, origin, matrix, moveMode, scale, pivot, false);
 		}
 	}
-	protected override void SyncPositions()
+	protected override void CommitEdit()
 	{
-		base.SyncPositions();
+		base.CommitEdit();
 		if (line != null)
 		{
 			((ISelectable)line).CommitMove();
@@ -525,9 +525,9 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		XmlAttributeWriter2.AppendAttribute(document, node.Attributes, StringResourceLoader.LookupString(-622449770), line.GetEndPoint());
 		return base.SaveXml(node, style, names);
 	}
-	public override bool Load(System.IO.Stream stream, StyleConfig style, ExportFormat format, float scale, int version)
+	public override bool ReadBinary(System.IO.Stream stream, StyleConfig style, ExportFormat format, float scale, int version)
 	{
-		if (!base.Load(stream, style, format, scale, version))
+		if (!base.ReadBinary(stream, style, format, scale, version))
 		{
 			return false;
 		}
@@ -537,8 +537,8 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		end = default(System.Drawing.PointF);
 		// The end point is read only if the start read succeeded. The line is still rebuilt from
 		// whatever was read, and the result is reported through ok.
-		bool ok = ItemSequence.ReadPointF(stream, out start);
-		ok = ok && ItemSequence.ReadPointF(stream, out end);
+		bool ok = ItemSequence.Read(stream, out start);
+		ok = ok && ItemSequence.Read(stream, out end);
 		// Without the Unscaled flag, stored coordinates are multiplied back up by scale, the
 		// reverse of the division in Save.
 		if ((format & ExportFormat.Unscaled) == 0)
@@ -551,13 +551,13 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		line = new LineShape(new PenSpec(System.Drawing.Color.Empty), start, end);
 		return ok;
 	}
-	public override bool Save(System.IO.Stream stream, StyleConfig style, ExportFormat format, System.Drawing.PointF origin, float scale)
+	public override bool WriteBinary(System.IO.Stream stream, StyleConfig style, ExportFormat format, System.Drawing.PointF origin, float scale)
 	{
 		if (line == null)
 		{
 			return false;
 		}
-		if (!base.Save(stream, style, format, origin, scale))
+		if (!base.WriteBinary(stream, style, format, origin, scale))
 		{
 			return false;
 		}
@@ -578,8 +578,8 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 			end.X /= scale;
 			end.Y /= scale;
 		}
-		ItemSequence.WritePointF(stream, start);
-		ItemSequence.WritePointF(stream, end);
+		ItemSequence.Write(stream, start);
+		ItemSequence.Write(stream, end);
 		return true;
 	}
 	public override bool Import(DataModel model, System.Drawing.Graphics graphics, StyleConfig style, System.Drawing.PointF origin, float scale)

@@ -65,15 +65,15 @@ internal sealed partial class InteractionTool : ItemBase
 			}
 			// point is in model coordinates. The raw event Location is still passed alongside it
 			// to DragItems and SelectInRectangle.
-			point = owner.Host.GetProject().ToModelPoint(monitor.LastMouseEvent().Location);
+			point = owner.Host.GetDocument().ToModelPoint(monitor.LastMouseEvent().Location);
 			// The order of branches matters: inputLocked wins over a nonzero DragMode, and
 			// DragMode wins over the layout checks.
 			if (owner.inputLocked)
 			{
-				owner.Host.Draw(new PointRange(owner.Host.GetAnchorPoint(), point));
+				owner.Host.crt(new PointRange(owner.Host.jfw(), point));
 				owner.FinishOperation(true);
 			}
-			else if (owner.Host.DragMode != 0)
+			else if (owner.Host.cre != 0)
 			{
 				owner.EndDrag(false, point);
 				owner.FinishOperation(true);
@@ -82,7 +82,7 @@ internal sealed partial class InteractionTool : ItemBase
 			{
 				// If the rectangle overlay is already shown, this click completes it. Horizontal
 				// layout drags items and Vertical selects inside the rectangle.
-				if (owner.Host.HasOverlay(owner.selectionRect))
+				if (owner.Host.crv(owner.selectionRect))
 				{
 					if (owner.Host.GetProject().Layout == Project.PaperLayout.Horizontal)
 					{
@@ -92,7 +92,7 @@ internal sealed partial class InteractionTool : ItemBase
 					{
 						owner.SelectInRectangle(monitor.LastMouseEvent().Location, point, false);
 					}
-					owner.Host.StatusBar.SetMessage(StringResourceLoader.LookupString(-622427593));
+					owner.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622427593));
 				}
 				else
 				{
@@ -107,16 +107,16 @@ internal sealed partial class InteractionTool : ItemBase
 					owner.selectionRect.GetBasePath()[1] = point;
 					owner.selectionRect.GetBasePath()[2] = point;
 					owner.selectionRect.GetBasePath()[3] = point;
-					owner.Host.AddOverlay(owner.selectionRect);
-					owner.Host.SetAction(EditorHost.ActionKind.Select);
-					owner.Host.RefreshView();
-					if (owner.Host.Settings.IsEnabled())
+					owner.Host.crx(owner.selectionRect);
+					owner.Host.cru(EditorHost.ActionKind.Select);
+					owner.Host.jga();
+					if (owner.Host.IsSnapEnabled())
 					{
-						owner.Host.StatusBar.SetMessage(StringResourceLoader.LookupString(-622427536));
+						owner.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622427536));
 					}
 					else
 					{
-						owner.Host.StatusBar.SetMessage(StringResourceLoader.LookupString(-622427493));
+						owner.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622427493));
 					}
 				}
 			}

@@ -13,42 +13,42 @@ internal sealed class BoundingBoxShape : PolylineShape2 {
 
     protected override StyleConfig.CellStyle2 GetCellStyle(IRefreshable a) {
         int index;
-        if (isMargin) index = a.GetStyleConfig().MarginWidth;
-        else if (this.isOuter) index = a.GetStyleConfig().TitleHeight;
-        else index = a.GetStyleConfig().TitleWidth;
+        if (isMargin) index = a.Style.MarginWidth;
+        else if (this.isOuter) index = a.Style.TitleHeight;
+        else index = a.Style.TitleWidth;
 
         // An index outside the list falls back to entry 0, so CellStyles must not be empty.
-        if (index >= 0 && index < a.GetStyleConfig().CellStyles.Count) return a.GetStyleConfig().CellStyles[index];
-        return a.GetStyleConfig().CellStyles[0];
+        if (index >= 0 && index < a.Style.CellStyles.Count) return a.Style.CellStyles[index];
+        return a.Style.CellStyles[0];
     }
 
     protected override StyleConfig.PenStyle GetPenStyle(IRefreshable a) {
         int index;
-        if (isMargin) index = a.GetStyleConfig().MarginHeight;
-        else if (this.isOuter) index = a.GetStyleConfig().LineWidth;
-        else index = a.GetStyleConfig().BorderWidth;
+        if (isMargin) index = a.Style.MarginHeight;
+        else if (this.isOuter) index = a.Style.LineWidth;
+        else index = a.Style.BorderWidth;
 
         // An out-of-range index falls back to entry 0, so PenStyles must not be empty.
-        if (index >= 0 && index < a.GetStyleConfig().PenStyles.Count) return a.GetStyleConfig().PenStyles[index];
-        return a.GetStyleConfig().PenStyles[0];
+        if (index >= 0 && index < a.Style.PenStyles.Count) return a.Style.PenStyles[index];
+        return a.Style.PenStyles[0];
     }
 
-    public override bool GetMode() { return true; }
+    public override bool GetMode { get { return true; } }
 
-    public override void Draw(Canvas a, IRefreshable c, DrawMode2 d, Vector2 e) {
+    public override void Attach(Canvas a, IRefreshable c, DrawMode2 d, Vector2 e) {
         if (! isMargin) {
             if (this.isOuter) {
                 // The corners go location, then plus width, then plus width and height, then plus
                 // height. For bounds (10,20,100,50) that gives (10,20), (110,20), (110,70),
                 // (10,70).
-                var rcIn = c.GetOuterBounds();
+                var rcIn = c.Viewport.GetPageBounds();
                 var size = rcIn.Location;
                 var size2 = size;
-                size2.X += c.GetOuterBounds().Width;
+                size2.X += c.Viewport.GetPageBounds().Width;
                 var size3 = size2;
-                size3.Y += c.GetOuterBounds().Height;
+                size3.Y += c.Viewport.GetPageBounds().Height;
                 var size4 = size;
-                size4.Y += c.GetOuterBounds().Height;
+                size4.Y += c.Viewport.GetPageBounds().Height;
 
                 GetPoints()[0] = size;
                 GetPoints()[1] = size2;
@@ -56,14 +56,14 @@ internal sealed class BoundingBoxShape : PolylineShape2 {
                 GetPoints()[3] = size4;
             }
             else {
-                var rcIn = c.GetFrame().GetInnerBounds();
+                var rcIn = c.Viewport.GetViewBounds();
                 var size = rcIn.Location;
                 var size2 = size;
-                size2.X += c.GetFrame().GetInnerBounds().Width;
+                size2.X += c.Viewport.GetViewBounds().Width;
                 var size3 = size2;
-                size3.Y += c.GetFrame().GetInnerBounds().Height;
+                size3.Y += c.Viewport.GetViewBounds().Height;
                 var size4 = size;
-                size4.Y += c.GetFrame().GetInnerBounds().Height;
+                size4.Y += c.Viewport.GetViewBounds().Height;
 
                 GetPoints()[0] = size;
                 GetPoints()[1] = size2;
@@ -72,6 +72,6 @@ internal sealed class BoundingBoxShape : PolylineShape2 {
             }
         }
 
-        base.Draw(a, c, d, e);
+        base.Attach(a, c, d, e);
     }
 }

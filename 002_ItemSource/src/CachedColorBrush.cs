@@ -9,6 +9,10 @@ using System.Drawing;
 internal sealed class CachedColorBrush : IComparable<CachedColorBrush>
 {
     public Color TintColor;
+    public CachedColorBrush()
+    {
+        TintColor = Color.Empty;
+    }
     public CachedColorBrush(Color a)
     {
         TintColor = a;

@@ -20,14 +20,14 @@ internal partial class CanvasInteractionTool : ItemBase
         // Shows the snap marker at the current cursor before any event arrives. A redraw happens
         // only when the marker is shown or hidden.
         if (Host.IsSnapEnabled()) {
-            point = Host.GetProject().ToWorld(Host.PointToClient(Cursor.Position));
+            point = Host.GetDocument().ToWorld(Host.PointToClient(Cursor.Position));
             if (Host.TrySnap(ref point, null)) {
-                Host.SnapMarker.Position = point;
-                Host.ShowSnapMarker = true;
-                Host.Redraw(EditorHost.ActionKind.高速再描画);
-            } else if (Host.ShowSnapMarker) {
-                Host.ShowSnapMarker = false;
-                Host.Redraw(EditorHost.ActionKind.高速再描画);
+                Host.SnapState.Location = point;
+                Host.IsSnapped = true;
+                Host.cru(EditorHost.ActionKind.高速再描画);
+            } else if (Host.IsSnapped) {
+                Host.IsSnapped = false;
+                Host.cru(EditorHost.ActionKind.高速再描画);
             }
             controlHeld = true;
         }
@@ -53,7 +53,7 @@ internal partial class CanvasInteractionTool : ItemBase
         while (true) {
             yield return monitor;
             // Screen location converted to world coordinates. Hit tests below get both.
-            point = Host.GetProject().ToWorld(monitor.GetMouseArgs().Location);
+            point = Host.GetDocument().ToWorld(monitor.GetMouseArgs().Location);
             switch (phase) {
                 case EditPhase.点_機能なし:
                 case EditPhase.未操作:
@@ -61,8 +61,8 @@ internal partial class CanvasInteractionTool : ItemBase
                     // The font element is released only once. After that the phase stays 点_機能なし.
                     if (phase == EditPhase.未操作) {
                         //フォントエレメントの解除
-                        Host.ReleaseFontElement();
-                        Host.Redraw(EditorHost.ActionKind.描画);
+                        Host.ClearHighlights();
+                        Host.cru(EditorHost.ActionKind.描画);
                         phase = EditPhase.点_機能なし;
                     }
                     // With SnapToGrid on, a failed count check ends the edit instead of starting a
@@ -74,9 +74,9 @@ internal partial class CanvasInteractionTool : ItemBase
                             // With snap enabled, a click that does not snap is ignored and the
                             // phase is kept.
                             if (!Host.TrySnap(ref point, null)) break;
-                            Host.SnapMarker.Position = point;
-                            Host.ShowSnapMarker = true;
-                        } else Host.ShowSnapMarker = false;
+                            Host.SnapState.Location = point;
+                            Host.IsSnapped = true;
+                        } else Host.IsSnapped = false;
 
                         // Line mode starts a polyline with two equal points: the fixed first
                         // vertex and the moving second one. A reused polyline is cleared rather
@@ -98,7 +98,7 @@ internal partial class CanvasInteractionTool : ItemBase
                             dragState.segmentIndex = 1;
                             dragState.pointIndex = dragState.segmentIndex;
                             dragState.otherIndex = 0;
-                            Host.StatusBar.SetMessage(StringResourceLoader.LookupString(-622426858));
+                            Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426858));
                         } else {
                             if (dragState.tempLine == null) {
                                 dragState.tempLine = new LineShape(Color.Empty, point, point);
@@ -112,9 +112,9 @@ internal partial class CanvasInteractionTool : ItemBase
                             phase = EditPhase.角度付き線分_点指定;
                             // -2 tags the angled-line state and is checked on the next click.
                             dragState.segmentIndex = -2;
-                            Host.StatusBar.SetMessage(StringResourceLoader.LookupString(-622426807));
+                            Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426807));
                         }
-                        Host.Redraw(EditorHost.ActionKind.高速再描画);
+                        Host.cru(EditorHost.ActionKind.高速再描画);
                         currentCursor.SetState(SelectionEventArgs2.ItemInfo.描画目的, false);
                         Host.Tools.SetToolsEnabled(false);
                     }
@@ -127,7 +127,7 @@ internal partial class CanvasInteractionTool : ItemBase
                         EndEdit(true); break;
                     }
                     // Snap is on but nothing is under the cursor, so the click is ignored.
-                    if (Host.IsSnapEnabled() && !Host.ShowSnapMarker) break;
+                    if (Host.IsSnapEnabled() && !Host.IsSnapped) break;
                     if (!SnapPoint(ref point, Host.IsSnapEnabled())) {
                         EndEdit(true); break;
                     }
@@ -135,11 +135,11 @@ internal partial class CanvasInteractionTool : ItemBase
                         if (!ValidateCount()) {
                             EndEdit(true); break;
                         }
-                        StyleConfig project = Host.GetProject();
-                        ViewSettings.PathSelection primaryPath = Host.GetProject().layout.PrimaryPath;
+                        StyleConfig project = Host.GetStyleConfig();
+                        ViewSettings.PathSelection primaryPath = Host.GetStyleConfig().layout.PrimaryPath;
                         // Post-increment: if NextItemNumber is 7, this line gets 7 and the project
                         // moves on to 8.
-                        int itemNumber = Host.GetProject().NextItemNumber++;
+                        int itemNumber = Host.GetItemSequence().NextItemNumber++;
                         ArrowLine son = new ArrowLine(
                             project,
                             primaryPath,
@@ -150,8 +150,8 @@ internal partial class CanvasInteractionTool : ItemBase
                         // The preview is deselected before the real shape is executed into the
                         // current group.
                         SetSelectedShape(null, false);
-                        Host.GetProject().MarkModified();
-                        Host.Execute(new RecordView(son, Host.ItemTree.GetCurrentGroup()));
+                        Host.GetItemSequence().MarkModified();
+                        Host.crt(new RecordView(son, Host.cqy.GetCurrentGroup()));
                         ((ISelectable)son).Activate();
                     } else {
                         LineShape2 group = new LineShape2(
@@ -161,8 +161,8 @@ internal partial class CanvasInteractionTool : ItemBase
                             Host.GetProject().CopiesDown
                             );
                         SetSelectedShape(null, false);
-                        Host.GetProject().MarkModified();
-                        Host.Execute(new RecordView(group, Host.ItemTree.GetCurrentGroup()));
+                        Host.GetItemSequence().MarkModified();
+                        Host.crt(new RecordView(group, Host.cqy.GetCurrentGroup()));
                         ((ISelectable)group).Activate();
                     }
                     currentCursor.Invalidate(true);
@@ -174,7 +174,7 @@ internal partial class CanvasInteractionTool : ItemBase
                     if (dragState.tempPolyline == null || dragState.segmentIndex < 1) {
                         EndEdit(true); break;
                     }
-                    if (Host.IsSnapEnabled() && !Host.ShowSnapMarker) break;
+                    if (Host.IsSnapEnabled() && !Host.IsSnapped) break;
                     if (!SnapPoint(ref point, Host.IsSnapEnabled())) {
                         EndEdit(true); break;
                     }
@@ -200,7 +200,7 @@ internal partial class CanvasInteractionTool : ItemBase
                     dragState.otherIndex++;
 
                     SnapPoint(ref addedPoint, Host.IsSnapEnabled());
-                    Host.Redraw(EditorHost.ActionKind.高速再描画);
+                    Host.cru(EditorHost.ActionKind.高速再描画);
                     currentCursor.Invalidate(true);
                     currentCursor.SetState(SelectionEventArgs2.ItemInfo.描画目的, true);
                     #endregion
@@ -211,7 +211,7 @@ internal partial class CanvasInteractionTool : ItemBase
                     try {
                         AnnotationLabel rotatedLabel = dragState.activeShape as AnnotationLabel;
                         if (rotatedLabel != null) {
-                            Host.Execute(new PointAnchor(rotatedLabel, point));
+                            Host.crt(new PointAnchor(rotatedLabel, point));
                         }
                     }
                     finally {
@@ -229,7 +229,7 @@ internal partial class CanvasInteractionTool : ItemBase
                             // The return value gives the leader direction. When false, the angle
                             // is turned by 180 and wrapped once. For example, 270 becomes 90.
                             bool forward = resizedLabel.TryGetTextPoint(out textPoint);
-                            float angle = Host.GetProject()
+                            float angle = Host.GetDocument()
                                 .AngleBetween(textPoint, monitor.GetMouseArgs().Location, Host.GetProject().IsGrayscale);
                             if (!forward) {
                                 angle = angle + 180;
@@ -237,7 +237,7 @@ internal partial class CanvasInteractionTool : ItemBase
                                     angle = angle - 360;
                                 }
                             }
-                            Host.Execute(new ScalarTween(resizedLabel, angle));
+                            Host.crt(new ScalarTween(resizedLabel, angle));
                         }
                     }
                     finally {
@@ -250,16 +250,16 @@ internal partial class CanvasInteractionTool : ItemBase
                     float threshold;
                     // Five screen pixels in world units. With a pixel size of 0.2, the threshold
                     // is 1.0.
-                    threshold = 5 * Host.GetProject().GetPixelSize();
+                    threshold = 5 * Host.GetDocument().GetPixelSize();
                     using (Graphics g = Host.CreateGraphics()) {
                         // Only point or line shapes are tested. The first hit in GetShapes order
                         // wins.
-                        foreach (IShape shape in Host.GetProject().GetShapes(true)) {
+                        foreach (IShape shape in Host.GetItemSequence().GetShapes(true)) {
                             if ((shape.GetKind() & ShapeKind.点) == ShapeKind.点
                                 || (shape.GetKind() & ShapeKind.線) == ShapeKind.線) {
                                 if (shape.HitTest(g, Host, monitor.GetMouseArgs().Location, point, threshold)) {
                                     shape.Bind(Host);
-                                    Host.ItemTree.SelectNode(shape.GetTreeNode());
+                                    Host.cqy.SelectNode(shape.GetTreeNode());
                                     // Expanding the parent shows the selected node in the tree.
                                     shape.GetTreeNode().Parent.Expand();
                                     if (null != currentCursor) {
@@ -278,12 +278,12 @@ internal partial class CanvasInteractionTool : ItemBase
                 // This phase does not end the edit, so each click can add another element.
                 case EditPhase.フォントエレメント:
                     #region
-                    float fontElementThreshold = 5 * Host.GetProject().GetPixelSize();
+                    float fontElementThreshold = 5 * Host.GetDocument().GetPixelSize();
                     int count;
                     // If counting fails, the limit of 30 is not checked.
                     bool countSucceeded = TryCountItems(out count);
                     using (Graphics g = Host.CreateGraphics()) {
-                        foreach (IShape shape in Host.GetProject().GetShapes(true)) {
+                        foreach (IShape shape in Host.GetItemSequence().GetShapes(true)) {
                             if ((shape.GetKind() & ShapeKind.点) == ShapeKind.点
                                 || (shape.GetKind() & ShapeKind.線) == ShapeKind.線) {
                                 if (shape.HitTest(g, Host, monitor.GetMouseArgs().Location, point, fontElementThreshold)) {
@@ -301,13 +301,13 @@ internal partial class CanvasInteractionTool : ItemBase
                                             }
                                             count++;
                                         }
-                                        ViewSettings fontLayout = Host.GetProject().layout;
+                                        ViewSettings fontLayout = Host.GetStyleConfig().layout;
                                         fontOptions = new LayoutOptions(false, false, fontLayout.PrimaryPath, false, ContentAlignment.BottomLeft);
                                     } else {
                                         fontOptions = new LayoutOptions(false, false, Host.GetProject().CopiesAcross, Host.GetProject().CopiesDown);
                                     }
                                     // One hit shape is added per click, as an undoable command.
-                                    Host.Execute(new AddShapeCommand(Host, new IShape[] { shape }, fontOptions, false, false));
+                                    Host.crt(new AddShapeCommand(Host, new IShape[] { shape }, fontOptions, false, false));
                                     break;
                                 } // if
                             } // if
@@ -322,13 +322,13 @@ internal partial class CanvasInteractionTool : ItemBase
                         EndEdit(true); break;
                     }
                     // Snap is on but no target, so wait for another click.
-                    if (Host.IsSnapEnabled() && !Host.ShowSnapMarker) break;
+                    if (Host.IsSnapEnabled() && !Host.IsSnapped) break;
                     Project createProject = Host.GetProject();
                     ViewSettings createLayout;
                     AnnotationLabel createLabel;
                     LayoutOptions createOptions;
                     if (createProject.SnapToGrid) {
-                        createLayout = Host.GetProject().layout;
+                        createLayout = Host.GetStyleConfig().layout;
                         createLabel = selectedShape as AnnotationLabel;
                         if (createLabel != null) {
                             createOptions = new LayoutOptions(true, false, createLayout.PrimaryPath, true, createLabel.Alignment);
@@ -345,7 +345,7 @@ internal partial class CanvasInteractionTool : ItemBase
                     selectedShape.SetHighlighted(false);
                     // The shape is placed on the line at pointIndex, using the moved end of the
                     // guide line.
-                    Host.Execute(new ShapeCreation(Host, selectedShape, ShapeCreation.Operation.線上, dragState.pointIndex, endPoint, 0, createOptions));
+                    Host.crt(new ShapeCreation(Host, selectedShape, ShapeCreation.Operation.線上, dragState.pointIndex, endPoint, 0, createOptions));
                     EndEdit(true);
                     #endregion
                     break;
@@ -379,7 +379,7 @@ internal partial class CanvasInteractionTool : ItemBase
                                 dragState.handleLength = segment.GetHandleLength();
                             }
                         }
-                        Host.Execute(new ShapeCreation(
+                        Host.crt(new ShapeCreation(
                             Host,
                             dragState.activeShape,
                             ShapeCreation.Operation.回転,
@@ -404,7 +404,7 @@ internal partial class CanvasInteractionTool : ItemBase
                     AnnotationLabel moveLabel;
                     LayoutOptions moveOptions;
                     if (moveProject.SnapToGrid) {
-                        moveLayout = Host.GetProject().layout;
+                        moveLayout = Host.GetStyleConfig().layout;
                         moveLabel = selectedShape as AnnotationLabel;
                         if (moveLabel != null) {
                             moveOptions = new LayoutOptions(true, false, moveLayout.PrimaryPath, true, moveLabel.Alignment);
@@ -417,7 +417,7 @@ internal partial class CanvasInteractionTool : ItemBase
                     // The target is constrained before the move, which uses segmentIndex rather
                     // than pointIndex.
                     PointF target = ConstrainToAngle(point);
-                    Host.Execute(new ShapeCreation(Host, dragState.activeShape, ShapeCreation.Operation.移動, dragState.segmentIndex, target, 0, moveOptions));
+                    Host.crt(new ShapeCreation(Host, dragState.activeShape, ShapeCreation.Operation.移動, dragState.segmentIndex, target, 0, moveOptions));
                     // Flags the angle settings as changed after the move command.
                     Host.AngleSettings.SetChanged(true);
                     EndEdit(false);

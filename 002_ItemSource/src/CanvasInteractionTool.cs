@@ -105,7 +105,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		// When the text does not run forward, the angle is turned by 180° and wrapped back into
 		// [0, 360). For example, 270 becomes 450, then 90. HandleMouseMove repeats this step, and
 		// the two must stay the same.
-		float ang = this.Host.GetDocument().GetAngleDegrees(textPoint, this.Host.PointToClient(Cursor.Position), this.Host.GetDocument().OrthoMode);
+		float ang = this.Host.GetDocument().GetAngleDegrees(textPoint, this.Host.PointToClient(Cursor.Position), this.Host.GetProject().OrthoMode);
 		if (forward == false)
 		{
 			ang += 180;
@@ -123,13 +123,13 @@ internal partial class CanvasInteractionTool : ItemBase
 		this.SetSelectedShape(label, false);
 
 		this.phase = EditPhase.RotatingLabel;
-		this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+		this.Host.cru(EditorHost.ActionKind.Overlay);
 
 		this.currentCursor.SetEnabledFor(SelectionEventArgs2.ItemInfo.Commit, false);
 
 		this.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426339));
 		this.Host.Tools.SetToolsEnabled(false);
-		this.Host.RefreshCursor();
+		this.Host.jga();
 	}
 
 	private void HandleAlignMenuClick(object sender, EventArgs e)
@@ -164,13 +164,13 @@ internal partial class CanvasInteractionTool : ItemBase
 		this.SetSelectedShape(label, false);
 
 		this.phase = EditPhase.MovingLabel;
-		this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+		this.Host.cru(EditorHost.ActionKind.Overlay);
 
 		this.currentCursor.SetEnabledFor(SelectionEventArgs2.ItemInfo.Commit, false);
 
 		this.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426280));
 		this.Host.Tools.SetToolsEnabled(false);
-		this.Host.RefreshCursor();
+		this.Host.jga();
 	}
 
 	private void HandleEditShapeClick(object sender, EventArgs e)
@@ -182,7 +182,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		// This clears only dragState.activeShape. selectedShape stays set, so the casts below
 		// still see the shape the menu was opened on.
 		this.SetSelectedShape((IShape)null, false);
-		this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+		this.Host.cru(EditorHost.ActionKind.Overlay);
 
 		LayoutOptions dimStyle = null;
 		LineShape2 line = this.selectedShape as LineShape2;
@@ -221,7 +221,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			this.selectedShape = null;
 		}
 		this.EndEdit(false);
-		this.Host.RequestRedraw(EditorHost.ActionKind.Full);
+		this.Host.cru(EditorHost.ActionKind.Full);
 	}
 
 	private void HandleCreateClick(object sender, EventArgs e)
@@ -325,7 +325,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		this.SnapPoint(ref ptBase, this.Host.IsSnapEnabled());
 
 		Cursor.Position = this.Host.PointToScreen(this.Host.GetDocument().ToRoundedViewPoint(ptBase));
-		this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+		this.Host.cru(EditorHost.ActionKind.Overlay);
 		this.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426675));
 	}
 
@@ -547,7 +547,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		// drag starts from the end's true position.
 		this.dragState.baseAngle = Math.Atan2(this.dragState.anchorEnd.Y - this.dragState.anchorStart.Y, this.dragState.anchorEnd.X - this.dragState.anchorStart.X);
 		Cursor.Position = this.Host.PointToScreen(this.Host.GetDocument().ToRoundedViewPoint(this.dragState.anchorEnd));
-		this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+		this.Host.cru(EditorHost.ActionKind.Overlay);
 		this.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426675));
 	}
 
@@ -627,7 +627,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			return;
 		}
 
-		this.Host.OptionBar.ShowControl(this.Host.RadiusControl);
+		this.Host.cqi.SetContent(this.Host.RadiusControl);
 		// A radius control value of 0 means free rounding: the arc is fitted through the cursor.
 		// Otherwise the value is a fixed radius in display units, scaled to document units; for
 		// example, 2 with a unit scale of 10 gives 20.
@@ -668,13 +668,13 @@ internal partial class CanvasInteractionTool : ItemBase
 
 		this.SetSelectedShape(this.selectedShape, false);
 		this.phase = EditPhase.Rounding;
-		this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+		this.Host.cru(EditorHost.ActionKind.Overlay);
 	}
 
 	private void HandleCopyClick(object sender, EventArgs e)
 	{
 		// Splits the shape at the vertex that was picked when the menu opened.
-		this.Host.Execute(new ShapeCreation(this.Host, this.selectedShape, ShapeCreation.Operation.SplitAtPoint, this.dragState.pointIndex, default(PointF), 0f, null));
+		this.Host.crt(new ShapeCreation(this.Host, this.selectedShape, ShapeCreation.Operation.SplitAtPoint, this.dragState.pointIndex, default(PointF), 0f, null));
 		this.EndEdit(false);
 	}
 
@@ -682,7 +682,7 @@ internal partial class CanvasInteractionTool : ItemBase
 	{
 		IShape lin = this.selectedShape;
 		lin.Bind(this.Host);
-		this.Host.ShapeTree.SelectNode(this.selectedShape.GetTreeNode());
+		this.Host.cqy.SelectNode(this.selectedShape.GetTreeNode());
 		// The parent node is expanded so the selected node can be seen.
 		this.selectedShape.GetTreeNode().Parent.Expand();
 
@@ -697,7 +697,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		bool maxMode;
 		LayoutOptions param;
 
-		if (this.Host.GetDocument().IsLayoutMode)
+		if (this.Host.GetProject().IsLayoutMode)
 		{
 			maxMode = this.TryCountItems(out maxCount);
 			if (maxMode)
@@ -717,15 +717,15 @@ internal partial class CanvasInteractionTool : ItemBase
 				}
 			}
 
-			ViewSettings menAct = this.Host.GetDocument().layout;
+			ViewSettings menAct = this.Host.GetStyleConfig().layout;
 			param = new LayoutOptions(false, false, menAct.PrimaryPath, false, ContentAlignment.BottomLeft);
 		}
 		else
 		{
-			param = new LayoutOptions(false, false, this.Host.GetDocument().ActiveFirst, this.Host.GetDocument().ActiveSecond);
+			param = new LayoutOptions(false, false, this.Host.GetProject().ActiveFirst, this.Host.GetProject().ActiveSecond);
 		}
 
-		this.Host.Execute(new AddShapeCommand(this.Host, new IShape[] { this.selectedShape }, param, false, false));
+		this.Host.crt(new AddShapeCommand(this.Host, new IShape[] { this.selectedShape }, param, false, false));
 		this.EndEdit(false);
 	}
 
@@ -734,7 +734,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		this.SetCurrentCursor((CellStripControl)null);
 		// The cursor control is reset to the default for the mode before the selection sequence
 		// starts.
-		this.Host.RunSequence(this.CreateSelectionEnumerator());
+		this.Host.crt(this.CreateSelectionEnumerator());
 	}
 
 	private void SetCurrentCursor(CellStripControl cursor)
@@ -754,7 +754,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		{
 			this.currentCursor = cursor;
 		}
-		this.Host.OptionBar.ShowControl(this.currentCursor);
+		this.Host.cqi.SetContent(this.currentCursor);
 	}
 
 	/// <summary>
@@ -839,7 +839,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			return false;
 		}
 
-		if (this.Host.GetDocument().OrthoMode)
+		if (this.Host.GetProject().OrthoMode)
 		{
 			pt = ViewportTransform.SnapEndpoint(basePT, pt, this.currentCursor.GetSelectedValue(), this.Host.GetUnitScale());
 		}
@@ -941,7 +941,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		{
 			if (redraw)
 			{
-				this.Host.RequestRedraw(EditorHost.ActionKind.Full);
+				this.Host.cru(EditorHost.ActionKind.Full);
 			}
 			this.SetCurrentCursor((CellStripControl)null);
 			if (this.isLineMode)
@@ -949,7 +949,7 @@ internal partial class CanvasInteractionTool : ItemBase
 				this.currentCursor.SetEnabledFor(SelectionEventArgs2.ItemInfo.Commit, false);
 			}
 			this.Host.Tools.SetToolsEnabled(true);
-			this.Host.RefreshCursor();
+			this.Host.jga();
 			if (this.isLineMode)
 			{
 				this.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622427285));
@@ -982,7 +982,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		}
 
 		this.Host.IsSnapped = false;
-		this.Host.ResetSnap();
+		this.Host.csl();
 		if (this.snapPoints != null)
 		{
 			this.snapPoints.Clear();
@@ -991,7 +991,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		if (this.dragState.activeShape != null)
 		{
 			// This keeps the cursor from snapping onto the shape being edited.
-			this.Host.ExcludeFromSnap(this.dragState.activeShape);
+			this.Host.crx(this.dragState.activeShape);
 
 			if (commit)
 			{
@@ -1016,20 +1016,20 @@ internal partial class CanvasInteractionTool : ItemBase
 				{
 					this.Host.SnapState.Location = pt;
 					this.Host.IsSnapped = true;
-					this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+					this.Host.cru(EditorHost.ActionKind.Overlay);
 				}
 				else if (this.Host.IsSnapped == true)
 				{
 					this.Host.IsSnapped = false;
-					this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+					this.Host.cru(EditorHost.ActionKind.Overlay);
 				}
 			}
 			else if (this.Host.IsSnapped == true)
 			{
 				this.Host.IsSnapped = false;
-				this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+				this.Host.cru(EditorHost.ActionKind.Overlay);
 			}
-			this.Host.RefreshCursor();
+			this.Host.jga();
 			break;
 
 		case EditPhase.DrawingLine:
@@ -1040,7 +1040,7 @@ internal partial class CanvasInteractionTool : ItemBase
 				// A false result means there is no valid drag left, so the edit is ended.
 				if (this.SnapPoint(ref pt, this.Host.IsSnapEnabled()))
 				{
-					this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+					this.Host.cru(EditorHost.ActionKind.Overlay);
 				}
 				else
 				{
@@ -1055,7 +1055,7 @@ internal partial class CanvasInteractionTool : ItemBase
 				if (label != null)
 				{
 					label.SetSecondaryPosition(this.Host.GetDocument().ViewPointToDocument(e.Location));
-					this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+					this.Host.cru(EditorHost.ActionKind.Overlay);
 				}
 			}
 			break;
@@ -1068,7 +1068,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					PointF textPoint;
 					// This must match the angle handling in HandleRotateMenuClick.
 					bool forward = label.TryGetTextPoint(out textPoint);
-					float ang = this.Host.GetDocument().GetAngleDegrees(textPoint, e.Location, this.Host.GetDocument().OrthoMode);
+					float ang = this.Host.GetDocument().GetAngleDegrees(textPoint, e.Location, this.Host.GetProject().OrthoMode);
 					if (forward == false)
 					{
 						ang += 180;
@@ -1079,7 +1079,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					}
 
 					label.SetSecondaryAngle(ang);
-					this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+					this.Host.cru(EditorHost.ActionKind.Overlay);
 				}
 			}
 			break;
@@ -1117,14 +1117,14 @@ internal partial class CanvasInteractionTool : ItemBase
 				if (triCV.FitThrough(this.dragState.pointInfo, this.Host.GetDocument().ViewPointToDocument(e.Location)))
 				{
 					this.dragState.handleLength = triCV.GetRadius();
-					this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+					this.Host.cru(EditorHost.ActionKind.Overlay);
 				}
 			}
 			break;
 
 		case EditPhase.Adjusting:
 			this.ConstrainToAngle(this.Host.GetDocument().ViewPointToDocument(e.Location));
-			this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+			this.Host.cru(EditorHost.ActionKind.Overlay);
 			break;
 		}
 	}
@@ -1257,7 +1257,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			HitInfo bestHit = default(HitInfo);
 			using (Graphics gra = this.Host.CreateGraphics())
 			{
-				foreach (IShape candidate in this.Host.GetDocument().EnumerateShapes(true))
+				foreach (IShape candidate in this.Host.GetItemSequence().EnumerateShapes(true))
 				{
 					IHitTarget target = candidate as IHitTarget;
 					if (target == null)
@@ -1339,7 +1339,7 @@ internal partial class CanvasInteractionTool : ItemBase
 
 				this.selectedShape = found;
 				this.selectedShape.Select();
-				this.Host.SelectShape(this.selectedShape, false);
+				this.Host.crt(this.selectedShape, false);
 				this.dragState.otherIndex = bestHit.SegmentIndex;
 				// A corner within tolerance takes priority for pointIndex even when another
 				// distance won the pick. Otherwise the picked point is used, and a NaN X means
@@ -1473,7 +1473,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					this.pointMenu.Items.Add(this.selectItem);
 				}
 
-				this.Host.RedrawNow(EditorHost.ActionKind.Full);
+				this.Host.cru(EditorHost.ActionKind.Full);
 				// If the snap point lies within one menu width to the right of the click, the
 				// cursor is shifted left by that width so the menu does not cover the point.
 				// Dividing the pixel width by the fit scale turns it into document units.
@@ -1500,7 +1500,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
 			this.Host.ClearHighlights();
 			this.phase = EditPhase.Idle;
-			this.Host.RequestRedraw(EditorHost.ActionKind.Full);
+			this.Host.cru(EditorHost.ActionKind.Full);
 		}
 
 		if (this.isLineMode)
@@ -1549,11 +1549,11 @@ internal partial class CanvasInteractionTool : ItemBase
 			this.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426807));
 		}
 
-		this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+		this.Host.cru(EditorHost.ActionKind.Overlay);
 		this.currentCursor.SetEnabledFor(SelectionEventArgs2.ItemInfo.Commit, false);
 		this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
 		this.Host.Tools.SetToolsEnabled(false);
-		this.Host.RefreshCursor();
+		this.Host.jga();
 	}
 
 	private void HandleControlKeyDown(object sender, KeyEventArgs e)
@@ -1569,7 +1569,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			{
 				PointF pt = this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
 				this.SnapPoint(ref pt, true);
-				this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+				this.Host.cru(EditorHost.ActionKind.Overlay);
 			}
 			this.controlHeld = true;
 		}
@@ -1582,7 +1582,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			if (this.Host.IsSnapped)
 			{
 				this.Host.IsSnapped = false;
-				this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+				this.Host.cru(EditorHost.ActionKind.Overlay);
 			}
 			this.controlHeld = false;
 		}
@@ -1604,7 +1604,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
 					this.Host.ClearHighlights();
 					this.phase = EditPhase.Idle;
-					this.Host.RequestRedraw(EditorHost.ActionKind.Full);
+					this.Host.cru(EditorHost.ActionKind.Full);
 					return;
 				}
 			}
@@ -1615,7 +1615,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
 					this.Host.ClearHighlights();
 					this.phase = EditPhase.Idle;
-					this.Host.RequestRedraw(EditorHost.ActionKind.Full);
+					this.Host.cru(EditorHost.ActionKind.Full);
 					return;
 				}
 			}
@@ -1649,15 +1649,15 @@ internal partial class CanvasInteractionTool : ItemBase
 				if (this.phase == EditPhase.HighlightMode)
 				{
 					this.Host.ClearHighlights();
-					this.Host.RequestRedraw(EditorHost.ActionKind.Full);
+					this.Host.cru(EditorHost.ActionKind.Full);
 				}
 				this.phase = next;
 
 				if (this.phase == EditPhase.HighlightMode)
 				{
-					if (this.Host.GetDocument().IsLayoutMode)
+					if (this.Host.GetProject().IsLayoutMode)
 					{
-						StyleConfig document = this.Host.GetDocument();
+						StyleConfig document = this.Host.GetStyleConfig();
 						ViewSettings layout = document.layout;
 						ViewSettings.PathSelection primary = layout.PrimaryPath;
 						if (primary != null)
@@ -1682,21 +1682,21 @@ internal partial class CanvasInteractionTool : ItemBase
 					}
 					else
 					{
-						foreach (IShape shape in this.Host.GetDocument().GetShapes(ItemFilter.Visible))
+						foreach (IShape shape in this.Host.GetItemSequence().GetShapes(ItemFilter.Visible))
 						{
 							if ((shape.GetKind() & ShapeKind.Line) == ShapeKind.Line
 									|| (shape.GetKind() & ShapeKind.Polyline) == ShapeKind.Polyline)
 							{
 								IndexPair pair = shape as IndexPair;
-								if (pair != null && pair.FirstIndex == this.Host.GetDocument().ActiveFirst
-									&& pair.SecondIndex == this.Host.GetDocument().ActiveSecond)
+								if (pair != null && pair.FirstIndex == this.Host.GetProject().ActiveFirst
+									&& pair.SecondIndex == this.Host.GetProject().ActiveSecond)
 								{
 									this.Host.AddHighlight(shape);
 								}
 							}
 						}
 					}
-					this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+					this.Host.cru(EditorHost.ActionKind.Overlay);
 				}
 			}
 			break;
@@ -1707,7 +1707,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			{
 				PointF ptCnr = this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
 				this.SnapPoint(ref ptCnr, this.Host.IsSnapEnabled());
-				this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+				this.Host.cru(EditorHost.ActionKind.Overlay);
 			}
 
 			if (e.Info == SelectionEventArgs2.ItemInfo.Commit
@@ -1722,7 +1722,7 @@ internal partial class CanvasInteractionTool : ItemBase
 				// straight line is built; otherwise a polyline is built.
 				this.dragState.tempPolyline.GetEditPath().RemoveAt(this.dragState.segmentIndex);
 
-				if (this.Host.GetDocument().IsLayoutMode)
+				if (this.Host.GetProject().IsLayoutMode)
 				{
 					if (!this.ValidateCount())
 					{
@@ -1734,25 +1734,25 @@ internal partial class CanvasInteractionTool : ItemBase
 					if (this.dragState.segmentIndex == 2)
 					{
 						// Each new label uses up the next document id.
-						label = new ArrowLine(this.Host.GetDocument(), this.Host.GetDocument().layout.PrimaryPath,
-								this.Host.GetDocument().NextId++,
+						label = new ArrowLine(this.Host.GetStyleConfig(), this.Host.GetStyleConfig().layout.PrimaryPath,
+								this.Host.GetItemSequence().NextId++,
 								this.dragState.tempPolyline.GetEditPath()[0],
 								this.dragState.tempPolyline.GetEditPath()[1]);
 					}
 					else
 					{
-						label = new PolylineShape(this.Host.GetDocument(),
-								this.Host.GetDocument().layout.PrimaryPath,
-								this.Host.GetDocument().NextId++,
+						label = new PolylineShape(this.Host.GetStyleConfig(),
+								this.Host.GetStyleConfig().layout.PrimaryPath,
+								this.Host.GetItemSequence().NextId++,
 								this.dragState.tempPolyline.GetEditPath(),
-								this.Host.GetDocument().PolylineOption);
+								this.Host.GetProject().PolylineOption);
 					}
 
 					this.SetSelectedShape((IShape)null, false);
 
-					this.Host.GetDocument().MarkModified();
+					this.Host.GetItemSequence().MarkModified();
 
-					this.Host.Execute(new RecordView(label, this.Host.ShapeTree.GetTargetNode()));
+					this.Host.crt(new RecordView(label, this.Host.cqy.GetTargetNode()));
 					((ISelectable)label).Release();
 				}
 				else
@@ -1762,21 +1762,21 @@ internal partial class CanvasInteractionTool : ItemBase
 					{
 						shape = new LineShape2(this.dragState.tempPolyline.GetEditPath()[0],
 									this.dragState.tempPolyline.GetEditPath()[1],
-									this.Host.GetDocument().ActiveFirst,
-									this.Host.GetDocument().ActiveSecond);
+									this.Host.GetProject().ActiveFirst,
+									this.Host.GetProject().ActiveSecond);
 					}
 					else
 					{
 						shape = new PolylineShape2(this.dragState.tempPolyline.GetEditPath(),
-									this.Host.GetDocument().PolylineOption,
-									this.Host.GetDocument().ActiveFirst,
-									this.Host.GetDocument().ActiveSecond);
+									this.Host.GetProject().PolylineOption,
+									this.Host.GetProject().ActiveFirst,
+									this.Host.GetProject().ActiveSecond);
 					}
 					this.SetSelectedShape((IShape)null, false);
 
-					this.Host.GetDocument().MarkModified();
+					this.Host.GetItemSequence().MarkModified();
 
-					this.Host.Execute(new RecordView(shape, this.Host.ShapeTree.GetTargetNode()));
+					this.Host.crt(new RecordView(shape, this.Host.cqy.GetTargetNode()));
 
 					((ISelectable)shape).Release();
 				}
@@ -1834,7 +1834,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					this.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426922));
 				}
 			}
-			this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+			this.Host.cru(EditorHost.ActionKind.Overlay);
 			break;
 		}
 	}
@@ -1873,7 +1873,7 @@ internal partial class CanvasInteractionTool : ItemBase
 
 				PointF ptNow = this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
 				this.SnapPoint(ref ptNow, this.Host.IsSnapEnabled());
-				this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+				this.Host.cru(EditorHost.ActionKind.Overlay);
 
 				if (this.dragState.tempPolyline.GetEditPath().Count <= 2)
 				{
@@ -1883,7 +1883,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			else
 			{
 				this.EndEdit(false);
-				this.Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+				this.Host.cru(EditorHost.ActionKind.Overlay);
 			}
 			e.Handled = true;
 			return;
@@ -1930,7 +1930,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		if (e.CloseReason != ToolStripDropDownCloseReason.ItemClicked)
 		{
 			this.Host.ClearPreview();
-			this.Host.RequestRedraw(EditorHost.ActionKind.Full);
+			this.Host.cru(EditorHost.ActionKind.Full);
 		}
 	}
 

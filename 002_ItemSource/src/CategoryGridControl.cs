@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using GrapeCity.Win.MultiRow;
 using System.ComponentModel;
-using MsoLib.MsoBaseLib;
 
 internal sealed partial class CategoryGridControl : UserControl, IControlWindow {
     /// <summary>
@@ -52,10 +51,10 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
         categoryCount = categoryNames.Length;
         List<SheetSettings.ItemSet.EKoumoku> selected = new List<SheetSettings.ItemSet.EKoumoku>(summaryTable.ItemSet.SelectedItems);
         orderState.columnOrder = new List<SheetSettings.ItemSet.EKoumoku>(summaryTable.ItemSet.ExcludedItems);
-        SheetSettings.ItemSet.dsr(selected, orderState.columnOrder, true, table.dst, categoryCount);
+        SheetSettings.ItemSet.dsr(selected, orderState.columnOrder, true, table.TableType, categoryCount);
         // Unsorted keeps every source entry as its own row. Any other setting merges equal
         // entries, so the quantity column shows how many were merged.
-        if (table.dst == SheetSettings.ItemSet.EKoumokuSort.Unsorted) {
+        if (table.TableType == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い表) {
             items = new List<ReportColumn>(source);
         } else {
             items = new List<ReportColumn>(GroupItems(source, selected));
@@ -169,32 +168,32 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
         Cell cell = ((Section)header)[numberColumn];
         // HorizontalResize takes a change, not a width. A stored width of 80 on a 60-wide cell
         // resizes by +20.
-        cell.HorizontalResize(summaryTable.Layout.dsc - cell.Width);
+        cell.HorizontalResize(summaryTable.Layout.LeftMargin - cell.Width);
         if (layerColumn >= 0) {
             cell = ((Section)header)[layerColumn];
-            cell.HorizontalResize(summaryTable.Layout.dsf - cell.Width);
+            cell.HorizontalResize(summaryTable.Layout.BottomMargin - cell.Width);
             cell.Value = StringResourceLoader.LookupString(-622416592);
         }
         if (idColumn >= 0) {
             cell = ((Section)header)[idColumn];
-            cell.HorizontalResize(summaryTable.Layout.dsg - cell.Width);
+            cell.HorizontalResize(summaryTable.Layout.ColumnWidth - cell.Width);
             cell.Value = StringResourceLoader.LookupString(-622460827);
         }
         if (workItemColumn >= 0) {
             cell = ((Section)header)[workItemColumn];
-            cell.HorizontalResize(summaryTable.Layout.dsh - cell.Width);
+            cell.HorizontalResize(summaryTable.Layout.RowHeight - cell.Width);
             cell.Value = StringResourceLoader.LookupString(-622451242);
         }
         for (int i = 0; i < categoryCount; ++i) {
             if (categoryColumns[i] >= 0) {
                 cell = ((Section)header)[categoryColumns[i]];
-                cell.HorizontalResize(summaryTable.Layout.dsm[i] - cell.Width);
+                cell.HorizontalResize(summaryTable.Layout.Offsets[i] - cell.Width);
                 cell.Value = categoryNames[i];
             }
         }
         if (quantityColumn >= 0) {
             cell = ((Section)header)[quantityColumn];
-            cell.HorizontalResize(summaryTable.Layout.dsj - cell.Width);
+            cell.HorizontalResize(summaryTable.Layout.FooterHeight - cell.Width);
             cell.Value = StringResourceLoader.LookupString(-622416773);
         }
         items.Sort(orderState.dtc);
@@ -203,7 +202,7 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
         for (int i = 0; i < items.Count; i++) {
             ReportColumn item = items[i];
             // dpi records the item's position in items. The header-click sort rewrites it.
-            item.dpi = i;
+            item.Index = i;
             Row row = grid.Rows[i];
             ((Section)row).Tag = item;
             grid.SetValue(i, numberColumn, (++rowNumber).ToString());
@@ -231,7 +230,7 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
                 grid.SetValue(i, quantityColumn, item.Level.ToString());
             }
         }
-        grid.ZoomFactor = summaryTable.Layout.dsn;
+        grid.ZoomFactor = summaryTable.Layout.Scale;
     }
     /// <summary>
     /// Entries that the comparer for the selected order treats as equal share one group. The group
@@ -256,43 +255,43 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
     /// Reference comparison: true only for the very table object this control was built from, not
     /// for an equal one.
     /// </summary>
-    public bool __ndde1380bc6f01176d8045e5e(SheetSettings.SummaryTable table) {
+    public bool IsFor(SheetSettings.SummaryTable table) {
         return object.ReferenceEquals(table, summaryTable);
     }
     /// <summary>
     /// Writes the current widths and zoom back into the table layout, the reverse of the
     /// constructor's restore. Stored widths for unselected columns are left untouched.
     /// </summary>
-    public void __ndde1380bc6f01176d8045e5e() {
+    public void RefreshView() {
         if (sheetSettings == null) {
             return;
         }
         ColumnHeaderSection header = grid.ColumnHeaders[0];
         Cell cell = ((Section)header)[numberColumn];
-        summaryTable.Layout.dsc = cell.Width;
+        summaryTable.Layout.LeftMargin = cell.Width;
         if (layerColumn >= 0) {
             cell = ((Section)header)[layerColumn];
-            summaryTable.Layout.dsf = cell.Width;
+            summaryTable.Layout.BottomMargin = cell.Width;
         }
         if (idColumn >= 0) {
             cell = ((Section)header)[idColumn];
-            summaryTable.Layout.dsg = cell.Width;
+            summaryTable.Layout.ColumnWidth = cell.Width;
         }
         if (workItemColumn >= 0) {
             cell = ((Section)header)[workItemColumn];
-            summaryTable.Layout.dsh = cell.Width;
+            summaryTable.Layout.RowHeight = cell.Width;
         }
         for (int i = 0; i < categoryCount; i++) {
             if (categoryColumns[i] >= 0) {
                 cell = ((Section)header)[categoryColumns[i]];
-                summaryTable.Layout.dsm[i] = cell.Width;
+                summaryTable.Layout.Offsets[i] = cell.Width;
             }
         }
         if (quantityColumn >= 0) {
             cell = ((Section)header)[quantityColumn];
-            summaryTable.Layout.dsj = cell.Width;
+            summaryTable.Layout.FooterHeight = cell.Width;
         }
-        summaryTable.Layout.dsn = grid.ZoomFactor;
+        summaryTable.Layout.Scale = grid.ZoomFactor;
     }
     /// <summary>
     /// The row-number and key columns are not sortable, so clicks on them do nothing.
@@ -380,13 +379,13 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
                 // the key column, and the grid sorts by it, so grid row i again matches items[i].
                 // The renumbering below depends on that match.
                 for (int i = 0; i < items.Count; i++) {
-                    items[i].dpi = i;
+                    items[i].Index = i;
                 }
                 for (int i = 0; i < items.Count; i++) {
                     Row row = grid.Rows[i];
                     ReportColumn item = ((Section)row).Tag as ReportColumn;
                     if (item != null) {
-                        grid.SetValue(i, sortColumn, item.dpi);
+                        grid.SetValue(i, sortColumn, item.Index);
                     }
                 }
                 grid.Sort(sortColumn);
@@ -413,7 +412,7 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
     /// header sort. GridRow omits the row-number column, so every grid index shifts down by one;
     /// that is why the checks use &gt;= 1.
     /// </summary>
-    public void __ndde1380bc6f01176d8045e5e(Graphics graphics, StyleConfig style) {
+    public void PaintContent(Graphics graphics, StyleConfig style) {
         RowPrinter printer = new RowPrinter();
         printer.owner = this;
         printer.printRows = new List<GridRow>();
@@ -451,7 +450,7 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
         }
         GridClipboard.CopyRowsToClipboard(printer.printRows, sheetSettings, graphics, style, -1);
     }
-    public void __ndde1380bc6f01176d8045e5e(ref Message m) {
+    public void ProcessMessage(ref Message m) {
         grid.ForwardToHandle(ref m);
     }
     protected override void Dispose(bool disposing) {
@@ -483,16 +482,90 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
     }
     private sealed partial class ColumnOrderState {
         public List<SheetSettings.ItemSet.EKoumoku> columnOrder;
+        /// <summary>
+        /// Initial row order: by the table's sort columns.
+        /// </summary>
+        public int dtc(ReportColumn x, ReportColumn y) {
+            return new ItemSortComparer(columnOrder).Compare(x, y);
+        }
     }
     private sealed partial class SortState {
         public Comparison<ReportColumn> comparison;
+        /// <summary>
+        /// Reverses the shown order: Index holds each item's current position, and items equal
+        /// under comparison take their reversed position.
+        /// </summary>
+        public int dte(ReportColumn x, ReportColumn y) {
+            int result = comparison(y, x);
+            return result != 0 ? result : y.Index.CompareTo(x.Index);
+        }
+        public int dtf(ReportColumn x, ReportColumn y) {
+            return dte(x, y);
+        }
+        /// <summary>
+        /// Ascending by one column; ties keep their current order.
+        /// </summary>
+        public int ThenByPosition(int result, ReportColumn x, ReportColumn y) {
+            if (result == 0) {
+                result = comparison(x, y);
+            }
+            return result != 0 ? result : x.Index.CompareTo(y.Index);
+        }
+        public int dtg(ReportColumn x, ReportColumn y) {
+            return ThenByPosition(string.Compare(x.Label, y.Label), x, y);
+        }
+        public int dth(ReportColumn x, ReportColumn y) {
+            return ThenByPosition(x.Depth.CompareTo(y.Depth), x, y);
+        }
+        public int dti(ReportColumn x, ReportColumn y) {
+            int result;
+            if (!ItemSortComparer.TryCompareNulls(x, y, out result)) {
+                result = x.Format.bzh().CompareTo(y.Format.bzh());
+            }
+            return ThenByPosition(result, x, y);
+        }
+        public int dtj(ReportColumn x, ReportColumn y) {
+            return ThenByPosition(x.Level.CompareTo(y.Level), x, y);
+        }
     }
     private sealed partial class CategorySortState {
         public SortState sortState;
         public int categoryIndex;
+        public int dtm(ReportColumn x, ReportColumn y) {
+            int result;
+            if (!ItemSortComparer.TryCompareNulls(x, y, out result)) {
+                result = x.Format.jdp().jdo(categoryIndex).CompareTo(y.Format.jdp().jdo(categoryIndex));
+            }
+            return sortState.ThenByPosition(result, x, y);
+        }
     }
     private sealed partial class RowPrinter {
         public List<GridRow> printRows;
         public CategoryGridControl owner;
+        /// <summary>
+        /// Adds the header row: the caption of every shown column, in the same cells as the data
+        /// rows.
+        /// </summary>
+        public void dtp(string[] names) {
+            GridRow row = new GridRow(owner.sortColumn - 1, GridRow.RowKind.Header);
+            if (owner.layerColumn >= 1) {
+                row.SetCell(owner.layerColumn - 1, new SortKey(StringResourceLoader.LookupString(-622416592)));
+            }
+            if (owner.idColumn >= 1) {
+                row.SetCell(owner.idColumn - 1, new SortKey(StringResourceLoader.LookupString(-622460827)));
+            }
+            if (owner.workItemColumn >= 1) {
+                row.SetCell(owner.workItemColumn - 1, new SortKey(StringResourceLoader.LookupString(-622451242)));
+            }
+            for (int i = 0; i < owner.categoryCount; i++) {
+                if (owner.categoryColumns[i] >= 1) {
+                    row.SetCell(owner.categoryColumns[i] - 1, new SortKey(names[i]));
+                }
+            }
+            if (owner.quantityColumn >= 1) {
+                row.SetCell(owner.quantityColumn - 1, new SortKey(StringResourceLoader.LookupString(-622416773)));
+            }
+            printRows.Add(row);
+        }
     }
 }

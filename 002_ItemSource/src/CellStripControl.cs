@@ -21,6 +21,10 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
     Timer update_timer_;
     int selected_value_;
 #region コンストラクタ
+    public CellStripControl()
+    {
+        InitializeComponent();
+    }
     public CellStripControl(
         EditorHost engine,
         bool print)
@@ -228,7 +232,7 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
             disable_history_on_ = true;
             data_multi_row_.SetValue(
                 0, StringResourceLoader.LookupString(-622446555),
-                engine_.__nd6b5d523260e7184915dbd85().ame);
+                engine_.GetProject().ame);
             Cell cell =
                 data_multi_row_[0, StringResourceLoader.LookupString(-622446532)];
             ComboBoxCell comboBoxCell = cell as ComboBoxCell;
@@ -236,31 +240,31 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
             {
                 comboBoxCell.Items.Clear();
                 comboBoxCell.Items.Add(StringResourceLoader.LookupString(-622445946));
-                foreach (int t in engine_.__nd6b5d523260e7184915dbd85().ami)
+                foreach (int t in engine_.GetProject().Thresholds)
                 {
                     comboBoxCell.Items.Add(t);
                 }
                 // A stored value of 0 means no selection and is shown as the placeholder text, not
                 // as the number.
-                if (engine_.__nd6b5d523260e7184915dbd85().amf == 0)
+                if (engine_.GetProject().amf == 0)
                 {
                     comboBoxCell.Value = StringResourceLoader.LookupString(-622445946);
                 }
                 else
                 {
-                    comboBoxCell.Value = engine_.__nd6b5d523260e7184915dbd85().amf;
+                    comboBoxCell.Value = engine_.GetProject().amf;
                 }
             }
-            SetSelectedValue(engine_.__nd6b5d523260e7184915dbd85().amf);
+            SetSelectedValue(engine_.GetProject().amf);
             if (print_)
             {
                 data_multi_row_.SetValue(
                     0, StringResourceLoader.LookupString(-622446523),
-                    engine_.__nd6b5d523260e7184915dbd85().amh);
+                    engine_.GetProject().amh);
             }
             // The two column controllers are kept mutually exclusive: exactly one set of columns
             // is visible. The mode cell holds 0 when alx is true and 1 otherwise.
-            bool a = engine_.__nd6b5d523260e7184915dbd85().alx;
+            bool a = engine_.GetProject().alx;
             if (a)
             {
                 data_multi_row_.SetValue(
@@ -332,7 +336,7 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
             object v = cell.Value;
             if (v == null)
             {
-                cell.Value = engine_.__nd6b5d523260e7184915dbd85().ame;
+                cell.Value = engine_.GetProject().ame;
             }
         }
         else if (args.CellName == 
@@ -366,7 +370,7 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
             object v = cell.Value;
             if (v == null)
             {
-                cell.Value = engine_.__nd6b5d523260e7184915dbd85().amh;
+                cell.Value = engine_.GetProject().amh;
             }
         }
         else if (args.CellName ==
@@ -379,7 +383,7 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
             {
                 // An emptied mode cell is refilled from alx, using the same 0/1 mapping as
                 // UpdateFromSettings.
-                if (engine_.__nd6b5d523260e7184915dbd85().alx)
+                if (engine_.GetProject().alx)
                 {
                     cell.Value = 0;
                 }
@@ -397,7 +401,7 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
     /// </summary>
     void ApplyListAction(bool changeValue)
     {
-        engine_.__nd6b5d523260e7184915dbd85().alx = changeValue;
+        engine_.GetProject().alx = changeValue;
         if (changeValue)
         {
             select_key_data_event_
@@ -414,19 +418,38 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
         }
         if (changeValue)
         {
-            engine_.__nd6b5d523260e7184915dbd85().AddFlags(StyleConfig.StyleFlags.ANALYSE_CORRECTION);
+            engine_.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.ANALYSE_CORRECTION);
         }
         else
         {
-            engine_.__nd6b5d523260e7184915dbd85().AddFlags(StyleConfig.StyleFlags.STATION_NAME);
-            engine_.__nd6b5d523260e7184915dbd85().AddFlags(StyleConfig.StyleFlags.ANALYSE_CUMULATIVE);
+            engine_.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.STATION_NAME);
+            engine_.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.ANALYSE_CUMULATIVE);
         }
-        engine_.__nd6b5d523260e7184915dbd85().RaiseChanged();
+        engine_.GetStyleConfig().RaiseChanged();
         engine_.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.MANAGE_LOOP));
         if (update_timer_ != null)
         {
             update_timer_.Interval = 1;
             update_timer_.Start();
+        }
+    }
+
+    /// <summary>
+    /// A user change of the mode cell switches the column set; 0 is the alx mode, as in
+    /// UpdateFromSettings.
+    /// </summary>
+    void CellEditedValueChanged(object sender, CellEditedFormattedValueChangedEventArgs args)
+    {
+        if (disable_history_on_ || args.RowIndex != 0 ||
+            args.CellName != StringResourceLoader.LookupString(-622446401))
+        {
+            return;
+        }
+        object v = data_multi_row_[0, args.CellName].EditedFormattedValue;
+        int mode;
+        if (v != null && int.TryParse(v.ToString(), out mode))
+        {
+            ApplyListAction(mode == 0);
         }
     }
 
@@ -540,7 +563,7 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
             ComboBoxCell comboBoxCell = cell as ComboBoxCell;
             if (GetSelectedValue() == 0)
             {
-                engine_.__nd6b5d523260e7184915dbd85().amf = 0;
+                engine_.GetProject().amf = 0;
                 if (comboBoxCell != null)
                 {
                     comboBoxCell.Value = StringResourceLoader.LookupString(-622445946);
@@ -549,9 +572,9 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
             }
             // Removing before inserting at the front keeps a reselected value from appearing twice
             // and moves it to the most recent position.
-            engine_.__nd6b5d523260e7184915dbd85().ami.Remove(GetSelectedValue());
-            engine_.__nd6b5d523260e7184915dbd85().ami.Insert(0, GetSelectedValue());
-            engine_.__nd6b5d523260e7184915dbd85().amf = GetSelectedValue();
+            engine_.GetProject().Thresholds.Remove(GetSelectedValue());
+            engine_.GetProject().Thresholds.Insert(0, GetSelectedValue());
+            engine_.GetProject().amf = GetSelectedValue();
             if (comboBoxCell != null)
             {
                 // The list is rebuilt with the placeholder first, followed by the history from
@@ -559,11 +582,11 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
                 comboBoxCell.Items.Clear();
                 comboBoxCell.Items.Add(StringResourceLoader.LookupString(-622445946));
                 foreach (int t
-                    in engine_.__nd6b5d523260e7184915dbd85().ami)
+                    in engine_.GetProject().Thresholds)
                 {
                     comboBoxCell.Items.Add(t);
                 }
-                comboBoxCell.Value = engine_.__nd6b5d523260e7184915dbd85().amf;
+                comboBoxCell.Value = engine_.GetProject().amf;
             }
         }
         finally
@@ -720,4 +743,7 @@ sealed partial class CellStripControl : System.Windows.Forms.UserControl , IDisp
         Cell cell = data_multi_row_[0, StringResourceLoader.LookupString(-622445927)];
         plus_button_.Enabled = !cell.Displayed;
     }
+
+    void IDisplayState.Relayout() { RequestScrollButtonUpdate(); }
+    void IDisplayState.Present() { UpdateFromSettings(); }
 }

@@ -47,6 +47,11 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 
 //-----<コントロールのメソッド>-----
 
+	public CellStripControl2()
+	{
+		InitializeComponent();
+	}
+
 	// コンポーネントを初期化します。
 	public CellStripControl2( EditorHost host, bool showLockCell ) : this()
 	{
@@ -212,7 +217,7 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 				angleCombo.Items.Clear();
 				// The first item is always the default, followed by the stored history.
 				angleCombo.Items.Add(new decimal(0));
-				foreach (var value in host.__nd6b5d523260e7184915dbd85().amd)
+				foreach (var value in host.GetProject().Angles)
 				angleCombo.Items.Add(value);
 				angleCombo.Value = new decimal(0);
 			}
@@ -227,7 +232,7 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 			{
 				ratioCombo.Items.Clear();
 				ratioCombo.Items.Add(StringResourceLoader.LookupString(-622447078));
-				foreach (var value in host.__nd6b5d523260e7184915dbd85().amc)
+				foreach (var value in host.GetProject().Scales)
 				ratioCombo.Items.Add(value);
 				ratioCombo.Value = StringResourceLoader.LookupString(-622447078);
 			}
@@ -238,7 +243,7 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 			{
 				additionCombo.Items.Clear();
 				additionCombo.Items.Add(StringResourceLoader.LookupString(-622447040));
-				foreach (var value in host.__nd6b5d523260e7184915dbd85().amb)
+				foreach (var value in host.GetProject().Rotations)
 				additionCombo.Items.Add(value);
 				additionCombo.Value = StringResourceLoader.LookupString(-622447040);
 			}
@@ -453,14 +458,14 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 			}
 			// Removing and then inserting at 0 moves the angle to the front of the history without
 			// duplicating it; history 30, 45 with angle 45 becomes 45, 30.
-			host.__nd6b5d523260e7184915dbd85().amd.Remove(placementAngle);
-			host.__nd6b5d523260e7184915dbd85().amd.Insert(0, placementAngle);
+			host.GetProject().Angles.Remove(placementAngle);
+			host.GetProject().Angles.Insert(0, placementAngle);
 			if (c2 != null)
 			{
 				// The list is rebuilt as the zero entry followed by the history, newest first.
 				c2.Items.Clear();
 				c2.Items.Add(new decimal(0));
-				foreach (var value in host.__nd6b5d523260e7184915dbd85().amd)
+				foreach (var value in host.GetProject().Angles)
 				c2.Items.Add(value);
 				c2.Value = placementAngle;
 			}
@@ -473,13 +478,13 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 				if (c2 != null) c2.Value = StringResourceLoader.LookupString(-622447078);
 			return;
 			}
-			host.__nd6b5d523260e7184915dbd85().amc.Remove(sizeRatio);
-			host.__nd6b5d523260e7184915dbd85().amc.Insert(0, sizeRatio);
+			host.GetProject().Scales.Remove(sizeRatio);
+			host.GetProject().Scales.Insert(0, sizeRatio);
 			if (c2 != null)
 			{
 				c2.Items.Clear();
 				c2.Items.Add(StringResourceLoader.LookupString(-622447078));
-				foreach (var value in host.__nd6b5d523260e7184915dbd85().amc)
+				foreach (var value in host.GetProject().Scales)
 				c2.Items.Add(value);
 				c2.Value = sizeRatio;
 			}
@@ -491,13 +496,13 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 			}
 			else
 			{
-				host.__nd6b5d523260e7184915dbd85().amb.Remove(sizeAddition);
-				host.__nd6b5d523260e7184915dbd85().amb.Insert(0, sizeAddition);
+				host.GetProject().Rotations.Remove(sizeAddition);
+				host.GetProject().Rotations.Insert(0, sizeAddition);
 				if (c2 != null)
 				{
 					c2.Items.Clear();
 					c2.Items.Add(StringResourceLoader.LookupString(-622447040));
-					foreach (var value in host.__nd6b5d523260e7184915dbd85().amb)
+					foreach (var value in host.GetProject().Rotations)
 					c2.Items.Add(value);
 					c2.Value = sizeAddition;
 				}
@@ -700,4 +705,7 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 		if (disposing && components != null) components.Dispose();
 		base.Dispose(disposing);
 	}
+
+	void IDisplayState.Relayout() { RefreshButtons(); }
+	void IDisplayState.Present() { ResetValues(); }
 }

@@ -26,6 +26,11 @@ internal abstract partial class CheckBoxControlBase : UserControl, IImageButton
 	/// </summary>
 	private bool m_refSelfUpdating;
 
+	private CheckBoxControlBase()
+	{
+		this.InitializeComponent();
+	}
+
 	/// <summary>
 	/// Source and m_isToolButton must be set before ApplyLabel, which reads both.
 	/// </summary>
@@ -157,7 +162,7 @@ internal abstract partial class CheckBoxControlBase : UserControl, IImageButton
 		return this.GetBoxSize();
 	}
 
-	void IImageButton.SetSize(Size value)
+	void IImageButton.SetItemSize(Size value)
 	{
 		this.ApplySize(value);
 	}
@@ -167,9 +172,29 @@ internal abstract partial class CheckBoxControlBase : UserControl, IImageButton
 		return this.Location;
 	}
 
-	void IImageButton.SetLocation(Point value)
+	void IImageButton.SetItemLocation(Point value)
 	{
 		this.Location = value;
+	}
+
+	string IImageButton.GetCaption()
+	{
+		return this.Caption;
+	}
+
+	ButtonImageKind IImageButton.GetImageKind()
+	{
+		return this.DisplayKind;
+	}
+
+	bool IImageButton.CanUseDefault()
+	{
+		return this.ImageSelfSwitching;
+	}
+
+	void IImageButton.SetContent(string text, Font font, Image image)
+	{
+		this.ApplyLabel(text, font, image);
 	}
 
 	#endregion
@@ -285,6 +310,36 @@ internal abstract partial class CheckBoxControlBase : UserControl, IImageButton
 			this.toolTip.Active = true;
 			//Showの前にEnableにする必要あり
 			this.toolTip.Show(this.Source.GetName(), this.checkButton);
+		}
+	}
+
+	/// <summary>
+	/// ボタンが押されたら項目をカレントにする（ツールボタンと項目状態の反映中は何もしない）
+	/// </summary>
+	private void CheckButton_CheckedChange(object sender, EventArgs e)
+	{
+		if (m_refSelfUpdating || this.m_isToolButton)
+			return;
+		if (this.checkButton.Checked)
+			this.Source.TryActivate();
+		//項目の状態に戻す（カレントにできなかった場合）
+		this.Source_SelectionChanged(sender, e);
+	}
+
+	/// <summary>
+	/// 項目のカレント状態の変更に同期する
+	/// </summary>
+	private void Source_SelectionChanged(object sender, EventArgs e)
+	{
+		try
+		{
+			m_refSelfUpdating = true;
+			this.checkButton.Checked = this.Source.IsItemSelected();
+			this.checkButton.AutoCheck = !this.Source.IsItemSelected();
+		}
+		finally
+		{
+			m_refSelfUpdating = false;
 		}
 	}
 

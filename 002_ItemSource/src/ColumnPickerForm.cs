@@ -96,6 +96,11 @@ internal sealed partial class ColumnPickerForm : Form
 
     private Label captionLabel;
 
+    private ColumnPickerForm()
+    {
+        InitializeComponent();
+    }
+
     public ColumnPickerForm(EditorHost ilSolidApp, ICollection<PointHandle> shapes, AlignmentOption option)
     : this()
     {
@@ -126,7 +131,28 @@ internal sealed partial class ColumnPickerForm : Form
             }
         }
         alignmentOption = option;
+        columnChecks = new bool[editorHost.GetStyleConfig().layout.ColumnChecks.Length];
+        editorHost.GetStyleConfig().layout.ColumnChecks.CopyTo(columnChecks, 0);
         ApplyOption();
+    }
+
+    /// <summary>
+    /// Shows the option's alignment on the radio pad, which is hidden while the label is visible,
+    /// then fills the lists.
+    /// </summary>
+    private void ApplyOption()
+    {
+        alignmentPanel.Visible = !alignmentOption.Visible;
+        topLeftRadio.Checked = alignmentOption.Alignment == ContentAlignment.TopLeft;
+        middleLeftRadio.Checked = alignmentOption.Alignment == ContentAlignment.MiddleLeft;
+        bottomLeftRadio.Checked = alignmentOption.Alignment == ContentAlignment.BottomLeft;
+        topCenterRadio.Checked = alignmentOption.Alignment == ContentAlignment.TopCenter;
+        middleCenterRadio.Checked = alignmentOption.Alignment == ContentAlignment.MiddleCenter;
+        bottomCenterRadio.Checked = alignmentOption.Alignment == ContentAlignment.BottomCenter;
+        topRightRadio.Checked = alignmentOption.Alignment == ContentAlignment.TopRight;
+        middleRightRadio.Checked = alignmentOption.Alignment == ContentAlignment.MiddleRight;
+        bottomRightRadio.Checked = alignmentOption.Alignment == ContentAlignment.BottomRight;
+        RefreshLists();
     }
 
     public void RefreshLists()
@@ -431,7 +457,7 @@ internal sealed partial class ColumnPickerForm : Form
 
     private void OptionsButtonClick(object sender, EventArgs e)
     {
-        using (OptionsForm form = new OptionsForm(true, editorHost.GetStyleConfig(), editorHost.GetStyleConfig(), columnChecks, pathComboBox.SelectedItem as ViewSettings.ItemPath))
+        using (OptionsForm form = new OptionsForm(true, editorHost.GetStyleConfig(), editorHost.GetItemSequence(), columnChecks, pathComboBox.SelectedItem as ViewSettings.ItemPath))
         {
             form.ShowDialog();
             // The options form's selectedKey is taken however the form was closed.
@@ -549,7 +575,7 @@ internal sealed partial class ColumnPickerForm : Form
         // action, so listeners see the markers already updated.
         editorHost.GetStyleConfig().layout.SecondaryPath = alignmentOption.Source;
         editorHost.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.SecondaryPath);
-        editorHost.ExecuteAction(new AlternateApplyAction(editorHost, handles, alignmentOption, false, false));
+        editorHost.crt(new AlternateApplyAction(editorHost, handles, alignmentOption, false, false));
         editorHost.GetStyleConfig().RaiseChanged();
         DialogResult = DialogResult.OK;
     }
@@ -646,6 +672,7 @@ internal sealed partial class ColumnPickerForm : Form
         columnSheet.Name = StringResourceLoader.LookupString(-622449888);
         columnSheet.Size = new Size(536, 22);
         columnSheet.TabIndex = 128;
+        columnSheet.CellNotify += SheetCellNotify;
         alignmentPanel.Controls.Add(offsetXUnitLabel);
         alignmentPanel.Controls.Add(offsetXLabel);
         alignmentPanel.Controls.Add(offsetYUnitLabel);

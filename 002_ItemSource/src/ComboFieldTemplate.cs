@@ -18,6 +18,11 @@ internal sealed class ComboFieldTemplate : GrapeCity.Win.MultiRow.Template
 
 	private LabelCell separatorLabel;
 
+	public ComboFieldTemplate()
+	{
+		InitializeComponent();
+	}
+
 	protected override void Dispose(bool disposing)
 	{
 		if (disposing && components != null)
@@ -50,7 +55,7 @@ internal sealed class ComboFieldTemplate : GrapeCity.Win.MultiRow.Template
 		base.Row.DefaultCellStyle = cellStyle;
 		base.Row.Height = 50;
 		layerLabel.Location = new System.Drawing.Point(0, 15);
-		layerLabel.Name = "UXG_202303220031";
+		layerLabel.Name = StringResourceLoader.LookupString(-622446050);
 		layerLabel.Size = new System.Drawing.Size(53, 21);
 		layerLabel.TabIndex = 0;
 		layerLabel.Value = "画層：";
@@ -58,7 +63,7 @@ internal sealed class ComboFieldTemplate : GrapeCity.Win.MultiRow.Template
 		layerComboBox.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		layerComboBox.Location = new System.Drawing.Point(53, 13);
 		layerComboBox.MaxDropDownItems = 30;
-		layerComboBox.Name = "layersComboBox";
+		layerComboBox.Name = StringResourceLoader.LookupString(-622445967);
 		layerComboBox.SetSelectedIndex(0);
 		layerComboBox.Size = new System.Drawing.Size(98, 25);
 		cellStyle2.BackColor = System.Drawing.Color.White;
@@ -73,7 +78,7 @@ internal sealed class ComboFieldTemplate : GrapeCity.Win.MultiRow.Template
 		colorLabel.TabIndex = 2;
 		colorLabel.Value = "色";
 		separatorLabel.Location = new System.Drawing.Point(173, 15);
-		separatorLabel.Name = "ver_line";
+		separatorLabel.Name = StringResourceLoader.LookupString(-622445927);
 		separatorLabel.Size = new System.Drawing.Size(5, 21);
 		separatorLabel.TabIndex = 3;
 		base.Width = 178;

@@ -1,27 +1,32 @@
 internal sealed class CommandRouter : ListEntry
 {
+    public CommandRouter(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
     protected override void Execute()
     {
         // Only the first panel that can take the command gets it; the second is tried only when
         // the first cannot.
-        if (owner.cqm.__n4684bae880b639ca8476b60d())
+        if (owner.cqm.IsAttached())
         {
-            owner.cqm.aqo(default(Project.PaperLayout));
+            owner.cqm.ApplyMode(default(Project.PaperLayout));
             return;
         }
-        if (owner.cqn.__n4684bae880b639ca8476b60d())
+        if (owner.cqn.IsAttached())
         {
-            owner.cqn.aqo(default(Project.PaperLayout));
+            owner.cqn.ApplyMode(default(Project.PaperLayout));
         }
     }
 
     internal override bool GetEnabled()
     {
-        if (owner.cqm.__n4684bae880b639ca8476b60d())
+        if (owner.cqm.IsAttached())
         {
             return true;
         }
-        return owner.cqn.__n4684bae880b639ca8476b60d();
+        return owner.cqn.IsAttached();
     }
 
     internal override void SetEnabled(bool value)

@@ -1,15 +1,20 @@
 internal sealed class CommandStateGate : ListEntry
 {
+    public CommandStateGate(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
     /// <summary>
     /// Raises Options only when both cqp checks pass.
     /// </summary>
     protected override void Execute()
     {
-        if (owner.cqp.__n4684bae880b639ca8476b60d() == false)
+        if (owner.cqp.IsShown == false)
         {
             return;
         }
-        if (owner.cqp.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.Options) == true)
+        if (owner.cqp.IsEnabledFor(SelectionEventArgs2.ItemInfo.Options) == true)
         {
             owner.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Options));
         }
@@ -22,13 +27,13 @@ internal sealed class CommandStateGate : ListEntry
     /// </summary>
     internal override bool GetEnabled()
     {
-        if (owner.cqp.__n4684bae880b639ca8476b60d() == false)
+        if (owner.cqp.IsShown == false)
         {
             return false;
         }
         else
         {
-            return owner.cqp.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.Options);
+            return owner.cqp.IsEnabledFor(SelectionEventArgs2.ItemInfo.Options);
         }
     }
 

@@ -25,18 +25,18 @@ internal sealed class CommandTable
         this.commandMap.Add(StringResourceLoader.LookupString(-622454054), (ITransaction)host.cos);
         this.commandMap.Add(StringResourceLoader.LookupString(-622458600), (ITransaction)host.cot);
         this.commandMap.Add(StringResourceLoader.LookupString(-622458523), (ITransaction)host.cou);
-        this.commandMap.Add(StringResourceLoader.LookupString(-622458263), (ITransaction)host.cov);
+        this.commandMap.Add(StringResourceLoader.LookupString(-622458263), (ITransaction)host.SelectTool);
         this.commandMap.Add(StringResourceLoader.LookupString(-622450680), (ITransaction)host.cow);
-        this.commandMap.Add(StringResourceLoader.LookupString(-622458193), (ITransaction)host.cox);
+        this.commandMap.Add(StringResourceLoader.LookupString(-622458193), (ITransaction)host.CountTool);
         this.commandMap.Add(StringResourceLoader.LookupString(-622458221), (ITransaction)host.coy);
         this.commandMap.Add(StringResourceLoader.LookupString(-622458212), (ITransaction)host.coz);
         this.commandMap.Add(StringResourceLoader.LookupString(-622429908), (ITransaction)host.cpa);
         this.commandMap.Add(StringResourceLoader.LookupString(-622429949), (ITransaction)host.cpb);
         // These three actions are members of host.cpc rather than of the host, so host.cpc must
         // already be set when the table is built.
-        this.commandMap.Add(StringResourceLoader.LookupString(-622458156), (ITransaction)host.cpc.epj);
-        this.commandMap.Add(StringResourceLoader.LookupString(-622458570), (ITransaction)host.cpc.epk);
-        this.commandMap.Add(StringResourceLoader.LookupString(-622429936), (ITransaction)host.cpc.epl);
+        this.commandMap.Add(StringResourceLoader.LookupString(-622458156), (ITransaction)host.Tools.penTool);
+        this.commandMap.Add(StringResourceLoader.LookupString(-622458570), (ITransaction)host.Tools.lineTool);
+        this.commandMap.Add(StringResourceLoader.LookupString(-622429936), (ITransaction)host.Tools.arcTool);
         this.commandMap.Add(StringResourceLoader.LookupString(-622458135), (ITransaction)host.cpd);
         this.commandMap.Add(StringResourceLoader.LookupString(-622429855), (ITransaction)host.cpe);
         this.commandMap.Add(StringResourceLoader.LookupString(-622458346), (ITransaction)host.cpf);

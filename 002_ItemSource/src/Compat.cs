@@ -1,33 +1,36 @@
 internal sealed class ModeSwitchOne : ListEntry {
+    public ModeSwitchOne(EditorHost host, string name, int index = -1) : base(host, name, index) { }
     protected override void Execute() {
         // The first view takes precedence; the second view is switched only when the first is
         // hidden.
-        if (owner.FirstView.IsVisible()) owner.FirstView.SetLayout(Project.PaperLayout.ModeOne);
-        else if (owner.SecondView.IsVisible()) owner.SecondView.SetLayout(Project.PaperLayout.ModeOne);
+        if (owner.cqm.IsVisible()) owner.cqm.SetLayout(Project.PaperLayout.ModeOne);
+        else if (owner.cqn.IsVisible()) owner.cqn.SetLayout(Project.PaperLayout.ModeOne);
     }
     /// <summary>
     /// Enabled whenever either view is visible, which is the same condition under which Execute can
     /// switch a layout.
     /// </summary>
     internal override bool GetEnabled() {
-        if (owner.FirstView.IsVisible()) return true;
-        return owner.SecondView.IsVisible();
+        if (owner.cqm.IsVisible()) return true;
+        return owner.cqn.IsVisible();
     }
     internal override void SetEnabled(bool a) { }
 }
 
 internal sealed class ModeSwitchTwo : ListEntry {
+    public ModeSwitchTwo(EditorHost host, string name, int index = -1) : base(host, name, index) { }
     protected override void Execute() {
-        if (owner.FirstView.IsVisible()) owner.FirstView.SetLayout(Project.PaperLayout.ModeTwo);
-        else if (owner.SecondView.IsVisible()) owner.SecondView.SetLayout(Project.PaperLayout.ModeTwo);
+        if (owner.cqm.IsVisible()) owner.cqm.SetLayout(Project.PaperLayout.ModeTwo);
+        else if (owner.cqn.IsVisible()) owner.cqn.SetLayout(Project.PaperLayout.ModeTwo);
     }
     internal override bool GetEnabled() {
-        if (owner.FirstView.IsVisible()) return true;
-        return owner.SecondView.IsVisible();
+        if (owner.cqm.IsVisible()) return true;
+        return owner.cqn.IsVisible();
     }
     internal override void SetEnabled(bool a) { }
 }
 
 internal class ConfigLookup : CheckBoxControlBase {
-    public static ItemBase GetPrimaryFrame(EditorHost a) { return a.PrimaryFrame; }
+    public ConfigLookup(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img) : base(false, GetPrimaryFrame(host), caption, font, img) { }
+    public static ItemBase GetPrimaryFrame(EditorHost a) { return a.cph; }
 }

@@ -18,16 +18,17 @@ internal sealed class IntegerLimits {
 }
 
 internal sealed class DialogLauncher : ListEntry {
+    public DialogLauncher(EditorHost host, string name, int index = -1) : base(host, name, index) { }
     protected override void Execute() {
         try {
             using (var frm = new PropertiesDialog(owner)) {
                 frm.ShowDialog();
                 // The view is refreshed after the dialog closes, whatever result it closed with.
-                owner.RequestAction(EditorHost.ActionKind.Refresh);
+                owner.cru(EditorHost.ActionKind.Refresh);
             }
         }
         catch {
-            owner.RequestAction(EditorHost.ActionKind.Refresh);
+            owner.cru(EditorHost.ActionKind.Refresh);
         }
     }
 }
@@ -165,16 +166,16 @@ internal sealed class PropertiesDialog : System.Windows.Forms.Form {
     }
 
     private void OnSettingsClick(object a, System.EventArgs b) {
-        using (var frm = new PickupSettingsForm(settingsModel.Cache, host.GetProject(), tabs.GetFirstLabels(), tabs.GetSecondLabels())) {
+        using (var frm = new PickupSettingsForm(settingsModel.Cache, host.GetStyleConfig(), tabs.GetFirstLabels(), tabs.GetSecondLabels())) {
             frm.ShowDialog();
         }
         // Tabs are rebuilt only when the settings form raised a change flag. The flags are then
         // reset so the next close of the settings form is judged on its own.
-        if (settingsModel.Cache.PagesChanged || settingsModel.Cache.FirstLabelsChanged || settingsModel.Cache.SecondLabelsChanged) {
+        if (settingsModel.Cache.IsModified || settingsModel.Cache.IsLoaded || settingsModel.Cache.IsStale) {
             tabs.BuildTabs();
-            settingsModel.Cache.PagesChanged = false;
-            settingsModel.Cache.FirstLabelsChanged = false;
-            settingsModel.Cache.SecondLabelsChanged = false;
+            settingsModel.Cache.IsModified = false;
+            settingsModel.Cache.IsLoaded = false;
+            settingsModel.Cache.IsStale = false;
         }
     }
 

@@ -412,6 +412,12 @@ internal sealed partial class ConfigForm : Form
             this.Caption=caption;
             this.Item = item;
         }
+        /// <summary>
+        /// A heading row.
+        /// </summary>
+        public SheetRow(string caption) : this(caption, null)
+        {
+        }
     }
 
 
@@ -545,7 +551,7 @@ internal sealed partial class ConfigForm : Form
         this.host.GetProject().SaveContents(true, pages, this.images);
 
 
-        this.host.Toolbars.Rebuild();
+        this.host.MenuGenerator.RefreshToolStrips();
 
         this.SetDirty(false);
     }
@@ -991,6 +997,89 @@ internal sealed partial class ConfigForm : Form
             {
                 this.removeItemButton.Enabled = false;
             }
+        }
+    }
+
+
+    /// <summary>
+    /// Deletes the selected group; the next one (or the previous, at the end) is shown.
+    /// </summary>
+    private void OnEditButtonClick(object sender, EventArgs e)
+    {
+        int selected = this.groupListBox.SelectedIndex;
+        if (this.currentGroup == null || selected < 0 || this.groupListBox.Items.Count <= selected)
+        {
+            return;
+        }
+
+        try
+        {
+            this.isUpdating = true;
+
+            this.groupListBox.Items.RemoveAt(selected);
+            this.currentGroup = null;
+            if (this.groupListBox.Items.Count > 0)
+            {
+                this.groupListBox.SelectedIndex = Math.Min(selected, this.groupListBox.Items.Count - 1);
+            }
+
+            this.ShowSelectedGroup();
+
+            this.renameButton.Enabled = this.currentGroup != null;
+            this.editButton.Enabled = this.currentGroup != null;
+
+            this.SetDirty(true);
+        }
+        finally
+        {
+            this.isUpdating = false;
+        }
+    }
+    /// <summary>
+    /// A strip dragged to another side changes the content panel's width; the form is refitted so
+    /// the panel keeps its designed width, as ShowSelectedGroup does.
+    /// </summary>
+    private void OnContentPanelResize(object sender, EventArgs e)
+    {
+        if (this.isLayouting)
+        {
+            return;
+        }
+
+        int width = this.contentWidth - toolStripContainer.ContentPanel.Width + this.Width;
+        if (width == this.Width)
+        {
+            return;
+        }
+
+        try
+        {
+            this.isLayouting = true;
+
+            this.MaximumSize = new Size(0, 0);
+            this.MinimumSize = new Size(0, 0);
+            this.Size = new Size(width, this.Height);
+            this.MaximumSize = new Size(width, 2000);
+            this.MinimumSize = new Size(width, 30);
+        }
+        finally
+        {
+            this.isLayouting = false;
+        }
+    }
+    /// <summary>
+    /// The user docked the preview strip on another side; ApplyChanges reads the side back from
+    /// the panel that holds it.
+    /// </summary>
+    private void OnTopPanelControlAdded(object sender, ControlEventArgs e) { this.OnPanelControlAdded(); }
+    private void OnLeftPanelControlAdded(object sender, ControlEventArgs e) { this.OnPanelControlAdded(); }
+    private void OnRightPanelControlAdded(object sender, ControlEventArgs e) { this.OnPanelControlAdded(); }
+    private void OnBottomPanelControlAdded(object sender, ControlEventArgs e) { this.OnPanelControlAdded(); }
+    private void OnPanelControlAdded()
+    {
+        if (!this.isLayouting && this.currentGroup != null)
+        {
+            this.SetDirty(true);
         }
     }
 

@@ -216,5 +216,16 @@ abstract partial class ContainerItemBase : ITransaction, IDisposable
         }
         return false;
     }
+
+    bool ITransaction.Commit() { return this.TryActivate(); }
     #endregion
+
+    /// <summary>
+    /// 兄弟のカレント設定時にカレントを外す（ApplySelection は呼ばない）
+    /// </summary>
+    internal void jpu()
+    {
+        this.selected = false;
+        this.OnSelectionChanged(new System.EventArgs());
+    }
 }

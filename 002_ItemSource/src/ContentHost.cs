@@ -38,6 +38,16 @@ internal sealed class ContentHost : ToolStripControlHost, IContentHost, IDisposa
         return this;
     }
 
+    void IContentHost.UpdateContent(string text, Font font, Image image, Size size)
+    {
+        this.UpdateAppearance(text, font, image, size);
+    }
+
+    ToolStripItem IContentHost.GetToolItem()
+    {
+        return this.AsToolStripItem();
+    }
+
     public string GetCaption()
     {
         return this.hostControl.GetCaption();

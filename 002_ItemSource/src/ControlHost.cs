@@ -53,4 +53,19 @@ internal sealed class ControlHost : ToolStripControlHost, IContentHost, IDisposa
             return this.HostedPanel.Caption;
         }
     }
+
+    void IContentHost.UpdateContent(string text, Font font, Image image, Size size)
+    {
+        this.ApplyContent(text, font, image, size);
+    }
+
+    ToolStripItem IContentHost.GetToolItem()
+    {
+        return this.Item;
+    }
+
+    string IContentHost.GetCaption()
+    {
+        return this.Caption;
+    }
 }

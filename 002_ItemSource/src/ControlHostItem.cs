@@ -39,8 +39,23 @@ internal sealed class ControlHostItem : ToolStripControlHost, IContentHost, IDis
 	{
 		get
 		{
-			return this.host.DisplayKind();
+			return this.host.Caption;
 		}
+	}
+
+	void IContentHost.UpdateContent(string text, global::System.Drawing.Font font, global::System.Drawing.Image image, global::System.Drawing.Size size)
+	{
+		this.Apply(text, font, image, size);
+	}
+
+	ToolStripItem IContentHost.GetToolItem()
+	{
+		return this.Item;
+	}
+
+	string IContentHost.GetCaption()
+	{
+		return this.DisplayKind;
 	}
 
 	/// <summary>

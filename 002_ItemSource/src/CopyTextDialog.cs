@@ -10,6 +10,10 @@ sealed class CopyTextDialog : Form {
 	private Button closeButton;
 	private Button copyButton;
 
+	public CopyTextDialog() {
+		InitializeComponent();
+	}
+
 	/// <summary>「閉じる」ボタンのクリック・イベントの処理をします。</summary>
 	/// <param name="sender"></param>
 	/// <param name="e"></param>

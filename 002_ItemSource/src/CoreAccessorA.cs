@@ -3,6 +3,11 @@
 /// </summary>
 internal class CoreAccessorA : ImageButtonControl
 {
+    public CoreAccessorA(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+        : base(false, GetCoy(host), caption, font, img)
+    {
+    }
+
     public static ListEntry GetCoy(EditorHost a)
     {
         EditorHost host = a;

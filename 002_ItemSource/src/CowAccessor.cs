@@ -1,5 +1,10 @@
 internal class CowAccessor : ImageButtonControl
 {
+    public CowAccessor(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+        : base(false, GetCow(host), caption, font, img)
+    {
+    }
+
     /// <summary>
     /// Reads the host's field directly; a null host throws NullReferenceException.
     /// </summary>

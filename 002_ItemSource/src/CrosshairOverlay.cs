@@ -32,7 +32,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     /// この形状の種別を返す
     /// </summary>
     /// <returns>形状種別</returns>
-    public override ShapeKind GetFlags()
+    public override ShapeKind GetKind()
     {
         return ShapeKind.USER_MACRODEFINE;
     }
@@ -40,12 +40,12 @@ internal sealed class CrosshairOverlay : ComponentBase
 
     #region Initialize, Release
 
-    protected override void Initialize()
+    protected override void ReleaseResources()
     {
-        base.Initialize();
+        base.ReleaseResources();
     }
 
-    protected override void Release()
+    protected override void CommitEdit()
     {
     }
     #endregion
@@ -59,7 +59,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     /// <param name="host">表示情報</param>
     /// <param name="mode">描画モード</param>
     /// <param name="offset">オフセット</param>
-    public override void Draw(
+    public override void Attach(
         Canvas canvas,
         IRefreshable host,
         DrawMode2 mode,
@@ -68,11 +68,11 @@ internal sealed class CrosshairOverlay : ComponentBase
         Size size;
         // Nothing is drawn, and the pen is left untouched, when the shape reports that it cannot
         // be drawn.
-        if (!((ISelectable)this).CanDraw())
+        if (!((ISelectable)this).IsVisible())
         {
             return;
         }
-        StyleConfig style = host.GetStyle();
+        StyleConfig style = host.Style;
         // The pen is created once and then reused. Its color is reset from the current style on
         // every draw, so a changed grid color takes effect without a new pen. The width is always
         // 1.
@@ -94,7 +94,7 @@ internal sealed class CrosshairOverlay : ComponentBase
         if (this.position.X >= 0)
         {
             int x = this.position.X;
-            size = host.GetStyle().GetViewSize();
+            size = host.Viewport.GetPageSize();
             Size sz = size;
             // Only X values inside the view, 0 through Width-1, draw a line. The line spans the
             // full height: for a view 600 high it runs from y 0 to y 599.
@@ -103,7 +103,7 @@ internal sealed class CrosshairOverlay : ComponentBase
                 Point point8 = new Point(this.position.X, 0);
                 Point point9 = new Point(
                     this.position.X,
-                    host.GetStyle().GetViewSize().Height - 1);
+                    host.Viewport.GetPageSize().Height - 1);
                 canvas.DrawLine(this.m_HokojoPen, point8, point9, false);
             }
         }
@@ -111,11 +111,11 @@ internal sealed class CrosshairOverlay : ComponentBase
         // width. For a view 800 wide that is x 0 to x 799.
         if (this.position.Y >= 0)
         {
-            if (this.position.Y < host.GetStyle().GetViewSize().Height)
+            if (this.position.Y < host.Viewport.GetPageSize().Height)
             {
                 Point point5 = new Point(0, this.position.Y);
                 Point point6 = new Point(
-                    host.GetStyle().GetViewSize().Width - 1,
+                    host.Viewport.GetPageSize().Width - 1,
                     this.position.Y);
                 canvas.DrawLine(this.m_HokojoPen, point5, point6, false);
             }
@@ -123,7 +123,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     }
 
     /// <returns>常にfalseを返す</returns>
-    public override bool TryStartDrag(
+    public override bool HitTest(
         Graphics g,
         IRefreshable host,
         Point point,
@@ -136,7 +136,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     }
 
     /// <returns>常にfalseを返す</returns>
-    public override bool TryStartResize(
+    public override bool Intersects(
         Graphics g,
         IRefreshable host,
         Vector2 start,
@@ -150,7 +150,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     }
 
     /// <returns>常にfalseを返す</returns>
-    public override bool TryPaintBounds(
+    public override bool IsInside(
         Graphics g,
         IRefreshable host,
         Rectangle bounds,
@@ -160,7 +160,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     }
 
     /// <returns>常にfalseを返す</returns>
-    public override bool TryPaintItem(
+    public override bool Import(
         DataModel model,
         Graphics g,
         StyleConfig style,
@@ -185,7 +185,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     #region Xml, Stream
 
     /// <returns>常にfalseを返す</returns>
-    public override bool TryWriteXml(
+    public override bool SaveXml(
         XmlNode xn,
         StyleConfig style,
         Dictionary<int, string> UserUnitLengthTable)
@@ -195,7 +195,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     }
 
     /// <returns>常にfalseを返す</returns>
-    public override bool TryReadXml(
+    public override bool LoadXml(
         XmlNode xn,
         StyleConfig style,
         Dictionary<int, string> UserUnitLengthTable)
@@ -204,7 +204,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     }
 
     /// <returns>常にfalseを返す</returns>
-    public override bool TryLoadStream(
+    public override bool ReadBinary(
         Stream stream,
         StyleConfig style,
         ExportFormat format,
@@ -215,7 +215,7 @@ internal sealed class CrosshairOverlay : ComponentBase
     }
 
     /// <returns>常にfalseを返す</returns>
-    public override bool TryLoadStreamAt(
+    public override bool WriteBinary(
         Stream stream,
         StyleConfig style,
         ExportFormat format,
@@ -229,16 +229,16 @@ internal sealed class CrosshairOverlay : ComponentBase
     #region Others
 
     /// <returns>常にtrueを返す</returns>
-    public override bool CanAttach(StyleConfig style)
+    public override bool Validate(StyleConfig style)
     {
         return true;
     }
 
-    public override void Detach(IRefreshable host)
+    public override void Bind(IRefreshable host)
     {
     }
 
-    public override void AdjustPoints(
+    public override void Drag(
         Graphics g,
         IRefreshable host,
         ref PointF start,
@@ -246,18 +246,18 @@ internal sealed class CrosshairOverlay : ComponentBase
     {
     }
 
-    public override IShape GetSource()
+    public override IShape Clone()
     {
         return null;
     }
 
     /// <returns>常にfalseを返す</returns>
-    public override bool Accepts(IShape shape)
+    public override bool CopyTo(IShape shape)
     {
         return false;
     }
 
-    public override void Normalize(ref int width, ref int height)
+    public override void GetSize(ref int width, ref int height)
     {
     }
     #endregion

@@ -39,6 +39,11 @@ internal sealed class PrimaryAction : ContainerItemBase
 // ここから第3クラス
 internal class ColumnHelper : ImageButtonControl
 {
+	public ColumnHelper(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, GetColumnCollection(host), caption, font, img)
+	{
+	}
+
 	public static ListEntry GetColumnCollection(EditorHost host)
 	{
 		return host.col;

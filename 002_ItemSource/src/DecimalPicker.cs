@@ -519,7 +519,7 @@ internal sealed partial class DecimalPicker : UserControl {
 	}
 	
 	protected void OnValueChanged(EventArgs e) {
-		ControlHelper.RaiseEvent(this.ValueChanged, this, e);
+		ControlHelper.hco(this.ValueChanged, this, e);
 	}
 	
 	public void AddSelectionCommitted(EventHandler handler) {
@@ -543,7 +543,7 @@ internal sealed partial class DecimalPicker : UserControl {
 	}
 	
 	protected void OnSelectionCommitted(EventArgs e) {
-		ControlHelper.RaiseEvent(this.SelectionCommitted, this, e);
+		ControlHelper.hco(this.SelectionCommitted, this, e);
 	}
 	
 	protected override void WndProc(ref Message m) {
@@ -558,6 +558,34 @@ internal sealed partial class DecimalPicker : UserControl {
 			this.spinner.Focus();
 		}
 		base.WndProc(ref m);
+	}
+	
+	/// <summary>
+	/// Raised on every edit of the spinner's text: the typed value becomes the selection at once.
+	/// </summary>
+	private void HandleSpinnerValueNotified(object sender, NotifyingNumericUpDown.ValueChangedEventArgs2 e) {
+		this.SelectFromSpinner(e.Value);
+	}
+	
+	private void HandleSpinnerValueChanged(object sender, EventArgs e) {
+		this.SelectFromSpinner(this.spinner.Value);
+	}
+	
+	/// <summary>
+	/// Values the code writes into the spinner (updatingSpinner set) are not taken back.
+	/// </summary>
+	private void SelectFromSpinner(decimal value) {
+		if (this.updatingSpinner) {
+			return;
+		}
+		try {
+			this.updatingSpinner = true;
+			this.SetSelectedValue(value);
+		}
+		finally {
+			this.updatingSpinner = false;
+		}
+		this.OnValueChanged(EventArgs.Empty);
 	}
 	
 	private void HandleSpinnerEnter(object sender, EventArgs e) {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
-using MsoLib.MsoBaseLib;
 
 internal sealed class DetailRow {
     public bool isHidden;

@@ -1,5 +1,6 @@
 internal sealed class DialogCommand : ListEntry
 {
+	public DialogCommand(EditorHost host, string name, int index = -1) : base(host, name, index) { }
 	protected override void Execute()
 	{
 		MainForm3 mainForm = new MainForm3(owner);
@@ -7,7 +8,7 @@ internal sealed class DialogCommand : ListEntry
 		{
 			mainForm.ShowDialog();
 			// Refresh runs once the modal dialog closes, whatever its result.
-			owner.RaiseAction(EditorHost.ActionKind.Refresh);
+			owner.cru(EditorHost.ActionKind.Refresh);
 		}
 		finally
 		{

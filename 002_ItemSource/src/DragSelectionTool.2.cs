@@ -18,10 +18,10 @@ internal sealed partial class DragSelectionTool : ItemBase
         // first click, so the snap gates below see a current value.
         if (this.Host.IsSnapEnabled())
         {
-            point = this.Host.GetCanvas().ToModel(this.Host.PointToClient(Cursor.Position));
+            point = this.Host.GetDocument().ToModel(this.Host.PointToClient(Cursor.Position));
             if (this.Host.TrySnap(ref point, null))
             {
-                this.Host.SnapCursor.Position = point;
+                this.Host.SnapState.Location = point;
                 this.Host.IsSnapped = true;
             }
             else if (this.Host.IsSnapped)
@@ -44,13 +44,13 @@ internal sealed partial class DragSelectionTool : ItemBase
         this.stateController.UpdateStatus(SelectionEventArgs2.ItemInfo.LabelPlacement, false);
         this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
         this.Host.Tools.SetToolsEnabled(true);
-        this.Host.SetActionState(EditorHost.ActionKind.Started);
+        this.Host.cru(EditorHost.ActionKind.Started);
         while (true)
         {
             yield return monitor;
             // Model coordinates of the last mouse event, computed once per wake-up. Locate and
             // ResetStyle hit-test against them.
-            point = this.Host.GetCanvas().ToModel(monitor.GetLastMouseEvent().Location);
+            point = this.Host.GetDocument().ToModel(monitor.GetLastMouseEvent().Location);
             switch (this.currentMode)
             {
                 case ToolMode.Place:
@@ -60,7 +60,7 @@ internal sealed partial class DragSelectionTool : ItemBase
                     if (this.currentMode == ToolMode.Resume)
                     {
                         this.Host.CommitPending();
-                        this.Host.SetActionState(EditorHost.ActionKind.Finished);
+                        this.Host.cru(EditorHost.ActionKind.Finished);
                         this.currentMode = ToolMode.Place;
                     }
                     if (this.pendingItem == null)
@@ -74,14 +74,14 @@ internal sealed partial class DragSelectionTool : ItemBase
                         if (!this.Host.IsSnapEnabled() || this.Host.IsSnapped)
                         {
                             // Everything is deselected before the new label is committed.
-                            this.Host.GetCanvas().DeselectAll();
+                            this.Host.ClearSelection();
                             ((ISelectable)this.pendingItem).Commit();
                             this.pendingItem.ApplyStroke(Bounds2.None);
-                            this.Host.Execute(new RecordView(this.pendingItem, this.Host.ItemTree.GetCurrentLayer()));
+                            this.Host.crt(new RecordView(this.pendingItem, this.Host.cqy.GetCurrentLayer()));
                             this.stateController.RememberText(this.pendingItem.GetText());
                             // Clearing the pending label lets the next click start a fresh one.
                             this.pendingItem = null;
-                            this.Host.ItemTree.Refresh();
+                            this.Host.cqy.Refresh();
                             this.ResetSelection(false);
                         }
                     }
@@ -95,7 +95,7 @@ internal sealed partial class DragSelectionTool : ItemBase
                     }
                     else if (!this.Host.IsSnapEnabled() || this.Host.IsSnapped)
                     {
-                        this.Host.Execute(new ItemPainter(new IShape[]
+                        this.Host.crt(new ItemPainter(new IShape[]
                         {
                             this.selectedItem
                         }, null, true, null, this.selectedItem.GetLocation(), this.selectedItem.GetOffset(), false));
@@ -110,7 +110,7 @@ internal sealed partial class DragSelectionTool : ItemBase
                         {
                             PointF location;
                             bool flag = this.hoverItem.TryGetLocation(out location);
-                            float num = this.Host.GetCanvas().GetAngle(location, monitor.GetLastMouseEvent().Location, this.Host.GetCanvas().Orientation);
+                            float num = this.Host.GetDocument().GetAngle(location, monitor.GetLastMouseEvent().Location, this.Host.GetProject().Orientation);
                             // When no location is returned, the angle is turned by 180 and wrapped
                             // once. For example, 270 becomes 450, then 90.
                             if (!flag)
@@ -124,7 +124,7 @@ internal sealed partial class DragSelectionTool : ItemBase
                             // Every style of the label is kept except rotation, which becomes the
                             // computed angle.
                             CellDefinition definition = new CellDefinition(this.selectedItem.GetText(), this.selectedItem.FirstIndex(), this.selectedItem.fontName, this.selectedItem.IsItalic(), this.selectedItem.IsBold(), this.selectedItem.GetSize(), this.selectedItem.GetBorderWidth(), num, false, this.selectedItem.GetAlignment());
-                            this.Host.Execute(new ApplyFontCommand(this.Host, new TextLabel[]
+                            this.Host.crt(new ApplyFontCommand(this.Host, new TextLabel[]
                             {
                                 this.selectedItem
                             }, definition, false, false));
@@ -139,16 +139,16 @@ internal sealed partial class DragSelectionTool : ItemBase
                     {
                         // The tolerance is five screen pixels in model units. For example, a pixel
                         // size of 0.2 gives 1.0.
-                        float tolerance = 5f * this.Host.GetCanvas().GetPixelSize();
+                        float tolerance = 5f * this.Host.GetDocument().GetPixelSize();
                         using (Graphics graphics = this.Host.CreateGraphics())
                         {
                             // Only the first label hit is used; break stops the scan.
-                            foreach (IShape item in this.Host.GetCanvas().GetItems(ItemFilter.All))
+                            foreach (IShape item in this.Host.GetItemSequence().GetItems(ItemFilter.All))
                             {
                                 if (item.GetKind() == ShapeKind.Label && item.HitTest(graphics, this.Host, monitor.GetLastMouseEvent().Location, point, tolerance))
                                 {
                                     item.Bind(this.Host);
-                                    this.Host.ItemTree.SelectNode(item.GetNode());
+                                    this.Host.cqy.SelectNode(item.GetNode());
                                     // The parent is expanded so the selected node is visible.
                                     item.GetNode().Parent.Expand();
                                     this.stateController.UpdateStatus();
@@ -161,18 +161,18 @@ internal sealed partial class DragSelectionTool : ItemBase
                     }
                 case ToolMode.ResetStyle:
                     {
-                        float tolerance2 = 5f * this.Host.GetCanvas().GetPixelSize();
+                        float tolerance2 = 5f * this.Host.GetDocument().GetPixelSize();
                         using (Graphics graphics2 = this.Host.CreateGraphics())
                         {
-                            foreach (IShape item2 in this.Host.GetCanvas().GetItems(ItemFilter.All))
+                            foreach (IShape item2 in this.Host.GetItemSequence().GetItems(ItemFilter.All))
                             {
                                 TextLabel label = item2 as TextLabel;
                                 if (label != null && item2.HitTest(graphics2, this.Host, monitor.GetLastMouseEvent().Location, point, tolerance2))
                                 {
                                     // Text and rotation are kept. Everything else reverts to the
                                     // canvas defaults, with bottom-left alignment.
-                                    CellDefinition definition2 = new CellDefinition(label.GetText(), this.Host.GetCanvas().DefaultIndex, this.Host.GetCanvas().DefaultFontName, this.Host.GetCanvas().DefaultItalic, this.Host.GetCanvas().DefaultBold, this.Host.GetCanvas().DefaultSize, this.Host.GetCanvas().DefaultBorderWidth, label.GetRotation(), false, ContentAlignment.BottomLeft);
-                                    this.Host.Execute(new ApplyFontCommand(this.Host, new TextLabel[]
+                                    CellDefinition definition2 = new CellDefinition(label.GetText(), this.Host.GetStyleConfig().DefaultIndex, this.Host.GetStyleConfig().DefaultFontName, this.Host.GetStyleConfig().DefaultItalic, this.Host.GetStyleConfig().DefaultBold, this.Host.GetStyleConfig().DefaultSize, this.Host.GetStyleConfig().DefaultBorderWidth, label.GetRotation(), false, ContentAlignment.BottomLeft);
+                                    this.Host.crt(new ApplyFontCommand(this.Host, new TextLabel[]
                                     {
                                         label
                                     }, definition2, false, false));

@@ -91,9 +91,9 @@ sealed partial class DragSelectionTool : ItemBase
         if (selectedItem == null) { return; }
 
         selectedItem.ApplyStroke((Bounds2)1);
-        Host.csj();
+        Host.ClearPreview();
 
-        Project project = Host.__nd6b5d523260e7184915dbd85();
+        Project project = Host.GetProject();
         PointF location;
         // If TryGetLocation fails, the angle is turned by 180 degrees, for example 270 becomes 450
         // and then 90. One subtraction keeps the result below 360 only when fca returned a value
@@ -118,11 +118,11 @@ sealed partial class DragSelectionTool : ItemBase
         currentMode = (ToolMode)2;
 
         Host.cru((EditorHost.ActionKind)1);
-        Host.cra.hml(StringResourceLoader.LookupString(-622426339));
+        Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426339));
         stateController.__n4684bae880b639ca8476b60d((SelectionEventArgs2.ItemInfo)9, true);
         // Other tools stay disabled until ResetSelection enables them again, and it does so only
         // when IsItemSelected() is true.
-        Host.cpc.SetToolsEnabled(false);
+        Host.Tools.SetToolsEnabled(false);
         Host.jga();
     }
 
@@ -134,7 +134,7 @@ sealed partial class DragSelectionTool : ItemBase
         if (selectedItem == null) { return; }
 
         selectedItem.ApplyStroke((Bounds2)1);
-        Host.csj();
+        Host.ClearPreview();
         selectedItem.__n8f58363207dafafd4f168474(false);
         selectedItem.__n8f58363207dafafd4f168474(true);
         selectedItem.SetFontStyleSource((HandleMode)0);
@@ -143,16 +143,16 @@ sealed partial class DragSelectionTool : ItemBase
 
         // The label is first placed at its own offset, snapping when crv() is true. The cursor is
         // then moved onto the label so the first mouse move does not make it jump.
-        ApplyPointer(selectedItem.GetOffset(), Host.crv());
+        ApplyPointer(selectedItem.GetOffset(), Host.IsSnapEnabled());
         // Cursor.Position is in screen coordinates, so the label's location goes through jnq and
         // then PointToScreen.
-        Cursor.Position = Host.PointToScreen(Host.__nd6b5d523260e7184915dbd85().jnq(selectedItem.GetLocation()));
+        Cursor.Position = Host.PointToScreen(Host.GetDocument().jnq(selectedItem.GetLocation()));
 
         Host.cru((EditorHost.ActionKind)1);
         stateController.__n4684bae880b639ca8476b60d((SelectionEventArgs2.ItemInfo)9, false);
-        Host.cpc.SetToolsEnabled(false);
+        Host.Tools.SetToolsEnabled(false);
         Host.jga();
-        Host.cra.hml(StringResourceLoader.LookupString(-622426280));
+        Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426280));
     }
 
     /// <summary>
@@ -169,7 +169,7 @@ sealed partial class DragSelectionTool : ItemBase
             , selectedItem.GetRotation(), true, selectedItem.GetAlignment());
         definition.IsVisible = false;
 
-        using (FontPickerDialog dialog = new FontPickerDialog(Host, new TextLabel[] { selectedItem }, definition))
+        using (FontPickerDialog dialog = new FontPickerDialog(Host, (ICollection<TextLabel>)new TextLabel[] { selectedItem }, definition))
         {
             // Only OK passes the label's text on to stateController.asv. Cancel passes nothing.
             if (dialog.ShowDialog() == DialogResult.OK)
@@ -210,7 +210,7 @@ sealed partial class DragSelectionTool : ItemBase
     {
         if (selectedItem == null) { return; }
 
-        Project project = Host.__nd6b5d523260e7184915dbd85();
+        Project project = Host.GetProject();
         // The text and rotation come from the label. All other style values come from the
         // project's current settings, and the alignment is fixed to BottomLeft, as for new labels
         // in SetHoverItem.
@@ -246,8 +246,8 @@ sealed partial class DragSelectionTool : ItemBase
             // point is passed by ref and may come back moved. cri records whether the snap search
             // succeeded. When snap is false, cri is left as it was, so callers clear it
             // themselves.
-            Host.cri = Host.crt(ref point, (ICollection<PointF>)null);
-            if (Host.cri) { Host.crh.fpu = point; }
+            Host.IsSnapped = Host.TrySnap(ref point, (ICollection<PointF>)null);
+            if (Host.IsSnapped) { Host.SnapState.Location = point; }
         }
 
         // hoverItem may be null here, and the snap search above still runs.
@@ -264,9 +264,9 @@ sealed partial class DragSelectionTool : ItemBase
         // Passing null makes SetHoverItem build a new preview label at the cursor, so the idle
         // state always has something following the mouse.
         SetHoverItem(null, false);
-        Host.csj();
-        Host.csk();
-        Host.cpc.epo((ToolController.ActiveToolKind)0);
+        Host.ClearPreview();
+        Host.ClearHighlights();
+        Host.Tools.epo((ToolController.ActiveToolKind)0);
 
         // The right-clicked label is unstroked, hidden and released before the reference is
         // dropped.
@@ -285,8 +285,8 @@ sealed partial class DragSelectionTool : ItemBase
         {
             if (refresh) { Host.cru((EditorHost.ActionKind)3); }
             stateController.__n4684bae880b639ca8476b60d((SelectionEventArgs2.ItemInfo)9, false);
-            Host.cpc.SetToolsEnabled(true);
-            Host.cra.hml(StringResourceLoader.LookupString(-622426537));
+            Host.Tools.SetToolsEnabled(true);
+            Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426537));
         }
     }
 
@@ -311,12 +311,12 @@ sealed partial class DragSelectionTool : ItemBase
 
         hoverItem = label;
         // The snap flag is cleared because the new hover label has not been snapped yet.
-        Host.cri = false;
+        Host.IsSnapped = false;
         Host.csl();
 
         if (label == null)
         {
-            Project project = Host.__nd6b5d523260e7184915dbd85();
+            Project project = Host.GetProject();
             PointF point = project.fca(Host.PointToClient(Cursor.Position));
             pendingItem = new TextLabel(stateController.jcj(), project.CellLabel, project.ShowCellBorders, project.ShowCellNumbers
                 , point, ContentAlignment.BottomLeft, project.CellSize, project.CellSpacingY, project.CellSpacingX, project.CellCount);
@@ -336,7 +336,7 @@ sealed partial class DragSelectionTool : ItemBase
     /// </summary>
     void HandleMouseMove(object sender, MouseEventArgs e)
     {
-        Project project = Host.__nd6b5d523260e7184915dbd85();
+        Project project = Host.GetProject();
 
         switch (currentMode)
         {
@@ -346,11 +346,11 @@ sealed partial class DragSelectionTool : ItemBase
             case (ToolMode)5:
                 {
                     PointF point = project.fca(e.Location);
-                    if (!Host.crv())
+                    if (!Host.IsSnapEnabled())
                     {
-                        if (Host.cri) { Host.cri = false; }
+                        if (Host.IsSnapped) { Host.IsSnapped = false; }
                     }
-                    ApplyPointer(point, Host.crv());
+                    ApplyPointer(point, Host.IsSnapEnabled());
                     Host.cru((EditorHost.ActionKind)1);
                     return;
                 }
@@ -360,8 +360,8 @@ sealed partial class DragSelectionTool : ItemBase
                     if (hoverItem == null) { return; }
 
                     PointF point = project.fca(e.Location);
-                    if (!Host.crv() && Host.cri) { Host.cri = false; }
-                    ApplyPointer(point, Host.crv());
+                    if (!Host.IsSnapEnabled() && Host.IsSnapped) { Host.IsSnapped = false; }
+                    ApplyPointer(point, Host.IsSnapEnabled());
                     Host.cru((EditorHost.ActionKind)1);
                     return;
                 }
@@ -402,11 +402,11 @@ sealed partial class DragSelectionTool : ItemBase
 
         // While crv() is true, a right-click never opens the menu. It only starts the monitor
         // after a successful snap in modes 0, 1 or 5.
-        if (Host.crv())
+        if (Host.IsSnapEnabled())
         {
             if (currentMode == (ToolMode)0 || currentMode == (ToolMode)1 || currentMode == (ToolMode)5)
             {
-                if (Host.cri) { monitor.Start(); }
+                if (Host.IsSnapped) { monitor.Start(); }
             }
             return;
         }
@@ -414,7 +414,7 @@ sealed partial class DragSelectionTool : ItemBase
         // The context menu is offered only in the idle mode 0.
         if (currentMode != (ToolMode)0) { return; }
 
-        Project project = Host.__nd6b5d523260e7184915dbd85();
+        Project project = Host.GetProject();
         // The hit tolerance scales with jno(). For example, jno() = 2 gives a tolerance of 10.
         float tolerance = 5f * project.jno();
         PointF point = project.fca(e.Location);
@@ -429,7 +429,7 @@ sealed partial class DragSelectionTool : ItemBase
                 if (label != null && shape.HitTest(graphics, Host, monitor.jhj().Location, point, tolerance))
                 {
                     Host.csl();
-                    Host.csj();
+                    Host.ClearPreview();
 
                     // A previously right-clicked label is hidden and released before the new one
                     // is taken.
@@ -475,7 +475,7 @@ sealed partial class DragSelectionTool : ItemBase
         {
             if (currentMode == (ToolMode)0 || currentMode == (ToolMode)5 || currentMode == (ToolMode)1)
             {
-                PointF point = Host.__nd6b5d523260e7184915dbd85().fca(Host.PointToClient(Cursor.Position));
+                PointF point = Host.GetDocument().fca(Host.PointToClient(Cursor.Position));
                 ApplyPointer(point, true);
                 Host.cru((EditorHost.ActionKind)1);
             }
@@ -491,9 +491,9 @@ sealed partial class DragSelectionTool : ItemBase
         if (e.KeyCode == Keys.ControlKey)
         {
             // The redraw happens only when a snap was actually active.
-            if (Host.cri)
+            if (Host.IsSnapped)
             {
-                Host.cri = false;
+                Host.IsSnapped = false;
                 Host.cru((EditorHost.ActionKind)1);
             }
             ctrlHeld = false;
@@ -518,12 +518,12 @@ sealed partial class DragSelectionTool : ItemBase
                 return;
         }
 
-        Project project = Host.__nd6b5d523260e7184915dbd85();
+        Project project = Host.GetProject();
 
         if (hoverItem == null && e.Info == (SelectionEventArgs2.ItemInfo)16 && currentMode == (ToolMode)5)
         {
-            Host.cpc.epo((ToolController.ActiveToolKind)0);
-            Host.csk();
+            Host.Tools.epo((ToolController.ActiveToolKind)0);
+            Host.ClearHighlights();
             currentMode = (ToolMode)0;
             Host.cru((EditorHost.ActionKind)3);
         }
@@ -532,7 +532,7 @@ sealed partial class DragSelectionTool : ItemBase
             // Active tool kinds map to modes as 0→0, 1→3, 2→4 and 3→5. Any other kind falls back
             // to mode 0.
             ToolMode mode = (ToolMode)0;
-            switch (Host.cpc.GetActiveTool())
+            switch (Host.Tools.GetActiveTool())
             {
                 case (ToolController.ActiveToolKind)0:
                     mode = (ToolMode)0;
@@ -556,7 +556,7 @@ sealed partial class DragSelectionTool : ItemBase
             // do.
             if (currentMode == (ToolMode)5)
             {
-                Host.csk();
+                Host.ClearHighlights();
                 Host.cru((EditorHost.ActionKind)3);
             }
 
@@ -578,7 +578,7 @@ sealed partial class DragSelectionTool : ItemBase
                         && (decimal)label.GetSize().Height == (decimal)project.CellSize.Height
                         && (decimal)label.GetBorderWidth() == (decimal)project.CellSpacingY)
                     {
-                        Host.jgq(shape);
+                        Host.AddHighlight(shape);
                     }
                 }
             }
@@ -590,8 +590,8 @@ sealed partial class DragSelectionTool : ItemBase
             {
                 if (currentMode == (ToolMode)5)
                 {
-                    Host.cpc.epo((ToolController.ActiveToolKind)0);
-                    Host.csk();
+                    Host.Tools.epo((ToolController.ActiveToolKind)0);
+                    Host.ClearHighlights();
                     currentMode = (ToolMode)0;
                     Host.cru((EditorHost.ActionKind)3);
                 }
@@ -601,7 +601,7 @@ sealed partial class DragSelectionTool : ItemBase
                 if (currentMode == (ToolMode)0) { SetHoverItem(null, true); }
 
                 PointF point = project.fca(Host.PointToClient(Cursor.Position));
-                ApplyPointer(point, Host.crv());
+                ApplyPointer(point, Host.IsSnapEnabled());
                 Host.cru((EditorHost.ActionKind)1);
             }
         }
@@ -642,9 +642,9 @@ sealed partial class DragSelectionTool : ItemBase
         // Unlike ResetSelection, this leaves currentMode unchanged, disables the tools and empties
         // the status text.
         Host.csl();
-        Host.csj();
-        Host.csk();
-        Host.cpc.epo((ToolController.ActiveToolKind)0);
+        Host.ClearPreview();
+        Host.ClearHighlights();
+        Host.Tools.epo((ToolController.ActiveToolKind)0);
 
         if (selectedItem != null)
         {
@@ -661,8 +661,8 @@ sealed partial class DragSelectionTool : ItemBase
             pendingItem = null;
         }
 
-        Host.cpc.SetToolsEnabled(false);
-        Host.cra.hml(string.Empty);
+        Host.Tools.SetToolsEnabled(false);
+        Host.StatusBar.ShowMessage(string.Empty);
     }
 
     /// <summary>
@@ -674,7 +674,7 @@ sealed partial class DragSelectionTool : ItemBase
         // here.
         if (e.CloseReason != ToolStripDropDownCloseReason.ItemClicked)
         {
-            Host.csj();
+            Host.ClearPreview();
             Host.cru((EditorHost.ActionKind)3);
         }
     }
@@ -691,9 +691,9 @@ sealed partial class DragSelectionTool : ItemBase
         }
 
         // The snap flag is cleared so that no snap state carries over after the tool ends.
-        Host.cri = false;
+        Host.IsSnapped = false;
         Host.csl();
-        Host.csj();
+        Host.ClearPreview();
 
         if (selectedItem != null)
         {

@@ -34,7 +34,7 @@ internal sealed partial class EditorTool : ItemBase
 
             // Every phase below uses this converted location, never the raw mouse coordinates, so
             // it must be computed before the switch.
-            context.Location = this.Host.__nd6b5d523260e7184915dbd85().fca(context.Shape.jhj().Location);
+            context.Location = this.Host.GetDocument().fca(context.Shape.jhj().Location);
 
             switch (this.dragState)
             {
@@ -75,7 +75,7 @@ internal sealed partial class EditorTool : ItemBase
 
                             // The cursor is moved to corner 1, converted back to screen
                             // coordinates, so the drag carries on from that corner.
-                            Cursor.Position = this.Host.PointToScreen(this.Host.__nd6b5d523260e7184915dbd85().jnq(this.selectionPolygon.GetBasePath()[1]));
+                            Cursor.Position = this.Host.PointToScreen(this.Host.GetDocument().jnq(this.selectionPolygon.GetBasePath()[1]));
 
                             this.Host.crx(this.selectionPolygon);
                             this.Host.cru(EditorHost.ActionKind.Polygon);
@@ -112,7 +112,7 @@ internal sealed partial class EditorTool : ItemBase
                             // the height is ignored. Corner X values of 10 and 60 give 50.
                             this.selectedElement.cjp = this.selectionPolygon.GetBasePath()[1].X - this.selectionPolygon.GetBasePath()[0].X;
 
-                            this.Host.__nd6b5d523260e7184915dbd85().akn();
+                            this.Host.GetItemSequence().akn();
 
                             this.Host.crt(new RecordView(this.selectedElement, this.Host.cqy.jgu()));
 

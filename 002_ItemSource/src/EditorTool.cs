@@ -58,9 +58,9 @@ internal sealed partial class EditorTool : ItemBase
     /// </summary>
     protected override void Apply()
     {
-        AutoSizeHost contentHost = Host.ContentHost;
+        AutoSizeHost contentHost = Host.cqi;
         contentHost.SetContent(commandSink);
-        Host.Execute(GetItems());
+        Host.crt(GetItems());
     }
 
     /// <summary>
@@ -71,7 +71,7 @@ internal sealed partial class EditorTool : ItemBase
     {
         dragState = DragPhase.None;
         Host.ClearTemporary();
-        Host.CurrentCursorMode = EditorHost.CursorMode.Default;
+        Host.cre = EditorHost.CursorMode.Default;
         // Callers that pass the element to a command null this field first, so the element is not
         // released here.
         if (selectedElement != null)
@@ -84,7 +84,7 @@ internal sealed partial class EditorTool : ItemBase
             Host.ClearSelection();
             if (redraw)
             {
-                Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+                Host.cru(EditorHost.ActionKind.Overlay);
             }
             commandSink.SetEnabledFor(SelectionEventArgs2.ItemInfo.Select, true);
             commandSink.SetEnabledFor(SelectionEventArgs2.ItemInfo.LoadImage, true);
@@ -97,7 +97,7 @@ internal sealed partial class EditorTool : ItemBase
         // Scale is used as the image's drawn width, and its height follows from it. Alignment 0
         // centres, 1 pins to the top or left, and 2 to the bottom or right. Any other value sets
         // the scale but leaves the offset.
-        RectangleF page = Host.GetStyle().GetPageBounds();
+        RectangleF page = Host.GetDocument().GetPageBounds();
         float height;
         if (fitWidth)
         {
@@ -255,8 +255,8 @@ internal sealed partial class EditorTool : ItemBase
         }
         // The new element starts at the page's top-left corner with a scale equal to the page
         // width.
-        RectangleF page = Host.GetStyle().GetPageBounds();
-        selectedElement = new ImageElement(store, page.Location, Host.GetStyle().GetPageBounds().Width);
+        RectangleF page = Host.GetDocument().GetPageBounds();
+        selectedElement = new ImageElement(store, page.Location, Host.GetDocument().GetPageBounds().Width);
     }
 
     private void OnMenuClosed(object sender, ToolStripDropDownClosedEventArgs e)
@@ -268,7 +268,7 @@ internal sealed partial class EditorTool : ItemBase
             return;
         }
         Host.ClearSelection();
-        Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+        Host.cru(EditorHost.ActionKind.Overlay);
     }
 
     private void BeginShapeEdit(object sender, EventArgs e)
@@ -278,7 +278,7 @@ internal sealed partial class EditorTool : ItemBase
             return;
         }
         Host.ClearTemporary();
-        Host.RequestRedraw(Host.GetCursorPoint());
+        Host.cru(Host.jfw());
         if (selectionPolygon == null)
         {
             selectionPolygon = new PathShape(Color.Empty, new PointF[4], true);
@@ -290,13 +290,13 @@ internal sealed partial class EditorTool : ItemBase
         selectionPolygon.GetBasePath()[1] = new PointF(selectionBounds.Right, selectionBounds.Top);
         selectionPolygon.GetBasePath()[2] = new PointF(selectionBounds.Right, selectionBounds.Bottom);
         selectionPolygon.GetBasePath()[3] = new PointF(selectionBounds.Left, selectionBounds.Bottom);
-        Host.SetTemporaryShape(selectionPolygon);
+        Host.crx(selectionPolygon);
         // Cursor.Position takes screen coordinates, so the page point is mapped to client and then
         // to screen.
-        Cursor.Position = Host.PointToScreen(Host.GetStyle().ToClient(Host.GetCursorPoint()));
+        Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(Host.jfw()));
         dragState = DragPhase.Move;
-        Host.CurrentCursorMode = EditorHost.CursorMode.Cross;
-        Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+        Host.cre = EditorHost.CursorMode.Cross;
+        Host.cru(EditorHost.ActionKind.Overlay);
         // Select and LoadImage stay disabled until ResetSelection re-enables them.
         commandSink.SetEnabledFor(SelectionEventArgs2.ItemInfo.Select, false);
         commandSink.SetEnabledFor(SelectionEventArgs2.ItemInfo.LoadImage, false);
@@ -312,10 +312,10 @@ internal sealed partial class EditorTool : ItemBase
         // ResetSelection so that call does not release it.
         IShape[] shapes = new IShape[1];
         shapes[0] = selectedElement;
-        Host.Execute(new LayerPainter(shapes, Host.GetStyle(), false, Host.GetCursorPoint(), true));
+        Host.crt(new LayerPainter(shapes, Host.GetStyleConfig(), false, Host.jfw(), true));
         selectedElement = null;
         ResetSelection(false);
-        Host.RequestRedraw(EditorHost.ActionKind.Canvas);
+        Host.cru(EditorHost.ActionKind.Canvas);
     }
 
     // カーソルに近い角からサイズ変更を始める
@@ -337,7 +337,7 @@ internal sealed partial class EditorTool : ItemBase
         selectionPolygon.GetBasePath()[3] = new PointF(selectionBounds.Left, selectionBounds.Bottom);
         // Picks the corner nearest the cursor. Ties go to the right and bottom because the
         // comparisons are strict.
-        PointF cursor = Host.GetCursorPoint();
+        PointF cursor = Host.jfw();
         if (cursor.X - selectionBounds.Left < selectionBounds.Right - cursor.X)
         {
             if (cursor.Y - selectionBounds.Top < selectionBounds.Bottom - cursor.Y)
@@ -345,26 +345,26 @@ internal sealed partial class EditorTool : ItemBase
                 dragState = DragPhase.ResizeTopLeft;
                 // The pointer is moved onto the chosen corner so the first drag step starts
                 // exactly from it.
-                Cursor.Position = Host.PointToScreen(Host.GetStyle().ToClient(selectionPolygon.GetBasePath()[0]));
+                Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(selectionPolygon.GetBasePath()[0]));
             }
             else
             {
                 dragState = DragPhase.ResizeBottomLeft;
-                Cursor.Position = Host.PointToScreen(Host.GetStyle().ToClient(selectionPolygon.GetBasePath()[3]));
+                Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(selectionPolygon.GetBasePath()[3]));
             }
         }
         else if (cursor.Y - selectionBounds.Top < selectionBounds.Bottom - cursor.Y)
         {
             dragState = DragPhase.ResizeTopRight;
-            Cursor.Position = Host.PointToScreen(Host.GetStyle().ToClient(selectionPolygon.GetBasePath()[1]));
+            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(selectionPolygon.GetBasePath()[1]));
         }
         else
         {
             dragState = DragPhase.ResizeBottomRight;
-            Cursor.Position = Host.PointToScreen(Host.GetStyle().ToClient(selectionPolygon.GetBasePath()[2]));
+            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(selectionPolygon.GetBasePath()[2]));
         }
-        Host.SetTemporaryShape(selectionPolygon);
-        Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+        Host.crx(selectionPolygon);
+        Host.cru(EditorHost.ActionKind.Overlay);
         commandSink.SetEnabledFor(SelectionEventArgs2.ItemInfo.Select, false);
         commandSink.SetEnabledFor(SelectionEventArgs2.ItemInfo.LoadImage, false);
     }
@@ -381,7 +381,7 @@ internal sealed partial class EditorTool : ItemBase
         dragState = DragPhase.Pan;
         commandSink.SetEnabledFor(SelectionEventArgs2.ItemInfo.Select, false);
         commandSink.SetEnabledFor(SelectionEventArgs2.ItemInfo.LoadImage, false);
-        Host.RequestRedraw(EditorHost.ActionKind.Canvas);
+        Host.cru(EditorHost.ActionKind.Canvas);
     }
 
     private void EditProperties(object sender, EventArgs e)
@@ -391,7 +391,7 @@ internal sealed partial class EditorTool : ItemBase
             return;
         }
         // The dialog starts from the current fit and alignment settings.
-        using (OptionsDialog dialog = new OptionsDialog(Host.GetStyle().FitImageToWidth, Host.GetStyle().ImageAlignment))
+        using (OptionsDialog dialog = new OptionsDialog(Host.GetStyleConfig().FitImageToWidth, Host.GetStyleConfig().ImageAlignment))
         {
             if (dialog.ShowDialog() == DialogResult.OK)
             {
@@ -404,7 +404,7 @@ internal sealed partial class EditorTool : ItemBase
                 float newScale = selectedElement.Scale;
                 selectedElement.Scale = oldScale;
                 selectedElement.Offset = oldOffset;
-                Host.Execute(new TransformTween(selectedElement, newOffset, newScale, true));
+                Host.crt(new TransformTween(selectedElement, newOffset, newScale, true));
                 // On OK the element goes to the command without being released, and on cancel it
                 // is released. Either way the field is null before ResetSelection.
                 selectedElement = null;
@@ -416,7 +416,7 @@ internal sealed partial class EditorTool : ItemBase
             }
         }
         ResetSelection(false);
-        Host.RequestRedraw(EditorHost.ActionKind.Canvas);
+        Host.cru(EditorHost.ActionKind.Canvas);
     }
 
     /// <summary>
@@ -456,9 +456,9 @@ internal sealed partial class EditorTool : ItemBase
         if (e.Info == SelectionEventArgs2.ItemInfo.LoadImage)
         {
             OpenFileDialog fileDialog = new OpenFileDialog();
-            if (!string.IsNullOrEmpty(Host.GetStyle().LastImageDirectory))
+            if (!string.IsNullOrEmpty(Host.GetStyleConfig().LastImageDirectory))
             {
-                fileDialog.InitialDirectory = Host.GetStyle().LastImageDirectory;
+                fileDialog.InitialDirectory = Host.GetStyleConfig().LastImageDirectory;
             }
             // The filter is built from seven resource pieces. FilterIndex is 1-based.
             string filter = StringResourceLoader.LookupString(-622431683);
@@ -477,7 +477,7 @@ internal sealed partial class EditorTool : ItemBase
                 {
                     // The folder is stored before loading, so it is kept even if the load fails or
                     // is cancelled.
-                    Host.GetStyle().LastImageDirectory = Path.GetDirectoryName(fileDialog.FileName);
+                    Host.GetStyleConfig().LastImageDirectory = Path.GetDirectoryName(fileDialog.FileName);
                     progress = new ProgressDialog(new ItemActionHandler(ApplyTextInput));
                     progress.SetStyle(ProgressBarStyle.Marquee);
                     progress.SetHeight(10);
@@ -495,11 +495,11 @@ internal sealed partial class EditorTool : ItemBase
                 // Auto placement aligns by the saved settings, records the element in the active
                 // layer, then releases the tool's hold. Otherwise the element stays held in the
                 // Placing phase for placement by hand.
-                if (Host.GetStyle().AutoPlaceImage)
+                if (Host.GetStyleConfig().AutoPlaceImage)
                 {
-                    AlignElement(Host.GetStyle().FitImageToWidth, Host.GetStyle().ImageAlignment);
-                    Host.GetStyle().NotifyChanged();
-                    Host.Execute(new RecordView(selectedElement, Host.Document.GetActiveLayer()));
+                    AlignElement(Host.GetStyleConfig().FitImageToWidth, Host.GetStyleConfig().ImageAlignment);
+                    Host.GetStyleConfig().NotifyChanged();
+                    Host.crt(new RecordView(selectedElement, Host.cqy.GetActiveLayer()));
                     ((ISelectable)selectedElement).Release();
                     selectedElement = null;
                 }
@@ -515,7 +515,7 @@ internal sealed partial class EditorTool : ItemBase
                     progress.Dispose();
                     progress = null;
                 }
-                Host.RequestRedraw(EditorHost.ActionKind.Overlay);
+                Host.cru(EditorHost.ActionKind.Overlay);
             }
         }
     }
@@ -562,7 +562,7 @@ internal sealed partial class EditorTool : ItemBase
     /// </summary>
     private void OnDeactivate(object sender, EventArgs e)
     {
-        Host.CurrentCursorMode = EditorHost.CursorMode.Default;
+        Host.cre = EditorHost.CursorMode.Default;
         Host.IsCapturing = false;
         Host.ClearTemporary();
         if (selectedElement != null)

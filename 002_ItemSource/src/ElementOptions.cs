@@ -1,9 +1,9 @@
-using OptionsModel=Options.OptionsModel;
+using StoreModel;
 
 /// <summary>
 /// 要素のオプションを表します。
 /// </summary>
-internal sealed class ElementOptions:OptionsModel.ElementBase {
+internal sealed class ElementOptions:StoreCell {
   #region プロパティの設定.
 
   /// <summary>
@@ -22,4 +22,14 @@ internal sealed class ElementOptions:OptionsModel.ElementBase {
   protected override uint Flags { get; set; }
 
   #endregion
+
+  /// <summary>
+  /// 名前を取得します。
+  /// </summary>
+  public string Name { get { return Title; } }
+
+  /// <summary>
+  /// 状態を取得します。0 は非表示です。
+  /// </summary>
+  public uint Visible { get { return Weight; } }
 }

@@ -2,38 +2,38 @@ using System;
 using EvaluationException = System.Exception;
 
 /// <summary>
-/// 計算式の演算オブジェクトを保持します．
+/// 所属する画層への参照を保持します．
 /// </summary>
 internal abstract class EngineHolder : ISelectable {
 	/// <summary>
-	/// 演算オブジェクト．
+	/// 所属する画層．
 	/// </summary>
-	private jn engine;
+	private FilterableTreeNode engine;
 
-	override protected void ReleaseEngine() {
+	override protected void ReleaseResources() {
 		if (engine!=null) {
-			((jr)engine).safeDispose();
+			engine.Release();
 			// Cleared so a repeated call releases nothing twice.
 			engine = null;
 		}
 	}
 	/// <summary>
-	/// 計算式が正しいかを調べます．
+	/// 画層が無いか表示中かを調べます．
 	/// </summary>
-	override public bool GetMode { get { return (engine==null)?(true):(((jr)engine).hasError());} }
+	override public bool GetMode { get { return (engine==null)?(true):(engine.IsBusy());} }
 
-	override public jn CurrentEngine {
+	override public FilterableTreeNode CurrentEngine {
 		get { return engine;}
 		set {
 			// Assigning the same object is skipped, since releasing it first would drop the engine
 			// about to be kept.
 			if ((object)this.engine!=(object)value){
 				if (this.engine!=null){
-					((jr)this.engine).safeDispose();
+					this.engine.Release();
 				}
 				this.engine=value;
 				if(this.engine!=null){
-					((jr)this.engine).AddRef();
+					this.engine.AddRef();
 				}
 			}
 		}

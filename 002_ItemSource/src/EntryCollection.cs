@@ -44,7 +44,7 @@ internal sealed class EntryCollection : IDisposable, IRenderSink
 			{
 				if (layout.Owner != null)
 				{
-					((TreeItemBase)layout.Owner).__n6856ecde3bfec96be531743a();
+					((TreeItemBase)layout.Owner).Release();
 				}
 			}
 
@@ -67,9 +67,9 @@ internal sealed class EntryCollection : IDisposable, IRenderSink
 			}
 
 			host.cru(EditorHost.ActionKind.anp);
-			host.cqy.del();
-			host.__nd6b5d523260e7184915dbd85().AddFlags(StyleConfig.StyleFlags.dr);
-			host.__nd6b5d523260e7184915dbd85().RaiseChanged();
+			host.cqy.RefreshTree();
+			host.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.dr);
+			host.GetStyleConfig().RaiseChanged();
 		}
 	}
 
@@ -83,9 +83,9 @@ internal sealed class EntryCollection : IDisposable, IRenderSink
 			}
 
 			host.cru(EditorHost.ActionKind.anp);
-			host.cqy.del();
-			host.__nd6b5d523260e7184915dbd85().AddFlags(StyleConfig.StyleFlags.dr);
-			host.__nd6b5d523260e7184915dbd85().RaiseChanged();
+			host.cqy.RefreshTree();
+			host.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.dr);
+			host.GetStyleConfig().RaiseChanged();
 		}
 	}
 
@@ -93,48 +93,48 @@ internal sealed class EntryCollection : IDisposable, IRenderSink
 	{
 		if (layout.Owner == null)
 		{
-			host.__nd6b5d523260e7184915dbd85().akd = layout.Label;
-			host.__nd6b5d523260e7184915dbd85().akf = layout.Left;
-			host.__nd6b5d523260e7184915dbd85().akg = layout.Top;
-			host.__nd6b5d523260e7184915dbd85().Step = layout.Left;
-			host.__nd6b5d523260e7184915dbd85().Threshold = layout.Top;
-			host.__nd6b5d523260e7184915dbd85().SetHidden(true);
+			host.GetItemSequence().Title = layout.Label;
+			host.GetItemSequence().DefaultWidth = layout.Left;
+			host.GetItemSequence().DefaultHeight = layout.Top;
+			host.GetStyleConfig().Step = layout.Left;
+			host.GetStyleConfig().Threshold = layout.Top;
+			host.GetStyleConfig().SetHidden(true);
 			return;
 		}
 
-		layout.Owner.Name = layout.Label;
+		layout.Owner.Rename(layout.Label);
 		if (layout.Enabled)
 		{
-			layout.Owner.czs(layout.Left, layout.Top);
+			layout.Owner.Resize(layout.Left, layout.Top);
 			return;
 		}
 
-		layout.Owner.czl = layout.Left;
-		layout.Owner.czm = layout.Top;
+		layout.Owner.Width = layout.Left;
+		layout.Owner.Height = layout.Top;
 	}
 
 	private void ApplyEntry(EditorHost host, ItemLayout layout)
 	{
 		if (layout.Owner == null)
 		{
-			host.__nd6b5d523260e7184915dbd85().akd = layout.Hint;
-			host.__nd6b5d523260e7184915dbd85().akf = layout.Width;
-			host.__nd6b5d523260e7184915dbd85().akg = layout.Height;
-			host.__nd6b5d523260e7184915dbd85().Step = layout.Width;
-			host.__nd6b5d523260e7184915dbd85().Threshold = layout.Height;
-			host.__nd6b5d523260e7184915dbd85().SetHidden(true);
+			host.GetItemSequence().Title = layout.Hint;
+			host.GetItemSequence().DefaultWidth = layout.Width;
+			host.GetItemSequence().DefaultHeight = layout.Height;
+			host.GetStyleConfig().Step = layout.Width;
+			host.GetStyleConfig().Threshold = layout.Height;
+			host.GetStyleConfig().SetHidden(true);
 			return;
 		}
 
-		layout.Owner.Name = layout.Hint;
+		layout.Owner.Rename(layout.Hint);
 		if (layout.Enabled)
 		{
-			layout.Owner.czs(layout.Width, layout.Height);
+			layout.Owner.Resize(layout.Width, layout.Height);
 			return;
 		}
 
-		layout.Owner.czl = layout.Width;
-		layout.Owner.czm = layout.Height;
+		layout.Owner.Width = layout.Width;
+		layout.Owner.Height = layout.Height;
 	}
 
 	public void Commit()

@@ -2,6 +2,14 @@ using System;
 
 internal class ErrorMessageException : Exception
 {
+	public ErrorMessageException()
+	{
+	}
+
+	public ErrorMessageException(string message) : base(message)
+	{
+	}
+
 	/// <summary>
 	/// Default message from the localized text table; subclasses may override.
 	/// </summary>

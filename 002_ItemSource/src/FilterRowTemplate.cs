@@ -20,6 +20,11 @@ internal sealed class FilterRowTemplate : GrapeCity.Win.MultiRow.Template
     private GrapeCity.Win.MultiRow.LabelCell labelCell1;
     private GrapeCity.Win.MultiRow.LabelCell labelCell2;
 
+    public FilterRowTemplate()
+    {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// 使用されているリソースに後処理を実行します。
     /// </summary>

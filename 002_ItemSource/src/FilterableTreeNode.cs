@@ -8,7 +8,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
     /// <summary>
     /// このノードとその子孫が持つ二次図形を巡回する反復子
     /// </summary>
-    public IEnumerable<IShape> Pick(ItemFilter filter)
+    public override IEnumerable<IShape> QuerySecondary(ItemFilter filter)
     {
         // Reverse walks children last to first and yields this node's own shapes after them.
         // Forward yields own shapes first and then children in order. Shapes within one node keep
@@ -24,13 +24,13 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
                     // subtree.
                     if (child == null)
                         continue;
-                    foreach (IShape shape in child.Pick(filter))
+                    foreach (IShape shape in child.QuerySecondary(filter))
                         yield return shape;
                 }
             }
             // Breaking here is fine because the children are already done. EnabledOnly hides only
-            // this node's shapes; each child checks its own IsEnabled.
-            if ((filter & ItemFilter.EnabledOnly) != 0 && !IsEnabled())
+            // this node's shapes; each child checks its own IsBusy.
+            if ((filter & ItemFilter.EnabledOnly) != 0 && !IsBusy())
                 yield break;
             foreach (IShape shape in secondaryShapes)
             {
@@ -44,7 +44,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
         {
             // The forward walk cannot break here, since the children still follow. So a disabled
             // node only skips its own shapes.
-            if (!((filter & ItemFilter.EnabledOnly) != 0 && !IsEnabled()))
+            if (!((filter & ItemFilter.EnabledOnly) != 0 && !IsBusy()))
             {
                 foreach (IShape shape in secondaryShapes)
                 {
@@ -60,7 +60,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
                 FilterableTreeNode child = node as FilterableTreeNode;
                 if (child == null)
                     continue;
-                foreach (IShape shape in child.Pick(filter))
+                foreach (IShape shape in child.QuerySecondary(filter))
                     yield return shape;
             }
         }
@@ -71,7 +71,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
     /// </summary>
     public override IEnumerable<IShape> Query(ItemFilter filter)
     {
-        // Same walk as Pick, over primaryShapes.
+        // Same walk as QuerySecondary, over primaryShapes.
         if ((filter & ItemFilter.Reverse) != 0)
         {
             if ((filter & ItemFilter.Shallow) == 0)
@@ -85,7 +85,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
                         yield return shape;
                 }
             }
-            if ((filter & ItemFilter.EnabledOnly) != 0 && !IsEnabled())
+            if ((filter & ItemFilter.EnabledOnly) != 0 && !IsBusy())
                 yield break;
             foreach (IShape shape in primaryShapes)
             {
@@ -95,7 +95,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
         }
         else
         {
-            if (!((filter & ItemFilter.EnabledOnly) != 0 && !IsEnabled()))
+            if (!((filter & ItemFilter.EnabledOnly) != 0 && !IsBusy()))
             {
                 foreach (IShape shape in primaryShapes)
                 {
@@ -121,7 +121,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
     /// </summary>
     public override IEnumerable<IShape> QueryFiltered(ItemFilter filter)
     {
-        // Same walk as Pick, over markerShapes.
+        // Same walk as QuerySecondary, over markerShapes.
         if ((filter & ItemFilter.Reverse) != 0)
         {
             if ((filter & ItemFilter.Shallow) == 0)
@@ -135,7 +135,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
                         yield return shape;
                 }
             }
-            if ((filter & ItemFilter.EnabledOnly) != 0 && !IsEnabled())
+            if ((filter & ItemFilter.EnabledOnly) != 0 && !IsBusy())
                 yield break;
             foreach (IShape shape in markerShapes)
             {
@@ -145,7 +145,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase
         }
         else
         {
-            if (!((filter & ItemFilter.EnabledOnly) != 0 && !IsEnabled()))
+            if (!((filter & ItemFilter.EnabledOnly) != 0 && !IsBusy()))
             {
                 foreach (IShape shape in markerShapes)
                 {

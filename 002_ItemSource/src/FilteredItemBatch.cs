@@ -56,7 +56,7 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 	/// </summary>
 	public void Dispose()
 	{
-		// Nulling each slot and then the array makes a second Dispose a no-op, and later Apply and
+		// Nulling each slot and then the array makes a second Dispose a no-op, and later Undo and
 		// Release do nothing.
 		if ( this.items != null ) {
 			for ( int i = 0; i < this.items.Length; ++i ) {
@@ -78,7 +78,7 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 	/// アイテムの操作をエディタに適用します。
 	/// </summary>
 	/// <param name="frame">対象のエディタ。</param>
-	public void Apply( EditorHost frame )
+	public void Undo( EditorHost frame )
 	{
 		if ( this.items != null ) {
 			ShapeKind ccu = ( ShapeKind ) 0;

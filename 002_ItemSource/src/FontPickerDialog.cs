@@ -712,7 +712,7 @@ internal sealed class FontPickerDialog : Form
         // The set keeps the first occurrence of each label text, so duplicate names appear once in
         // scan order.
         System.Collections.Generic.Dictionary<string, bool> dicTextStyleName = new System.Collections.Generic.Dictionary<string, bool>();
-        foreach (IShape v in this.MyApplication.GetStyleConfig().GetItems(ItemFilter.All))
+        foreach (IShape v in this.MyApplication.GetItemSequence().GetItems(ItemFilter.All))
         {
             var shape = v as TextLabel;
             if (shape == null) { continue; }
@@ -947,19 +947,19 @@ internal sealed class FontPickerDialog : Form
             this.myTextInfo.Text = curFF.family.Name;
 
             // Each value chosen here is also stored as the document default for new labels.
-            this.MyApplication.GetStyleConfig().DefaultText = curFF.family.Name;
+            this.MyApplication.GetProject().CellLabel = curFF.family.Name;
         }
         this.myTextInfo.IsFixed = this.chk_cur_fixed_width.Checked;
-        this.MyApplication.GetStyleConfig().DefaultIsFixed = this.myTextInfo.IsFixed;
+        this.MyApplication.GetProject().ShowCellBorders = this.myTextInfo.IsFixed;
         this.myTextInfo.IsReadOnly = this.chk_cur_underline.Checked;
-        this.MyApplication.GetStyleConfig().DefaultIsReadOnly = this.myTextInfo.IsReadOnly;
+        this.MyApplication.GetProject().ShowCellNumbers = this.myTextInfo.IsReadOnly;
 
         this.myTextInfo.Size = new System.Drawing.SizeF((float)this.num_cur_marginTop.Value, (float)this.num_cur_marginRight.Value);
-        this.MyApplication.GetStyleConfig().DefaultSize = this.myTextInfo.Size;
+        this.MyApplication.GetProject().CellSize = this.myTextInfo.Size;
         this.myTextInfo.Left = (float)this.num_cur_marginBottom.Value;
-        this.MyApplication.GetStyleConfig().DefaultLeft = this.myTextInfo.Left;
+        this.MyApplication.GetProject().CellSpacingY = this.myTextInfo.Left;
         this.myTextInfo.Top = (float)this.num_cur_lineSpacing.Value;
-        this.MyApplication.GetStyleConfig().DefaultTop = this.myTextInfo.Top;
+        this.MyApplication.GetProject().CellSpacingX = this.myTextInfo.Top;
 
         // This is reset on every OK, so IsMultiline is true only when this run changed the
         // alignment.
@@ -995,13 +995,13 @@ internal sealed class FontPickerDialog : Form
         // This converts back to the 1-based numbering. With no selection (SelectedIndex -1) it
         // stores 0, which the dialog shows as the first entry the next time it opens.
         this.myTextInfo.TabIndex = this.cb_cur_lineSpacingStyle.SelectedIndex + 1;
-        this.MyApplication.GetStyleConfig().DefaultTabIndex = this.myTextInfo.TabIndex;
+        this.MyApplication.GetProject().CellCount = this.myTextInfo.TabIndex;
 
         // The defaults and the flag are set before the command runs. RaiseChanged is called only
         // afterwards.
         this.MyApplication.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.CellStyles);
 
-        this.MyApplication.ExecuteCommand(new ApplyFontCommand(this.MyApplication, this.SelectedShapes, this.myTextInfo, false, false));
+        this.MyApplication.crt(new ApplyFontCommand(this.MyApplication, this.SelectedShapes, this.myTextInfo, false, false));
         this.MyApplication.GetStyleConfig().RaiseChanged();
 
         // Setting DialogResult closes the modal dialog.

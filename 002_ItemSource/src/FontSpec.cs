@@ -50,6 +50,20 @@ internal sealed class FontSpec : IComparable<FontSpec> {
         this.vertical = vertical;
     }
 
+    /// <summary>
+    /// The default GUI font at its size.
+    /// </summary>
+    public FontSpec() {
+        this.Assign(SystemFonts.DefaultFont.Name, SystemFonts.DefaultFont.Size);
+    }
+
+    /// <summary>
+    /// Regular style, charset 1, vertical taken from the name, as Assign(string, float).
+    /// </summary>
+    public FontSpec(string familyName, float size) {
+        this.Assign(familyName, size);
+    }
+
     public FontSpec(FontSpec other) {
         FamilyName = other.FamilyName;
         Size = other.Size;

@@ -1,7 +1,7 @@
 /// <summary>
 /// Stores Offset and Range as uint and Value as decimal, with no validation.
 /// </summary>
-internal sealed class GaugeValues : GaugeBase {
+internal sealed class GaugeValues : StoreModel.StoreGauge {
     private uint offset;
     private uint range;
     private decimal value;

@@ -11,8 +11,8 @@ sealed partial class GridColumnController {
 	/// Row 0 cells shown, hidden and resized together; IsFirstColumnVisible checks only the first
 	/// name.
 	/// </summary>
-	private static string[] columnNames = new string[] { "ch017", "cmbZahyou", "ch018", "ch019",
-		"lbl150", "cmbMakuhari", "ch021", };
+	private static string[] columnNames = new string[] { StringResourceLoader.LookupString(-622456003), "cmbZahyou", "ch018", "ch019",
+		StringResourceLoader.LookupString(-622455597), "cmbMakuhari", "ch021", };
 
 	// 表示の切り替えの対象となる、そのほかのセルの名前です。
 	private static string[] extraColumnNames = new string[0];
@@ -91,7 +91,7 @@ sealed partial class GridColumnController {
 
 		// * makuhariの値を反映させます。
 		if ((flags & StyleConfig.StyleFlags.SelectedPenStyleChanged) == StyleConfig.StyleFlags.SelectedPenStyleChanged) {
-			CountedComboCellType makuhariCell = grid[0, "cmbMakuhari"] as CountedComboCellType;
+			ValuedComboCellType makuhariCell = grid[0, "cmbMakuhari"] as ValuedComboCellType;
 			if (makuhariCell != null) {
 				if (1 <= host.GetStyleConfig().
 						SelectedPenStyle && host.GetStyleConfig().SelectedPenStyle <= makuhariCell.Items.Count) {
@@ -156,6 +156,12 @@ sealed partial class GridColumnController {
 		} else {
 			valuedCell.SetSelectedIndex(0);
 		}
+	}
+
+	/// <summary>コンボボックス・セルの項目を設定します。</summary>
+	public void LoadItems() {
+		PopulateFirstItems();
+		PopulateSecondItems();
 	}
 
 	/// <summary>コンボボックス・セルの項目を消去します。</summary>
@@ -241,7 +247,7 @@ sealed partial class GridColumnController {
 					CountedComboCellType countedCell = cell as CountedComboCellType;
 					host.GetStyleConfig().
 						SelectedCellStyle = countedCell.GetSelectedIndex() + 1;
-					host.Post(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
+					host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
 				} finally {
 					updating = false;
 				}
@@ -257,7 +263,7 @@ sealed partial class GridColumnController {
 					ValuedComboCellType valuedCell = cell as ValuedComboCellType;
 					host.GetStyleConfig().
 						SelectedPenStyle = valuedCell.GetSelectedIndex() + 1;
-					host.Post(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
+					host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
 				} finally {
 					updating = false;
 				}
@@ -271,14 +277,14 @@ sealed partial class GridColumnController {
 			// ch018 notifies the first entry and ch021 the second, each followed by a Style post.
 			if (e.CellName == "ch018") {
 				if (host != null) {
-					host.FirstEntry.OnSourceChanged(e);
-					host.Post(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
+					host.cpu.OnSourceChanged(e);
+					host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
 				}
 			}
 			if (e.CellName == "ch021") {
 				if (host != null) {
-					host.SecondEntry.OnSourceChanged(e);
-					host.Post(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
+					host.cps.OnSourceChanged(e);
+					host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
 				}
 			}
 		}

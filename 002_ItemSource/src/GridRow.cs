@@ -20,4 +20,13 @@ internal sealed partial class GridRow
   public void SetCell(int index, SortKey value) => this.cells[index] = value;
 
   public int CellCount() => this.cells.Length;
+
+  /// <summary>
+  /// Header rows carry the column captions; Normal rows the data.
+  /// </summary>
+  public enum RowKind
+  {
+    Normal,
+    Header
+  }
 }

@@ -22,33 +22,33 @@ internal sealed class HandleShape : ComponentBase
         return StringResourceLoader.LookupString(-622427249);
     }
 
-    public override ShapeKind Kind
+    public override ShapeKind GetKind()
     {
-        get { return ShapeKind.Handle; }
+        return ShapeKind.Handle;
     }
 
-    protected override void Detach()
+    protected override void ReleaseResources()
     {
-        base.Detach();
+        base.ReleaseResources();
     }
 
     /// <summary>
     /// Skipped when hidden, or once the view scale reaches page width / 200, for example 10 on a
     /// 2000-wide page.
     /// </summary>
-    public override void Draw(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 offset)
+    public override void Attach(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 offset)
     {
         if (!((ISelectable)this).IsVisible())
         {
             return;
         }
-        float scale = view.GetStyle().GetScale();
-        Size pageSize = view.GetStyle().GetPageSize();
+        float scale = view.Viewport.GetFitScale();
+        Size pageSize = view.Viewport.GetPageSize();
         if (scale >= pageSize.Width / 200f)
         {
             return;
         }
-        StyleConfig style = view.GetStyle();
+        StyleConfig style = view.Style;
         if (pen == null)
         {
             pen = new PenSpec(style.Palette.HandleColor, 3f);
@@ -59,7 +59,7 @@ internal sealed class HandleShape : ComponentBase
         }
         // The square is 8 by 8 client pixels centred on anchor, so its size does not change with
         // zoom.
-        Point topLeft = canvas.GetTransform().ToClient(new PointF(anchor.X, anchor.Y));
+        Point topLeft = canvas.GetTransform().ToRoundedViewPoint(new PointF(anchor.X, anchor.Y));
         topLeft.X -= 4;
         topLeft.Y -= 4;
         canvas.DrawRectangle(pen, new Rectangle(topLeft, new Size(8, 8)));
@@ -86,22 +86,22 @@ internal sealed class HandleShape : ComponentBase
     /// <summary>
     /// All reading and importing fails, so a handle is never restored from a file or model.
     /// </summary>
-    public override bool ReadXml(XmlNode node, StyleConfig style, Dictionary<int, string> names)
+    public override bool LoadXml(XmlNode node, StyleConfig style, Dictionary<int, string> names)
     {
         return false;
     }
 
-    public override bool ReadXmlAttributes(XmlNode node, StyleConfig style, Dictionary<int, string> names)
+    public override bool SaveXml(XmlNode node, StyleConfig style, Dictionary<int, string> names)
     {
         return false;
     }
 
-    public override bool Load(Stream stream, StyleConfig style, ExportFormat format, float scale, int mode)
+    public override bool ReadBinary(Stream stream, StyleConfig style, ExportFormat format, float scale, int mode)
     {
         return false;
     }
 
-    public override bool LoadWithOffset(Stream stream, StyleConfig style, ExportFormat format, PointF offset, float scale)
+    public override bool WriteBinary(Stream stream, StyleConfig style, ExportFormat format, PointF offset, float scale)
     {
         return false;
     }
@@ -124,12 +124,12 @@ internal sealed class HandleShape : ComponentBase
     {
     }
 
-    public override IShape GetParentShape()
+    public override IShape Clone()
     {
         return null;
     }
 
-    public override bool IsSameAs(IShape shape)
+    public override bool CopyTo(IShape shape)
     {
         return false;
     }
@@ -138,11 +138,11 @@ internal sealed class HandleShape : ComponentBase
     {
     }
 
-    public override void DrawOverlay(Graphics g, IRefreshable view, PointF location, TransformMatrix matrix, EditorHost.MoveMode mode, float scale, PointF origin)
+    public override void Render(Graphics g, IRefreshable view, PointF location, TransformMatrix matrix, EditorHost.MoveMode mode, float scale, PointF origin)
     {
     }
 
-    protected override void Reset()
+    protected override void CommitEdit()
     {
     }
 }

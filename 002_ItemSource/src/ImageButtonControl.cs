@@ -37,6 +37,11 @@ internal abstract partial class ImageButtonControl : System.Windows.Forms.UserCo
 	private System.Windows.Forms.ToolTip toolTip;
     
 	#region Constructor
+	private ImageButtonControl()
+	{
+		this.InitializeComponent();
+	}
+
 	/// <summary>
 	/// ボタンコントロールのインスタンスを初期化します。
 	/// </summary>
@@ -283,9 +288,13 @@ internal abstract partial class ImageButtonControl : System.Windows.Forms.UserCo
 	/// Size goes through SetButtonSize, so the control and the button keep the same size.
 	/// </summary>
 	System.Drawing.Size IImageButton.GetSize() { return this.ButtonSize(); }
-	void IImageButton.SetSize( System.Drawing.Size value ) { this.SetButtonSize( value ); }
+	void IImageButton.SetItemSize( System.Drawing.Size value ) { this.SetButtonSize( value ); }
 	System.Drawing.Point IImageButton.GetLocation() { return this.Location; }
-	void IImageButton.SetLocation( System.Drawing.Point value ) { this.Location = value; }
+	void IImageButton.SetItemLocation( System.Drawing.Point value ) { this.Location = value; }
+	public string GetCaption() { return this.Caption; }
+	ButtonImageKind IImageButton.GetImageKind() { return this.ImageKind; }
+	bool IImageButton.CanUseDefault() { return this.HasImageIndex; }
+	void IImageButton.SetContent( string text, System.Drawing.Font reachFont, System.Drawing.Image reachImage ) { this.ApplyAppearance( text, reachFont, reachImage ); }
 	
 	#endregion
     

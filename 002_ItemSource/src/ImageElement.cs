@@ -106,7 +106,7 @@ internal sealed class ImageElement : ReferenceSlot
 		return ShapeKind.Image;
 	}
 
-	public override bool HitTestPoint(Graphics _g, IRefreshable _note, Point _pt, PointF _ptF, float _thin)
+	public override bool HitTest(Graphics _g, IRefreshable _note, Point _pt, PointF _ptF, float _thin)
 	{
 		TempImageStore.DataBuffer lo = this.imageStore.LoadImageData();
 		if (lo == null || lo.Bytes == null)
@@ -116,7 +116,7 @@ internal sealed class ImageElement : ReferenceSlot
 		return this.GetImageBounds().Contains(_ptF);
 	}
 
-	public override bool HitTestHandles(Graphics _g, IRefreshable _note, Vector2 _pt, Vector2 _scale, PointF _dif, Vector2 _margin, Vector2 _space, PointF _origin)
+	public override bool Intersects(Graphics _g, IRefreshable _note, Vector2 _pt, Vector2 _scale, PointF _dif, Vector2 _margin, Vector2 _space, PointF _origin)
 	{
 		TempImageStore.DataBuffer lo = this.imageStore.LoadImageData();
 		if (lo == null || lo.Bytes == null)
@@ -142,7 +142,7 @@ internal sealed class ImageElement : ReferenceSlot
 		return RectangleF.Intersect(src2, src3) != RectangleF.Empty;
 	}
 
-	public override bool HitTestRectangle(Graphics _g, IRefreshable _note, Rectangle _rect, RectangleF _rectF)
+	public override bool IsInside(Graphics _g, IRefreshable _note, Rectangle _rect, RectangleF _rectF)
 	{
 		TempImageStore.DataBuffer lo = this.imageStore.LoadImageData();
 		if (lo == null || lo.Bytes == null)
@@ -152,7 +152,7 @@ internal sealed class ImageElement : ReferenceSlot
 		return _rectF.Contains(this.GetImageBounds());
 	}
 
-	public override bool LoadFromXml(XmlNode _node, StyleConfig _note, Dictionary<int, string> _fileList)
+	public override bool LoadXml(XmlNode _node, StyleConfig _note, Dictionary<int, string> _fileList)
 	{
 		XmlAttributeCollection attributes = _node.Attributes;
 		bool flag = XmlAttributeParser.GetBool(attributes[StringResourceLoader.LookupString(-622453933)]);
@@ -197,13 +197,13 @@ internal sealed class ImageElement : ReferenceSlot
 		}
 		this.Offset = XmlAttributeParser.GetPointF(attributes[StringResourceLoader.LookupString(-622453871)]);
 		this.Scale = (float)XmlAttributeParser.GetDecimal(attributes[StringResourceLoader.LookupString(-622453032)]);
-		this.Refresh(false);
+		this.SetEditing(false);
 		this.Invalidate();
-		((ISelectable)this).SetHandler((FilterableTreeNode)null);
+		((ISelectable)this).CurrentEngine = null;
 		return true;
 	}
 
-	public override bool SaveToXml(XmlNode _node, StyleConfig _note, Dictionary<int, string> _fileList)
+	public override bool SaveXml(XmlNode _node, StyleConfig _note, Dictionary<int, string> _fileList)
 	{
 		if (this.imageStore == null)
 		{
@@ -238,31 +238,31 @@ internal sealed class ImageElement : ReferenceSlot
 		return true;
 	}
 
-	public override bool ImportStreamScaled(Stream _stream, StyleConfig _note, ExportFormat _pens, float _scale, int _syokiIdx)
+	public override bool ReadBinary(Stream _stream, StyleConfig _note, ExportFormat _pens, float _scale, int _syokiIdx)
 	{
 		return false;
 	}
 
-	public override bool ImportStreamAtPoint(Stream _stream, StyleConfig _note, ExportFormat _pens, PointF _topLeft, float _scale)
+	public override bool WriteBinary(Stream _stream, StyleConfig _note, ExportFormat _pens, PointF _topLeft, float _scale)
 	{
 		return false;
 	}
 
-	public override bool ImportFromSource(DataModel _undo, Graphics _g, StyleConfig _note, PointF _topLeft, float _scale)
+	public override bool Import(DataModel _undo, Graphics _g, StyleConfig _note, PointF _topLeft, float _scale)
 	{
 		return false;
 	}
 
-	public override bool IsSupported(StyleConfig _note)
+	public override bool Validate(StyleConfig _note)
 	{
 		return true;
 	}
 
-	public override void Render(IRefreshable _note)
+	public override void Bind(IRefreshable _note)
 	{
 	}
 
-	public override void ExpandBounds(Graphics g, IRefreshable nt, ref PointF _min, ref PointF _max)
+	public override void Drag(Graphics g, IRefreshable nt, ref PointF _min, ref PointF _max)
 	{
 		TempImageStore.DataBuffer lo = this.imageStore.LoadImageData();
 		if (lo == null || lo.Bytes == null)
@@ -288,29 +288,29 @@ internal sealed class ImageElement : ReferenceSlot
 		}
 	}
 
-	public override IShape GetAttachedShape()
+	public override IShape Clone()
 	{
 		return null;
 	}
 
-	public override bool CanAttachTo(IShape _pPt)
+	public override bool CopyTo(IShape _pPt)
 	{
 		return false;
 	}
 
-	public override void Normalize(ref int _oldVersion, ref int _newVersion)
+	public override void GetSize(ref int _oldVersion, ref int _newVersion)
 	{
 	}
 
-	public override void Refresh()
+	public override void Invalidate()
 	{
 	}
 
-	public override void DrawOverlay(Graphics _g, IRefreshable _note, PointF _hitPt, TransformMatrix _meas, EditorHost.MoveMode _distMode, float _dist, PointF _dif)
+	public override void Render(Graphics _g, IRefreshable _note, PointF _hitPt, TransformMatrix _meas, EditorHost.MoveMode _distMode, float _dist, PointF _dif)
 	{
 	}
 
-	protected override void OnReset()
+	protected override void CommitEdit()
 	{
 	}
 }

@@ -81,11 +81,11 @@ internal abstract class IndexPair : EngineHolder
 	/// <summary>
 	/// Copies the raw indices without range checks; only the Resolve methods clamp them.
 	/// </summary>
-	public override void ExportTo(IRefreshable target)
+	public override void Bind(IRefreshable target)
 	{
-		target.GetDrawingState().CellStyleIndex = firstIndex;
-		target.GetDrawingState().PenStyleIndex = secondIndex;
-		target.GetDrawingState().UseDefaultStyle = false;
+		target.Style.CellStyleIndex = firstIndex;
+		target.Style.PenStyleIndex = secondIndex;
+		target.Style.UseDefaultStyle = false;
 	}
 
 	public override bool CopyTo(IShape target)
@@ -100,15 +100,15 @@ internal abstract class IndexPair : EngineHolder
 		return true;
 	}
 
-	public override void ClampPair(ref int first, ref int second)
+	public override void GetSize(ref int first, ref int second)
 	{
 	}
 
-	public override void Draw(Graphics graphics, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float scale, PointF offset)
+	public override void Render(Graphics graphics, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float scale, PointF offset)
 	{
 	}
 
-	protected override void OnInitialize()
+	protected override void CommitEdit()
 	{
 	}
 
@@ -118,7 +118,7 @@ internal abstract class IndexPair : EngineHolder
 		// The attribute keys must stay the same as in SaveXml, or saved files will not load back.
 		firstIndex = XmlAttributeParser.GetInt(attributes[StringResourceLoader.LookupString(-622445822)]);
 		secondIndex = XmlAttributeParser.GetInt(attributes[StringResourceLoader.LookupString(-622445803)]);
-		((ISelectable)this).CurrentEngine((FilterableTreeNode)null);
+		((ISelectable)this).CurrentEngine = null;
 		return true;
 	}
 
@@ -136,17 +136,17 @@ internal abstract class IndexPair : EngineHolder
 	/// </summary>
 	public override bool ReadBinary(Stream stream, StyleConfig config, ExportFormat format, float scale, int version)
 	{
-		if (ItemSequence.SerializeInt(stream, out firstIndex))
+		if (ItemSequence.Read(stream, out firstIndex))
 		{
-			return ItemSequence.SerializeInt(stream, out secondIndex);
+			return ItemSequence.Read(stream, out secondIndex);
 		}
 		return false;
 	}
 
 	public override bool WriteBinary(Stream stream, StyleConfig config, ExportFormat format, PointF offset, float scale)
 	{
-		ItemSequence.SerializeInt(stream, firstIndex);
-		ItemSequence.SerializeInt(stream, secondIndex);
+		ItemSequence.Write(stream, firstIndex);
+		ItemSequence.Write(stream, secondIndex);
 		return true;
 	}
 }

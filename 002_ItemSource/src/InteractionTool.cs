@@ -106,7 +106,7 @@ internal sealed class InteractionTool : ItemBase
         // opacity is set to null.
         if (Host.cqv.inu() == true)
         {
-            Host.__nd6b5d523260e7184915dbd85().akn();
+            Host.GetItemSequence().akn();
             termLength = Host.cqy.jgu().GetAspectRatio();
             termLengthN = termLength;
         }
@@ -154,7 +154,7 @@ internal sealed class InteractionTool : ItemBase
             // Without inu(), ItemPainter gets a null manager.
             if (Host.cqv.inu() == true)
             {
-                Host.__nd6b5d523260e7184915dbd85().akn();
+                Host.GetItemSequence().akn();
                 drawManager = Host.cqy.jgu();
             }
             Host.crt(new ItemPainter(Host.jfx(), drawManager, true, viewTransform, Host.jfw(), a, false));
@@ -186,10 +186,10 @@ internal sealed class InteractionTool : ItemBase
         Host.cru(Host.jfw());
         // Cursor.Position is in screen coordinates, so the client point is converted with
         // PointToScreen.
-        Cursor.Position = Host.PointToScreen(Host.__nd6b5d523260e7184915dbd85().jnq(Host.jfw()));
+        Cursor.Position = Host.PointToScreen(Host.GetDocument().jnq(Host.jfw()));
         Host.cre = EditorHost.CursorMode.Placing;
         Host.cru(EditorHost.ActionKind.Redraw);
-        Host.cra.hml("反転軸を指定してください。");
+        Host.StatusBar.ShowMessage("反転軸を指定してください。");
         Host.jga();
     }
 
@@ -200,7 +200,7 @@ internal sealed class InteractionTool : ItemBase
             return;
         }
         Host.csl();
-        Host.__nd6b5d523260e7184915dbd85().akn();
+        Host.GetItemSequence().akn();
         // Commits with no transform, passing jfw() as both points.
         Host.crt(new ItemPainter(Host.jfx(), Host.cqy.jgu(), true, null, Host.jfw(), Host.jfw(), false));
     }
@@ -211,7 +211,7 @@ internal sealed class InteractionTool : ItemBase
         {
             return;
         }
-        Host.crt(new LayerPainter(Host.jfx(), Host.__nd6b5d523260e7184915dbd85(), true, Host.jfw(), false));
+        Host.crt(new LayerPainter(Host.jfx(), Host.GetStyleConfig(), true, Host.jfw(), false));
         // Resets the lock, mode and prompt after the layer commit.
         FinishOperation(true);
     }
@@ -249,7 +249,7 @@ internal sealed class InteractionTool : ItemBase
     /// Primary reads a.Query and Secondary reads the other list. The remaining bits filter by kind:
     /// Primary|X matches kind X.
     /// </summary>
-    internal void SelectByFlags(IElementContainer a, ShapeKind bitFlag)
+    internal void SelectByKind(IElementContainer a, ShapeKind bitFlag)
     {
         System.Collections.Generic.List<IShape> list = new System.Collections.Generic.List<IShape>();
         // Min starts at MaxValue and max at MinValue, so the bounds check passes only if at least
@@ -374,7 +374,7 @@ internal sealed class InteractionTool : ItemBase
             Host.cru(EditorHost.ActionKind.Redraw);
             return;
         }
-        if ((Host.__nd6b5d523260e7184915dbd85().Layout == Project.PaperLayout.None) || (Host.crv(selectionRect) == false))
+        if ((Host.GetProject().Layout == Project.PaperLayout.None) || (Host.crv(selectionRect) == false))
         {
             return;
         }
@@ -382,7 +382,7 @@ internal sealed class InteractionTool : ItemBase
         // coordinates so the band stays axis-aligned. Anchor (1,1) and cursor (5,3) give (1,3) and
         // (5,1). The path needs at least four points.
         PointF pointPair1Max = selectionRect.GetBasePath()[0];
-        PointF pointS = Host.__nd6b5d523260e7184915dbd85().fca(e.Location);
+        PointF pointS = Host.GetDocument().fca(e.Location);
         selectionRect.GetBasePath()[2] = pointS;
         selectionRect.GetBasePath()[1] = new PointF(pointPair1Max.X, pointS.Y);
         selectionRect.GetBasePath()[3] = new PointF(pointS.X, pointPair1Max.Y);
@@ -401,12 +401,12 @@ internal sealed class InteractionTool : ItemBase
         }
         if (Host.crv(selectionRect))
         {
-            PointF pointPair1Max = Host.__nd6b5d523260e7184915dbd85().fca(e.Location);
-            if (Host.__nd6b5d523260e7184915dbd85().Layout == Project.PaperLayout.Line)
+            PointF pointPair1Max = Host.GetDocument().fca(e.Location);
+            if (Host.GetProject().Layout == Project.PaperLayout.Line)
             {
                 DragItems(e.Location, pointPair1Max, true);
             }
-            else if (Host.__nd6b5d523260e7184915dbd85().Layout == Project.PaperLayout.Rectangle)
+            else if (Host.GetProject().Layout == Project.PaperLayout.Rectangle)
             {
                 SelectInRectangle(e.Location, pointPair1Max, true);
             }
@@ -415,7 +415,7 @@ internal sealed class InteractionTool : ItemBase
                 // With no paper layout, nothing is picked and the prompt is left unchanged.
                 return;
             }
-            Host.cra.hml("反転軸を指定してください。");
+            Host.StatusBar.ShowMessage("反転軸を指定してください。");
             return;
         }
         if ((Host.cre != EditorHost.CursorMode.Normal) || Host.jgl())
@@ -466,7 +466,7 @@ internal sealed class InteractionTool : ItemBase
                         Host.csl();
                         Host.cru(Host.jfw());
                         Host.cru(EditorHost.ActionKind.Redraw);
-                        Host.cra.hml("角度を確定後「Enter」で終了します。");
+                        Host.StatusBar.ShowMessage("角度を確定後「Enter」で終了します。");
                         Host.jga();
                     }
                     break;
@@ -494,7 +494,7 @@ internal sealed class InteractionTool : ItemBase
             e.Handled = true;
             return;
         }
-        if ((Host.__nd6b5d523260e7184915dbd85().Layout != Project.PaperLayout.None) && (Host.crv(selectionRect) == true))
+        if ((Host.GetProject().Layout != Project.PaperLayout.None) && (Host.crv(selectionRect) == true))
         {
             e.Handled = true;
         }
@@ -509,7 +509,7 @@ internal sealed class InteractionTool : ItemBase
             e.Handled = true;
             return;
         }
-        if ((Host.__nd6b5d523260e7184915dbd85().Layout != Project.PaperLayout.None) && (Host.crv(selectionRect) == true))
+        if ((Host.GetProject().Layout != Project.PaperLayout.None) && (Host.crv(selectionRect) == true))
         {
             // During an active band, copy calls cry on the band and redraws.
             Host.cry(selectionRect);
@@ -527,7 +527,7 @@ internal sealed class InteractionTool : ItemBase
             e.Cancelled = true;
             return;
         }
-        if ((Host.__nd6b5d523260e7184915dbd85().Layout != Project.PaperLayout.None) && (Host.crv(selectionRect) == true))
+        if ((Host.GetProject().Layout != Project.PaperLayout.None) && (Host.crv(selectionRect) == true))
         {
             e.Cancelled = true;
         }
@@ -540,7 +540,7 @@ internal sealed class InteractionTool : ItemBase
             e.Handled = true;
             return;
         }
-        if ((Host.__nd6b5d523260e7184915dbd85().Layout != Project.PaperLayout.None) && (Host.crv(selectionRect) == true))
+        if ((Host.GetProject().Layout != Project.PaperLayout.None) && (Host.crv(selectionRect) == true))
         {
             e.Handled = true;
         }
@@ -554,10 +554,10 @@ internal sealed class InteractionTool : ItemBase
         EndDrag(true, new PointF());
         Host.jge();
         Host.csl();
-        Host.csj();
+        Host.ClearPreview();
         Host.cru(EditorHost.ActionKind.Redraw);
         Host.jga();
-        Host.cra.hml(string.Empty);
+        Host.StatusBar.ShowMessage(string.Empty);
     }
 
     /// <summary>
@@ -577,27 +577,27 @@ internal sealed class InteractionTool : ItemBase
                 Host.jgk(Host.jfw());
             }
             Host.cqi.SetContent(Host.cqm);
-            switch (Host.__nd6b5d523260e7184915dbd85().Layout)
+            switch (Host.GetProject().Layout)
             {
                 case Project.PaperLayout.Line:
                 case Project.PaperLayout.Rectangle:
                     if (Host.cqm.aqo() == true)
                     {
-                        Host.cra.hml("反転対象を複数選択後Enterしてください。");
+                        Host.StatusBar.ShowMessage("反転対象を複数選択後Enterしてください。");
                     }
                     else
                     {
-                        Host.cra.hml("反転軸を指定してください。");
+                        Host.StatusBar.ShowMessage("反転軸を指定してください。");
                     }
                     break;
                 default:
                     if (Host.cqm.aqo() == true)
                     {
-                        Host.cra.hml("反転を実行する平面内でドラッグしてください。");
+                        Host.StatusBar.ShowMessage("反転を実行する平面内でドラッグしてください。");
                     }
                     else
                     {
-                        Host.cra.hml("反転対象を選択してください。");
+                        Host.StatusBar.ShowMessage("反転対象を選択してください。");
                     }
                     break;
             }
@@ -612,7 +612,7 @@ internal sealed class InteractionTool : ItemBase
     private void HitTestItems(DragMonitor a, PointF pointS)
     {
         // The tolerance scales with jno(): 0.2 gives 1.0.
-        float tolerance = 5F * Host.__nd6b5d523260e7184915dbd85().jno();
+        float tolerance = 5F * Host.GetDocument().jno();
         using (Graphics g = Host.CreateGraphics())
         {
             if (Host.cqm.aqo() == true)
@@ -629,7 +629,7 @@ internal sealed class InteractionTool : ItemBase
             }
             else
             {
-                foreach (IShape obj in Host.__nd6b5d523260e7184915dbd85().jbv(true))
+                foreach (IShape obj in Host.GetItemSequence().jbv(true))
                 {
                     if ((Host.jgo(obj) == false) && (obj.HitTest(g, Host, a.jhj().Location, pointS, tolerance) == true))
                     {
@@ -657,7 +657,7 @@ internal sealed class InteractionTool : ItemBase
     {
         Host.cry(selectionRect);
         PointF pointPair1Max = selectionRect.GetBasePath()[0];
-        Point ptC1 = Host.__nd6b5d523260e7184915dbd85().jnq(pointPair1Max);
+        Point ptC1 = Host.GetDocument().jnq(pointPair1Max);
         // ptC1 (10,40) and a (30,20) give p0 (0,10), p1 (10,0) and midpoint (20,30).
         Vector2 be3_p0 = new Vector2(0F, (ptC1.Y - a.Y) / 2F);
         Vector2 be3_p1 = new Vector2((a.X - ptC1.X) / 2F, 0F);
@@ -687,12 +687,12 @@ internal sealed class InteractionTool : ItemBase
                 {
                     Host.crt(new ItemBatch(result, true, Host.jfw(), false, false));
                 }
-                Host.cra.hml("反転対象を複数選択後Enterしてください。");
+                Host.StatusBar.ShowMessage("反転対象を複数選択後Enterしてください。");
             }
             else
             {
                 System.Collections.Generic.List<IShape> result = new System.Collections.Generic.List<IShape>();
-                foreach (IShape obj in Host.__nd6b5d523260e7184915dbd85().jbv(false))
+                foreach (IShape obj in Host.GetItemSequence().jbv(false))
                 {
                     if ((force == true) && ((obj.GetKind() & ShapeKind.Secondary) == 0))
                     {
@@ -732,7 +732,7 @@ internal sealed class InteractionTool : ItemBase
         Host.cry(selectionRect);
         PointF pointPair1Max = selectionRect.GetBasePath()[0];
         PointF pointPair2Max = pointS;
-        Point ptC1 = Host.__nd6b5d523260e7184915dbd85().jnq(pointPair1Max);
+        Point ptC1 = Host.GetDocument().jnq(pointPair1Max);
         Point ptC2 = a;
         if (ptC1.X > ptC2.X)
         {
@@ -785,7 +785,7 @@ internal sealed class InteractionTool : ItemBase
             else
             {
                 System.Collections.Generic.List<IShape> mouseDownSelectedList = new System.Collections.Generic.List<IShape>();
-                foreach (IShape obj in Host.__nd6b5d523260e7184915dbd85().jbv(false))
+                foreach (IShape obj in Host.GetItemSequence().jbv(false))
                 {
                     if ((force == true) && ((obj.GetKind() & ShapeKind.Secondary) == 0))
                     {

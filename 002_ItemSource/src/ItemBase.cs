@@ -233,7 +233,7 @@ abstract class ItemBase : ITransaction, IDisposable
         if (AccessCheck.jqv())
         {
             int a = 0;
-            foreach (IShape shape in this.Host.__nd6b5d523260e7184915dbd85().akm(default(ItemFilter)))
+            foreach (IShape shape in this.Host.GetItemSequence().akm(default(ItemFilter)))
             {
                 if (++a > 30)
                 {
@@ -258,7 +258,7 @@ abstract class ItemBase : ITransaction, IDisposable
 
         if (AccessCheck.jqv())
         {
-            foreach (IShape shape in this.Host.__nd6b5d523260e7184915dbd85().akm(default(ItemFilter)))
+            foreach (IShape shape in this.Host.GetItemSequence().akm(default(ItemFilter)))
             {
                 if (++count > 30) { break; }
             }

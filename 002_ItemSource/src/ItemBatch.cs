@@ -48,7 +48,7 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 	/// </summary>
 	public void Dispose()
 	{
-		// Clearing the slots and then the array makes a second Dispose a no-op, and later Apply
+		// Clearing the slots and then the array makes a second Dispose a no-op, and later Undo
 		// and Release do nothing.
 		if ( this.items != null ) {
 			for ( int i = 0; i < this.items.Length; ++i ) {
@@ -71,7 +71,7 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 	/// アイテムの操作をエディタに適用します。
 	/// </summary>
 	/// <param name="frame">対象のエディタ。</param>
-	public void Apply( EditorHost frame )
+	public void Undo( EditorHost frame )
 	{
 		ShapeKind ccu = ( ShapeKind ) 0;
 		if ( this.items != null ) {

@@ -26,7 +26,7 @@ internal sealed class ItemEditorDialog : Form
     public ItemEditorDialog()
     {
         InitializeComponent();
-        ControlHelper.hco(this.Controls);
+        ControlHelper.InitializeControls(this.Controls);
         KeyAction[] actions = new KeyAction[1];
         // Gives Return a single shortcut action on the sheet.
         actions[0] = (KeyAction)7;

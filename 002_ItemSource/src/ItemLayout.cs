@@ -25,7 +25,7 @@ internal sealed class ItemLayout
         this.Top = owner.Height;
         this.Width = width;
         this.Height = height;
-        this.Label = owner.Text;
+        this.Label = owner.GetName();
         this.Hint = hint;
         this.Enabled = enabled;
     }
@@ -40,7 +40,7 @@ internal sealed class ItemLayout
         this.Top = owner.Height;
         this.Width = owner.Width;
         this.Height = owner.Height;
-        this.Label = owner.Text;
+        this.Label = owner.GetName();
         this.Hint = hint;
         this.Enabled = false;
     }

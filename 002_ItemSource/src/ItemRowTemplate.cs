@@ -57,6 +57,11 @@ internal sealed class ItemRowTemplate : Template
 
 	#endregion
 
+	public ItemRowTemplate()
+	{
+		InitializeComponent();
+	}
+
 	/// <summary>
 	/// Components are released only when disposing is true; the base call runs either way.
 	/// </summary>
@@ -146,7 +151,7 @@ internal sealed class ItemRowTemplate : Template
         // typeLabelCell
         // 
         this.typeLabelCell.Location = new System.Drawing.Point(0, 4);
-        this.typeLabelCell.Name = "typeLabelCell";
+        this.typeLabelCell.Name = StringResourceLoader.LookupString(-622450880);
         this.typeLabelCell.Size = new System.Drawing.Size(171, 21);
         this.typeLabelCell.TabIndex = 17;
         this.typeLabelCell.Value = "名称・コード";
@@ -154,14 +159,14 @@ internal sealed class ItemRowTemplate : Template
         // labelCellBlank
         // 
         this.labelCellBlank.Location = new System.Drawing.Point(771, 0);
-        this.labelCellBlank.Name = "labelCellBlank";
+        this.labelCellBlank.Name = StringResourceLoader.LookupString(-622450921);
         this.labelCellBlank.Size = new System.Drawing.Size(10, 21);
         this.labelCellBlank.TabIndex = 32;
         // 
         // buttonCellAdd
         // 
         this.buttonCellAdd.Location = new System.Drawing.Point(781, 4);
-        this.buttonCellAdd.Name = "buttonCellAdd";
+        this.buttonCellAdd.Name = StringResourceLoader.LookupString(-622450853);
         this.buttonCellAdd.Size = new System.Drawing.Size(69, 21);
         this.buttonCellAdd.TabIndex = 30;
         this.buttonCellAdd.Value = "行の追加";
@@ -169,7 +174,7 @@ internal sealed class ItemRowTemplate : Template
         // buttonCellDelete
         // 
         this.buttonCellDelete.Location = new System.Drawing.Point(781, 25);
-        this.buttonCellDelete.Name = "buttonCellDelete";
+        this.buttonCellDelete.Name = StringResourceLoader.LookupString(-622450837);
         this.buttonCellDelete.Size = new System.Drawing.Size(69, 21);
         this.buttonCellDelete.TabIndex = 31;
         this.buttonCellDelete.Value = "行の削除";
@@ -178,7 +183,7 @@ internal sealed class ItemRowTemplate : Template
         // 
         this.cmbCellType.Location = new System.Drawing.Point(0, 25);
         this.cmbCellType.MaxDropDownItems = 30;
-        this.cmbCellType.Name = "cmbCellType";
+        this.cmbCellType.Name = StringResourceLoader.LookupString(-622450907);
         this.cmbCellType.SetSelectedIndex(0);
         this.cmbCellType.Size = new System.Drawing.Size(171, 21);
         cellStyle2.BackColor = System.Drawing.Color.White;
@@ -190,7 +195,7 @@ internal sealed class ItemRowTemplate : Template
         // 
         this.cmbCellSeihinn.Location = new System.Drawing.Point(171, 4);
         this.cmbCellSeihinn.MaxDropDownItems = 30;
-        this.cmbCellSeihinn.Name = "cmbCellSeihinn";
+        this.cmbCellSeihinn.Name = StringResourceLoader.LookupString(-622450884);
         this.cmbCellSeihinn.SetSelectedIndex(0);
         this.cmbCellSeihinn.Size = new System.Drawing.Size(600, 21);
         cellStyle3.BackColor = System.Drawing.Color.White;
@@ -201,147 +206,147 @@ internal sealed class ItemRowTemplate : Template
         // labelCellShouhyoup
         // 
         this.labelCellShouhyoup.Location = new System.Drawing.Point(850, 4);
-        this.labelCellShouhyoup.Name = "labelCellShouhyoup";
+        this.labelCellShouhyoup.Name = StringResourceLoader.LookupString(-622445927);
         this.labelCellShouhyoup.Size = new System.Drawing.Size(5, 21);
         this.labelCellShouhyoup.TabIndex = 35;
         // 
         // checkBoxKaishaKirikae
         // 
         this.checkBoxKaishaKirikae.Location = new System.Drawing.Point(171, 25);
-        this.checkBoxKaishaKirikae.Name = "checkBoxKaishaKirikae";
+        this.checkBoxKaishaKirikae.Name = StringResourceLoader.LookupString(-622450764);
         this.checkBoxKaishaKirikae.Size = new System.Drawing.Size(50, 21);
         this.checkBoxKaishaKirikae.TabIndex = 36;
         // 
         // labelCellKaishaKirikae
         // 
         this.labelCellKaishaKirikae.Location = new System.Drawing.Point(221, 25);
-        this.labelCellKaishaKirikae.Name = "labelCellKaishaKirikae";
+        this.labelCellKaishaKirikae.Name = StringResourceLoader.LookupString(-622451108);
         this.labelCellKaishaKirikae.Size = new System.Drawing.Size(10, 21);
         this.labelCellKaishaKirikae.TabIndex = 37;
         // 
         // checkMcode
         // 
         this.checkMcode.Location = new System.Drawing.Point(231, 25);
-        this.checkMcode.Name = "checkMcode";
+        this.checkMcode.Name = StringResourceLoader.LookupString(-622450803);
         this.checkMcode.Size = new System.Drawing.Size(50, 21);
         this.checkMcode.TabIndex = 38;
         // 
         // labelMcode
         // 
         this.labelMcode.Location = new System.Drawing.Point(281, 25);
-        this.labelMcode.Name = "labelMcode";
+        this.labelMcode.Name = StringResourceLoader.LookupString(-622451013);
         this.labelMcode.Size = new System.Drawing.Size(10, 21);
         this.labelMcode.TabIndex = 39;
         // 
         // checkBoxCellSheisaku
         // 
         this.checkBoxCellSheisaku.Location = new System.Drawing.Point(291, 25);
-        this.checkBoxCellSheisaku.Name = "checkBoxCellSheisaku";
+        this.checkBoxCellSheisaku.Name = StringResourceLoader.LookupString(-622450718);
         this.checkBoxCellSheisaku.Size = new System.Drawing.Size(50, 21);
         this.checkBoxCellSheisaku.TabIndex = 40;
         // 
         // labelCellSheisaku
         // 
         this.labelCellSheisaku.Location = new System.Drawing.Point(341, 25);
-        this.labelCellSheisaku.Name = "labelCellSheisaku";
+        this.labelCellSheisaku.Name = StringResourceLoader.LookupString(-622451050);
         this.labelCellSheisaku.Size = new System.Drawing.Size(10, 21);
         this.labelCellSheisaku.TabIndex = 41;
         // 
         // checkBoxChoukaChousei
         // 
         this.checkBoxChoukaChousei.Location = new System.Drawing.Point(351, 25);
-        this.checkBoxChoukaChousei.Name = "checkBoxChoukaChousei";
+        this.checkBoxChoukaChousei.Name = StringResourceLoader.LookupString(-622450693);
         this.checkBoxChoukaChousei.Size = new System.Drawing.Size(50, 21);
         this.checkBoxChoukaChousei.TabIndex = 42;
         // 
         // labelChoukaChousei
         // 
         this.labelChoukaChousei.Location = new System.Drawing.Point(401, 25);
-        this.labelChoukaChousei.Name = "labelChoukaChousei";
+        this.labelChoukaChousei.Name = StringResourceLoader.LookupString(-622450955);
         this.labelChoukaChousei.Size = new System.Drawing.Size(10, 21);
         this.labelChoukaChousei.TabIndex = 43;
         // 
         // checkBoxCellHourim
         // 
         this.checkBoxCellHourim.Location = new System.Drawing.Point(411, 25);
-        this.checkBoxCellHourim.Name = "checkBoxCellHourim";
+        this.checkBoxCellHourim.Name = StringResourceLoader.LookupString(-622450736);
         this.checkBoxCellHourim.Size = new System.Drawing.Size(50, 21);
         this.checkBoxCellHourim.TabIndex = 44;
         // 
         // labelCellHourim
         // 
         this.labelCellHourim.Location = new System.Drawing.Point(461, 25);
-        this.labelCellHourim.Name = "labelCellHourim";
+        this.labelCellHourim.Name = StringResourceLoader.LookupString(-622450992);
         this.labelCellHourim.Size = new System.Drawing.Size(10, 21);
         this.labelCellHourim.TabIndex = 45;
         // 
         // checkBoxCellBin
         // 
         this.checkBoxCellBin.Location = new System.Drawing.Point(471, 25);
-        this.checkBoxCellBin.Name = "checkBoxCellBin";
+        this.checkBoxCellBin.Name = StringResourceLoader.LookupString(-622451159);
         this.checkBoxCellBin.Size = new System.Drawing.Size(50, 21);
         this.checkBoxCellBin.TabIndex = 46;
         // 
         // labelCellBin
         // 
         this.labelCellBin.Location = new System.Drawing.Point(521, 25);
-        this.labelCellBin.Name = "labelCellBin";
+        this.labelCellBin.Name = StringResourceLoader.LookupString(-622451409);
         this.labelCellBin.Size = new System.Drawing.Size(10, 21);
         this.labelCellBin.TabIndex = 47;
         // 
         // checkBoxCellAmprixClamp
         // 
         this.checkBoxCellAmprixClamp.Location = new System.Drawing.Point(531, 25);
-        this.checkBoxCellAmprixClamp.Name = "checkBoxCellAmprixClamp";
+        this.checkBoxCellAmprixClamp.Name = StringResourceLoader.LookupString(-622451138);
         this.checkBoxCellAmprixClamp.Size = new System.Drawing.Size(50, 21);
         this.checkBoxCellAmprixClamp.TabIndex = 48;
         // 
         // labelCellAmprixClamp
         // 
         this.labelCellAmprixClamp.Location = new System.Drawing.Point(581, 25);
-        this.labelCellAmprixClamp.Name = "labelCellAmprixClamp";
+        this.labelCellAmprixClamp.Name = StringResourceLoader.LookupString(-622451446);
         this.labelCellAmprixClamp.Size = new System.Drawing.Size(10, 21);
         this.labelCellAmprixClamp.TabIndex = 49;
         // 
         // checkBoxCellConector
         // 
         this.checkBoxCellConector.Location = new System.Drawing.Point(591, 25);
-        this.checkBoxCellConector.Name = "checkBoxCellConector";
+        this.checkBoxCellConector.Name = StringResourceLoader.LookupString(-622451177);
         this.checkBoxCellConector.Size = new System.Drawing.Size(50, 21);
         this.checkBoxCellConector.TabIndex = 50;
         // 
         // labelCellConector
         // 
         this.labelCellConector.Location = new System.Drawing.Point(641, 25);
-        this.labelCellConector.Name = "labelCellConector";
+        this.labelCellConector.Name = StringResourceLoader.LookupString(-622451351);
         this.labelCellConector.Size = new System.Drawing.Size(10, 21);
         this.labelCellConector.TabIndex = 51;
         // 
         // checkBoxCellCada
         // 
         this.checkBoxCellCada.Location = new System.Drawing.Point(651, 25);
-        this.checkBoxCellCada.Name = "checkBoxCellCada";
+        this.checkBoxCellCada.Name = StringResourceLoader.LookupString(-622451092);
         this.checkBoxCellCada.Size = new System.Drawing.Size(50, 21);
         this.checkBoxCellCada.TabIndex = 52;
         // 
         // labelCellCada
         // 
         this.labelCellCada.Location = new System.Drawing.Point(701, 25);
-        this.labelCellCada.Name = "labelCellCada";
+        this.labelCellCada.Name = StringResourceLoader.LookupString(-622451388);
         this.labelCellCada.Size = new System.Drawing.Size(10, 21);
         this.labelCellCada.TabIndex = 53;
         // 
         // checkBoxCellMisc
         // 
         this.checkBoxCellMisc.Location = new System.Drawing.Point(711, 25);
-        this.checkBoxCellMisc.Name = "checkBoxCellMisc";
+        this.checkBoxCellMisc.Name = StringResourceLoader.LookupString(-622451131);
         this.checkBoxCellMisc.Size = new System.Drawing.Size(50, 21);
         this.checkBoxCellMisc.TabIndex = 54;
         // 
         // labelCellMisc
         // 
         this.labelCellMisc.Location = new System.Drawing.Point(761, 25);
-        this.labelCellMisc.Name = "labelCellMisc";
+        this.labelCellMisc.Name = StringResourceLoader.LookupString(-622451293);
         this.labelCellMisc.Size = new System.Drawing.Size(10, 21);
         this.labelCellMisc.TabIndex = 55;
         this.Width = 855;

@@ -3,6 +3,11 @@ internal sealed class ItemRowTemplate2 : GrapeCity.Win.MultiRow.Template
 {
     private System.ComponentModel.IContainer components;
 
+    public ItemRowTemplate2()
+    {
+        InitializeComponent();
+    }
+
     protected override void Dispose(bool disposing)
     {
         // Managed components are released only when disposing is true; the base call runs either

@@ -16,6 +16,11 @@ internal sealed partial class ItemSelectionForm : Form
     /// DialogResult.
     /// </summary>
     private DialogResult m_dlgRes;
+    public ItemSelectionForm()
+    {
+        InitializeComponent();
+    }
+
     public ItemSelectionForm(bool bFilterIsSet, StyleConfig a, ItemSequence o, string[] sKind)
         : this()
     {
@@ -91,7 +96,7 @@ internal sealed partial class ItemSelectionForm : Form
             m_wbDE.AddFlags(StyleConfig.StyleFlags.ColumnTable);
         }
         m_wbDE.SetHidden(true);
-        m_wbOther.drawingChanged();
+        m_wbOther.MarkChanged();
     }
 
     private void DlgCancelButton_Click(System.Object sender, EventArgs e)

@@ -3,6 +3,11 @@
 /// </summary>
 internal class ItemStateAccessor : ImageButtonControl
 {
+	public ItemStateAccessor(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, GetState(host), caption, font, img)
+	{
+	}
+
 	/// <summary>
 	/// エディタが保持している項目を取得します。
 	/// </summary>

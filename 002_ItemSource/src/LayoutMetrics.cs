@@ -2,7 +2,7 @@
 /// Backing fields for the six values MetricsBase declares. Setters store what they are given with
 /// no range check, and being uint none can be negative.
 /// </summary>
-internal sealed class LayoutMetrics : MetricsBase {
+internal sealed class LayoutMetrics : StoreModel.StoreMetrics {
     private uint margin;
     private uint padding;
     private uint spacing;

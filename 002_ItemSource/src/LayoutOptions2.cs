@@ -2,7 +2,7 @@
 /// Each option is a plain backing field behind a sealed override. Setters accept any value without
 /// range checks, so zero counts and any scale pass through unchanged.
 /// </summary>
-internal sealed class LayoutOptions2 : LayoutSettings.OptionsBase
+internal sealed class LayoutOptions2 : StoreModel.StoreRecord
 {
     private string caption;
 
@@ -13,6 +13,17 @@ internal sealed class LayoutOptions2 : LayoutSettings.OptionsBase
     private decimal scale;
 
     private uint spacing;
+
+    /// <summary>
+    /// The public view of the group: name, state (0 hides it), write layer and scale.
+    /// </summary>
+    public string Name { get { return this.caption; } }
+
+    public uint Visible { get { return this.primaryCount; } }
+
+    public uint ActiveLayer { get { return this.secondaryCount; } }
+
+    public decimal Height { get { return this.scale; } }
 
     protected sealed override string Caption
     {

@@ -21,12 +21,9 @@ internal sealed class LineSegment : SerializableElement
         serializer.Read(out this.EndY);
     }
 
-    public override string ClassId
+    public override string ClassId()
     {
-        get
-        {
-            return StringResourceLoader.LookupString(-622420274);
-        }
+        return StringResourceLoader.LookupString(-622420274);
     }
 
     public double Length()

@@ -147,7 +147,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <returns>点</returns>
     public PointF GetMovedStart()
     {
-        __n8f58363207dafafd4f168474(true);
+        SetEditing(true);
         // m_yakuValue is only created by SetMoveActive(true) or UpdatePoints, and
         // SetMoveActive(false) clears it.
         return m_yakuValue.StartPoint;
@@ -158,7 +158,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <param name="value">X, Y を float 型で含む PointF 型の値</param>
     public void SetMovedStart(PointF value)
     {
-        __n8f58363207dafafd4f168474(true);
+        SetEditing(true);
         m_yakuValue.StartPoint = value;
     }
     /// <summary>
@@ -167,7 +167,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <returns></returns>
     public PointF GetMovedEnd()
     {
-        __n8f58363207dafafd4f168474(true);
+        SetEditing(true);
         return m_yakuValue.EndPoint;
     }
     /// <summary>
@@ -176,7 +176,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <param name="value">X, Y を float 型で含む PointF 型の値</param>
     public void SetMovedEnd(PointF value)
     {
-        __n8f58363207dafafd4f168474(true);
+        SetEditing(true);
         m_yakuValue.EndPoint = value;
     }
     /// <summary>
@@ -185,7 +185,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <returns></returns>
     public PointF? GetMovedBend()
     {
-        __n8f58363207dafafd4f168474(true);
+        SetEditing(true);
         return m_yakuValue.BendPoint;
     }
     /// <summary>
@@ -194,7 +194,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <param name="value"></param>
     public void SetMovedBend(PointF? value)
     {
-        __n8f58363207dafafd4f168474(true);
+        SetEditing(true);
         m_yakuValue.BendPoint = value;
     }
     /// <summary>
@@ -202,7 +202,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// keeps earlier moves. False discards the copy without writing it back; SyncMovedPoints does
     /// the write-back.
     /// </summary>
-    protected override void SetMoveActive(bool bApply)
+    protected override void OnEditingChanged(bool bApply)
     {
         if (bApply)
         {
@@ -223,9 +223,9 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         return base.GetEditMode();
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public override void SetEditMode(Bounds2 value)
+    public override void SetMode(Bounds2 value)
     {
-        base.SetEditMode(value);
+        base.SetMode(value);
         // Leaving FullSize resets PointMode, so the FullSize filter in DrawShape no longer hides
         // the line.
         if (base.GetEditMode() != Bounds2.FullSize)
@@ -254,7 +254,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <param name="docMarginNode"></param>
     /// <param name="mode">表示画面モード</param>
     /// <param name="pos">レイアウト座標</param>
-    public override void DrawShape(Canvas g, IRefreshable docMarginNode, DrawMode2 mode, Vector2 pos)
+    public override void Attach(Canvas g, IRefreshable docMarginNode, DrawMode2 mode, Vector2 pos)
     {
         // In FullSize, Hin mode draws only when PointMode is None, and every other mode draws only
         // when PointMode is Default.
@@ -276,7 +276,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
             }
         }
 
-        if (!((ISelectable)this).__na426e153f68ae3fcbe2e33e5())
+        if (!((ISelectable)this).IsVisible())
         {
             return;
         }
@@ -285,7 +285,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
             return;
         }
 
-        StyleConfig drawingInfo = docMarginNode.__nd6b5d523260e7184915dbd85();
+        StyleConfig drawingInfo = docMarginNode.Style;
         PenSpec     pen;
 
         // [Mode] ペンの作成と座標値のセット
@@ -318,7 +318,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         PointF? bend;
         // Moved points are used in DrawingPlanning only for Hin mode. A bend exists only in the
         // moved copy.
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f() &&
+        if (((ISelectable)this).IsEditing() &&
             (base.GetEditMode() != Bounds2.DrawingPlanning || mode == DrawMode2.Hin))
         {
             sp    = GetMovedStart();
@@ -403,17 +403,17 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// Compares squared distances, so thickness is squared too. Example: thickness 3 gives 9, and a
     /// point 2 away (4 squared) hits.
     /// </summary>
-    public override bool IsHit(Graphics g, IRefreshable docMarginNode, System.Drawing.Point fmPoint, System.Drawing.PointF layoutPoint, float thickness)
+    public override bool HitTest(Graphics g, IRefreshable docMarginNode, System.Drawing.Point fmPoint, System.Drawing.PointF layoutPoint, float thickness)
     {
         HitInfo distance = new HitInfo();
         // MaxValue lets the first computed distance always replace the start value.
-        distance.ayx = Single.MaxValue;
-        distance.ayz = Single.MaxValue;
+        distance.PointDistance = Single.MaxValue;
+        distance.SegmentDistance = Single.MaxValue;
         CalcHitDistance(g, docMarginNode, fmPoint, layoutPoint, ref distance);
 
         thickness *= thickness;
 
-        return distance.ayx < thickness || distance.ayz < thickness;
+        return distance.PointDistance < thickness || distance.SegmentDistance < thickness;
     }
     /// <summary>
     /// Keeps the smaller of the existing and new squared distances. ayx tracks the nearest
@@ -422,7 +422,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// </summary>
     public void CalcHitDistance(Graphics g, IRefreshable docMarginNode, System.Drawing.Point fmPoint, System.Drawing.PointF layoutPoint, ref HitInfo hit)
     {
-        if (!((ISelectable)this).__na426e153f68ae3fcbe2e33e5())
+        if (!((ISelectable)this).IsVisible())
         { // 視認しない
             return;
         }
@@ -434,7 +434,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
 
         PointF sp, ep;
 
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f())
+        if (((ISelectable)this).IsEditing())
         {
             sp = GetMovedStart();
             ep = GetMovedEnd();
@@ -450,15 +450,15 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         // x and y hold the start point minus the test point. The perpendicular step below reuses
         // them.
         float distance2 = x * x + y * y;
-        if (distance2 < hit.ayx)
+        if (distance2 < hit.PointDistance)
         {
-            hit.ayx = distance2;
-            hit.ayw = 0;
+            hit.PointDistance = distance2;
+            hit.PointIndex = 0;
         }
-        if (distance2 < hit.ayz)
+        if (distance2 < hit.SegmentDistance)
         {
-            hit.ayz = distance2;
-            hit.ayy = 0;
+            hit.SegmentDistance = distance2;
+            hit.SegmentIndex = 0;
         }
         // A point exactly on an endpoint already has distance 0, so nothing closer can be found.
         if (FloatComparer.AlmostEqual(distance2, 0.0f))
@@ -468,15 +468,15 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         float ex = ep.X - layoutPoint.X;
         float ey = ep.Y - layoutPoint.Y;
         distance2 = ex * ex + ey * ey;
-        if (distance2 < hit.ayx)
+        if (distance2 < hit.PointDistance)
         {
-            hit.ayx = distance2;
-            hit.ayw = 1;
+            hit.PointDistance = distance2;
+            hit.PointIndex = 1;
         }
-        if (distance2 < hit.ayz)
+        if (distance2 < hit.SegmentDistance)
         {
-            hit.ayz = distance2;
-            hit.ayy = 0;
+            hit.SegmentDistance = distance2;
+            hit.SegmentIndex = 0;
         }
         if (FloatComparer.AlmostEqual(distance2, 0.0f))
         { // 最小点なので始点と終点の距離計算する必要なし
@@ -498,10 +498,10 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
                 x = p_x - layoutPoint.X;
                 y = p_y - layoutPoint.Y;
                 distance2 = x * x + y * y;
-                if (distance2 < hit.ayz)
+                if (distance2 < hit.SegmentDistance)
                 {
-                    hit.ayz = distance2;
-                    hit.ayy = 0;
+                    hit.SegmentDistance = distance2;
+                    hit.SegmentIndex = 0;
                 }
             }
         }
@@ -530,9 +530,9 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <param name="p2">矩形の軸その２</param>
     /// <param name="any">矩形の中心</param>
     /// <returns></returns>
-    public override bool IsInsideRegion(Graphics g, IRefreshable docMarginNode, Vector2 p, Vector2 q, PointF pt, Vector2 p1, Vector2 p2, PointF any)
+    public override bool Intersects(Graphics g, IRefreshable docMarginNode, Vector2 p, Vector2 q, PointF pt, Vector2 p1, Vector2 p2, PointF any)
     {
-        if (!((ISelectable)this).__na426e153f68ae3fcbe2e33e5()) { // 視認しない
+        if (!((ISelectable)this).IsVisible()) { // 視認しない
             return false;
         }
 
@@ -542,7 +542,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
 
         // [視認する] 座標補正して比較を行う。
         PointF sp, ep;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f()) {
+        if (((ISelectable)this).IsEditing()) {
             sp = GetMovedStart();
             ep = GetMovedEnd();
         } else {
@@ -551,7 +551,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         }
         // The line is treated as a box centred on mid. Its half-extents are axis, half the
         // segment, and Axis, which is perpendicular with length w.
-        float w = m_pen.Width * docMarginNode.__nd6b5d523260e7184915dbd85().jno();
+        float w = m_pen.Width * docMarginNode.Style.jno();
 
         Vector2 axis = new Vector2((ep.X - sp.X) / 2, (ep.Y - sp.Y) / 2);
         float denom = (float)(Math.Sqrt(axis.GetX() * axis.GetX() + axis.GetY() * axis.GetY())) / w;
@@ -583,10 +583,10 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <param name="rectHit"></param>
     /// <param name="rectLine"></param>
     /// <returns></returns>
-    public override bool IsInsideRect(Graphics g, IRefreshable docMarginNode, Rectangle rectHit, RectangleF rectLine)
+    public override bool IsInside(Graphics g, IRefreshable docMarginNode, Rectangle rectHit, RectangleF rectLine)
     {
         PointF sp, ep;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f())
+        if (((ISelectable)this).IsEditing())
         {
             sp = GetMovedStart();
             ep = GetMovedEnd();
@@ -608,7 +608,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <param name="org"></param>
     /// <param name="length"></param>
     /// <returns></returns>
-    public override bool TrySnapToEndpoint(Graphics g, IRefreshable docMarginNode, ref PointF org, float length)
+    public override bool TrySnap(Graphics g, IRefreshable docMarginNode, ref PointF org, float length)
     {
         if (m_pen == null) {
             return false;
@@ -621,7 +621,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         }
 
         PointF sp, ep;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f())
+        if (((ISelectable)this).IsEditing())
         {
             sp = GetMovedStart();
             ep = GetMovedEnd();
@@ -647,32 +647,32 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         }
         return false;
     }
-    public override bool LoadFromXml(System.Xml.XmlNode objNode, StyleConfig drawingInfo, Dictionary<int, string> params_p)
+    public override bool LoadXml(System.Xml.XmlNode objNode, StyleConfig drawingInfo, Dictionary<int, string> params_p)
     {
         return false;
     }
-    public override bool ReadFromXml(System.Xml.XmlNode parentObjNode, StyleConfig drawingInfo, Dictionary<int, string> params_p)
+    public override bool SaveXml(System.Xml.XmlNode parentObjNode, StyleConfig drawingInfo, Dictionary<int, string> params_p)
     {
         return false;
     }
-    public override bool LoadFromStream(Stream stream, StyleConfig drawingInfo, ExportFormat bk, float thickness, int modeID)
+    public override bool ReadBinary(Stream stream, StyleConfig drawingInfo, ExportFormat bk, float thickness, int modeID)
     {
         return false;
     }
-    public override bool LoadFromStreamAt(Stream stream, StyleConfig drawingInfo, ExportFormat bk, PointF auxPt, float thickness)
+    public override bool WriteBinary(Stream stream, StyleConfig drawingInfo, ExportFormat bk, PointF auxPt, float thickness)
     {
         return false;
     }
-    public override bool TestPointHit(DataModel f, Graphics g, StyleConfig bk, PointF auxPt, float thickness)
+    public override bool Import(DataModel f, Graphics g, StyleConfig bk, PointF auxPt, float thickness)
     {
         return false;
     }
 
-    public override bool IsEditable(StyleConfig drawingInfo)
+    public override bool Validate(StyleConfig drawingInfo)
     {
         return true;
     }
-    public override void ApplyStyle(IRefreshable docMarginNode)
+    public override void Bind(IRefreshable docMarginNode)
     {
     }
     /// <summary>
@@ -682,10 +682,10 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// <param name="docMarginNode"></param>
     /// <param name="minPt"></param>
     /// <param name="maxPt"></param>
-    public override void ExpandBounds(Graphics g, IRefreshable docMarginNode, ref PointF minPt, ref PointF maxPt)
+    public override void Drag(Graphics g, IRefreshable docMarginNode, ref PointF minPt, ref PointF maxPt)
     {
         PointF sp, ep;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f())
+        if (((ISelectable)this).IsEditing())
         {
             sp = GetMovedStart();
             ep = GetMovedEnd();
@@ -735,7 +735,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// 常に null を返します
     /// </summary>
     /// <returns></returns>
-    public override IShape GetParentShape()
+    public override IShape Clone()
     {
         return null;
     }
@@ -744,7 +744,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// </summary>
     /// <param name="paintInfo"></param>
     /// <returns></returns>
-    public override bool IsChildOf(IShape paintInfo)
+    public override bool CopyTo(IShape paintInfo)
     {
         return false;
     }
@@ -753,10 +753,10 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// </summary>
     /// <param name="bbox_width"></param>
     /// <param name="bbox_height"></param>
-    public override void GetOffset(ref int bbox_width, ref int bbox_height)
+    public override void GetSize(ref int bbox_width, ref int bbox_height)
     {
     }
-    public override void UpdatePoints(Graphics g, IRefreshable docMarginNode, PointF orgPt, TransformMatrix paper, EditorHost.MoveMode paperOrientation, float scale, PointF pan)
+    public override void Render(Graphics g, IRefreshable docMarginNode, PointF orgPt, TransformMatrix paper, EditorHost.MoveMode paperOrientation, float scale, PointF pan)
     {
         PointF[] newPt = new PointF[2];
         // Always starts from the committed endpoints, not the moved ones. The result replaces the
@@ -766,11 +766,11 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         if (paperOrientation == EditorHost.MoveMode.Portrait)
         {
             // Portrait ignores scale and passes 1.0.
-            ISelectable.aos(newPt, orgPt, paper, 1.0f, pan);
+            ISelectable.TransformPoints(newPt, orgPt, paper, 1.0f, pan);
         }
         else
         {
-            ISelectable.aos(newPt, orgPt, paper, scale, pan);
+            ISelectable.TransformPoints(newPt, orgPt, paper, scale, pan);
         }
         if (m_yakuValue == null)
         {
@@ -786,7 +786,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// Copies the moved start and end into the committed points. The bend is not copied, so it
     /// never outlives the moved copy.
     /// </summary>
-    protected override void SyncMovedPoints()
+    protected override void CommitEdit()
     {
         if (m_yakuValue == null)
         {
@@ -807,7 +807,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     public decimal GetLength()
     {
         PointF sp, ep;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f())
+        if (((ISelectable)this).IsEditing())
         {
             sp = GetMovedStart();
             ep = GetMovedEnd();

@@ -168,7 +168,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         hdu.SetMovedBend(up);
     }
 
-    protected override void OnStateChanged(bool been)
+    protected override void OnEditingChanged(bool been)
     {
         // was core empty ...?
         if (hdu == null)
@@ -178,17 +178,17 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
 
         // The core receives the new state before the base class handles it.
         hdu.IsActive(been);
-        base.OnStateChanged(been);
+        base.OnEditingChanged(been);
     }
 
-    public override Bounds2 Parent()
+    public override Bounds2 GetEditMode()
     {
-        return base.Parent();
+        return base.GetEditMode();
     }
 
-    public override void Parent(Bounds2 obrr)
+    public override void SetMode(Bounds2 obrr)
     {
-        base.Parent(obrr);
+        base.SetMode(obrr);
 
         // was core empty ...?
         if (hdu == null)
@@ -197,7 +197,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         }
 
         // The base parent is set first, then the core's edit mode follows it.
-        hdu.SetEditMode(obrr);
+        hdu.SetMode(obrr);
     }
 
     public System.Drawing.PointF GetPointAt(int parameter)
@@ -259,11 +259,11 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         hdu.Priority(value);
     }
 
-    protected override void ReleaseEngine()
+    protected override void ReleaseResources()
     {
         // The core is released and set to null, so later getters return their defaults. Setters
         // then build a blank core.
-        base.ReleaseEngine();
+        base.ReleaseResources();
         if (hdu != null)
         {
             hdu.Release();
@@ -271,7 +271,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         }
     }
 
-    public override ShapeKind GetMode()
+    public override ShapeKind GetKind()
     {
         return ShapeKind.Line;
     }
@@ -283,12 +283,12 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         // throws here.
         for (int i = 0; i <= FirstIndex(); i++)
         {
-            if ((FirstIndex()) < layerStorage.__nd6b5d523260e7184915dbd85().CellStyles.Count)
+            if ((FirstIndex()) < layerStorage.Style.CellStyles.Count)
             {
-                return layerStorage.__nd6b5d523260e7184915dbd85().CellStyles[(FirstIndex())];
+                return layerStorage.Style.CellStyles[(FirstIndex())];
             }
         }
-        return layerStorage.__nd6b5d523260e7184915dbd85().CellStyles[0];
+        return layerStorage.Style.CellStyles[0];
     }
 
     protected StyleConfig.PenStyle ResolveFill(IRefreshable layerStorage)
@@ -296,12 +296,12 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         // Same fallback as ResolveStyle, using SecondIndex() against PenStyles.
         for (int i = 0; i <= SecondIndex(); i++)
         {
-            if ((SecondIndex()) < layerStorage.__nd6b5d523260e7184915dbd85().PenStyles.Count)
+            if ((SecondIndex()) < layerStorage.Style.PenStyles.Count)
             {
-                return layerStorage.__nd6b5d523260e7184915dbd85().PenStyles[(SecondIndex())];
+                return layerStorage.Style.PenStyles[(SecondIndex())];
             }
         }
-        return layerStorage.__nd6b5d523260e7184915dbd85().PenStyles[0];
+        return layerStorage.Style.PenStyles[0];
     }
 
     public HandleMode Anchor()
@@ -326,7 +326,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
     /// <summary>
     /// データを描画する
     /// </summary>
-    public override void Render(Canvas pape, IRefreshable layerStorage, DrawMode2 mode, Vector2 cxtype)
+    public override void Attach(Canvas pape, IRefreshable layerStorage, DrawMode2 mode, Vector2 cxtype)
     {
         // Draws only when IsLocked() is true and IsSelected() is false. The hit tests below use
         // the same gate.
@@ -405,7 +405,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         return hdu.IsHit(pape, layerStorage, tp, dp, trim);
     }
 
-    public override bool HitTestArea(Graphics pape, IRefreshable layerStorage, Vector2 distribution, Vector2 universal, System.Drawing.PointF papyrus, Vector2 point, Vector2 party, System.Drawing.PointF precision)
+    public override bool Intersects(Graphics pape, IRefreshable layerStorage, Vector2 distribution, Vector2 universal, System.Drawing.PointF papyrus, Vector2 point, Vector2 party, System.Drawing.PointF precision)
     {
         if ((!IsLocked()) || (IsSelected()) || (hdu == null))
         {
@@ -415,7 +415,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
     }
 
     // 選択矩形の中に入っているか
-    public override bool HitTestRect(Graphics pape, IRefreshable layerStorage, System.Drawing.Rectangle papyrus, System.Drawing.RectangleF area0)
+    public override bool IsInside(Graphics pape, IRefreshable layerStorage, System.Drawing.Rectangle papyrus, System.Drawing.RectangleF area0)
     {
         if ((!IsLocked()) || (IsSelected()) || (hdu == null))
         {
@@ -424,7 +424,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         return hdu.IsInsideRect(pape, layerStorage, papyrus, area0);
     }
 
-    public override bool HitTestPoint(Graphics pape, IRefreshable layerStorage, ref System.Drawing.PointF dp, float sc)
+    public override bool TrySnap(Graphics pape, IRefreshable layerStorage, ref System.Drawing.PointF dp, float sc)
     {
         if ((!IsLocked()) || (IsSelected()) || (hdu == null))
         {
@@ -433,7 +433,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         return hdu.TrySnapToEndpoint(pape, layerStorage, ref dp, sc);
     }
 
-    public override void MoveHandles(Graphics pape, IRefreshable layerStorage, ref System.Drawing.PointF tp, ref System.Drawing.PointF dp)
+    public override void Drag(Graphics pape, IRefreshable layerStorage, ref System.Drawing.PointF tp, ref System.Drawing.PointF dp)
     {
         if (hdu != null)
         {
@@ -491,18 +491,18 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         return true;
     }
 
-    public override void Draw(Graphics pape, IRefreshable layerStorage, System.Drawing.PointF front, TransformMatrix direction, EditorHost.MoveMode lineShift, float diagonal, System.Drawing.PointF corner)
+    public override void Render(Graphics pape, IRefreshable layerStorage, System.Drawing.PointF front, TransformMatrix direction, EditorHost.MoveMode lineShift, float diagonal, System.Drawing.PointF corner)
     {
-        base.Draw(pape, layerStorage, front, direction, lineShift, diagonal, corner);
+        base.Render(pape, layerStorage, front, direction, lineShift, diagonal, corner);
         if (hdu != null)
         {
             hdu.RenderWithShadow(pape, layerStorage, front, direction, lineShift, diagonal, corner, false);
         }
     }
 
-    protected override void OnInitialize()
+    protected override void CommitEdit()
     {
-        base.OnInitialize();
+        base.CommitEdit();
         if (hdu != null)
         {
             hdu.Initialize();
@@ -586,9 +586,9 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         // option
         PointF up = new PointF();
         PointF un = new PointF();
-        bool success = ItemSequence.akl(aat, out up);
+        bool success = ItemSequence.Read(aat, out up);
         // The second point is not read once the first read has failed.
-        success = success && ItemSequence.akl(aat, out un);
+        success = success && ItemSequence.Read(aat, out un);
         // Magnification is applied only when the Naitive flag is clear. This mirrors the offset
         // and scale that WriteBinary applies.
         if ((ccc & ExportFormat.Naitive) == 0)
@@ -640,14 +640,14 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         }
 
 
-        ItemSequence.akl(aat, up);
-        ItemSequence.akl(aat, un);
+        ItemSequence.Write(aat, up);
+        ItemSequence.Write(aat, un);
 
         // とりあえずこれで終了
         return true;
     }
 
-    public override bool ExportTo(DataModel model, Graphics pape, StyleConfig layerStorage,
+    public override bool Import(DataModel model, Graphics pape, StyleConfig layerStorage,
         System.Drawing.PointF rotate,
         float cry)
     {

@@ -97,8 +97,13 @@ internal abstract class ListEntry : ITransaction, IDisposable
 
 	internal virtual void OnSourceChanged(EventArgs e)
 	{
-		GetEnabled();
+		Execute();
 	}
+
+	/// <summary>
+	/// Runs the command.
+	/// </summary>
+	protected abstract void Execute();
 
 	internal virtual bool GetEnabled()
 	{
@@ -150,11 +155,11 @@ internal abstract class ListEntry : ITransaction, IDisposable
 		}
 	}
 
-	public bool CheckEnabled()
+	public bool Commit()
 	{
 		if (GetEnabled())
 		{
-			GetEnabled();
+			Execute();
 			return true;
 		}
 		return false;

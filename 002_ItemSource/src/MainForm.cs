@@ -10,6 +10,19 @@ public sealed partial class MainForm : Form, HostControl {
 	private ContextMenuStrip starupMenu;
 	private System.ComponentModel.IContainer components;
 	
+	private MainForm() {
+		InitializeComponent();
+	}
+
+	private void InitializeComponent() {
+		this.components = new System.ComponentModel.Container();
+		this.SuspendLayout();
+		this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+		this.Name = "MainForm";
+		this.ResumeLayout(false);
+	}
+
 	/// <summary>
 	/// Initial colour, size and window state come from info画面情報; the presenter events below keep
 	/// the form in step afterwards.
@@ -107,7 +120,7 @@ public sealed partial class MainForm : Form, HostControl {
 		// key handling runs.
 		ITransaction sd = presenter.info画面情報.Find(keyData);
 		if (sd != null) {
-			if (sd.OnDoCommand()) {
+			if (sd.Commit()) {
 				return true;
 			}
 		}
@@ -123,6 +136,17 @@ public sealed partial class MainForm : Form, HostControl {
 		Point ptClient = PointToScreen(e.Location);
 		ptClient = presenter.PointToClient(ptClient);
 		presenter.OnMouseWheel(new HandledMouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, ptClient.X, ptClient.Y, e.Delta));
+	}
+	#endregion
+
+	#region 子コントロールから転送されたマウスホイール
+	public void __n076dda519b64033b86b88f67(ref Message m) {
+		// WM_MOUSEWHEEL: the high word of WParam is the delta, LParam the pointer in screen
+		// coordinates.
+		long wParam = m.WParam.ToInt64();
+		long lParam = m.LParam.ToInt64();
+		Point ptClient = presenter.PointToClient(new Point((short)(lParam & 0xFFFF), (short)((lParam >> 16) & 0xFFFF)));
+		presenter.OnMouseWheel(new HandledMouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, ptClient.X, ptClient.Y, (short)((wParam >> 16) & 0xFFFF)));
 	}
 	#endregion
 

@@ -4,6 +4,11 @@ using System.Windows.Forms;
 
 internal sealed partial class MainForm3 : Form, HostControl
 {
+	private MainForm3()
+	{
+		InitializeComponent();
+	}
+
 	/// <summary>
 	/// Only AnnotationLabel shapes are grouped. A PointHandle counts only if it is also a label.
 	/// Handles are grouped whatever their mode, while other labels need the Primary or Secondary
@@ -12,7 +17,7 @@ internal sealed partial class MainForm3 : Form, HostControl
 	public MainForm3(EditorHost host) : this()
 	{
 		this.host = host;
-		foreach (IShape shape in this.host.GetDocument().GetShapes(ItemFilter.All))
+		foreach (IShape shape in this.host.GetItemSequence().GetShapes(ItemFilter.All))
 		{
 			AnnotationLabel label = shape as AnnotationLabel;
 			if (label == null)
@@ -36,7 +41,7 @@ internal sealed partial class MainForm3 : Form, HostControl
 				handles.Add(handle);
 				continue;
 			}
-			if ((((ISelectable)label).GetMode() & ShapeKind.Primary) != 0 || (((ISelectable)label).GetMode() & ShapeKind.Secondary) != 0)
+			if ((label.GetKind() & ShapeKind.Primary) != 0 || (label.GetKind() & ShapeKind.Secondary) != 0)
 			{
 				List<AnnotationLabel> labels = null;
 				if (labelGroups == null)
@@ -386,7 +391,7 @@ internal sealed partial class MainForm3 : Form, HostControl
 	}
 
 
-	public void PreFilterMessage(ref System.Windows.Forms.Message message)
+	public void __n076dda519b64033b86b88f67(ref System.Windows.Forms.Message message)
 	{
 		HostControl h = null;
 		// The search starts at host itself, so if host implements HostControl it takes the
@@ -401,7 +406,7 @@ internal sealed partial class MainForm3 : Form, HostControl
 			}
 		}
 		if (h != null)
-			h.PreFilterMessage(ref message);
+			h.__n076dda519b64033b86b88f67(ref message);
 	}
 
 

@@ -22,8 +22,8 @@ internal sealed partial class MapViewLoader : ItemBase {
                     while (true) {
                         var state = new DragState();
                         state.Owner = this;
-                        Host.__nd6b5d523260e7184915dbd85().akn();
-                        var point = Host.__nd6b5d523260e7184915dbd85().fca(monitor.jhj().Location);
+                        Host.GetItemSequence().akn();
+                        var point = Host.GetDocument().fca(monitor.jhj().Location);
                         state.Start = new System.Drawing.PointF(point.X, point.Y);
                         state.End = new System.Drawing.PointF(0, 0);
                         {
@@ -32,7 +32,7 @@ internal sealed partial class MapViewLoader : ItemBase {
                             // Nothing is recorded when a click picks no items, so empty clicks add
                             // no undo step.
                             if (items.Count > 0) {
-                                Host.__nd6b5d523260e7184915dbd85().akn();
+                                Host.GetItemSequence().akn();
                                 Host.crt((IRenderSink)new RecordBatch(items, Host.cqy.jgu(), true));
                                 settings.inw(true);
                             }

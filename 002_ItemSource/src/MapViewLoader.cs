@@ -82,7 +82,7 @@ sealed class MapViewLoader : ItemBase
         if (this.transformMode == default(EditorHost.MoveMode)) { return; }
 
         this.RebuildTransform();
-        this.Host.__nd6b5d523260e7184915dbd85().akn();
+        this.Host.GetItemSequence().akn();
 
         // Read once and used for every shape in the loop.
         float px_mm = this.Host.cqy.jgu().czr();
@@ -177,7 +177,7 @@ sealed class MapViewLoader : ItemBase
 
         // The transform is reset first, then these host calls run, then the action is reported.
         this.Host.csl();
-        this.Host.csj();
+        this.Host.ClearPreview();
 
         Host.csb();
         Host.cru(EditorHost.ActionKind.app操);

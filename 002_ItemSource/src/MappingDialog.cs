@@ -33,6 +33,11 @@ internal sealed partial class MappingDialog : Form
     /// </summary>
     private bool inProgressRowChanging = false;
 
+    public MappingDialog()
+    {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// When validList is given, it replaces the layout's stored valid flags for loading and for OK,
     /// and OK writes into that array in place. When it is null, OK writes into the layout's own
@@ -43,8 +48,8 @@ internal sealed partial class MappingDialog : Form
     {
         m_PINParamDialog = pinParam;
         m_mainData = mainData;
-        m_formData = m_mainData.__nd6b5d523260e7184915dbd85();
-        model = m_mainData.__nd6b5d523260e7184915dbd85();
+        m_formData = m_mainData.GetStyleConfig();
+        model = m_mainData.GetItemSequence();
         this.validList = validList;
 
         InitializeOeDialog();
@@ -361,12 +366,12 @@ internal sealed partial class MappingDialog : Form
             this.gcMultiRow1.AllowUserToZoom = true;
             this.gcMultiRow1.RowCount = 1;
 
-            this.gcMultiRow1.ZoomFactor = m_mainData.__nd6b5d523260e7184915dbd85().ane;
+            this.gcMultiRow1.ZoomFactor = m_mainData.GetProject().ane;
 
             formSize = new Size(width, y);
             // The client size follows the shared zoom; for example, 300x180 at zoom 1.5 becomes
             // 450x270.
-            this.ClientSize = new Size((int)(formSize.Width * m_mainData.__nd6b5d523260e7184915dbd85().ane), (int)(formSize.Height * m_mainData.__nd6b5d523260e7184915dbd85().ane));
+            this.ClientSize = new Size((int)(formSize.Width * m_mainData.GetProject().ane), (int)(formSize.Height * m_mainData.GetProject().ane));
         }
 
         //テーブルに値を入れる
@@ -521,8 +526,8 @@ internal sealed partial class MappingDialog : Form
     {
         // The zoom is written back to the shared settings, so the next dialog opens at the same
         // zoom. The form is resized to match.
-        m_mainData.__nd6b5d523260e7184915dbd85().ane = this.gcMultiRow1.ZoomFactor;
-        this.ClientSize = new Size((int)(formSize.Width * m_mainData.__nd6b5d523260e7184915dbd85().ane), (int)(formSize.Height * m_mainData.__nd6b5d523260e7184915dbd85().ane));
+        m_mainData.GetProject().ane = this.gcMultiRow1.ZoomFactor;
+        this.ClientSize = new Size((int)(formSize.Width * m_mainData.GetProject().ane), (int)(formSize.Height * m_mainData.GetProject().ane));
     }
 
     /// <summary>

@@ -17,13 +17,13 @@ internal sealed class MatrixScope : IDisposable
 	{
 		//対象の行列を初期化する
 		m_receptionMatrix = appearanceMatrix;
-		m_receptionMatrix.GetMatrix().Reset();
+		m_receptionMatrix.Transform.Reset();
 	}
 
 	//対象の行列を返す
 	public Matrix GetMatrix()
 	{
-		return m_receptionMatrix.GetMatrix();
+		return m_receptionMatrix.Transform;
 	}
 
 	public void Dispose()

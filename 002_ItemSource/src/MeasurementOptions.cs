@@ -1,9 +1,9 @@
-using OptionsModel=Options.OptionsModel;
+using StoreModel;
 
 /// <summary>
 /// 数値入力のオプションを表します。
 /// </summary>
-internal sealed class MeasurementOptions:OptionsModel.MeasurementBase {
+internal sealed class MeasurementOptions:StoreNode {
   #region プロパティを設定する.
 
   /// <summary>
@@ -27,4 +27,24 @@ internal sealed class MeasurementOptions:OptionsModel.MeasurementBase {
   protected override uint Precision { get; set; }
 
   #endregion
+
+  /// <summary>
+  /// 文字幅を取得します。
+  /// </summary>
+  public decimal Width { get { return Minimum; } }
+
+  /// <summary>
+  /// 文字高さを取得します。
+  /// </summary>
+  public decimal Height { get { return Maximum; } }
+
+  /// <summary>
+  /// 文字間隔を取得します。
+  /// </summary>
+  public decimal Scale { get { return Increment; } }
+
+  /// <summary>
+  /// ペン番号を取得します。
+  /// </summary>
+  public uint PenIndex { get { return Precision; } }
 }

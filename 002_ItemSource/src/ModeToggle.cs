@@ -1,7 +1,12 @@
 internal sealed class ModeToggle : ListEntry
 {
+    public ModeToggle(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
     // Methods
-    internal override bool GetEnabled() { return base.owner.EditState.IsActive(); }
+    internal override bool GetEnabled() { return base.owner.cqn.IsActive(); }
     /// <summary>
     /// Ignores the value; enabled state follows EditState alone.
     /// </summary>
@@ -11,9 +16,9 @@ internal sealed class ModeToggle : ListEntry
     /// </summary>
     protected override void Execute()
     {
-        if (base.owner.EditState.IsActive())
+        if (base.owner.cqn.IsActive())
         {
-            base.owner.Raise(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.ToggleMode));
+            base.owner.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.ToggleMode));
         }
     }
 }

@@ -62,7 +62,7 @@ sealed class SerializedBounds : SerializableElement
     [System.Runtime.CompilerServices.SpecialName]
     public override string ClassId()
     {
-        return StringResourceLoader.LookupString(-622420257);
+        return StringResourceLoader.LookupString(-622420660);
     }
 }
 static class FloatComparer
@@ -283,8 +283,11 @@ struct IntPoint
 }
 sealed class ResultDialog : ListEntry
 {
+    public ResultDialog(EditorHost host, string name) : base(host, name, -1)
+    {
+    }
 
-    protected override void GetEnabled()
+    protected override void Execute()
     {
         ItemBase.DisposeSelected(owner);
         AccessCheck.hii();
@@ -318,23 +321,23 @@ sealed class ResultDialog : ListEntry
 }
 sealed class LayoutState : SerializableElement
 {
-    public LineSegment Header;
+    public LineSegment Header = new LineSegment();
 
-    public ExtendedRecord Footer;
+    public ExtendedRecord Footer = new ExtendedRecord();
 
     public bool IsVisible;
 
-    public LineSegment Left;
+    public LineSegment Left = new LineSegment();
 
-    public LineSegment Right;
+    public LineSegment Right = new LineSegment();
 
-    public SerializedBounds2 Top;
+    public SerializedBounds2 Top = new SerializedBounds2();
 
-    public SerializedBounds2 Bottom;
+    public SerializedBounds2 Bottom = new SerializedBounds2();
 
-    public SerializedBounds2 Center;
+    public SerializedBounds2 Center = new SerializedBounds2();
 
-    public SerializedBounds2 Tail;
+    public SerializedBounds2 Tail = new SerializedBounds2();
 
     /// <summary>
     /// The stream order is fixed: base, Header, Footer, IsVisible, then the four sides. Every

@@ -1,8 +1,10 @@
+using StoreModel;
+
 /// <summary>
 /// Exposes a ContractRecord through RecordBase. Every property reads and writes a field of
 /// Contract, and the link properties convert between records and the wrappers that hold them.
 /// </summary>
-internal sealed class RecordWrapper : RecordBase
+internal sealed class RecordWrapper : StoreWrapper
 {
     #region フィールド
     internal ContractRecord Contract;
@@ -177,6 +179,11 @@ internal sealed class RecordWrapper : RecordBase
             }
         }
     }
+
+    internal override HeaderBase GetHeader()
+    {
+        return Contract;
+    }
     #endregion
 }
 
@@ -225,5 +232,10 @@ internal sealed class PricedRecordWrapper : IEntry
     protected override decimal Rate { get { return Period.Rate; } set { Period.Rate = value; } }
 
     protected override decimal Balance { get { return Period.Balance; } set { Period.Balance = value; } }
+
+    internal override HeaderBase GetHeader()
+    {
+        return Period;
+    }
     #endregion
 }

@@ -2,6 +2,11 @@ using System.Windows.Forms;
 
 internal sealed class NumericInputPanel : UserControl
 {
+	public NumericInputPanel()
+	{
+		InitializeComponent();
+	}
+
 	/// <summary>
 	/// The last int of each decimal array is the flag word. Its sign bit makes the minimum
 	/// negative, so X runs from -999999 to 99999.

@@ -3,7 +3,8 @@
 /// </summary>
 sealed class OptionsCommand : ListEntry
 {
-    protected override void GetEnabled()
+    public OptionsCommand(EditorHost host, string name, int index = -1) : base(host, name, index) { }
+    protected override void Execute()
     {
         // 選択中のものを解除する
         ItemBase.DisposeSelected(owner);

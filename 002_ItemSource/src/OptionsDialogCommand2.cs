@@ -2,6 +2,7 @@ using System.Windows.Forms;
 
 internal sealed class OptionsDialogCommand2 : ListEntry
 {
+    public OptionsDialogCommand2(EditorHost host, string name, int index = -1) : base(host, name, index) { }
     protected override void Execute()
     {
         // Runs before the dialog opens.
@@ -12,7 +13,7 @@ internal sealed class OptionsDialogCommand2 : ListEntry
         {
             tagDialog.ShowDialog();
             // Runs after the dialog closes, whatever its result.
-            owner.__nd6b5d523260e7184915dbd85().aon();
+            owner.GetStyleConfig().RaiseChanged();
             owner.cru(EditorHost.ActionKind.RedrawAll);
         }
         finally

@@ -5,6 +5,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Windows.Forms;
+using static ViewSettings;
+using static StyleConfig;
 
 internal sealed partial class OptionsForm : Form
 {
@@ -144,7 +146,7 @@ internal sealed partial class OptionsForm : Form
         this.labelGap.Visible = false;
         this.numericEntireGap.Visible = false;
         this.labelEntireGap.Visible = false;
-        ControlHelper.EnableHourglass(this.Controls);
+        ControlHelper.InitializeControls(this.Controls);
     }
 
     public OptionsForm(bool pageMode, StyleConfig config, ItemSequence sequence, bool[] checks = null, ItemPath key = null) : this()
@@ -996,6 +998,34 @@ internal sealed partial class OptionsForm : Form
         }
     }
 
+    /// <summary>
+    /// Drops the pending entry edits: the entry for the current titles is shown again, or the
+    /// defaults when none is registered.
+    /// </summary>
+    private void buttonCancel_Click(object sender, EventArgs e)
+    {
+        try
+        {
+            this.updating = true;
+            string[] texts = new string[this.rowCount];
+            for (int j = 0; j < this.rowCount; j++)
+            {
+                texts[j] = this.rowCombos[j].Text;
+            }
+
+            this.FindByTexts(texts, false);
+            if (this.selectedKey == null)
+            {
+                this.ShowEntry(null);
+            }
+        }
+        finally
+        {
+            this.EnableFrameApply(false);
+            this.updating = false;
+        }
+    }
+
     private void buttonCopy_Click(object sender, EventArgs e)
     {
         // Closing goes through FormClosing, which asks about pending edits.
@@ -1081,7 +1111,7 @@ internal sealed partial class OptionsForm : Form
             // Commits only when something was applied here or in an accepted child dialog.
             if (this.result == DialogResult.OK)
             {
-                this.sequence.CommitChanges();
+                this.sequence.MarkChanged();
             }
         }
         // The form's DialogResult is set here, after all settings have been written back.
@@ -1188,7 +1218,7 @@ internal sealed partial class OptionsForm : Form
                 texts[j] = this.rowCombos[j].Text;
                 if (!string.IsNullOrEmpty(texts[j]))
                 {
-                    items[j].AddItem(new Caption(texts[j], (string)null, false, false));
+                    items[j].AddUnique(new Caption(texts[j], (string)null, false, false));
                 }
             }
 

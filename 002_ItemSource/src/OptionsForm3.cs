@@ -17,6 +17,11 @@ internal sealed partial class OptionsForm3 : System.Windows.Forms.Form
     private System.Windows.Forms.CheckBox chkFilterX;
     private System.Windows.Forms.CheckBox chkFilterY;
 
+    private OptionsForm3()
+    {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// A checkbox is checked when its mode does not carry the Hidden flag.
     /// </summary>
@@ -104,7 +109,7 @@ internal sealed partial class OptionsForm3 : System.Windows.Forms.Form
             this.fHost.GetProject().StatusMode |= Project.ViewAnchor.Hidden;
         }
         // The view is redrawn once, after all four modes are updated.
-        this.fHost.View.RedrawWindow();
+        this.fHost.RedrawWindow();
         // Cleared so that a later close does not prompt. Apply stays disabled until a checkbox
         // changes again.
         this.fDirty = false;

@@ -27,6 +27,11 @@ internal sealed partial class PageNavigatorControl : UserControl, IDisplayState
 
 
     #region コンストラクタ
+    public PageNavigatorControl()
+    {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// コンストラクタ
     /// </summary>
@@ -36,11 +41,11 @@ internal sealed partial class PageNavigatorControl : UserControl, IDisplayState
         this.parent = parent;
 
         // ボタンの画像リストの設定
-        buttonJidofuUp.ImageList = this.parent.DiscodeKeieikeitaiSet.imagelist;
+        buttonJidofuUp.ImageList = this.parent.cqj.hvq;
         // These override the indexes set in InitializeComponent. The down button uses image 0.
         buttonJidofuUp.ImageIndex = 1;
 
-        buttonJidofuDown.ImageList = this.parent.DiscodeKeieikeitaiSet.imagelist;
+        buttonJidofuDown.ImageList = this.parent.cqj.hvq;
         buttonJidofuDown.ImageIndex = 0;
 
 
@@ -232,21 +237,21 @@ internal sealed partial class PageNavigatorControl : UserControl, IDisplayState
             {
                 comboBoxCell.Items.Clear();
                 comboBoxCell.Items.Add(StringResourceLoader.LookupString(-622445946));
-                foreach (int i in parent.Setting.recentList)
+                foreach (int i in parent.GetProject().Steps)
                 {
                     comboBoxCell.Items.Add(i);
                 }
                 // A stored item of 0 selects the placeholder instead of a number.
-                if (parent.Setting.discodeKeieikeitaiRecentItem == 0)
+                if (parent.GetProject().discodeKeieikeitaiRecentItem == 0)
                 {
                     comboBoxCell.Value = StringResourceLoader.LookupString(-622445946);
                 }
                 else
                 {
-                    comboBoxCell.Value = parent.Setting.discodeKeieikeitaiRecentItem;
+                    comboBoxCell.Value = parent.GetProject().discodeKeieikeitaiRecentItem;
                 }
             }
-            this.SetValue(parent.Setting.discodeKeieikeitaiRecentItem);
+            this.SetValue(parent.GetProject().discodeKeieikeitaiRecentItem);
         }
         finally
         {
@@ -316,7 +321,7 @@ internal sealed partial class PageNavigatorControl : UserControl, IDisplayState
             // placeholder item.
             if (this.GetSelectedPage() == 0)
             {
-                parent.Setting.discodeKeieikeitaiRecentItem = 0;
+                parent.GetProject().discodeKeieikeitaiRecentItem = 0;
                 if (comboBoxCell != null)
                 {
                     comboBoxCell.Value = StringResourceLoader.LookupString(-622445946);
@@ -326,18 +331,18 @@ internal sealed partial class PageNavigatorControl : UserControl, IDisplayState
 
             // Moving the value to the front keeps each number in the history only once. With [5,
             // 3, 9], selecting 9 gives [9, 5, 3]. Remove does nothing if the value is absent.
-            parent.Setting.recentList.Remove(this.GetSelectedPage());
-            parent.Setting.recentList.Insert(0, this.GetSelectedPage());
-            parent.Setting.discodeKeieikeitaiRecentItem = this.GetSelectedPage();
+            parent.GetProject().Steps.Remove(this.GetSelectedPage());
+            parent.GetProject().Steps.Insert(0, this.GetSelectedPage());
+            parent.GetProject().discodeKeieikeitaiRecentItem = this.GetSelectedPage();
             if (comboBoxCell != null)
             {
                 comboBoxCell.Items.Clear();
                 comboBoxCell.Items.Add(StringResourceLoader.LookupString(-622445946));
-                foreach (int i in parent.Setting.recentList)
+                foreach (int i in parent.GetProject().Steps)
                 {
                     comboBoxCell.Items.Add(i);
                 }
-                comboBoxCell.Value = parent.Setting.discodeKeieikeitaiRecentItem;
+                comboBoxCell.Value = parent.GetProject().discodeKeieikeitaiRecentItem;
             }
         }
         finally
@@ -392,7 +397,7 @@ internal sealed partial class PageNavigatorControl : UserControl, IDisplayState
                     }
                     // The host is notified on every edit with a non-null value, including text
                     // that was turned into 0.
-                    parent.ConditionalRun(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.DiscodeKeieikeitaiChanged1));
+                    parent.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.DiscodeKeieikeitaiChanged1));
                 }
             }
             finally
@@ -592,4 +597,7 @@ internal sealed partial class PageNavigatorControl : UserControl, IDisplayState
         this.value = value;
     }
     #endregion
+
+    void IDisplayState.Relayout() { ResetScroll(); }
+    void IDisplayState.Present() { ClearValue(); }
 }

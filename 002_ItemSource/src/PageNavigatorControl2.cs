@@ -92,6 +92,11 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 
 
 #region メソッド
+	public PageNavigatorControl2()
+	{
+		InitializeComponent();
+	}
+
 	/// <summary>
 	/// コンストラクタ
 	/// </summary>
@@ -104,10 +109,10 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 
 		// Both scroll buttons take their images from the controller's tool image list. The left
 		// button uses index 0 and the right button index 1, whatever the designer set.
-		this.ButtonMoveL.ImageList = Controller.Images.ToolImageList;
+		this.ButtonMoveL.ImageList = Controller.cqj.hvq;
 		this.ButtonMoveL.ImageIndex = 0;
 
-		this.ButtonMoveR.ImageList = Controller.Images.ToolImageList;
+		this.ButtonMoveR.ImageList = Controller.cqj.hvq;
 		this.ButtonMoveR.ImageIndex = 1;
 
 		// The style is copied, changed and assigned back. Selection colours equal the control's
@@ -186,13 +191,13 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 			this.MBCancel = true;
 
 			// Any layout other than Center or Right is stored back into the scene as Left.
-			if (Controller.MainScene().Layout != Project.PaperLayout.Center && Controller.MainScene().Layout != Project.PaperLayout.Right)
+			if (Controller.GetProject().Layout != Project.PaperLayout.Center && Controller.GetProject().Layout != Project.PaperLayout.Right)
 			{
-				Controller.MainScene().Layout = Project.PaperLayout.Left;
+				Controller.GetProject().Layout = Project.PaperLayout.Left;
 			}
 
 			Cell cell = this.cell_iaarrange[0, StringResourceLoader.LookupString(-622443436)];
-			switch (Controller.MainScene().Layout)
+			switch (Controller.GetProject().Layout)
 			{
 				case Project.PaperLayout.Left: cell.Value = (int)Project.PaperLayout.Left; break;
 				case Project.PaperLayout.Center: cell.Value = (int)Project.PaperLayout.Center; break;
@@ -299,8 +304,8 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 	/// <param name="Value">配置</param>
 	private void ExecAlign(Project.PaperLayout Value)
 	{
-		this.Controller.MainScene().Layout = Value;
-		this.Controller.CommandInvocation(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Redraw));
+		this.Controller.GetProject().Layout = Value;
+		this.Controller.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Redraw));
 	}
 
 
@@ -352,7 +357,7 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 				{
 					// MBMirI is stored before the redraw request is issued.
 					this.MBMirI = (bool)value;
-					this.Controller.CommandInvocation(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Redraw));
+					this.Controller.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Redraw));
 				}
 			}
 			finally
@@ -373,7 +378,7 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 				{
 					// Value 0 maps to true. Any other number maps to false.
 					this.MBMirN = (int)value == 0;
-					this.Controller.CommandInvocation(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Symmetry));
+					this.Controller.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Symmetry));
 				}
 			}
 			finally
@@ -400,7 +405,7 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 			// A cell left empty after validation is refilled from the scene's current layout.
 			if (value == null)
 			{
-				switch (this.Controller.MainScene().Layout)
+				switch (this.Controller.GetProject().Layout)
 				{
 					case Project.PaperLayout.Left: cell.Value = (int)Project.PaperLayout.Left; break;
 					case Project.PaperLayout.Center: cell.Value = (int)Project.PaperLayout.Center; break;
@@ -444,15 +449,15 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 
 		if (e.CellName == StringResourceLoader.LookupString(-622443266))
 		{
-			this.Controller.CommandInvocation(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Add));
+			this.Controller.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Add));
 		}
 		else if (e.CellName == StringResourceLoader.LookupString(-622443345))
 		{
-			this.Controller.CommandInvocation(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Replace));
+			this.Controller.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Replace));
 		}
 		else if (e.CellName == StringResourceLoader.LookupString(-622443190))
 		{
-			this.Controller.CommandInvocation(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Remove));
+			this.Controller.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Remove));
 		}
 	}
 
@@ -766,4 +771,7 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 		this.ButtonMoveR.Enabled = !cell.Displayed;
 	}
 #endregion
+
+	void IDisplayState.Relayout() { RunRedraw(); }
+	void IDisplayState.Present() { Reset(); }
 }

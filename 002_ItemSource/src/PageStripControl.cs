@@ -49,10 +49,10 @@ internal sealed class PageStripControl : UserControl, IDisplayState
 	{
 		this.host = host;
 
-		btnBack.ImageList = this.host.ImageResources.ArrowImages;
+		btnBack.ImageList = this.host.cqj.hvq;
 		btnBack.ImageIndex = 0;
 
-		btnForward.ImageList = this.host.ImageResources.ArrowImages;
+		btnForward.ImageList = this.host.cqj.hvq;
 		btnForward.ImageIndex = 1;
 
 		// MultiRowのスタイルを設定する
@@ -366,6 +366,9 @@ internal sealed class PageStripControl : UserControl, IDisplayState
 	/// <summary>Modebarを閉じる</summary>
 	private void Panel_Changed(object sender, EventArgs e)
 	{
-		host.RaiseSelection(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.OSModeBar));
+		host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.OSModeBar));
 	}
+
+	void IDisplayState.Relayout() { ScheduleButtonUpdate(); }
+	void IDisplayState.Present() { RefreshView(); }
 }

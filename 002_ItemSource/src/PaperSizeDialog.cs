@@ -15,6 +15,10 @@ internal sealed partial class PaperSizeDialog : System.Windows.Forms.Form {
     private bool openBelow;
     private bool updating;
 
+    public PaperSizeDialog() {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// a is the screen point the dialog is placed against, b puts the dialog below that point
     /// instead of above it, and c is the starting size.

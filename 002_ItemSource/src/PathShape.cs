@@ -117,15 +117,15 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
   else
    editPath = null;
  }
- public override Bounds2 GetAppliedStroke() {
-  return base.GetAppliedStroke();
+ public override Bounds2 GetEditMode() {
+  return base.GetEditMode();
  }
  /// <summary>
  /// Any state other than Inactive resets handle styles to the default.
  /// </summary>
- public override void ApplyStroke(Bounds2 value) {
-  base.ApplyStroke(value);
-  if (base.GetAppliedStroke() != Bounds2.Inactive) {
+ public override void SetMode(Bounds2 value) {
+  base.SetMode(value);
+  if (base.GetEditMode() != Bounds2.Inactive) {
    defaultStyle = HandleMode.Visible;
    vertexStyles = null;
    edgeStyles = null;
@@ -221,7 +221,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
     return;
    context.points = new PointCollection(basePath);
   }
-  StyleConfig xs = cv.GetStyleConfig();
+  StyleConfig xs = cv.Style;
   switch (context.mode) {
   case DrawMode2.Normal:
   case DrawMode2.Print:
@@ -279,12 +279,12 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
  /// </summary>
  public override bool HitTest(Graphics g, IRefreshable mtx, Point ptMouse, PointF ptPos, float epsilon) {
   HitInfo closestParam = new HitInfo();
-  closestParam.VertexDistance = float.MaxValue;
-  closestParam.EdgeDistance = float.MaxValue;
-  closestParam.ArcDistance = float.MaxValue;
+  closestParam.PointDistance = float.MaxValue;
+  closestParam.SegmentDistance = float.MaxValue;
+  closestParam.CornerDistance = float.MaxValue;
   FindNearest(g, mtx, ptMouse, ptPos, ref closestParam);
   epsilon *= epsilon;
-  if (closestParam.VertexDistance < epsilon || closestParam.EdgeDistance < epsilon || closestParam.ArcDistance < epsilon)
+  if (closestParam.PointDistance < epsilon || closestParam.SegmentDistance < epsilon || closestParam.CornerDistance < epsilon)
    return true;
   return false;
  }
@@ -319,18 +319,18 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
     dvx = pt1.X - ptPos.X;
     dvy = pt1.Y - ptPos.Y;
     float length = dvx * dvx + dvy * dvy;
-    if (length < closestParam.VertexDistance) {
-     closestParam.VertexDistance = length;
-     closestParam.VertexIndex = i;
+    if (length < closestParam.PointDistance) {
+     closestParam.PointDistance = length;
+     closestParam.PointIndex = i;
     }
-    if (length < closestParam.EdgeDistance) {
-     closestParam.EdgeDistance = length;
+    if (length < closestParam.SegmentDistance) {
+     closestParam.SegmentDistance = length;
      // On an open path the last vertex has no outgoing edge, so the hit counts toward the edge
      // before it.
      if (i == pis.Count - 1 && !isClosed)
-      closestParam.EdgeIndex = i - 1;
+      closestParam.SegmentIndex = i - 1;
      else
-      closestParam.EdgeIndex = i;
+      closestParam.SegmentIndex = i;
     }
     if (FloatComparer.AlmostEqual(length, 0f))
      return;
@@ -340,16 +340,16 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
     dvx = pt1.X - ptPos.X;
     dvy = pt1.Y - ptPos.Y;
     float length = dvx * dvx + dvy * dvy;
-    if (length < closestParam.ArcDistance) {
-     closestParam.ArcDistance = length;
-     closestParam.ArcIndex = i;
+    if (length < closestParam.CornerDistance) {
+     closestParam.CornerDistance = length;
+     closestParam.CornerIndex = i;
     }
-    if (length < closestParam.EdgeDistance) {
-     closestParam.EdgeDistance = length;
+    if (length < closestParam.SegmentDistance) {
+     closestParam.SegmentDistance = length;
      if (i == pis.Count - 1 && !isClosed)
-      closestParam.EdgeIndex = i - 1;
+      closestParam.SegmentIndex = i - 1;
      else
-      closestParam.EdgeIndex = i;
+      closestParam.SegmentIndex = i;
     }
     if (FloatComparer.AlmostEqual(length, 0f))
      return;
@@ -359,16 +359,16 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
     float ex = pt2.X - ptPos.X;
     float ey = pt2.Y - ptPos.Y;
     length = ex * ex + ey * ey;
-    if (length < closestParam.ArcDistance) {
-     closestParam.ArcDistance = length;
-     closestParam.ArcIndex = i;
+    if (length < closestParam.CornerDistance) {
+     closestParam.CornerDistance = length;
+     closestParam.CornerIndex = i;
     }
-    if (length < closestParam.EdgeDistance) {
-     closestParam.EdgeDistance = length;
+    if (length < closestParam.SegmentDistance) {
+     closestParam.SegmentDistance = length;
      if (i == 0)
-      closestParam.EdgeIndex = pis.Count - 1;
+      closestParam.SegmentIndex = pis.Count - 1;
      else
-      closestParam.EdgeIndex = i - 1;
+      closestParam.SegmentIndex = i - 1;
     }
     if (FloatComparer.AlmostEqual(length, 0f))
      return;
@@ -388,9 +388,9 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
        float x = px - ptPos.X;
        float y = py - ptPos.Y;
        length = x * x + y * y;
-       if (length < closestParam.ArcDistance) {
-        closestParam.ArcDistance = length;
-        closestParam.ArcIndex = i;
+       if (length < closestParam.CornerDistance) {
+        closestParam.CornerDistance = length;
+        closestParam.CornerIndex = i;
        }
        if (FloatComparer.AlmostEqual(length, 0f))
         return;
@@ -411,9 +411,9 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
       length = (float)Math.Sqrt(v.X * v.X + v.Y * v.Y);
       length -= itemVal.GetRadius();
       length *= length;
-      if (length < closestParam.ArcDistance) {
-       closestParam.ArcDistance = length;
-       closestParam.ArcIndex = i;
+      if (length < closestParam.CornerDistance) {
+       closestParam.CornerDistance = length;
+       closestParam.CornerIndex = i;
       }
       if (FloatComparer.AlmostEqual(length, 0f))
        return;
@@ -433,9 +433,9 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
     float dv0x = ptPrevPrev.X - ptPos.X;
     float dv0y = ptPrevPrev.Y - ptPos.Y;
     float dv0xdv0x_dv0ydv0y = dv0x * dv0x + dv0y * dv0y;
-    if (dv0xdv0x_dv0ydv0y < closestParam.EdgeDistance) {
-     closestParam.EdgeDistance = dv0xdv0x_dv0ydv0y;
-     closestParam.EdgeIndex = i - 1;
+    if (dv0xdv0x_dv0ydv0y < closestParam.SegmentDistance) {
+     closestParam.SegmentDistance = dv0xdv0x_dv0ydv0y;
+     closestParam.SegmentIndex = i - 1;
     }
     dv0x = ptPrevPrev.X - pt1.X;
     dv0y = ptPrevPrev.Y - pt1.Y;
@@ -450,9 +450,9 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
       float x = px - ptPos.X;
       float y = py - ptPos.Y;
       dv0xdv0x_dv0ydv0y = x * x + y * y;
-      if (dv0xdv0x_dv0ydv0y < closestParam.EdgeDistance) {
-       closestParam.EdgeDistance = dv0xdv0x_dv0ydv0y;
-       closestParam.EdgeIndex = i - 1;
+      if (dv0xdv0x_dv0ydv0y < closestParam.SegmentDistance) {
+       closestParam.SegmentDistance = dv0xdv0x_dv0ydv0y;
+       closestParam.SegmentIndex = i - 1;
       }
       if (FloatComparer.AlmostEqual(dv0xdv0x_dv0ydv0y, 0f))
        return;
@@ -587,7 +587,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
    return false;
   bool isClosed = pis.IsClosed;
   // The stroke width in drawing scale is used as the half-thickness of each segment's test box.
-  float epsilon = stroke.Width * mtx.GetStyleConfig().GetScale();
+  float epsilon = stroke.Width * mtx.Style.GetScale();
   for (int i = 0; i < pis.Count; i++) {
    // Each step tests vertex i's arc, then the straight connector from its end to the start of
    // vertex j. An open path stops before the wrap-around connector.
@@ -727,16 +727,16 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
   }
   return false;
  }
- public override bool ReadXml(XmlNode xmlNode, StyleConfig xs, Dictionary<int, string> dicMtlString) {
+ public override bool LoadXml(XmlNode xmlNode, StyleConfig xs, Dictionary<int, string> dicMtlString) {
   return false;
  }
- public override bool ReadXmlAttributes(XmlNode xmlNode, StyleConfig xs, Dictionary<int, string> dicMtlString) {
+ public override bool SaveXml(XmlNode xmlNode, StyleConfig xs, Dictionary<int, string> dicMtlString) {
   return false;
  }
- public override bool Load(Stream s, StyleConfig xs, ExportFormat category, float width, int level) {
+ public override bool ReadBinary(Stream s, StyleConfig xs, ExportFormat category, float width, int level) {
   return false;
  }
- public override bool LoadWithOffset(Stream s, StyleConfig xs, ExportFormat category, PointF ptScale, float ang) {
+ public override bool WriteBinary(Stream s, StyleConfig xs, ExportFormat category, PointF ptScale, float ang) {
   return false;
  }
  public override bool Import(DataModel elem, Graphics g, StyleConfig xs, PointF ptScale, float ang) {
@@ -768,15 +768,15 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
     vMax.Y = pointVal.Y;
   }
  }
- public override IShape GetLinkedShape() {
+ public override IShape Clone() {
   return null;
  }
- public override bool IsSameAs(IShape q) {
+ public override bool CopyTo(IShape q) {
   return false;
  }
  public override void GetSize(ref int odd, ref int even) {
  }
- public override void PreviewTransform(Graphics g, IRefreshable mtx, PointF axis0, TransformMatrix action, EditorHost.MoveMode mode, float scaleX,
+ public override void Render(Graphics g, IRefreshable mtx, PointF axis0, TransformMatrix action, EditorHost.MoveMode mode, float scaleX,
   PointF basePt) {
   if (basePath == null || basePath.Count == 0) {
    editPath = null;
@@ -865,10 +865,10 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
   return (decimal)sumLength;
  }
  private Bounds2 GetBaseAppliedStroke() {
-  return base.GetAppliedStroke();
+  return base.GetEditMode();
  }
  private void SetBaseAppliedStroke(Bounds2 bsArrow) {
-  base.ApplyStroke(bsArrow);
+  base.SetMode(bsArrow);
  }
  private sealed partial class DrawContext {
   public PointCollection points;

@@ -20,6 +20,23 @@ internal sealed partial class PenSpec: IComparable<PenSpec>
       options = null;
    }
 
+   /// <summary>
+   /// An empty colour, one unit wide, as Reset leaves it.
+   /// </summary>
+   public PenSpec ()
+   {
+      Reset ();
+   }
+
+   public PenSpec (Color color) : this (color, 1)
+   {
+   }
+
+   public PenSpec (PenSpec source)
+   {
+      CopyFrom (source);
+   }
+
    static PenSpec ()
    {
    }
@@ -435,6 +452,17 @@ internal sealed partial class PenSpec: IComparable<PenSpec>
          DashPattern = DefaultDashPattern ();
          DashCap = DefaultDashCap ();
       }
+
+      // GDI+ pen defaults, reported while a spec has no options.
+      public static PenAlignment  DefaultAlignment () { return PenAlignment.Center; }
+      public static float[]  DefaultCompoundArray () { return null; }
+      public static LineCap  DefaultStartCap () { return LineCap.Flat; }
+      public static LineCap  DefaultEndCap () { return LineCap.Flat; }
+      public static LineJoin  DefaultLineJoin () { return LineJoin.Miter; }
+      public static float  DefaultMiterLimit () { return 10; }
+      public static DashStyle  DefaultDashStyle () { return DashStyle.Solid; }
+      public static float[]  DefaultDashPattern () { return null; }
+      public static DashCap  DefaultDashCap () { return DashCap.Flat; }
       public int  CompareTo (PenOptions other)
       {
          if (other == null)

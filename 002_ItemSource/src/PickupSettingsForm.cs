@@ -627,6 +627,43 @@ internal sealed partial class PickupSettingsForm : Form
         }
     }
     //=================================
+    private void OnSecondaryAddClick(object sender, EventArgs e)
+    {
+        // A new table starts as a pickup table with the symbol kind, as a type change does.
+        SheetSettings.SummaryBuilder builder = new SheetSettings.SummaryBuilder(true, StringResourceLoader.LookupString(-622416276), SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い表, SheetSettings.SummaryTable.ColumnKind.e記号, secondaryItemNames);
+        try
+        {
+            secondaryUpdating = true;
+            StoreSecondaryItems();
+            secondaryTableList.SelectedIndex = secondaryTableList.Items.Add(builder);
+            ShowSecondaryTable();
+            modified = true;
+        }
+        finally
+        {
+            secondaryUpdating = false;
+        }
+    }
+    //=================================
+    private void OnSecondaryTableSelectedIndexChanged(object sender, EventArgs e)
+    {
+        // The edits of the table shown so far go into its builder before the new one is shown.
+        if (secondaryUpdating || secondaryTableList.SelectedIndex < 0)
+        {
+            return;
+        }
+        try
+        {
+            secondaryUpdating = true;
+            StoreSecondaryItems();
+            ShowSecondaryTable();
+        }
+        finally
+        {
+            secondaryUpdating = false;
+        }
+    }
+    //=================================
     private void OnSecondaryPickupRadioChanged(object sender, EventArgs e) { ChangeSecondaryType(); }
     private void OnSecondarySummaryRadioChanged(object sender, EventArgs e) { ChangeSecondaryType(); }
     private void ChangeSecondaryType()
@@ -1429,6 +1466,43 @@ internal sealed partial class PickupSettingsForm : Form
             primaryCurrent = null;
             ShowPrimaryTable();
             modified = true;
+        }
+        finally
+        {
+            primaryUpdating = false;
+        }
+    }
+    //=================================
+    private void OnPrimaryAddClick(object sender, EventArgs e)
+    {
+        // A new table starts as a pickup table with the symbol kind, as a type change does.
+        SheetSettings.SummaryBuilder builder = new SheetSettings.SummaryBuilder(false, StringResourceLoader.LookupString(-622416276), SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い表, SheetSettings.SummaryTable.ColumnKind.e記号, primaryItemNames);
+        try
+        {
+            primaryUpdating = true;
+            StorePrimaryItems();
+            primaryTableList.SelectedIndex = primaryTableList.Items.Add(builder);
+            ShowPrimaryTable();
+            modified = true;
+        }
+        finally
+        {
+            primaryUpdating = false;
+        }
+    }
+    //=================================
+    private void OnPrimaryTableSelectedIndexChanged(object sender, EventArgs e)
+    {
+        // The edits of the table shown so far go into its builder before the new one is shown.
+        if (primaryUpdating || primaryTableList.SelectedIndex < 0)
+        {
+            return;
+        }
+        try
+        {
+            primaryUpdating = true;
+            StorePrimaryItems();
+            ShowPrimaryTable();
         }
         finally
         {
@@ -2705,6 +2779,34 @@ internal sealed partial class PickupSettingsForm : Form
         {
             boxPreviewText.BackColor = SystemColors.Window;
         }
+        modified = true;
+    }
+    //=================================
+    private void OnHeaderForeColorClick(object sender, EventArgs e) { PickPreviewColor(headerPreviewText, headerForeColorCheck, true); }
+    private void OnHeaderBackColorClick(object sender, EventArgs e) { PickPreviewColor(headerPreviewText, headerBackColorCheck, false); }
+    private void OnRuleForeColorClick(object sender, EventArgs e) { PickPreviewColor(rulePreviewText, ruleForeColorCheck, true); }
+    private void OnRuleBackColorClick(object sender, EventArgs e) { PickPreviewColor(rulePreviewText, ruleBackColorCheck, false); }
+    private void OnBoxForeColorClick(object sender, EventArgs e) { PickPreviewColor(boxPreviewText, boxForeColorCheck, true); }
+    private void OnBoxBackColorClick(object sender, EventArgs e) { PickPreviewColor(boxPreviewText, boxBackColorCheck, false); }
+    /// <summary>
+    /// Seeds colorDialog from the preview; on OK the colour goes to the preview and its check box is ticked.
+    /// </summary>
+    private void PickPreviewColor(TextBox preview, CheckBox check, bool fore)
+    {
+        colorDialog.Color = fore ? preview.ForeColor : preview.BackColor;
+        if (colorDialog.ShowDialog(this) != DialogResult.OK)
+        {
+            return;
+        }
+        if (fore)
+        {
+            preview.ForeColor = colorDialog.Color;
+        }
+        else
+        {
+            preview.BackColor = colorDialog.Color;
+        }
+        check.Checked = true;
         modified = true;
     }
     //=================================

@@ -9,11 +9,11 @@ internal sealed class PointAnchor : System.IDisposable, IRenderSink
 
     public PointAnchor(AnnotationLabel label, PointF endPoint)
     {
-        label.__n8f58363207dafafd4f168474(false);
+        label.SetEditing(false);
         label.SetMode(default(Bounds2));
-        ((ISelectable)label).__na426e153f68ae3fcbe2e33e5(default(float?));
+        ((ISelectable)label).SetOpacity(default(float?));
         this.label = label;
-        ((ISelectable)this.label).__na426e153f68ae3fcbe2e33e5();
+        ((ISelectable)this.label).AddRef();
         // startPoint is read only after the setup calls above, so it holds the position those
         // calls leave the label at.
         startPoint = this.label.GetPosition();
@@ -23,8 +23,8 @@ internal sealed class PointAnchor : System.IDisposable, IRenderSink
     {
         if (label != null)
         {
-            ((ISelectable)this.label).__n4b0eef52e072b54b11389245();
-            // Clearing label makes a second Dispose do nothing and makes OpeningFunction and
+            ((ISelectable)this.label).Release();
+            // Clearing label makes a second Dispose do nothing and makes Undo and
             // Release skip their work afterwards.
             label = null;
         }
@@ -37,7 +37,7 @@ internal sealed class PointAnchor : System.IDisposable, IRenderSink
 		get { return false; }
 	}
 	
-	public void OpeningFunction(EditorHost host)
+	public void Undo(EditorHost host)
 	{
         if (this.label != null)
         {

@@ -15,13 +15,13 @@ internal sealed partial class PointEditorTool : ItemBase {
 
     // While the canvas is locked, the initial cursor position is checked against the lock area so
     // that the lock-area flag is correct before the first event.
-    if (this.Host.IsCanvasLocked()) {
+    if (this.Host.IsSnapEnabled()) {
       var pt=this.Host.GetDocument().ClientToCanvasCoord(this.Host.PointToClient(Cursor.Position));
-      if (this.Host.IsInsideCanvasLock(ref pt, null)) {
-        this.Host.MouseTrackInfo.PresentPosition=pt;
-        this.Host.MouseInLockArea=true;
-      } else if (this.Host.MouseInLockArea) {
-        this.Host.MouseInLockArea=false;
+      if (this.Host.TrySnap(ref pt, null)) {
+        this.Host.SnapState.Location=pt;
+        this.Host.IsSnapped=true;
+      } else if (this.Host.IsSnapped) {
+        this.Host.IsSnapped=false;
       }
       this.ctrlPressed=true;
     }
@@ -40,7 +40,7 @@ internal sealed partial class PointEditorTool : ItemBase {
 
     this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
     this.Host.Tools.SetToolsEnabled(true);
-    this.Host.SetActionKind(EditorHost.ActionKind.Active);
+    this.Host.cru(EditorHost.ActionKind.Active);
 
     // Each resume handles one input event, then the loop yields the same monitor again; the caller
     // decides when the enumeration stops.
@@ -56,24 +56,24 @@ internal sealed partial class PointEditorTool : ItemBase {
         // Create.
         if (this.mode==EditMode.CreatePending) {
           this.Host.EndPreview();
-          this.Host.SetActionKind(EditorHost.ActionKind.Idle);
+          this.Host.cru(EditorHost.ActionKind.Idle);
           this.mode=EditMode.Create;
         }
         if (this.tempPoint==null) {
           this.ResetEditing(true);
-        } else if (!this.Host.IsCanvasLocked() || this.Host.MouseInLockArea) {
+        } else if (!this.Host.IsSnapEnabled() || this.Host.IsSnapped) {
           if (!this.ValidateCount()) {
             this.ResetEditing(true);
           } else {
-            this.Host.GetDocument().BeginEdit();
+            this.Host.GetItemSequence().BeginEdit();
             ((ISelectable)this.tempPoint).Select();
             this.tempPoint.SetMode(Bounds2.None);
-            this.Host.Execute(new RecordView(this.tempPoint, this.Host.ItemTree.GetCurrentGroup()));
+            this.Host.crt(new RecordView(this.tempPoint, this.Host.cqy.GetCurrentGroup()));
             // The temporary point is cleared after it is recorded, so a later event cannot add it
             // twice.
             this.tempPoint=null;
-            this.Host.GetDocument().EditCount++;
-            this.Host.ItemTree.Refresh();
+            this.Host.GetItemSequence().EditCount++;
+            this.Host.cqy.Refresh();
             this.ResetEditing(false);
           }
         }
@@ -82,8 +82,8 @@ internal sealed partial class PointEditorTool : ItemBase {
       case EditMode.Move:
         if (this.hoverPoint==null || this.selectedPoint==null) {
           this.ResetEditing(true);
-        } else if (!this.Host.IsCanvasLocked() || this.Host.MouseInLockArea) {
-          this.Host.Execute(new PointMoveAction(this.Host, this.selectedPoint, PointMoveAction.MoveKind.Absolute, true, this.hoverPoint.TargetPosition(), null));
+        } else if (!this.Host.IsSnapEnabled() || this.Host.IsSnapped) {
+          this.Host.crt(new PointMoveAction(this.Host, this.selectedPoint, PointMoveAction.MoveKind.Absolute, true, this.hoverPoint.TargetPosition(), null));
           this.ResetEditing(true);
         }
         break;
@@ -92,7 +92,7 @@ internal sealed partial class PointEditorTool : ItemBase {
         // The finally block resets editing even when the action throws.
         try {
           if (this.selectedPoint!=null && this.hoverPoint!=null) {
-            this.Host.Execute(new PointAnchor(this.selectedPoint, this.hoverPoint.GetSecondaryPosition()));
+            this.Host.crt(new PointAnchor(this.selectedPoint, this.hoverPoint.GetSecondaryPosition()));
           }
         } finally {
           this.ResetEditing(true);
@@ -105,7 +105,7 @@ internal sealed partial class PointEditorTool : ItemBase {
             PointF textPoint;
             // The return value only chooses the direction; textPoint is used either way.
             bool forward=this.hoverPoint.TryGetTextPoint(out textPoint);
-            float angle=this.Host.GetDocument().ComputeAngle(textPoint, eventTask.GetEventArgs().Location, this.Host.GetDocument().ViewAngle);
+            float angle=this.Host.GetDocument().ComputeAngle(textPoint, eventTask.GetEventArgs().Location, this.Host.GetProject().ViewAngle);
             // For the reverse direction the angle is flipped by half a turn, so 270 becomes 90.
             if (!forward) {
               angle+=180f;
@@ -115,7 +115,7 @@ internal sealed partial class PointEditorTool : ItemBase {
             }
             this.hoverPoint.SetSecondaryAngle(angle);
             this.selectedPoint.IsSelected(false);
-            this.Host.Execute(new ScalarTween(this.selectedPoint, this.hoverPoint.GetSecondaryAngle()));
+            this.Host.crt(new ScalarTween(this.selectedPoint, this.hoverPoint.GetSecondaryAngle()));
           }
         } finally {
           this.ResetEditing(true);
@@ -126,10 +126,10 @@ internal sealed partial class PointEditorTool : ItemBase {
           // The 5-pixel tolerance is scaled to canvas units, so a scale of 0.5 gives 2.5.
           float tolerance=5f*this.Host.GetDocument().GetPixelScale();
           using (Graphics graphics=this.Host.CreateGraphics()) {
-            foreach (IShape shape in this.Host.GetDocument().GetItems(ItemFilter.Visible)) {
+            foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible)) {
               if (shape.GetKind()==ShapeKind.Label && shape.HitTest(graphics, this.Host, eventTask.GetEventArgs().Location, point, tolerance)) {
                 shape.Bind(this.Host);
-                this.Host.ItemTree.SelectNode(shape.GetTreeNode());
+                this.Host.cqy.SelectNode(shape.GetTreeNode());
                 shape.GetTreeNode().Parent.Expand();
                 this.undoCommand.Complete();
                 // Only the first visible label that is hit gets selected.
@@ -146,12 +146,12 @@ internal sealed partial class PointEditorTool : ItemBase {
       case EditMode.Align: {
           float tolerance=5f*this.Host.GetDocument().GetPixelScale();
           using (Graphics graphics=this.Host.CreateGraphics()) {
-            foreach (IShape shape in this.Host.GetDocument().GetItems(ItemFilter.Visible)) {
+            foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible)) {
               PointHandle handle=shape as PointHandle;
               if (handle!=null && shape.HitTest(graphics, this.Host, eventTask.GetEventArgs().Location, point, tolerance)) {
-                ViewSettings settings=this.Host.GetDocument().ViewSettings;
+                ViewSettings settings=this.Host.GetStyleConfig().ViewSettings;
                 AlignmentOption option=new AlignmentOption(settings.SecondaryPath, false, ContentAlignment.BottomLeft);
-                this.Host.Execute(new AlternateApplyAction(this.Host, new PointHandle[] { handle }, option, false, false));
+                this.Host.crt(new AlternateApplyAction(this.Host, new PointHandle[] { handle }, option, false, false));
                 break;
               }
             }

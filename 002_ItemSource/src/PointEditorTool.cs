@@ -34,7 +34,7 @@ internal sealed partial class PointEditorTool : ItemBase
     public PointEditorTool(EditorHost host)
         : base(host, StringResourceLoader.LookupString(-622458294), 4)
     {
-        undoCommand = Host.PageStrip;
+        undoCommand = Host.cqp;
 
         pointMenu = new ContextMenuStrip();
         // Dismissing the menu without choosing an item clears the host selection.
@@ -70,7 +70,7 @@ internal sealed partial class PointEditorTool : ItemBase
             // When no text point is found, the angle is turned 180° and wrapped below 360, e.g.
             // 250 becomes 70. OnMouseMove repeats this formula so the first move does not jump.
             bool flag = this.selectedPoint.TryGetTextPoint(out ef);
-            float num = Host.GetConfig().GetAngle(ef, Host.PointToClient(Cursor.Position), Host.GetConfig().Rotation);
+            float num = Host.GetDocument().GetAngle(ef, Host.PointToClient(Cursor.Position), Host.GetProject().Rotation);
             if (!flag)
             {
                 num += 180f;
@@ -86,12 +86,12 @@ internal sealed partial class PointEditorTool : ItemBase
             // The selected point becomes the hover point, so OnMouseMove rotates this handle.
             this.SetHoverPoint(this.selectedPoint, false);
             this.mode = EditMode.Rotating;
-            Host.Redraw(EditorHost.ActionKind.Repaint);
-            Host.Status.SetText(StringResourceLoader.LookupString(-622426339));
+            Host.cru(EditorHost.ActionKind.Repaint);
+            Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426339));
             // Tools stay disabled until ResetEditing, which re-enables them only while this tool
             // is selected.
             Host.Tools.SetToolsEnabled(false);
-            Host.ActivateView();
+            Host.jga();
         }
     }
 
@@ -111,11 +111,11 @@ internal sealed partial class PointEditorTool : ItemBase
             this.ApplyPoint(this.selectedPoint.GetSecondaryPosition(), Host.IsSnapEnabled(), true);
             // Puts the pointer on the point's position. The next mouse move places the label at
             // the pointer.
-            Cursor.Position = Host.PointToScreen(Host.GetConfig().ToScreen(this.selectedPoint.GetPosition()));
-            Host.Redraw(EditorHost.ActionKind.Repaint);
+            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToScreen(this.selectedPoint.GetPosition()));
+            Host.cru(EditorHost.ActionKind.Repaint);
             Host.Tools.SetToolsEnabled(false);
-            Host.ActivateView();
-            Host.Status.SetText(StringResourceLoader.LookupString(-622426280));
+            Host.jga();
+            Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426280));
         }
     }
 
@@ -129,7 +129,7 @@ internal sealed partial class PointEditorTool : ItemBase
             else
                 return;
             option.Visible = false;
-            using (ColumnPickerForm form = new ColumnPickerForm(Host, new PointHandle[] { this.selectedPoint }, option))
+            using (ColumnPickerForm form = new ColumnPickerForm(Host, (System.Collections.Generic.ICollection<PointHandle>)new PointHandle[] { this.selectedPoint }, option))
             {
                 // The dialog result is not checked. Editing ends whether it was accepted or
                 // cancelled.
@@ -143,8 +143,8 @@ internal sealed partial class PointEditorTool : ItemBase
                 this.selectedPoint = null;
             }
             this.ResetEditing(false);
-            Host.Redraw(EditorHost.ActionKind.Reload);
-            Host.ActivateView();
+            Host.cru(EditorHost.ActionKind.Reload);
+            Host.jga();
         }
     }
 
@@ -165,10 +165,10 @@ internal sealed partial class PointEditorTool : ItemBase
             this.mode = EditMode.Attaching;
             // secondary=false sets the target and puts the label at a fixed offset from it.
             this.ApplyPoint(this.hoverPoint.LocalPosition(), Host.IsSnapEnabled(), false);
-            Cursor.Position = Host.PointToScreen(Host.GetConfig().ToScreen(this.hoverPoint.LocalPosition()));
-            Host.Redraw(EditorHost.ActionKind.Repaint);
-            Host.ActivateView();
-            Host.Status.SetText(StringResourceLoader.LookupString(-622426217));
+            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToScreen(this.hoverPoint.LocalPosition()));
+            Host.cru(EditorHost.ActionKind.Repaint);
+            Host.jga();
+            Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426217));
         }
     }
 
@@ -177,7 +177,7 @@ internal sealed partial class PointEditorTool : ItemBase
         if (this.selectedPoint != null)
         {
             this.selectedPoint.AssignTarget(this.Host);
-            this.Host.ItemTree.SelectNode(this.selectedPoint.GetTreeNode());
+            this.Host.cqy.SelectNode(this.selectedPoint.GetTreeNode());
             // GetTreeNode() must have a parent here, or Expand throws.
             this.selectedPoint.GetTreeNode().Parent.Expand();
             this.undoCommand.Reload();
@@ -190,18 +190,18 @@ internal sealed partial class PointEditorTool : ItemBase
     {
         if (this.selectedPoint != null)
         {
-            ViewSettings.PathSelection path = this.Host.GetConfig().layout.SecondaryPath;
+            ViewSettings.PathSelection path = this.Host.GetStyleConfig().layout.SecondaryPath;
             // Adds the point under the layout's current SecondaryPath with bottom-left alignment.
             AlternateApplyAction action = new AlternateApplyAction(this.Host, new PointHandle[] {this.selectedPoint}, new AlignmentOption(path, false, ContentAlignment.BottomLeft), false, false);
-            Host.Execute(action);
+            Host.crt(action);
             this.ResetEditing(true);
         }
     }
 
     protected override void Apply()
     {
-        this.Host.ContentHost.SetContent(this.undoCommand);
-        this.Host.RegisterHandlers(this.CreateEnumerator());
+        this.Host.cqi.SetContent(this.undoCommand);
+        this.Host.crt(this.CreateEnumerator());
     }
     private void ApplyPoint(PointF point, bool snap, bool secondary)
     {
@@ -212,7 +212,7 @@ internal sealed partial class PointEditorTool : ItemBase
             this.Host.IsSnapped = this.Host.TrySnap(ref point, null);
             if (this.Host.IsSnapped)
             {
-                this.Host.Snap.Location = point;
+                this.Host.SnapState.Location = point;
             }
         }
         // With no hover point, the snap marker still updates but nothing moves.
@@ -227,7 +227,7 @@ internal sealed partial class PointEditorTool : ItemBase
                 this.hoverPoint.TargetPosition(point);
                 // The label sits at target plus TotalsColor size: width 40 and height 12 put it at
                 // (x+40, y+12).
-                this.hoverPoint.SetSecondaryPosition(new PointF(point.X + this.Host.GetConfig().layout.TotalsColor.GetWidth(), point.Y + this.Host.GetConfig().layout.TotalsColor.GetHeight()));
+                this.hoverPoint.SetSecondaryPosition(new PointF(point.X + this.Host.GetStyleConfig().layout.TotalsColor.GetWidth(), point.Y + this.Host.GetStyleConfig().layout.TotalsColor.GetHeight()));
             }
         }
     }
@@ -253,10 +253,10 @@ internal sealed partial class PointEditorTool : ItemBase
         {
             if (refresh)
             {
-                Host.Redraw(EditorHost.ActionKind.Reload);
+                Host.cru(EditorHost.ActionKind.Reload);
             }
             this.Host.Tools.SetToolsEnabled(true);
-            Host.Status.SetText(StringResourceLoader.LookupString(-622426158));
+            Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426158));
         }
     }
     private void SetHoverPoint(PointHandle point, bool select)
@@ -275,18 +275,18 @@ internal sealed partial class PointEditorTool : ItemBase
         this.hoverPoint = point;
         // Snap state belongs to the old point, so it is reset on every change.
         this.Host.IsSnapped = false;
-        this.Host.ClearSnapMarker();
+        this.Host.csl();
         // With no point given, a temp point is made at the cursor, bound to SecondaryPath on the
         // active layer. It is never selected.
         if (point == null)
         {
-            PointF location = this.Host.GetConfig().ToWorld(this.Host.PointToClient(Cursor.Position));
-            this.tempPoint = new PointHandle(this.Host.GetConfig(), this.Host.GetConfig().layout.SecondaryPath, this.Host.GetConfig().ActiveLayer, location);
+            PointF location = this.Host.GetDocument().ToWorld(this.Host.PointToClient(Cursor.Position));
+            this.tempPoint = new PointHandle(this.Host.GetStyleConfig(), this.Host.GetStyleConfig().layout.SecondaryPath, this.Host.GetStyleConfig().ActiveLayer, location);
             this.tempPoint.SetActive(true);
             this.hoverPoint = this.tempPoint;
             select = false;
         }
-        this.Host.Track(this.hoverPoint);
+        this.Host.crx(this.hoverPoint);
         if (select)
         {
             this.hoverPoint.IsSelected();
@@ -302,7 +302,7 @@ internal sealed partial class PointEditorTool : ItemBase
             case EditMode.Moving:
             case EditMode.Arc:
             {
-                PointF location = this.Host.GetConfig().ToWorld(e.Location);
+                PointF location = this.Host.GetDocument().ToWorld(e.Location);
                 // ApplyPoint does not touch IsSnapped when snapping is off, so a stale flag is
                 // cleared here.
                 if (!this.Host.IsSnapEnabled() && this.Host.IsSnapped)
@@ -311,7 +311,7 @@ internal sealed partial class PointEditorTool : ItemBase
                 }
                 // Only Moving writes the label position. Every other mode moves the target.
                 this.ApplyPoint(location, this.Host.IsSnapEnabled(), this.mode == EditMode.Moving);
-                this.Host.Redraw(EditorHost.ActionKind.Repaint);
+                this.Host.cru(EditorHost.ActionKind.Repaint);
                 return;
             }
             case EditMode.Rotating:
@@ -319,7 +319,7 @@ internal sealed partial class PointEditorTool : ItemBase
                 PointF ef;
                 // hoverPoint was set by OnSelectClicked before Rotating began.
                 bool flag = this.hoverPoint.TryGetTextPoint(out ef);
-                float num = this.Host.GetConfig().GetAngle(ef, e.Location, this.Host.GetConfig().Rotation);
+                float num = this.Host.GetDocument().GetAngle(ef, e.Location, this.Host.GetProject().Rotation);
                 if (!flag)
                 {
                     num += 180f;
@@ -329,7 +329,7 @@ internal sealed partial class PointEditorTool : ItemBase
                     }
                 }
                 this.hoverPoint.SetSecondaryAngle(num);
-                this.Host.Redraw(EditorHost.ActionKind.Repaint);
+                this.Host.cru(EditorHost.ActionKind.Repaint);
                 return;
             }
         }
@@ -366,10 +366,10 @@ internal sealed partial class PointEditorTool : ItemBase
             else if (this.mode == EditMode.None)
             {
                 // Tolerance grows with scale: scale 2 gives a tolerance of 10.
-                float num = 5f * this.Host.GetConfig().GetScale();
-                PointF location = this.Host.GetConfig().ToWorld(e.Location);
+                float num = 5f * this.Host.GetDocument().GetScale();
+                PointF location = this.Host.GetDocument().ToWorld(e.Location);
                 // The first point hit wins, and the loop returns at once.
-                foreach (IShape shape in this.Host.GetConfig().GetItems(ItemFilter.Selectable))
+                foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Selectable))
                 {
                     PointHandle item = shape as PointHandle;
                     if (item == null)
@@ -381,7 +381,7 @@ internal sealed partial class PointEditorTool : ItemBase
                         {
                             if (shape.HitTest(g, this.Host, monitor.GetDownEvent().Location, location, num))
                             {
-                                this.Host.ClearSnapMarker();
+                                this.Host.csl();
                                 this.Host.ClearSelection();
                                 // The previous selection is released before the new point replaces
                                 // it.
@@ -393,13 +393,13 @@ internal sealed partial class PointEditorTool : ItemBase
                                 }
                                 this.selectedPoint = item;
                                 this.selectedPoint.GetTreeNode();
-                                this.Host.Select(this.selectedPoint, false);
+                                this.Host.crt(this.selectedPoint, false);
                                 this.pointMenu.Items.Clear();
                                 // Move and rotate need non-empty label text. The other items are
                                 // always enabled.
-                                this.cursorItem.Enabled = !string.IsNullOrEmpty(item.BuildText(this.Host.GetConfig()));
+                                this.cursorItem.Enabled = !string.IsNullOrEmpty(item.BuildText(this.Host.GetStyleConfig()));
                                 this.pointMenu.Items.Add(this.cursorItem);
-                                this.selectItem.Enabled = !string.IsNullOrEmpty(item.BuildText(this.Host.GetConfig()));
+                                this.selectItem.Enabled = !string.IsNullOrEmpty(item.BuildText(this.Host.GetStyleConfig()));
                                 this.pointMenu.Items.Add(this.selectItem);
                                 this.pointMenu.Items.Add(this.propertiesItem);
                                 this.expandItem.Enabled = true;
@@ -408,7 +408,7 @@ internal sealed partial class PointEditorTool : ItemBase
                                 this.pointMenu.Items.Add(this.addItem);
                                 this.attachItem.Enabled = true;
                                 this.pointMenu.Items.Add(this.attachItem);
-                                this.Host.RefreshNow(EditorHost.ActionKind.Reload);
+                                this.Host.cru(EditorHost.ActionKind.Reload);
                                 this.pointMenu.Show(Cursor.Position);
                                 return;
                             }
@@ -426,10 +426,10 @@ internal sealed partial class PointEditorTool : ItemBase
             // Rotating is left out, so Ctrl never moves a label that is being rotated.
             if ((((this.mode == EditMode.None) || (this.mode == EditMode.Arc)) || (this.mode == EditMode.Attaching)) || (this.mode == EditMode.Moving))
             {
-                PointF location = this.Host.GetConfig().ToWorld(this.Host.PointToClient(Cursor.Position));
+                PointF location = this.Host.GetDocument().ToWorld(this.Host.PointToClient(Cursor.Position));
                 // Snap is forced on for this immediate update instead of asking IsSnapEnabled.
                 this.ApplyPoint(location, true, this.mode == EditMode.Moving);
-                this.Host.Redraw(EditorHost.ActionKind.Repaint);
+                this.Host.cru(EditorHost.ActionKind.Repaint);
             }
             this.ctrlPressed = true;
         }
@@ -442,7 +442,7 @@ internal sealed partial class PointEditorTool : ItemBase
             if (this.Host.IsSnapped)
             {
                 this.Host.IsSnapped = false;
-                this.Host.Redraw(EditorHost.ActionKind.Repaint);
+                this.Host.cru(EditorHost.ActionKind.Repaint);
             }
             this.ctrlPressed = false;
         }
@@ -496,18 +496,18 @@ internal sealed partial class PointEditorTool : ItemBase
                 if (this.mode == EditMode.Arc)
                 {
                     this.Host.ClearHighlights();
-                    this.Host.Redraw(EditorHost.ActionKind.Reload);
+                    this.Host.cru(EditorHost.ActionKind.Reload);
                 }
                 this.mode = newMode;
                 // Entering Arc highlights visible points whose reference key equals
                 // SecondaryPath's key. Nothing is highlighted when SecondaryPath is null.
                 if (this.mode == EditMode.Arc)
                 {
-                    ViewSettings settings = this.Host.GetConfig().layout;
+                    ViewSettings settings = this.Host.GetStyleConfig().layout;
                     ViewSettings.PathSelection path = settings.SecondaryPath;
                     if (path != null)
                     {
-                        foreach (IShape shape in this.Host.GetConfig().GetItems(ItemFilter.Visible))
+                        foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible))
                         {
                             PointHandle item = shape as PointHandle;
                             if (item != null)
@@ -515,7 +515,7 @@ internal sealed partial class PointEditorTool : ItemBase
                                 ViewSettings.PathSelection reference = item.GetReference();
                                 if ((reference != null) && (path.GetKey().CompareTo(reference.GetKey()) == 0))
                                 {
-                                    this.Host.Highlight(shape);
+                                    this.Host.AddHighlight(shape);
                                 }
                             }
                         }
@@ -527,15 +527,15 @@ internal sealed partial class PointEditorTool : ItemBase
         {
             if (e.Info == SelectionEventArgs2.ItemInfo.SnapChanged)
             {
-                PointF location = this.Host.GetConfig().ToWorld(this.Host.PointToClient(Cursor.Position));
+                PointF location = this.Host.GetDocument().ToWorld(this.Host.PointToClient(Cursor.Position));
                 this.ApplyPoint(location, this.Host.IsSnapEnabled(), this.mode == EditMode.Moving);
-                this.Host.Redraw(EditorHost.ActionKind.Repaint);
+                this.Host.cru(EditorHost.ActionKind.Repaint);
             }
             // A path change rebinds the hover point only in None mode.
             if ((this.mode == EditMode.None) && (e.Info == SelectionEventArgs2.ItemInfo.PathChanged))
             {
-                this.hoverPoint.Bind(this.Host.GetConfig(), this.Host.GetConfig().layout.SecondaryPath);
-                this.Host.Redraw(EditorHost.ActionKind.Repaint);
+                this.hoverPoint.Bind(this.Host.GetStyleConfig(), this.Host.GetStyleConfig().layout.SecondaryPath);
+                this.Host.cru(EditorHost.ActionKind.Repaint);
             }
         }
     }
@@ -575,7 +575,7 @@ internal sealed partial class PointEditorTool : ItemBase
     private void OnClearClicked(object sender, EventArgs e)
     {
         this.Host.IsSnapped = false;
-        this.Host.ClearSnapMarker();
+        this.Host.csl();
         if (this.selectedPoint != null)
         {
             this.selectedPoint.SetMode(Bounds2.None);
@@ -584,7 +584,7 @@ internal sealed partial class PointEditorTool : ItemBase
             this.selectedPoint.IsSelected();
             this.selectedPoint = null;
         }
-        this.Host.Status.SetText(string.Empty);
+        this.Host.StatusBar.ShowMessage(string.Empty);
     }
 
     private void OnMenuClosed(object sender, ToolStripDropDownClosedEventArgs e)
@@ -593,7 +593,7 @@ internal sealed partial class PointEditorTool : ItemBase
         if (e.CloseReason != ToolStripDropDownCloseReason.ItemClicked)
         {
             this.Host.ClearSelection();
-            this.Host.Redraw(EditorHost.ActionKind.Reload);
+            this.Host.cru(EditorHost.ActionKind.Reload);
         }
     }
 
@@ -605,7 +605,7 @@ internal sealed partial class PointEditorTool : ItemBase
             this.hoverPoint = null;
         }
         this.Host.IsSnapped = false;
-        this.Host.ClearSnapMarker();
+        this.Host.csl();
         this.Host.ClearSelection();
         if (this.selectedPoint != null)
         {

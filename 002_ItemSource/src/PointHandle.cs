@@ -92,7 +92,7 @@ internal sealed class PointHandle : AnnotationLabel {
     /// 回転軸取得
     public PointF TargetPosition() {
         // 回転軸取得中フラグON
-        __n8f58363207dafafd4f168474(true);
+        SetEditing(true);
 
         // 回転軸を返す
         return targetPoint.Position;
@@ -100,7 +100,7 @@ internal sealed class PointHandle : AnnotationLabel {
     /// 回転軸設定
     public void TargetPosition(PointF position) {
         // 回転軸取得中フラグON
-        __n8f58363207dafafd4f168474(true);
+        SetEditing(true);
 
         // 回転軸設定
         targetPoint.Position = position;
@@ -108,7 +108,7 @@ internal sealed class PointHandle : AnnotationLabel {
 
 
     /// 回転軸の取得中フラグを設定します。
-    protected override void SetTracking(bool tracking) {
+    protected override void OnEditingChanged(bool tracking) {
         // 取得中であれば、
         if (tracking) {
             // The pivot is seeded from the reference vertex only when it does not exist yet, so
@@ -123,32 +123,32 @@ internal sealed class PointHandle : AnnotationLabel {
             // reference vertex.
             targetPoint = null;
         }
-        base.SetTracking(tracking);
+        base.OnEditingChanged(tracking);
     }
 
     #region 作成中フラグ
     /// 作成中フラグ取得
-    public override Bounds2 GetMode() {
-        return base.GetMode();
+    public override Bounds2 GetEditMode() {
+        return base.GetEditMode();
     }
     /// 作成中フラグ設定
     public override void SetMode(Bounds2 value) {
         base.SetMode(value);
         // Any state other than Done resets the coordinate mode to Normal.
-        if (base.GetMode() != Bounds2.Done) {
+        if (base.GetEditMode() != Bounds2.Done) {
             mode = HandleMode.Normal;
         }
     }
     #endregion
 
     /// 次回描画時に描画の更新が必要であることを通知
-    protected override void ReleaseEngine() {
-        base.ReleaseEngine();
+    protected override void ReleaseResources() {
+        base.ReleaseResources();
     }
 
     #region 座標成分タイプ
     /// 座標成分タイプ取得
-    public override ShapeKind GetShapeKind() {
+    public override ShapeKind GetKind() {
         // Combined flags: a point that is also auxiliary.
         return ShapeKind.Point | ShapeKind.Auxiliary;
     }
@@ -162,7 +162,7 @@ internal sealed class PointHandle : AnnotationLabel {
     /// 参照点取得
     protected override PointF GetBasePoint() {
         // 回転軸がある場合
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f()) {
+        if (((ISelectable)this).IsEditing()) {
             return TargetPosition();
         }
 
@@ -171,7 +171,7 @@ internal sealed class PointHandle : AnnotationLabel {
 
     #region Helper
     /// 描画
-    public override void Draw(Canvas canvas, IRefreshable target, DrawMode2 drawMode, Vector2 offset) {
+    public override void Attach(Canvas canvas, IRefreshable target, DrawMode2 drawMode, Vector2 offset) {
         // The finally block makes base.Draw run even after every early return below, including an
         // unknown draw mode.
         try {
@@ -189,11 +189,11 @@ internal sealed class PointHandle : AnnotationLabel {
                     }
                 }
             }
-            if ((!((ISelectable)this).__na426e153f68ae3fcbe2e33e5()) || ((ISelectable)this).__n4b0eef52e072b54b11389245()) {
+            if ((!((ISelectable)this).IsVisible()) || ((ISelectable)this).IsLocked()) {
                 return;
             }
 
-            StyleConfig style = target.__nd6b5d523260e7184915dbd85();
+            StyleConfig style = target.Style;
 
             // 相対内部ピクセル値とブラシ取得
             float size;
@@ -226,7 +226,7 @@ internal sealed class PointHandle : AnnotationLabel {
             PointF center;
 
             // 参照点取得
-            if (((ISelectable)this).__n000c71ea04259ca418933f7f()) {
+            if (((ISelectable)this).IsEditing()) {
                 // While in work, only a moving draw uses the pivot; otherwise the reference vertex
                 // is drawn.
                 if ((GetMode() != Bounds2.InWork) || (drawMode == DrawMode2.Moving)) {
@@ -245,22 +245,22 @@ internal sealed class PointHandle : AnnotationLabel {
 
             canvas.bcj(brush, new RectangleF(center.X - size / 2f, center.Y - size / 2f, size, size));
         } finally {
-            base.Draw(canvas, target, drawMode, offset);
+            base.Attach(canvas, target, drawMode, offset);
         }
     }
 
     /// 点がオブジェクトに一致するか
-    public override bool IsNear(Graphics graphics, IRefreshable target, Point screenPoint, PointF point, float tolerance) {
+    public override bool HitTest(Graphics graphics, IRefreshable target, Point screenPoint, PointF point, float tolerance) {
         // 表示レヴェルが範囲外だったり、取得中、自明フラグが立っていれば描画しない
-        if ((!((ISelectable)this).__na426e153f68ae3fcbe2e33e5()) || ((ISelectable)this).__n4b0eef52e072b54b11389245()) {
+        if ((!((ISelectable)this).IsVisible()) || ((ISelectable)this).IsLocked()) {
             return false;
         }
 
-        float size = GetBorderWidth(target.__nd6b5d523260e7184915dbd85());
+        float size = GetBorderWidth(target.Style);
 
         // 参照点取得
         PointF center;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f()) {
+        if (((ISelectable)this).IsEditing()) {
             center = TargetPosition();
         } else {
             center = LocalPosition();
@@ -277,7 +277,7 @@ internal sealed class PointHandle : AnnotationLabel {
         }
 
         // 基本形状比較
-        return base.IsNear(graphics, target, screenPoint, point, tolerance);
+        return base.HitTest(graphics, target, screenPoint, point, tolerance);
     }
     /// 点がオブジェクトに一致するか
     private bool IsProjectionInside(Vector2 axis, Vector2 halfX, Vector2 halfY, Vector2 delta) {
@@ -293,19 +293,19 @@ internal sealed class PointHandle : AnnotationLabel {
         return distance <= axisLength + extent;
     }
     /// 四角形にオブジェクトが一致するか
-    public override bool IntersectsSegment(Graphics graphics, IRefreshable target, Vector2 firstVector, Vector2 secondVector, PointF firstPoint, Vector2 firstAxis, Vector2 secondAxis, PointF secondPoint) {
+    public override bool Intersects(Graphics graphics, IRefreshable target, Vector2 firstVector, Vector2 secondVector, PointF firstPoint, Vector2 firstAxis, Vector2 secondAxis, PointF secondPoint) {
         // 表示レヴェルが範囲外だったり、取得中、自明フラグが立っていれば描画しない
-        if ((!((ISelectable)this).__na426e153f68ae3fcbe2e33e5()) || ((ISelectable)this).__n4b0eef52e072b54b11389245()) {
+        if ((!((ISelectable)this).IsVisible()) || ((ISelectable)this).IsLocked()) {
             return false;
         }
 
-        float size = GetBorderWidth(target.__nd6b5d523260e7184915dbd85());
+        float size = GetBorderWidth(target.Style);
         Vector2 halfX = new Vector2(size / 2f, 0f);
         Vector2 halfY = new Vector2(0f, size / 2f);
 
         // 参照点取得
         PointF center;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f()) {
+        if (((ISelectable)this).IsEditing()) {
             center = TargetPosition();
         } else {
             center = LocalPosition();
@@ -321,20 +321,20 @@ internal sealed class PointHandle : AnnotationLabel {
         }
 
         // 基本形状比較
-        return base.IntersectsSegment(graphics, target, firstVector, secondVector, firstPoint, firstAxis, secondAxis, secondPoint);
+        return base.Intersects(graphics, target, firstVector, secondVector, firstPoint, firstAxis, secondAxis, secondPoint);
     }
     /// 長方形にオブジェクトが一致するか
-    public override bool IsWithin(Graphics graphics, IRefreshable target, Rectangle screenRect, RectangleF rect) {
+    public override bool IsInside(Graphics graphics, IRefreshable target, Rectangle screenRect, RectangleF rect) {
         // 表示レヴェルが範囲外だったり、取得中、自明フラグが立っていれば描画しない
-        if ((!((ISelectable)this).__na426e153f68ae3fcbe2e33e5()) || ((ISelectable)this).__n4b0eef52e072b54b11389245()) {
+        if ((!((ISelectable)this).IsVisible()) || ((ISelectable)this).IsLocked()) {
             return false;
         }
 
-        float size = GetBorderWidth(target.__nd6b5d523260e7184915dbd85());
+        float size = GetBorderWidth(target.Style);
 
         // 参照点取得
         PointF center;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f()) {
+        if (((ISelectable)this).IsEditing()) {
             center = TargetPosition();
         } else {
             center = LocalPosition();
@@ -349,20 +349,20 @@ internal sealed class PointHandle : AnnotationLabel {
         }
 
         // 基本形状比較
-        return base.IsWithin(graphics, target, screenRect, rect);
+        return base.IsInside(graphics, target, screenRect, rect);
     }
     /// 点にスナップするか
-    public override bool HitTestPoint(Graphics graphics, IRefreshable target, ref PointF point, float tolerance) {
+    public override bool TrySnap(Graphics graphics, IRefreshable target, ref PointF point, float tolerance) {
         // 表示レヴェルが範囲外だったり、取得中、自明フラグが立っていれば描画しない
-        if ((!((ISelectable)this).__na426e153f68ae3fcbe2e33e5()) || ((ISelectable)this).__n4b0eef52e072b54b11389245()) {
+        if ((!((ISelectable)this).IsVisible()) || ((ISelectable)this).IsLocked()) {
             return false;
         }
 
-        float size = GetBorderWidth(target.__nd6b5d523260e7184915dbd85());
+        float size = GetBorderWidth(target.Style);
 
         // 参照点取得
         PointF center;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f()) {
+        if (((ISelectable)this).IsEditing()) {
             center = TargetPosition();
         } else {
             center = LocalPosition();
@@ -382,16 +382,16 @@ internal sealed class PointHandle : AnnotationLabel {
         return false;
     }
     /// オブジェクトの包含位置によるスナップ
-    public override void ExpandBounds(Graphics graphics, IRefreshable target, ref PointF topLeft, ref PointF bottomRight) {
+    public override void Drag(Graphics graphics, IRefreshable target, ref PointF topLeft, ref PointF bottomRight) {
         // The base bounds are taken first and then only grown to cover the handle square, never
         // shrunk.
-        base.ExpandBounds(graphics, target, ref topLeft, ref bottomRight);
+        base.Drag(graphics, target, ref topLeft, ref bottomRight);
 
-        float size = GetBorderWidth(target.__nd6b5d523260e7184915dbd85());
+        float size = GetBorderWidth(target.Style);
 
         // 参照点取得
         PointF center;
-        if (((ISelectable)this).__n000c71ea04259ca418933f7f()) {
+        if (((ISelectable)this).IsEditing()) {
             center = TargetPosition();
         } else {
             center = LocalPosition();
@@ -452,8 +452,8 @@ internal sealed class PointHandle : AnnotationLabel {
 
 
     /// 移動終了時の処理
-    public override void RenderRotated(Graphics graphics, IRefreshable target, PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float scale, PointF offset) {
-        base.RenderRotated(graphics, target, origin, matrix, moveMode, scale, offset);
+    public override void Render(Graphics graphics, IRefreshable target, PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float scale, PointF offset) {
+        base.Render(graphics, target, origin, matrix, moveMode, scale, offset);
 
         // 頂点を取得
         PointF[] points = new PointF[1];
@@ -463,9 +463,9 @@ internal sealed class PointHandle : AnnotationLabel {
         if (moveMode == EditorHost.MoveMode.ORTHOGONAL) {
             // Orthogonal moves pass a scale of 1, so only the other move modes apply scale to the
             // pivot.
-            ISelectable.aos(points, origin, matrix, 1f, offset);
+            ISelectable.TransformPoints(points, origin, matrix, 1f, offset);
         } else {
-            ISelectable.aos(points, origin, matrix, scale, offset);
+            ISelectable.TransformPoints(points, origin, matrix, scale, offset);
         }
 
         // 設定
@@ -475,8 +475,8 @@ internal sealed class PointHandle : AnnotationLabel {
 
     #region ファイルアクセス
     /// 保存前情報取得
-    protected override void SyncPositions() {
-        base.SyncPositions();
+    protected override void CommitEdit() {
+        base.CommitEdit();
 
         // 属性設定
         LocalPosition(TargetPosition());
@@ -502,17 +502,17 @@ internal sealed class PointHandle : AnnotationLabel {
         return (base.SaveXml(node, style, names));
     }
     /// バイナリファイル読み込み
-    public override bool Load(Stream stream, StyleConfig style, ExportFormat format, float scale, int version) {
+    public override bool ReadBinary(Stream stream, StyleConfig style, ExportFormat format, float scale, int version) {
 
         // A failed base load stops before the position is read from the stream.
-        if (!base.Load(stream, style, format, scale, version)) {
+        if (!base.ReadBinary(stream, style, format, scale, version)) {
             return (false);
         }
 
         PointF position;
         position = default(PointF);
 
-        bool result = ItemSequence.akl(stream, out position);
+        bool result = ItemSequence.Read(stream, out position);
 
         // 座標を補正
         if ((format & ExportFormat.Absolute) == 0) {
@@ -530,10 +530,10 @@ internal sealed class PointHandle : AnnotationLabel {
         return result;
     }
     /// バイナリファイル書き込み
-    public override bool Save(Stream stream, StyleConfig style, ExportFormat format, PointF origin, float scale) {
+    public override bool WriteBinary(Stream stream, StyleConfig style, ExportFormat format, PointF origin, float scale) {
 
         // Base fields are written before the position, matching the order Load reads them in.
-        if (!base.Save(stream, style, format, origin, scale)) {
+        if (!base.WriteBinary(stream, style, format, origin, scale)) {
             return (false);
         }
 
@@ -551,12 +551,12 @@ internal sealed class PointHandle : AnnotationLabel {
         }
 
         // ファイル書き込み
-        ItemSequence.akl(stream, position);
+        ItemSequence.Write(stream, position);
 
         return true;
     }
     /// 取り込み
-    public override bool CanHandle(DataModel model, Graphics graphics, StyleConfig style, PointF point, float scale) {
+    public override bool Import(DataModel model, Graphics graphics, StyleConfig style, PointF point, float scale) {
 
         // Always accepted, whatever the model or point.
         return (true);

@@ -20,22 +20,22 @@ internal sealed class PointHandle2 : ComponentBase
     {
         return StringResourceLoader.LookupString(-622426613);
     }
-    public override ShapeKind GetMode() { return ShapeKind.Crosshair; }
-    protected override void Initialize() { base.Initialize(); }
+    public override ShapeKind GetKind() { return ShapeKind.Crosshair; }
+    protected override void ReleaseResources() { base.ReleaseResources(); }
 
-    public override void Draw(Canvas canvas, IRefreshable view, DrawMode2 drawMode, Vector2 offset)
+    public override void Attach(Canvas canvas, IRefreshable view, DrawMode2 drawMode, Vector2 offset)
     {
         if (this.IsVisible())
         {
-            float num = view.GetConfig().GetScale();
-            Size size = view.GetConfig().GetViewSize();
+            float num = view.Viewport.GetFitScale();
+            Size size = view.Viewport.GetViewSize();
             // Hidden once scale reaches a two-hundredth of the view width. With a width of 800, it
             // is not drawn at scale 4 or more.
             if (num >= (((float)size.Width) / 200f))
             {
                 return;
             }
-            StyleConfig config = view.GetConfig();
+            StyleConfig config = view.Style;
             // The pen is created once and then recoloured on every draw, so a theme change shows
             // up on the next paint.
             if (this.pen == null)
@@ -47,7 +47,7 @@ internal sealed class PointHandle2 : ComponentBase
                 this.pen.SetColorAndWidth(config.Theme.MarkerColor, 2f);
             }
             // The offset is added in world coordinates, before the conversion to screen pixels.
-            Point point = canvas.GetView().ToScreen(new PointF(this.Position.X + offset.GetX(), this.Position.Y + offset.GetY()));
+            Point point = canvas.GetTransform().ToRoundedViewPoint(new PointF(this.Position.X + offset.GetX(), this.Position.Y + offset.GetY()));
             Point point2 = point;
             // Draws an X: first from (+3,+3) to (-3,-3), then the X shift of 6 gives (-3,+3) to
             // (+3,-3).
@@ -65,17 +65,17 @@ internal sealed class PointHandle2 : ComponentBase
     /// <summary>
     /// Never hit, even though IsSelectable returns true, so clicks never pick this marker.
     /// </summary>
-    public override bool HitTestPoint(Graphics g, IRefreshable view, Point point, PointF location, float tolerance)
+    public override bool HitTest(Graphics g, IRefreshable view, Point point, PointF location, float tolerance)
     {
         return false;
     }
 
-    public override bool IntersectsSegment(Graphics g, IRefreshable view, Vector2 start, Vector2 end, PointF origin, Vector2 otherStart, Vector2 otherEnd, PointF otherOrigin)
+    public override bool Intersects(Graphics g, IRefreshable view, Vector2 start, Vector2 end, PointF origin, Vector2 otherStart, Vector2 otherEnd, PointF otherOrigin)
     {
         return false;
     }
 
-    public override bool IsWithin(Graphics g, IRefreshable view, Rectangle rectangle, RectangleF area)
+    public override bool IsInside(Graphics g, IRefreshable view, Rectangle rectangle, RectangleF area)
     {
         return false;
     }
@@ -93,31 +93,31 @@ internal sealed class PointHandle2 : ComponentBase
         return false;
     }
 
-    public override bool Load(Stream stream, StyleConfig config, ExportFormat format, float scale, int version)
+    public override bool ReadBinary(Stream stream, StyleConfig config, ExportFormat format, float scale, int version)
     {
         return false;
     }
 
-    public override bool Save(Stream stream, StyleConfig config, ExportFormat format, PointF origin, float scale)
+    public override bool WriteBinary(Stream stream, StyleConfig config, ExportFormat format, PointF origin, float scale)
     {
         return false;
     }
 
-    public override bool CanHandle(DataModel model, Graphics g, StyleConfig config, PointF origin, float scale)
+    public override bool Import(DataModel model, Graphics g, StyleConfig config, PointF origin, float scale)
     {
         return false;
     }
 
-    public override bool IsSelectable(StyleConfig config)
+    public override bool Validate(StyleConfig config)
     {
         return true;
     }
 
-    public override void OnAttach(IRefreshable view)
+    public override void Bind(IRefreshable view)
     {
     }
 
-    public override void ExpandBounds(Graphics g, IRefreshable view, ref PointF min, ref PointF max)
+    public override void Drag(Graphics g, IRefreshable view, ref PointF min, ref PointF max)
     {
     }
 
@@ -129,20 +129,20 @@ internal sealed class PointHandle2 : ComponentBase
         return null;
     }
 
-    public override bool Contains(IShape shape)
+    public override bool CopyTo(IShape shape)
     {
         return false;
     }
 
-    public override void RenumberWith(ref int first, ref int second)
+    public override void GetSize(ref int first, ref int second)
     {
     }
 
-    public override void RenderRotated(Graphics g, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float angle, PointF center)
+    public override void Render(Graphics g, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float angle, PointF center)
     {
     }
 
-    protected override void Reset()
+    protected override void CommitEdit()
     {
     }
 }

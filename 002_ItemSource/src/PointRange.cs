@@ -29,7 +29,7 @@ internal sealed class PointRange : IDisposable, IRenderSink
         return true;
     }
 
-    public void Apply(EditorHost host)
+    public void Undo(EditorHost host)
     {
         host.jgk(start);
         host.cru(EditorHost.ActionKind.viz);

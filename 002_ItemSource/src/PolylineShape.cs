@@ -181,19 +181,19 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
     #endregion
 
     #region コマンドによる修正
-    protected override void SetTracking(bool value)
+    protected override void OnEditingChanged(bool value)
     {
         if (_geometry == null)
         {
             _geometry = new PathShape(true);
         }
         _geometry.SetModified(value);
-        base.SetTracking(value);
+        base.OnEditingChanged(value);
     }
 
-    public override Bounds2 GetMode()
+    public override Bounds2 GetEditMode()
     {
-        return base.GetMode();
+        return base.GetEditMode();
     }
 
     public override void SetMode(Bounds2 value)
@@ -247,9 +247,9 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         }
     }
 
-    protected override void ReleaseEngine()
+    protected override void ReleaseResources()
     {
-        base.ReleaseEngine();
+        base.ReleaseResources();
         // Nulling the geometry after disposing it makes later calls take their null branches
         // instead of using a disposed object.
         if (_geometry != null)
@@ -259,7 +259,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         }
     }
 
-    public override ShapeKind GetShapeKind()
+    public override ShapeKind GetKind()
     {
         return ShapeKind.Polyline;
     }
@@ -349,30 +349,30 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
     #endregion
 
     #region 描画
-    public override void Draw(Canvas canvas, IRefreshable target, DrawMode2 mode, Vector2 offset)
+    public override void Attach(Canvas canvas, IRefreshable target, DrawMode2 mode, Vector2 offset)
     {
         if (!((ISelectable)this).IsVisible()) return;
         if (((ISelectable)this).IsClosed()) return;
         if (_geometry == null) return;
         // The stroke is refreshed from the current pen on every draw so that style changes take
         // effect. The geometry is drawn before the base, so the base is drawn over it.
-        _geometry.GetStroke().CopyFrom(CreatePen(target.GetConfig(), mode));
+        _geometry.GetStroke().CopyFrom(CreatePen(target.Style, mode));
         _geometry.Draw(canvas, target, mode, offset);
-        base.Draw(canvas, target, mode, offset);
+        base.Attach(canvas, target, mode, offset);
     }
 
-    public override void RenderRotated(Graphics g, IRefreshable target, PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float scale, PointF pivot)
+    public override void Render(Graphics g, IRefreshable target, PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float scale, PointF pivot)
     {
-        base.RenderRotated(g, target, origin, matrix, moveMode, scale, pivot);
+        base.Render(g, target, origin, matrix, moveMode, scale, pivot);
         if (_geometry != null)
         {
             _geometry.RenderWithShadow(g, target, origin, matrix, moveMode, scale, pivot, false);
         }
     }
 
-    protected override void SyncPositions()
+    protected override void CommitEdit()
     {
-        base.SyncPositions();
+        base.CommitEdit();
         if (_geometry != null)
         {
             ((ISelectable)_geometry).Synchronize();
@@ -386,32 +386,32 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         if (!((ISelectable)this).IsVisible()) return;
         if (((ISelectable)this).IsClosed()) return;
         if (_geometry == null) return;
-        // This fills hit.Distance first. An exact zero means the hit is already exact, so the
+        // This fills hit.LabelDistance first. An exact zero means the hit is already exact, so the
         // geometry is not asked to refine it.
-        GetDistanceTo(g, target, pixel, point, out hit.Distance);
-        if (FloatComparer.AlmostEqual(hit.Distance, 0f)) return;
+        GetDistanceTo(g, target, pixel, point, out hit.LabelDistance);
+        if (FloatComparer.AlmostEqual(hit.LabelDistance, 0f)) return;
         _geometry.CollectHit(g, target, pixel, point, ref hit);
     }
 
-    public override bool IsNear(Graphics g, IRefreshable target, Point pixel, PointF point, float tolerance)
+    public override bool HitTest(Graphics g, IRefreshable target, Point pixel, PointF point, float tolerance)
     {
         if (!((ISelectable)this).IsVisible()) return false;
         if (((ISelectable)this).IsClosed()) return false;
         if (_geometry == null) return false;
         if (_geometry.IsNear(g, target, pixel, point, tolerance)) return true;
-        return base.IsNear(g, target, pixel, point, tolerance);
+        return base.HitTest(g, target, pixel, point, tolerance);
     }
 
-    public override bool IntersectsSegment(Graphics g, IRefreshable target, Vector2 start1, Vector2 end1, PointF point1, Vector2 start2, Vector2 end2, PointF point2)
+    public override bool Intersects(Graphics g, IRefreshable target, Vector2 start1, Vector2 end1, PointF point1, Vector2 start2, Vector2 end2, PointF point2)
     {
         if (!((ISelectable)this).IsVisible()) return false;
         if (((ISelectable)this).IsClosed()) return false;
         if (_geometry == null) return false;
         if (_geometry.IntersectsSegment(g, target, start1, end1, point1, start2, end2, point2)) return true;
-        return base.IntersectsSegment(g, target, start1, end1, point1, start2, end2, point2);
+        return base.Intersects(g, target, start1, end1, point1, start2, end2, point2);
     }
 
-    public override bool IsWithin(Graphics g, IRefreshable target, Rectangle pixelArea, RectangleF area)
+    public override bool IsInside(Graphics g, IRefreshable target, Rectangle pixelArea, RectangleF area)
     {
         if (!((ISelectable)this).IsVisible()) return false;
         if (((ISelectable)this).IsClosed()) return false;
@@ -419,10 +419,10 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         // Both the geometry and the base must lie inside the area. In contrast, IsNear and
         // IntersectsSegment accept a match from either.
         if (!_geometry.IsWithin(g, target, pixelArea, area)) return false;
-        return base.IsWithin(g, target, pixelArea, area);
+        return base.IsInside(g, target, pixelArea, area);
     }
 
-    public override bool HitTestAt(Graphics g, IRefreshable target, ref PointF point, float tolerance)
+    public override bool TrySnap(Graphics g, IRefreshable target, ref PointF point, float tolerance)
     {
         if (!((ISelectable)this).IsVisible()) return false;
         if (((ISelectable)this).IsClosed()) return false;
@@ -430,9 +430,9 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         return _geometry.HitTestAt(g, target, ref point, tolerance);
     }
 
-    public override void ExpandBounds(Graphics g, IRefreshable target, ref PointF min, ref PointF max)
+    public override void Drag(Graphics g, IRefreshable target, ref PointF min, ref PointF max)
     {
-        base.ExpandBounds(g, target, ref min, ref max);
+        base.Drag(g, target, ref min, ref max);
         if (_geometry != null)
         {
             _geometry.ExpandBounds(g, target, ref min, ref max);
@@ -562,13 +562,13 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         return base.SaveXml(node, config, versionTable);
     }
 
-    public override bool Load(Stream stream, StyleConfig config, ExportFormat format, float scale, int version)
+    public override bool ReadBinary(Stream stream, StyleConfig config, ExportFormat format, float scale, int version)
     {
-        if (!base.Load(stream, config, format, scale, version)) return false;
+        if (!base.ReadBinary(stream, config, format, scale, version)) return false;
         bool closed;
-        bool ok = ItemSequence.ReadValue(stream, out closed);
+        bool ok = ItemSequence.Read(stream, out closed);
         int count = 0;
-        ok = ok && ItemSequence.ReadValue(stream, out count);
+        ok = ok && ItemSequence.Read(stream, out count);
         List<PointF> points = new List<PointF>();
         List<float> radii = new List<float>();
         PointF point = default(PointF);
@@ -579,14 +579,14 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         for (int i = 0; i < count; i++)
         {
             if (!ok) break;
-            ok = ok && ItemSequence.ReadValue(stream, out point);
+            ok = ok && ItemSequence.Read(stream, out point);
             if ((format & ExportFormat.RawCoordinates) == 0)
             {
                 point.X *= scale;
                 point.Y *= scale;
             }
             points.Add(point);
-            ok = ok && ItemSequence.ReadValue(stream, out radius);
+            ok = ok && ItemSequence.Read(stream, out radius);
             // The radius is always multiplied by scale, even with RawCoordinates, which mirrors
             // the division in Save.
             radii.Add((float)radius * scale);
@@ -602,13 +602,13 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         return ok;
     }
 
-    public override bool Save(Stream stream, StyleConfig config, ExportFormat format, PointF origin, float scale)
+    public override bool WriteBinary(Stream stream, StyleConfig config, ExportFormat format, PointF origin, float scale)
     {
         if (_geometry == null) return false;
-        if (!base.Save(stream, config, format, origin, scale)) return false;
-        ItemSequence.WriteValue(stream, _geometry.IsBasePathClosed());
+        if (!base.WriteBinary(stream, config, format, origin, scale)) return false;
+        ItemSequence.Write(stream, _geometry.IsBasePathClosed());
         IList<PointF> points = _geometry.GetBasePath();
-        ItemSequence.WriteValue(stream, points.Count);
+        ItemSequence.Write(stream, points.Count);
         for (int i = 0; i < points.Count; i++)
         {
             PointF point = points[i];
@@ -621,7 +621,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
                 point.X /= scale;
                 point.Y /= scale;
             }
-            ItemSequence.WriteValue(stream, point);
+            ItemSequence.Write(stream, point);
             PointCollection.SegmentData segment = _geometry.GetBasePathNode(i);
             float radius = 0f;
             if (segment != null && segment.GetFilletRadius() > 0f)
@@ -630,12 +630,12 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
             }
             // A radius is written for every vertex, with zero for sharp corners, so each record
             // has the same layout after the count.
-            ItemSequence.WriteValue(stream, (decimal)radius);
+            ItemSequence.Write(stream, (decimal)radius);
         }
         return true;
     }
 
-    public override bool ExportPaths(DataModel model, Graphics g, StyleConfig config, PointF origin, float scale)
+    public override bool Import(DataModel model, Graphics g, StyleConfig config, PointF origin, float scale)
     {
         if (_geometry == null) return false;
         StyleConfig.CellStyle2 cellStyle = ResolveItemStyle(config);

@@ -212,7 +212,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		this.pathShape.SetEditPathArrow(mode);
 	}
 
-	protected override void ApplyState(bool state)
+	protected override void OnEditingChanged(bool state)
 	{
 		if (this.pathShape == null)
 		{
@@ -221,7 +221,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		// The path's selection is set before the base class reacts, so base code sees the path
 		// already updated.
 		this.pathShape.IsSelected = state;
-		base.ApplyState(state);
+		base.OnEditingChanged(state);
 	}
 
 	public override Bounds2 Settings
@@ -308,11 +308,11 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		}
 	}
 
-	protected override void ReleaseEngine()
+	protected override void ReleaseResources()
 	{
 		// Base cleanup runs first. Nulling the field afterwards makes later getters return
 		// defaults and later setters start a fresh path.
-		base.ReleaseEngine();
+		base.ReleaseResources();
 		if (this.pathShape != null)
 		{
 			((ISelectable)this.pathShape).Dispose();
@@ -332,20 +332,20 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 	{
 		// An index outside the style list falls back to entry 0, so the list must hold at least
 		// one entry.
-		if (0 > FirstIndex || FirstIndex >= view.GetStyleConfig().CellStyles.Count)
+		if (0 > FirstIndex || FirstIndex >= view.Style.CellStyles.Count)
 		{
-			return view.GetStyleConfig().CellStyles[0];
+			return view.Style.CellStyles[0];
 		}
-		return view.GetStyleConfig().CellStyles[FirstIndex];
+		return view.Style.CellStyles[FirstIndex];
 	}
 
 	protected virtual StyleConfig.PenStyle GetPenStyle(IRefreshable view)
 	{
-		if (0 > SecondIndex || SecondIndex >= view.GetStyleConfig().PenStyles.Count)
+		if (0 > SecondIndex || SecondIndex >= view.Style.PenStyles.Count)
 		{
-			return view.GetStyleConfig().PenStyles[0];
+			return view.Style.PenStyles[0];
 		}
-		return view.GetStyleConfig().PenStyles[SecondIndex];
+		return view.Style.PenStyles[SecondIndex];
 	}
 
 	public HandleMode GetArrowHead()
@@ -387,7 +387,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 	/// <summary>
 	/// 図形を描画します
 	/// </summary>
-	public override void Draw(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 offset)
+	public override void Attach(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 offset)
 	{
 		// Hidden shapes, closed shapes and shapes without a path are not drawn. The same guard
 		// opens every hit test below.
@@ -460,7 +460,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		return this.pathShape.HitTest(graphics, view, point, location, tolerance);
 	}
 
-	public override bool HitTestArea(Graphics graphics, IRefreshable view, Vector2 a1, Vector2 a2, PointF location1, Vector2 b1, Vector2 b2, PointF location2)
+	public override bool Intersects(Graphics graphics, IRefreshable view, Vector2 a1, Vector2 a2, PointF location1, Vector2 b1, Vector2 b2, PointF location2)
 	{
 		if (!((ISelectable)this).IsVisible || ((ISelectable)this).IsClosed || this.pathShape == null)
 		{
@@ -469,7 +469,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		return this.pathShape.HitTestArea(graphics, view, a1, a2, location1, b1, b2, location2);
 	}
 
-	public override bool HitTestRect(Graphics graphics, IRefreshable view, Rectangle rectangle, RectangleF area)
+	public override bool IsInside(Graphics graphics, IRefreshable view, Rectangle rectangle, RectangleF area)
 	{
 		if (!((ISelectable)this).IsVisible || ((ISelectable)this).IsClosed || this.pathShape == null)
 		{
@@ -478,7 +478,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		return this.pathShape.HitTestRect(graphics, view, rectangle, area);
 	}
 
-	public override bool HitTestPoint(Graphics graphics, IRefreshable view, ref PointF point, float tolerance)
+	public override bool TrySnap(Graphics graphics, IRefreshable view, ref PointF point, float tolerance)
 	{
 		if (!((ISelectable)this).IsVisible || ((ISelectable)this).IsClosed || this.pathShape == null)
 		{
@@ -487,7 +487,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		return this.pathShape.HitTestPoint(graphics, view, ref point, tolerance);
 	}
 
-	public override void MoveHandle(Graphics graphics, IRefreshable view, ref PointF from, ref PointF to)
+	public override void Drag(Graphics graphics, IRefreshable view, ref PointF from, ref PointF to)
 	{
 		if (this.pathShape != null)
 		{
@@ -537,18 +537,18 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		return true;
 	}
 
-	public override void Draw(Graphics graphics, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float scale, PointF offset)
+	public override void Render(Graphics graphics, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode moveMode, float scale, PointF offset)
 	{
-		base.Draw(graphics, view, origin, matrix, moveMode, scale, offset);
+		base.Render(graphics, view, origin, matrix, moveMode, scale, offset);
 		if (this.pathShape != null)
 		{
 			this.pathShape.Render(graphics, view, origin, matrix, moveMode, scale, offset, false);
 		}
 	}
 
-	protected override void OnInitialize()
+	protected override void CommitEdit()
 	{
-		base.OnInitialize();
+		base.CommitEdit();
 		if (this.pathShape != null)
 		{
 			((ISelectable)this.pathShape).Initialize();
@@ -758,7 +758,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 	/// <summary>
 	/// 図形を線分と円弧に分解して出力します
 	/// </summary>
-	public override bool Export(DataModel model, Graphics graphics, StyleConfig styles, PointF origin, float scale)
+	public override bool Import(DataModel model, Graphics graphics, StyleConfig styles, PointF origin, float scale)
 	{
 		if (this.pathShape == null)
 		{

@@ -170,20 +170,20 @@ internal sealed class PositionedShape : IndexPair {
 		}
 		_shape.PendingRotation(a);
 	}
-	protected override void OnLockChanged(bool b) {
+	protected override void OnEditingChanged(bool b) {
 		if (_shape == null) {
 			_shape = new ArcShape(true);
 		}
 		// The shape is updated before the base handler runs.
 		_shape.SetLockState(b);
-		base.OnLockChanged(b);
+		base.OnEditingChanged(b);
 	}
-	public override Bounds2 GetMode() {
-		return base.GetMode();
+	public override Bounds2 GetEditMode() {
+		return base.GetEditMode();
 	}
-	public override void SetBounds(Bounds2 a) {
+	public override void SetMode(Bounds2 a) {
 		// The base bounds are set first, then the same value goes to the shape.
-		base.SetBounds(a);
+		base.SetMode(a);
 		if (_shape == null) {
 			_shape = new ArcShape(true);
 		}
@@ -202,8 +202,8 @@ internal sealed class PositionedShape : IndexPair {
 		}
 		return _shape.HasHandle(a);
 	}
-	protected override void ReleaseEngine() {
-		base.ReleaseEngine();
+	protected override void ReleaseResources() {
+		base.ReleaseResources();
 		// The shape is disposed and nulled, so getters return defaults afterwards and setters
 		// build a new one.
 		if (_shape != null) {
@@ -216,16 +216,16 @@ internal sealed class PositionedShape : IndexPair {
 	}
 	protected StyleConfig.CellStyle2 GetLineStyle(IRefreshable a) {
 		// An out-of-range index falls back to entry 0. An empty list throws from the indexer.
-		if (0 > FirstIndex() || FirstIndex() >= a.GetStyleConfig().CellStyles.Count) {
-			return a.GetStyleConfig().CellStyles[0];
+		if (0 > FirstIndex() || FirstIndex() >= a.Style.CellStyles.Count) {
+			return a.Style.CellStyles[0];
 		}
-		return a.GetStyleConfig().CellStyles[FirstIndex()];
+		return a.Style.CellStyles[FirstIndex()];
 	}
 	protected StyleConfig.PenStyle GetFillStyle(IRefreshable a) {
-		if (0 > SecondIndex() || SecondIndex() >= a.GetStyleConfig().PenStyles.Count) {
-			return a.GetStyleConfig().PenStyles[0];
+		if (0 > SecondIndex() || SecondIndex() >= a.Style.PenStyles.Count) {
+			return a.Style.PenStyles[0];
 		}
-		return a.GetStyleConfig().PenStyles[SecondIndex()];
+		return a.Style.PenStyles[SecondIndex()];
 	}
 	public HandleMode GetEndCap() {
 		if (_shape == null) {
@@ -239,7 +239,7 @@ internal sealed class PositionedShape : IndexPair {
 		}
 		_shape.HitMode = a;
 	}
-	public override void Render(Canvas a, IRefreshable b, DrawMode2 c, Vector2 d) {
+	public override void Attach(Canvas a, IRefreshable b, DrawMode2 c, Vector2 d) {
 		// Hidden or selected items are neither drawn nor hit-tested, here or in the methods below.
 		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
 			return;
@@ -288,25 +288,25 @@ internal sealed class PositionedShape : IndexPair {
 		}
 		return _shape.HitTest(a, b, c, d, e);
 	}
-	public override bool HitTestHandles(Graphics a, IRefreshable b, Vector2 c, Vector2 d, PointF e, Vector2 f, Vector2 g, PointF h) {
+	public override bool Intersects(Graphics a, IRefreshable b, Vector2 c, Vector2 d, PointF e, Vector2 f, Vector2 g, PointF h) {
 		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
 			return false;
 		}
 		return _shape.IntersectsArea(a, b, c, d, e, f, g, h);
 	}
-	public override bool IntersectsRect(Graphics a, IRefreshable d, Rectangle c, RectangleF b) {
+	public override bool IsInside(Graphics a, IRefreshable d, Rectangle c, RectangleF b) {
 		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
 			return false;
 		}
 		return _shape.IsInsideRect(a, d, c, b);
 	}
-	public override bool TryMove(Graphics a, IRefreshable d, ref PointF b, float c) {
+	public override bool TrySnap(Graphics a, IRefreshable d, ref PointF b, float c) {
 		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
 			return false;
 		}
 		return _shape.TrySnapTo(a, d, ref b, c);
 	}
-	public override void Transform(Graphics a, IRefreshable d, ref PointF c, ref PointF b) {
+	public override void Drag(Graphics a, IRefreshable d, ref PointF c, ref PointF b) {
 		if (_shape != null) {
 			_shape.GetBounds(a, d, ref c, ref b);
 		}
@@ -352,14 +352,14 @@ internal sealed class PositionedShape : IndexPair {
 			return true;
 		}
 	}
-	public override void Draw(Graphics a, IRefreshable b, PointF c, TransformMatrix d, EditorHost.MoveMode e, float f, PointF g) {
-		base.Draw(a, b, c, d, e, f, g);
+	public override void Render(Graphics a, IRefreshable b, PointF c, TransformMatrix d, EditorHost.MoveMode e, float f, PointF g) {
+		base.Render(a, b, c, d, e, f, g);
 		if (_shape != null) {
 			_shape.RenderWithShadow(a, b, c, d, e, f, g, false);
 		}
 	}
-	protected override void OnInitialize() {
-		base.OnInitialize();
+	protected override void CommitEdit() {
+		base.CommitEdit();
 		if (_shape != null) {
 			((ISelectable)_shape).Reset();
 		}
@@ -447,7 +447,7 @@ internal sealed class PositionedShape : IndexPair {
 		ItemSequence.Write(a, j);
 		return true;
 	}
-	public override bool ExportTo(DataModel a, Graphics b, StyleConfig c, PointF d, float e) {
+	public override bool Import(DataModel a, Graphics b, StyleConfig c, PointF d, float e) {
 		if (_shape == null) {
 			return false;
 		}

@@ -29,7 +29,7 @@ internal sealed class PrintPageController : IRefreshable
         // 印刷イベント宣言
         Document = new System.Drawing.Printing.PrintDocument();
         // 初期サイズ10x10の印刷用ビュー
-        printView = new ViewportTransform(new Size(10, 10), host.Project, host.Style, host.Items, 1f, false);
+        printView = new ViewportTransform(new Size(10, 10), host.GetProject(), host.GetStyleConfig(), host.GetItemSequence(), 1f, false);
 
         // The handler is attached once, here. Every Document.Print() call then runs OnPrintPage
         // for the single page.
@@ -57,7 +57,7 @@ internal sealed class PrintPageController : IRefreshable
             {
                 return null;
             }
-            return host.Project;
+            return host.GetProject();
         }
     }
 
@@ -72,7 +72,7 @@ internal sealed class PrintPageController : IRefreshable
             {
                 return null;
             }
-            return host.Style;
+            return host.GetStyleConfig();
         }
     }
 
@@ -87,7 +87,7 @@ internal sealed class PrintPageController : IRefreshable
             {
                 return null;
             }
-            return host.Items;
+            return host.GetItemSequence();
         }
     }
 
@@ -139,7 +139,7 @@ internal sealed class PrintPageController : IRefreshable
     /// <summary>
     /// 印刷用図面
     /// </summary>
-    public ViewportTransform PrintView
+    public ViewportTransform Viewport
     {
         get
         {
@@ -228,7 +228,7 @@ internal sealed class PrintPageController : IRefreshable
     {
         // A null or empty title falls back to the resource string, the same one the tree label
         // uses.
-        Document.DocumentName = !string.IsNullOrEmpty(Project.Title) ? Project.Title : StringResourceLoader.LookupString(-622457029);
+        Document.DocumentName = !string.IsNullOrEmpty(Items.Title) ? Items.Title : StringResourceLoader.LookupString(-622457029);
         Document.Print();
     }
 
@@ -287,21 +287,21 @@ internal sealed class PrintPageController : IRefreshable
             // The three groups are drawn in order: primary, secondary, tertiary. Later groups draw
             // over earlier ones. Locked items are skipped even when visible, and so are hidden
             // ones.
-            foreach ( var one in Project.GetPrimaryItems(ItemFilter.Visible)) {
+            foreach ( var one in Items.GetItems(ItemFilter.Visible)) {
                 if ( one.IsLocked() )
                     continue;
                 if ( !one.IsHidden() ) {
                     one.Attach( cs, this, mode, origin );
                 }
             }
-            foreach ( var one in Project.GetSecondaryItems(ItemFilter.Visible)){
+            foreach ( var one in Items.GetSecondaryItems(ItemFilter.Visible)){
                 if ( one.IsLocked() )
                     continue;
                 if ( !one.IsHidden() ) {
                     one.Attach( cs, this, mode, origin );
                 }
             }
-            foreach ( var one in Project.GetTertiaryItems(ItemFilter.Visible)){
+            foreach ( var one in Items.GetTertiaryItems(ItemFilter.Visible)){
                 if ( one.IsLocked() )
                     continue;
                 if ( !one.IsHidden() ) {

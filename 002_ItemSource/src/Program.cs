@@ -11,8 +11,6 @@ using System.Xml.Serialization;
 
 using System.Runtime.CompilerServices;
 
-using GrapeCity.Win.ElTabelleSheet;
-using GrapeCity.Win.MultiRow;
 
 
 using Microsoft.Win32;

@@ -58,6 +58,10 @@ internal sealed class ProgressDialog : IDisposable
         showErrorDialog = true;
         Initialize (work, completed);
     }
+
+    public ProgressDialog (ItemActionHandler work) : this (work, null)
+    {
+    }
     public void Dispose ()
     {
     }

@@ -164,7 +164,7 @@ internal sealed class ProgressDialog2 : System.Windows.Forms.Form
             else
             {
                 this.progressBar.Minimum = settings.minimum;
-                this.progressBar.Maximum = settings.maximumValue;
+                this.progressBar.Maximum = settings.maximum;
                 this.progressBar.Value = settings.minimum;
             }
             barSize = new System.Drawing.Size((labelSize.Width > buttonSize.Width) ? labelSize.Width : buttonSize.Width, settings.height);

@@ -1747,6 +1747,21 @@ internal sealed partial class Project
 
 			this.Id = id;
 		}
+
+		/// <summary>
+		/// A copy with the same Id and copies of the items.
+		/// </summary>
+		public Page Clone()
+		{
+			Page copy = new Page(this.Title, this.Id);
+			copy.Position = this.Position;
+			copy.PageMode = this.PageMode;
+			foreach (TextItem text in this.Texts)
+			{
+				copy.Texts.Add(text.Clone());
+			}
+			return copy;
+		}
 	}
 
 	private sealed partial class LockScope : IDisposable
@@ -1775,6 +1790,14 @@ internal sealed partial class Project
 				this.heldLock = null;
 			}
 		}
+
+		/// <summary>
+		/// True when the lock could not be taken within the wait.
+		/// </summary>
+		public bool IsNotAcquired()
+		{
+			return this.heldLock == null;
+		}
 	}
 
 	public sealed partial class TextItem
@@ -1794,6 +1817,32 @@ internal sealed partial class Project
 			this.Label = label;
 
 			this.Extent = extent;
+		}
+
+		/// <summary>
+		/// An item at the default button size of 46 x 36 with no caption, font or image.
+		/// </summary>
+		public TextItem(string label) : this(label, new Size(46, 36))
+		{
+			this.ImageId = -1;
+		}
+
+		public TextItem Clone()
+		{
+			return new TextItem(this.Label, this.Extent, this.Caption, this.TextFont, this.ImageId);
+		}
+
+		/// <summary>
+		/// The picture of ImageId in images, or null when the item has none.
+		/// </summary>
+		public Image GetImage(Dictionary<int, PageImage> images)
+		{
+			PageImage image;
+			if (images != null && images.TryGetValue(this.ImageId, out image))
+			{
+				return image.Picture;
+			}
+			return null;
 		}
 
 		public TextItem(string label, string text, Font font, int foreKeyId) : this(label)
@@ -1892,4 +1941,36 @@ internal sealed partial class Project
 
 		public byte[] Data;
 	}
+
+	/// <summary>
+	/// Value strip of the line and point tools: the chosen value (0 = none; Thresholds holds its
+	/// history), the values of its first and print cells, and its text mode.
+	/// </summary>
+	public int amf;
+
+	public int ame;
+
+	public int amh;
+
+	public bool alx;
+
+	/// <summary>
+	/// Chosen value of the number strip (0 = none); Steps holds its history.
+	/// </summary>
+	public int discodeKeieikeitaiRecentItem;
+
+	/// <summary>
+	/// Layer properties dialog: the automatic calculation mode it suspends while open, and its
+	/// choices of applying sizes to the children (alu) and to both sides (alv).
+	/// </summary>
+	public int als;
+
+	public bool alu;
+
+	public bool alv;
+
+	/// <summary>
+	/// Zoom of the key-combination dialog's grid.
+	/// </summary>
+	public float ane = 1f;
 }

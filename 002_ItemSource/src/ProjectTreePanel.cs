@@ -5,7 +5,7 @@
 /// </summary>
 internal sealed class ProjectTreePanel : System.Windows.Forms.UserControl {
 	private System.ComponentModel.IContainer components;
-	private EditAwareTreeView treeView;
+	private System.Windows.Forms.TreeView treeView;
 	private System.Windows.Forms.ImageList nodeImages;
 	private System.Windows.Forms.PictureBox gripPicture;
 	private System.Windows.Forms.ContextMenuStrip rootMenu;
@@ -416,7 +416,7 @@ shapeHideItem});
 		shapeHideItem.Name = StringResourceLoader.LookupString(-622440250);
 		shapeHideItem.Size = new System.Drawing.Size(106, 22);
 		shapeHideItem.Text = StringResourceLoader.LookupString(-622439963);
-		ControlHelper.Prepare(this.Controls);
+		ControlHelper.InitializeControls(this.Controls);
 		// This runs after InitializeComponent, so the bold font is based on the panel's final
 		// font.
 		this.boldFont = new System.Drawing.Font(this.Font, System.Drawing.FontStyle.Bold);
@@ -454,7 +454,7 @@ shapeHideItem});
 	{
 		components = new System.ComponentModel.Container();
 		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ProjectTreePanel));
-		treeView = new EditAwareTreeView();
+		treeView = new System.Windows.Forms.TreeView();
 		nodeImages = new System.Windows.Forms.ImageList(components);
 		gripPicture = new System.Windows.Forms.PictureBox();
 		((System.ComponentModel.ISupportInitialize)gripPicture).BeginInit();
@@ -531,8 +531,8 @@ shapeHideItem});
 				{
 					continue;
 				}
-				container.AddRef();
-				container.IsShown();
+				container.DetachAndFindActive();
+				container.Release();
 			}
 			this.GetTreeView().Nodes.Clear();
 		}
@@ -955,9 +955,9 @@ shapeHideItem});
 				// which stays false.
 				bool highlighted = selectedRoot == e.Node || selectedNode == e.Node;
 				System.Drawing.Font font;
-				// Containers whose AddRef() returns true are drawn in boldFont. All others use the
+				// Containers whose IsChecked() returns true are drawn in boldFont. All others use the
 				// node's own font, or the tree's font when the node has none.
-				if (container.AddRef())
+				if (container.IsChecked())
 				{
 					font = boldFont;
 				}
@@ -976,8 +976,8 @@ shapeHideItem});
 				// and height. Folders show their own.
 				if (folder == null)
 				{
-					width = host.GetStyle().DefaultWidth;
-					height = host.GetStyle().DefaultHeight;
+					width = host.GetItemSequence().DefaultWidth;
+					height = host.GetItemSequence().DefaultHeight;
 				}
 				else
 				{
@@ -1008,7 +1008,7 @@ shapeHideItem});
 					e.Graphics.FillRectangle(System.Drawing.Brushes.LightSkyBlue, backBounds);
 				}
 				// Containers that are not shown are drawn in gray.
-				e.Graphics.DrawString(text, font, container.IsShown() ? System.Drawing.Brushes.Black : System.Drawing.Brushes.Gray, textBounds);
+				e.Graphics.DrawString(text, font, container.IsBusy() ? System.Drawing.Brushes.Black : System.Drawing.Brushes.Gray, textBounds);
 			}
 		}
 	}
@@ -1048,8 +1048,8 @@ shapeHideItem});
 		}
 		// The flag is added and the change raised even when no folder ends up active. The refresh
 		// redraws the node marks.
-		host.GetStyle().AddFlags(StyleConfig.StyleFlags.ActiveFolder);
-		host.GetStyle().RaiseChanged();
+		host.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.ActiveFolder);
+		host.GetStyleConfig().RaiseChanged();
 		treeView.Refresh();
 	}
 
@@ -1102,8 +1102,8 @@ shapeHideItem});
 				// depth 2. New folders can be created up to depth 7, which is six levels below the
 				// root.
 				nodeNewItem.Enabled = depth < 7;
-				nodeShowItem.Enabled = !((TreeItemBase)selectedNode).IsShown();
-				nodeHideItem.Enabled = ((TreeItemBase)selectedNode).IsShown();
+				nodeShowItem.Enabled = !((TreeItemBase)selectedNode).IsBusy();
+				nodeHideItem.Enabled = ((TreeItemBase)selectedNode).IsBusy();
 				bool mixedState = false;
 				bool otherState;
 				// Lock is offered only when TryGetState returns false and the state is not mixed.
@@ -1173,7 +1173,7 @@ shapeHideItem});
 		if (selectedRoot != null)
 		{
 			ItemBase.DisposeSelected(host);
-			host.ExecuteCommand((IRenderSink)new TreeItemSelection(true, selectedRoot, true));
+			host.crt((IRenderSink)new TreeItemSelection(true, selectedRoot, true));
 		}
 	}
 
@@ -1182,7 +1182,7 @@ shapeHideItem});
 		if (selectedRoot != null)
 		{
 			ItemBase.DisposeSelected(host);
-			host.ExecuteCommand((IRenderSink)new TreeItemSelection(true, selectedRoot, false));
+			host.crt((IRenderSink)new TreeItemSelection(true, selectedRoot, false));
 		}
 	}
 
@@ -1416,7 +1416,7 @@ shapeHideItem});
 		if (selectedNode != null)
 		{
 			ItemBase.DisposeSelected(host);
-			host.ExecuteCommand((IRenderSink)new TreeNodeMover(selectedNode));
+			host.crt((IRenderSink)new TreeNodeMover(selectedNode));
 		}
 	}
 
@@ -1439,7 +1439,7 @@ shapeHideItem});
 		if (selectedNode != null)
 		{
 			ItemBase.DisposeSelected(host);
-			host.ExecuteCommand((IRenderSink)new TreeItemSelection(false, selectedNode, true));
+			host.crt((IRenderSink)new TreeItemSelection(false, selectedNode, true));
 		}
 	}
 
@@ -1448,7 +1448,7 @@ shapeHideItem});
 		if (selectedNode != null)
 		{
 			ItemBase.DisposeSelected(host);
-			host.ExecuteCommand((IRenderSink)new TreeItemSelection(false, selectedNode, false));
+			host.crt((IRenderSink)new TreeItemSelection(false, selectedNode, false));
 		}
 	}
 
@@ -1457,7 +1457,7 @@ shapeHideItem});
 		if (selectedNode != null)
 		{
 			ItemBase.DisposeSelected(host);
-			host.ExecuteCommand((IRenderSink)new TreeItemSelection(true, selectedNode, true));
+			host.crt((IRenderSink)new TreeItemSelection(true, selectedNode, true));
 		}
 	}
 
@@ -1466,7 +1466,7 @@ shapeHideItem});
 		if (selectedNode != null)
 		{
 			ItemBase.DisposeSelected(host);
-			host.ExecuteCommand((IRenderSink)new TreeItemSelection(true, selectedNode, false));
+			host.crt((IRenderSink)new TreeItemSelection(true, selectedNode, false));
 		}
 	}
 
@@ -1681,7 +1681,7 @@ shapeHideItem});
 				// The redraw runs however the dialog was closed, so sizes changed in the sheet
 				// editor show up in the canvas and in the tree labels.
 				form.ShowDialog();
-				host.Notify(EditorHost.ActionKind.Redraw);
+				host.cru(EditorHost.ActionKind.Redraw);
 				treeView.Refresh();
 			}
 			finally
@@ -1714,9 +1714,9 @@ shapeHideItem});
 			// nothing is recorded.
 			if (e.Label != null)
 			{
-				host.GetStyle().Title = e.Label;
+				host.GetItemSequence().Title = e.Label;
 				ItemBase.DisposeSelected(host);
-				host.RecordCommand((IRenderSink)new FieldTextCommand(root, root.displayText, e.Label));
+				host.crt((IRenderSink)new FieldTextCommand(root, root.displayText, e.Label));
 			}
 			root.displayText = null;
 			e.Node.Text = string.Empty;
@@ -1731,7 +1731,7 @@ shapeHideItem});
 				{
 					folder.Rename(defaultNodeLabel);
 					ItemBase.DisposeSelected(host);
-					host.RecordCommand((IRenderSink)new TreeNodeController(folder.Parent, folder));
+					host.crt((IRenderSink)new TreeNodeController(folder.Parent, folder));
 				}
 				else
 				{
@@ -1749,11 +1749,11 @@ shapeHideItem});
 				// recorded the same way as in the empty-label case.
 				if (folder.pendingName == null)
 				{
-					host.RecordCommand((IRenderSink)new TreeNodeController(folder.Parent, folder));
+					host.crt((IRenderSink)new TreeNodeController(folder.Parent, folder));
 				}
 				else
 				{
-					host.RecordCommand((IRenderSink)new TextChangeCommand(folder, folder.pendingName, e.Label));
+					host.crt((IRenderSink)new TextChangeCommand(folder, folder.pendingName, e.Label));
 				}
 			}
 			// pendingName is cleared after every edit, so the next edit without OnNodeRenameClick

@@ -154,13 +154,13 @@ internal sealed class QuickFilterPanel
             {
                 hasValue = settings.subtitleHasValue;
                 selection = settings.SecondaryPath;
-                checkedFlags = settings.subtitleChecked;
+                checkedFlags = settings.subtitleOptions;
             }
             else
             {
                 hasValue = settings.titleHasValue;
                 selection = settings.PrimaryPath;
-                checkedFlags = settings.titleChecked;
+                checkedFlags = settings.titleOptions;
             }
             columnCount = 0;
             // Counts the leading columns that have a value, stopping at the first false or at
@@ -221,7 +221,7 @@ internal sealed class QuickFilterPanel
             {
                 if (selection != null)
                 {
-                    settings.SubtitleCaptions.Push(selection.GetCaption());
+                    settings.SubtitleCaptions.ieu(selection.GetCaption());
                 }
                 foreach (var caption in settings.SubtitleCaptions)
                 {
@@ -236,7 +236,7 @@ internal sealed class QuickFilterPanel
             {
                 if (selection != null)
                 {
-                    settings.TitleCaptions.Push(selection.GetCaption());
+                    settings.TitleCaptions.ieu(selection.GetCaption());
                 }
                 foreach (var caption in settings.TitleCaptions)
                 {
@@ -259,7 +259,7 @@ internal sealed class QuickFilterPanel
                     {
                         settings.SubtitleCaptions = new ItemList<ViewSettings.Caption>();
                     }
-                    settings.SubtitleCaptions.Push(ViewSettings.EmptyCaption);
+                    settings.SubtitleCaptions.ieu(ViewSettings.EmptyCaption);
                 }
                 else
                 {
@@ -267,7 +267,7 @@ internal sealed class QuickFilterPanel
                     {
                         settings.TitleCaptions = new ItemList<ViewSettings.Caption>();
                     }
-                    settings.TitleCaptions.Push(ViewSettings.EmptyCaption);
+                    settings.TitleCaptions.ieu(ViewSettings.EmptyCaption);
                 }
             }
             int index = 0;
@@ -505,7 +505,7 @@ internal sealed class QuickFilterPanel
                         host.GetStyleConfig().layout.PrimaryPath = selection;
                     }
                     OnChanged(sender, e);
-                    host.NotifySelectionChanged(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
+                    host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
                 }
                 finally
                 {
@@ -521,7 +521,7 @@ internal sealed class QuickFilterPanel
                     updating = true;
                     LayoutColumns();
                     OnChanged(sender, e);
-                    host.NotifySelectionChanged(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
+                    host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
                 }
                 finally
                 {
@@ -545,11 +545,11 @@ internal sealed class QuickFilterPanel
                             bool[] checkedFlags;
                             if (useSecondary)
                             {
-                                checkedFlags = host.GetStyleConfig().layout.subtitleChecked;
+                                checkedFlags = host.GetStyleConfig().layout.subtitleOptions;
                             }
                             else
                             {
-                                checkedFlags = host.GetStyleConfig().layout.titleChecked;
+                                checkedFlags = host.GetStyleConfig().layout.titleOptions;
                             }
                             Cell cell = multiRow[0, e.CellName];
                             object value = cell.EditedFormattedValue;
@@ -557,7 +557,7 @@ internal sealed class QuickFilterPanel
                             {
                                 checkedFlags[column] = (bool)value;
                                 Refresh();
-                                host.NotifySelectionChanged(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
+                                host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
                             }
                         }
                         finally
@@ -586,11 +586,11 @@ internal sealed class QuickFilterPanel
                 bool[] checkedFlags;
                 if (useSecondary)
                 {
-                    checkedFlags = host.GetStyleConfig().layout.subtitleChecked;
+                    checkedFlags = host.GetStyleConfig().layout.subtitleOptions;
                 }
                 else
                 {
-                    checkedFlags = host.GetStyleConfig().layout.titleChecked;
+                    checkedFlags = host.GetStyleConfig().layout.titleOptions;
                 }
                 Cell cell = multiRow[0, e.CellName];
                 object value = cell.Value;
@@ -614,13 +614,13 @@ internal sealed class QuickFilterPanel
                 {
                     if (useSecondary)
                     {
-                        host.SecondarySearch.Execute(e);
+                        host.cps.OnSourceChanged(e);
                     }
                     else
                     {
-                        host.PrimarySearch.Execute(e);
+                        host.cpu.OnSourceChanged(e);
                     }
-                    host.NotifySelectionChanged(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
+                    host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
                 }
             }
             else if (e.CellName == StringResourceLoader.LookupString(-622450853))
@@ -631,7 +631,7 @@ internal sealed class QuickFilterPanel
                 {
                     dialog.ShowDialog();
                     host.GetStyleConfig().RaiseChanged();
-                    host.PerformAction(EditorHost.ActionKind.Reload);
+                    host.cru(EditorHost.ActionKind.Reload);
                 }
             }
         }
@@ -655,12 +655,12 @@ internal sealed class QuickFilterPanel
         if (useSecondary)
         {
             selection = host.GetStyleConfig().layout.SecondaryPath;
-            checkedFlags = host.GetStyleConfig().layout.subtitleChecked;
+            checkedFlags = host.GetStyleConfig().layout.subtitleOptions;
         }
         else
         {
             selection = host.GetStyleConfig().layout.PrimaryPath;
-            checkedFlags = host.GetStyleConfig().layout.titleChecked;
+            checkedFlags = host.GetStyleConfig().layout.titleOptions;
         }
 
         // This is where the chosen path is stored into the settings. A missing selection gets
@@ -786,7 +786,7 @@ internal sealed class QuickFilterPanel
                 var queue = new ItemList<ColumnLayout>();
                 foreach (var layout in layouts)
                 {
-                    queue.Push(layout);
+                    queue.ieu(layout);
                 }
 
                 // Overflow is taken back one pixel at a time. Each pass trims the layout at the
@@ -801,7 +801,7 @@ internal sealed class QuickFilterPanel
                     --widest.Width;
                     ++remaining;
                     widest.Order = order++;
-                    queue.Push(widest);
+                    queue.ieu(widest);
                 }
             }
             foreach (var layout in layouts)

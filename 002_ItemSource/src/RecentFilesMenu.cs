@@ -19,13 +19,13 @@ sealed class RecentFilesMenu : ListEntry
     /// <summary>
     /// 機能本体
     /// </summary>
-    protected override void GetEnabled()
+    protected override void Execute()
     {
         // アイテムを消す
         cms最近使ったもの.Items.Clear();
 
         // 最近使ったものリストを取り出す
-        var slots = owner.__nd6b5d523260e7184915dbd85().Slots;
+        var slots = owner.GetProject().Slots;
 
         // ツールストリップメニューアイテムを追加する
         ToolStripMenuItem[] menuItems = owner.cmu;

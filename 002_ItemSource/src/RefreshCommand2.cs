@@ -5,6 +5,11 @@ using System;
 /// </summary>
 sealed class RefreshCommand2 : ListEntry
 {
+    public RefreshCommand2(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
     /// <summary>
     /// 更新
     /// </summary>

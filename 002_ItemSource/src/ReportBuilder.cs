@@ -25,7 +25,7 @@ internal sealed class ReportBuilder
     public ReportBuilder(EditorHost editorHost)
     {
         host = editorHost;
-        Project = host.__nd6b5d523260e7184915dbd85();
+        Project = host.GetStyleConfig();
         Options = Project.layout;
 
         //見出し情報はあらかじめ作っておく
@@ -36,11 +36,11 @@ internal sealed class ReportBuilder
 
         //再帰でツリー作る
 
-        if (host.cqy.jgs().Nodes.Count > 0)
+        if (host.cqy.GetTreeView().Nodes.Count > 0)
         {
             // Only the children of the first top-level tree node become roots; that node itself is
             // not added.
-            foreach (TreeNode treeNode in host.cqy.jgs().Nodes[0].Nodes)
+            foreach (TreeNode treeNode in host.cqy.GetTreeView().Nodes[0].Nodes)
             {
                 FilterableTreeNode node = treeNode as FilterableTreeNode;
                 if (node != null)
@@ -59,9 +59,9 @@ internal sealed class ReportBuilder
 
     private ReportNode BuildNode(FilterableTreeNode treeNode, ReportNode parent)
     {
-        ReportNode result = new ReportNode(this, host, parent, treeNode.GetName(), treeNode.Width, treeNode.Height, treeNode.IsMarked(), ((TreeItemBase)treeNode).__n6856ecde3bfec96be531743a());
+        ReportNode result = new ReportNode(this, host, parent, treeNode.GetName(), treeNode.Width, treeNode.Height, treeNode.IsMarked(), ((TreeItemBase)treeNode).IsBusy());
 
-        foreach (IShape shape in treeNode.__n6856ecde3bfec96be531743a(ItemFilter.Annotation))
+        foreach (IShape shape in System.Linq.Enumerable.Concat(treeNode.Query(ItemFilter.Annotation | ItemFilter.Shallow), treeNode.QuerySecondary(ItemFilter.Annotation | ItemFilter.Shallow)))
         {
             result.AddEntry(shape as AnnotationLabel);
         }

@@ -47,7 +47,7 @@ internal sealed class ReportTabsControl : UserControl
     {
         host = editorHost;
         dialog = propertiesDialog;
-        styleConfig = host.GetStyle();
+        styleConfig = host.GetStyleConfig();
         settings = sheetSettings;
     }
 
@@ -158,28 +158,28 @@ internal sealed class ReportTabsControl : UserControl
         invoker.MessageText = StringResourceLoader.LookupString(-622426821);
         records.Clear();
         alerts.Clear();
-        int tallyMode = dialog.settingsModel.Conditions.TallyMode;
+        int tallyMode = dialog.settingsModel.Options.RowCount;
         int count = 0;
         // Counts only the leading run of enabled labels, up to 10. With enabled flags true, true,
         // false, true, the count is 2 and the fourth label is dropped.
-        for (; count < 10 && dialog.settingsModel.Conditions.PrimaryLabelEnabled[count]; count++)
+        for (; count < 10 && dialog.settingsModel.Options.titleHasValue[count]; count++)
         {
         }
         firstLabels = new string[count];
         for (int i = 0; i < count; i++)
         {
-            firstLabels[i] = dialog.settingsModel.Conditions.PrimaryLabels[i];
+            firstLabels[i] = dialog.settingsModel.Options.titleTexts[i];
         }
         count = 0;
-        for (; count < 10 && dialog.settingsModel.Conditions.SecondaryLabelEnabled[count]; count++)
+        for (; count < 10 && dialog.settingsModel.Options.subtitleHasValue[count]; count++)
         {
         }
         secondLabels = new string[count];
         for (int i = 0; i < count; i++)
         {
-            secondLabels[i] = dialog.settingsModel.Conditions.SecondaryLabels[i];
+            secondLabels[i] = dialog.settingsModel.Options.subtitleTexts[i];
         }
-        dialog.settingsModel.Collect(dialog.settingsModel.Conditions, out isOverLimit, records, alerts, tallyMode);
+        dialog.settingsModel.CollectItems(dialog.settingsModel.Options, out isOverLimit, records, alerts, tallyMode);
         // Both groups are emptied before BuildTabs runs, so no old page is found for reuse and
         // every grid is built on the new records.
         primaryTabs.Controls.Clear();
@@ -302,8 +302,8 @@ internal sealed class ReportTabsControl : UserControl
     /// </summary>
     public void BuildTabs()
     {
-        int tallyMode = dialog.settingsModel.Conditions.TallyMode;
-        if (settings.IsLoaded || settings.RebuildAll)
+        int tallyMode = dialog.settingsModel.Options.RowCount;
+        if (settings.IsLoaded || settings.IsModified)
         {
             // Existing pages are saved before clearing, so a page whose view is for a table can be
             // moved back under the table's current name.
@@ -319,14 +319,14 @@ internal sealed class ReportTabsControl : UserControl
             int index = -1;
             foreach (SheetSettings.SummaryTable table in settings.PrimaryTables)
             {
-                if (table.Kind == SheetSettings.SummaryTable.ColumnKind.Hidden)
+                if (table.Kind == SheetSettings.SummaryTable.ColumnKind.eなし)
                 {
                     continue;
                 }
                 index++;
                 // Under RebuildAll, tables of this tally type never reuse a page and always get a
                 // new grid.
-                if (!(table.TallyType == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表 && settings.RebuildAll))
+                if (!(table.TableType == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表 && settings.IsModified))
                 {
                     for (int j = 0; j < oldPages.Length; j++)
                     {
@@ -373,7 +373,7 @@ internal sealed class ReportTabsControl : UserControl
             int index = -1;
             foreach (SheetSettings.SummaryTable table in settings.SecondaryTables)
             {
-                if (table.Kind != SheetSettings.SummaryTable.ColumnKind.Hidden)
+                if (table.Kind != SheetSettings.SummaryTable.ColumnKind.eなし)
                 {
                     index++;
                     for (int j = 0; j < oldPages.Length; j++)

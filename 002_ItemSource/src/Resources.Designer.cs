@@ -44,6 +44,7 @@ internal sealed class ProjectMetrics : HeaderBase
 	public string Code;
 	public string Label;
 	public double[] Samples;
+	public BinaryRecord Attachment;
 
 	internal ProjectMetrics(RowSource source)
 	{

@@ -3,10 +3,15 @@
 /// </summary>
 internal sealed class RunCommandNode : ListEntry
 {
+    public RunCommandNode(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
     /// <summary>
     /// Despite its name, this runs the owner's action and reports no state.
     /// </summary>
-    protected override void GetEnabled()
+    protected override void Execute()
     {
         owner.Run();
     }

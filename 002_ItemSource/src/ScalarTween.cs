@@ -30,13 +30,13 @@ internal sealed class ScalarTween : IDisposable, IRenderSink
 	/// <param name="Angle">変更後の角度</param>
 	public ScalarTween(AnnotationLabel Label, float Angle)
 	{
-		// Selection, mode and preview angle are cleared before the old angle is read.
-		Label.SetSelected(false);
+		// Editing, mode and scale override are cleared before the old angle is read.
+		Label.SetEditing(false);
 		Label.SetMode(Bounds2.None);
-		((ISelectable)Label).SetPreviewAngle(null);
+		((ISelectable)Label).SetOpacity(null);
 		this.MLabel = Label;
-		((ISelectable)this.MLabel).BeginUpdate();
-		// The old angle is read after BeginUpdate.
+		((ISelectable)this.MLabel).AddRef();
+		// The old angle is read after AddRef.
 		this.MOldAngle = this.MLabel.GetAngle();
 		this.MNewAngle = Angle;
 	}
@@ -49,8 +49,8 @@ internal sealed class ScalarTween : IDisposable, IRenderSink
 	{
 		if (this.MLabel != null)
 		{
-			((ISelectable)this.MLabel).EndUpdate();
-			// Clearing the label makes a second Dispose do nothing. Any later Revert or Release
+			((ISelectable)this.MLabel).Release();
+			// Clearing the label makes a second Dispose do nothing. Any later Undo or Release
 			// also does nothing.
 			this.MLabel = null;
 		}
@@ -71,12 +71,12 @@ internal sealed class ScalarTween : IDisposable, IRenderSink
 	/// 変更前の状態に戻す
 	/// </summary>
 	/// <param name="Host">エディタ</param>
-	public void Revert(EditorHost Host)
+	public void Undo(EditorHost Host)
 	{
 		if (this.MLabel != null)
 		{
 			this.MLabel.SetAngle(this.MOldAngle);
-			Host.NotifyChanged(EditorHost.ActionKind.Refresh);
+			Host.cru(EditorHost.ActionKind.Refresh);
 		}
 	}
 
@@ -90,7 +90,7 @@ internal sealed class ScalarTween : IDisposable, IRenderSink
 		if (this.MLabel != null)
 		{
 			this.MLabel.SetAngle(this.MNewAngle);
-			Host.NotifyChanged(EditorHost.ActionKind.Refresh);
+			Host.cru(EditorHost.ActionKind.Refresh);
 		}
 	}
 

@@ -2,7 +2,7 @@
 /// Three decimal scale values and a uint division count. Setters keep whatever is assigned, without
 /// validation.
 /// </summary>
-internal sealed class ScaleSettings : ScaleBase {
+internal sealed class ScaleSettings : StoreModel.StoreScale {
     private decimal horizontal;
     private decimal vertical;
     private decimal factor;

@@ -308,4 +308,37 @@ internal sealed partial class SelectionTool : ItemBase
             return true;
         }
     }
+
+    /// <summary>
+    /// Selects the shapes of a tree node that have one of the kind bits, as a box pick with this
+    /// tool does: Primary picks from the node's primary shapes, Secondary from its secondary ones.
+    /// </summary>
+    internal void CountByKind(IElementContainer node, ShapeKind kind)
+    {
+        List<IShape> shapes = new List<IShape>();
+        if ((kind & ShapeKind.Primary) == ShapeKind.Primary)
+        {
+            foreach (IShape item in node.Query(ItemFilter.All))
+            {
+                if (!Host.IsLocked(item) && (item.GetKind() & kind & ~ShapeKind.Primary) != 0)
+                {
+                    shapes.Add(item);
+                }
+            }
+        }
+        if ((kind & ShapeKind.Secondary) == ShapeKind.Secondary)
+        {
+            foreach (IShape item in node.QuerySecondary(ItemFilter.All))
+            {
+                if (!Host.IsLocked(item) && (item.GetKind() & kind & ~ShapeKind.Secondary) != 0)
+                {
+                    shapes.Add(item);
+                }
+            }
+        }
+        if (shapes.Count > 0)
+        {
+            Host.SetSelection(new FilteredItemBatch(shapes, false, new PointF(), false, true));
+        }
+    }
 }

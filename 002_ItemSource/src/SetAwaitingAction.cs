@@ -4,10 +4,14 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
-using MsoLib;
 
 internal class ResolverA : CheckBoxControlBase
 {
+	public ResolverA(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, ResolveView(host), caption, font, img)
+	{
+	}
+
 	public static ItemBase ResolveView(EditorHost host)
 	{
 		return host.coq;
@@ -16,11 +20,16 @@ internal class ResolverA : CheckBoxControlBase
 
 internal sealed class ConfirmExitAction : ListEntry
 {
+	public ConfirmExitAction(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
 	protected override void Execute()
 	{
 		ItemBase.DisposeSelected(this.owner);
 		// Only Compleate goes on to the refresh below. Cancel returns without a message.
-		switch (this.owner.__nd6b5d523260e7184915dbd85().akl(true, true))
+		switch (this.owner.GetItemSequence().akl(true, true))
 		{
 			case ActionKind.Compleate:
 				break;
@@ -50,14 +59,19 @@ internal sealed class ConfirmExitAction : ListEntry
 
 internal sealed class SyncStateAction : ListEntry
 {
+	public SyncStateAction(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
 	protected override void Execute()
 	{
 		// cqm is tried first, and both sources post the same singleLayer event.
-		if (this.owner.cqm.__n4684bae880b639ca8476b60d() && this.owner.cqm.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.singleLayer))
+		if (this.owner.cqm.IsAttached() && this.owner.cqm.IsEnabledFor(SelectionEventArgs2.ItemInfo.singleLayer))
 		{
 			this.owner.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.singleLayer));
 		}
-		else if (this.owner.cqn.__n4684bae880b639ca8476b60d() && this.owner.cqn.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.singleLayer))
+		else if (this.owner.cqn.IsAttached() && this.owner.cqn.IsEnabledFor(SelectionEventArgs2.ItemInfo.singleLayer))
 		{
 			this.owner.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.singleLayer));
 		}
@@ -67,13 +81,13 @@ internal sealed class SyncStateAction : ListEntry
 	{
 		// Once cqm passes its first check, cqm alone decides the result and cqn is never
 		// consulted.
-		if (this.owner.cqm.__n4684bae880b639ca8476b60d())
+		if (this.owner.cqm.IsAttached())
 		{
-			return this.owner.cqm.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.singleLayer);
+			return this.owner.cqm.IsEnabledFor(SelectionEventArgs2.ItemInfo.singleLayer);
 		}
-		if (this.owner.cqn.__n4684bae880b639ca8476b60d())
+		if (this.owner.cqn.IsAttached())
 		{
-			return this.owner.cqn.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.singleLayer);
+			return this.owner.cqn.IsEnabledFor(SelectionEventArgs2.ItemInfo.singleLayer);
 		}
 		return false;
 	}
@@ -88,6 +102,11 @@ internal sealed class SyncStateAction : ListEntry
 
 internal sealed class ShowDialogAction : ListEntry
 {
+	public ShowDialogAction(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
 	protected override void Execute()
 	{
 		ItemBase.DisposeSelected(this.owner);
@@ -104,6 +123,11 @@ internal sealed class ShowDialogAction : ListEntry
 
 internal class ResolverB : ImageButtonControl
 {
+	public ResolverB(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, ResolveCommand(host), caption, font, img)
+	{
+	}
+
 	public static ListEntry ResolveCommand(EditorHost host)
 	{
 		return host.coo;
@@ -112,6 +136,11 @@ internal class ResolverB : ImageButtonControl
 
 internal class ResolverC : CheckBoxControlBase
 {
+	public ResolverC(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, ResolveHostView(host), caption, font, img)
+	{
+	}
+
 	public static ItemBase ResolveHostView(EditorHost host)
 	{
 		return host.cpj;
@@ -185,7 +214,7 @@ internal sealed partial class DragController : ItemBase
 				this.Host.cru(this.Host.jfw());
 				// jfw is mapped through jnq to client coordinates and then through PointToScreen,
 				// because Cursor.Position takes screen coordinates.
-				Cursor.Position = this.Host.PointToScreen(this.Host.__nd6b5d523260e7184915dbd85().jnq(this.Host.jfw()));
+				Cursor.Position = this.Host.PointToScreen(this.Host.GetDocument().jnq(this.Host.jfw()));
 				this.Host.csh();
 				this.Host.cru(EditorHost.ActionKind.angleReset);
 				return;
@@ -245,9 +274,14 @@ internal sealed partial class DragController : ItemBase
 
 internal sealed class ApplyStateAction : ListEntry
 {
+	public ApplyStateAction(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
 	protected override void Execute()
 	{
-		if (this.owner.cqn.__n4684bae880b639ca8476b60d() && this.owner.cqn.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.forcedDraw))
+		if (this.owner.cqn.IsAttached() && this.owner.cqn.IsEnabledFor(SelectionEventArgs2.ItemInfo.forcedDraw))
 		{
 			this.owner.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.forcedDraw));
 		}
@@ -255,7 +289,7 @@ internal sealed class ApplyStateAction : ListEntry
 
 	internal override bool GetEnabled()
 	{
-		return this.owner.cqn.__n4684bae880b639ca8476b60d() && this.owner.cqn.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.forcedDraw);
+		return this.owner.cqn.IsAttached() && this.owner.cqn.IsEnabledFor(SelectionEventArgs2.ItemInfo.forcedDraw);
 	}
 
 	internal override void SetEnabled(bool value)
@@ -265,9 +299,14 @@ internal sealed class ApplyStateAction : ListEntry
 
 internal sealed class SetAwaitingAction : ListEntry
 {
+	public SetAwaitingAction(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
 	protected override void Execute()
 	{
-		if (this.owner.cqr.__n4684bae880b639ca8476b60d())
+		if (this.owner.cqr.IsAttached())
 		{
 			this.owner.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.nowFontAdapt));
 		}
@@ -275,7 +314,7 @@ internal sealed class SetAwaitingAction : ListEntry
 
 	internal override bool GetEnabled()
 	{
-		return this.owner.cqr.__n4684bae880b639ca8476b60d();
+		return this.owner.cqr.IsAttached();
 	}
 
 	internal override void SetEnabled(bool value)
@@ -382,24 +421,44 @@ internal abstract partial class ToggleButtonControl : UserControl, IImageButton
 		this.checkBox1.Size = a;
 	}
 
-	Size IImageButton.__n731dface0629d1fe90860177()
+	Size IImageButton.GetSize()
 	{
 		return this.GetCheckBoxSize();
 	}
 
-	void IImageButton.__nce8076d6cb32a5ac94c655e9(Size value)
+	void IImageButton.SetItemSize(Size value)
 	{
 		this.ApplySize(value);
 	}
 
-	Point IImageButton.__nfd564636bc6275f245d87ff1()
+	Point IImageButton.GetLocation()
 	{
 		return this.Location;
 	}
 
-	void IImageButton.__nce8076d6cb32a5ac94c655e9(Point value)
+	void IImageButton.SetItemLocation(Point value)
 	{
 		this.Location = value;
+	}
+
+	string IImageButton.GetCaption()
+	{
+		return this.Caption;
+	}
+
+	ButtonImageKind IImageButton.GetImageKind()
+	{
+		return this.CaptionType;
+	}
+
+	bool IImageButton.CanUseDefault()
+	{
+		return this.IsImageFunction;
+	}
+
+	void IImageButton.SetContent(string caption, Font font, Image img)
+	{
+		this.ApplyContent(caption, font, img);
 	}
 
 	public void ApplyContent(string caption, Font font, Image img)
@@ -462,7 +521,7 @@ internal abstract partial class ToggleButtonControl : UserControl, IImageButton
 				this.checkBox1.Image = null;
 				this.checkBox1.ImageList = this.owner.GetImageList();
 				this.checkBox1.ImageIndex = index;
-				this.captionType = ButtonImageKind.Guide;
+				this.captionType = ButtonImageKind.ImageList;
 			}
 		}
 
@@ -481,6 +540,35 @@ internal abstract partial class ToggleButtonControl : UserControl, IImageButton
 			{
 				this.isResetValue = false;
 			}
+		}
+	}
+
+	/// <summary>
+	/// A click toggles the owner's selection; the box then shows the owner's state.
+	/// </summary>
+	private void CheckBox1_CheckedChanged(object sender, EventArgs e)
+	{
+		if (this.isResetValue || this.isModeless)
+		{
+			return;
+		}
+		this.owner.TryActivate();
+		this.Factor_EnabledChanged(sender, e);
+	}
+
+	/// <summary>
+	/// Follows the owner's selection.
+	/// </summary>
+	private void Factor_EnabledChanged(object sender, EventArgs e)
+	{
+		try
+		{
+			this.isResetValue = true;
+			this.checkBox1.Checked = this.owner.IsItemSelected();
+		}
+		finally
+		{
+			this.isResetValue = false;
 		}
 	}
 
@@ -512,6 +600,11 @@ internal abstract partial class ToggleButtonControl : UserControl, IImageButton
 		this.owner.RemoveEnabledChanged(new EventHandler<EventArgs>(this.Check_EnabledChanged));
 	}
 
+	private ToggleButtonControl()
+	{
+		this.InitializeComponent();
+	}
+
 	public ToggleButtonControl(bool isModeless, ContainerItemBase config, string caption, Font font, Image img) : this()
 	{
 		this.owner = config;
@@ -534,9 +627,14 @@ internal abstract partial class ToggleButtonControl : UserControl, IImageButton
 
 internal sealed class ResetStateAction : ListEntry
 {
+	public ResetStateAction(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
 	protected override void Execute()
 	{
-		if (this.owner.cqr.__n4684bae880b639ca8476b60d())
+		if (this.owner.cqr.IsAttached())
 		{
 			this.owner.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.nowFontTurn));
 		}
@@ -544,7 +642,7 @@ internal sealed class ResetStateAction : ListEntry
 
 	internal override bool GetEnabled()
 	{
-		return this.owner.cqr.__n4684bae880b639ca8476b60d();
+		return this.owner.cqr.IsAttached();
 	}
 
 	internal override void SetEnabled(bool value)

@@ -47,6 +47,11 @@ internal sealed partial class SettingsForm : Form
     /// </summary>
     private bool cellChanged;
     private DialogResult dialog_result;
+    private SettingsForm ()
+    {
+        InitializeComponent ();
+    }
+
     /// <summary>
     /// se and sp are kept as given. The sheets are loaded from se, and set_setting writes back into
     /// it and then calls sp.
@@ -588,7 +593,7 @@ internal sealed partial class SettingsForm : Form
             settings.AddFlags (StyleConfig.StyleFlags.Lines);
             cellChanged = false;
             settings.SetHidden (true);
-            scrapPainter.jca ();
+            scrapPainter.MarkChanged ();
         }
         finally
         {

@@ -74,7 +74,7 @@ internal sealed class WheelForwardingMultiRow : GrapeCity.Win.MultiRow.GcMultiRo
 			if (host == null) {
 				continue;
 			}
-			host.ProcessForwardedMessage(ref m);
+			host.__n076dda519b64033b86b88f67(ref m);
 			return;
 		}
 	}

@@ -34,7 +34,7 @@ internal sealed class SheetEditorForm : Form {
 
     public SheetEditorForm() {
         InitializeComponent();
-        ControlHelper.hco(Controls);
+        ControlHelper.InitializeControls(Controls);
         // Return moves to the next cell instead of ending the edit.
         sheet.ShortCuts.Add(Keys.Return, new KeyAction[] { KeyAction.ActivateNextCell });
         sheet.HighlightEditText = true;
@@ -334,7 +334,7 @@ internal sealed class SheetEditorForm : Form {
         styleConfig.AddFlags(subtitleMode ? StyleConfig.StyleFlags.BccMode : StyleConfig.StyleFlags.ToMode);
         modified = false;
         styleConfig.SetHidden(true);
-        sequence.jca();
+        sequence.MarkChanged();
     }
 
     protected override void Dispose(bool disposing) {

@@ -62,10 +62,10 @@ internal sealed partial class SheetEditorForm2 : Form
         this.host = host;
 
         // これから自動計算始まるので
-        this.savedCalcMode = this.host.__nd6b5d523260e7184915dbd85().als;
+        this.savedCalcMode = this.host.GetProject().als;
         // The setting must be saved into savedCalcMode before it is zeroed. OnFormClosed writes
         // the saved value back whenever host is set, including when nothing was confirmed.
-        this.host.__nd6b5d523260e7184915dbd85().als = 0;
+        this.host.GetProject().als = 0;
 
         // 初期化処理
         this.tiles.Clear();
@@ -123,11 +123,11 @@ internal sealed partial class SheetEditorForm2 : Form
         }
 
         // 子要素への反映フラグを設定から反映
-        cbApplyChildren.Checked = this.host.__nd6b5d523260e7184915dbd85().alu;
+        cbApplyChildren.Checked = this.host.GetProject().alu;
 
         // 左右両方/片側 を設定から反映
-        rbLeft.Checked = this.host.__nd6b5d523260e7184915dbd85().alv;
-        rbRight.Checked = !this.host.__nd6b5d523260e7184915dbd85().alv;
+        rbLeft.Checked = this.host.GetProject().alv;
+        rbRight.Checked = !this.host.GetProject().alv;
 
         try
         {
@@ -142,11 +142,11 @@ internal sealed partial class SheetEditorForm2 : Form
 
                 // ラベルを部材表示にする
                 nameLabel.Text = "部材";
-                hfName.Text = this.host.__nd6b5d523260e7184915dbd85().akd;
+                hfName.Text = this.host.GetItemSequence().Title;
 
                 // 部材の幅と高さは設定から
-                this.widthUpDown.Value = (decimal)this.host.__nd6b5d523260e7184915dbd85().akf;
-                this.heightUpDown.Value = (decimal)this.host.__nd6b5d523260e7184915dbd85().akg;
+                this.widthUpDown.Value = (decimal)this.host.GetItemSequence().DefaultWidth;
+                this.heightUpDown.Value = (decimal)this.host.GetItemSequence().DefaultHeight;
             }
             else
             {
@@ -856,8 +856,8 @@ internal sealed partial class SheetEditorForm2 : Form
                 // cbSrt again.
                 if (this.currentNode.Node == null)
                 {
-                    this.widthUpDown.Value = (decimal)this.host.__nd6b5d523260e7184915dbd85().akf;
-                    this.heightUpDown.Value = (decimal)this.host.__nd6b5d523260e7184915dbd85().akg;
+                    this.widthUpDown.Value = (decimal)this.host.GetItemSequence().DefaultWidth;
+                    this.heightUpDown.Value = (decimal)this.host.GetItemSequence().DefaultHeight;
                 }
                 else
                 {
@@ -962,14 +962,58 @@ internal sealed partial class SheetEditorForm2 : Form
     }
 
     /// <summary>
+    /// OKボタン: pending edits are confirmed, then the dialog closes.
+    /// </summary>
+    private void cyb(object sender, System.EventArgs e)
+    {
+        if (this.applyButton.Enabled)
+        {
+            this.SaveChanges();
+        }
+        this.Close();
+    }
+
+    /// <summary>
+    /// 確定ボタン
+    /// </summary>
+    private void cyc(object sender, System.EventArgs e)
+    {
+        this.SaveChanges();
+    }
+
+    /// <summary>
+    /// Unconfirmed edits: Yes confirms them, No drops them, Cancel keeps the dialog open.
+    /// </summary>
+    private void cxw(object sender, System.Windows.Forms.FormClosingEventArgs e)
+    {
+        if (!this.applyButton.Enabled)
+        {
+            return;
+        }
+        System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(StringResourceLoader.LookupString(-622454641),
+                StringResourceLoader.LookupString(-622454594),
+                System.Windows.Forms.MessageBoxButtons.YesNoCancel,
+                System.Windows.Forms.MessageBoxIcon.Asterisk);
+        if (result == System.Windows.Forms.DialogResult.Cancel)
+        {
+            e.Cancel = true;
+            return;
+        }
+        if (result == System.Windows.Forms.DialogResult.Yes)
+        {
+            this.SaveChanges();
+        }
+    }
+
+    /// <summary>
     /// 変更内容を確定して undo/redo 情報に追加する
     /// </summary>
     private void SaveChanges()
     {
         // The options are written to host settings first because the loop below reads alu and alv
         // back from there, including inside AddChildLayouts.
-        this.host.__nd6b5d523260e7184915dbd85().alu = cbApplyChildren.Checked;
-        this.host.__nd6b5d523260e7184915dbd85().alv = rbLeft.Checked;
+        this.host.GetProject().alu = cbApplyChildren.Checked;
+        this.host.GetProject().alv = rbLeft.Checked;
 
         // The capacity allows one entry per sibling plus one for the current item. AddChildLayouts
         // may add more.
@@ -978,7 +1022,7 @@ internal sealed partial class SheetEditorForm2 : Form
 
 
         // 名称変更または間柱指定なら、処理対象がフォルダか部材かに応じて自部材変更を確定
-        if ((s != (this.currentNode.Node == null ? this.host.__nd6b5d523260e7184915dbd85().akd : this.currentNode.Node.GetName())) || cbSrt.Checked)
+        if ((s != (this.currentNode.Node == null ? this.host.GetItemSequence().Title : this.currentNode.Node.GetName())) || cbSrt.Checked)
         {
             int ss = (int)widthUpDown.Value;
             int sli = (int)heightUpDown.Value;
@@ -990,17 +1034,17 @@ internal sealed partial class SheetEditorForm2 : Form
                 {   // 間柱指定してない場合は、部材の幅と高さは親から
                     // Without cbSrt, the edited size is replaced by the current defaults, so the
                     // entry changes only the name.
-                    ss = this.host.__nd6b5d523260e7184915dbd85().akf;
-                    sli = this.host.__nd6b5d523260e7184915dbd85().akg;
+                    ss = this.host.GetItemSequence().DefaultWidth;
+                    sli = this.host.GetItemSequence().DefaultHeight;
                 }
                 // doc階層の変更
-                im.Add(new ItemLayout(this.host.__nd6b5d523260e7184915dbd85().akf, this.host.__nd6b5d523260e7184915dbd85().akg, ss, sli, this.host.__nd6b5d523260e7184915dbd85().akd, s));
+                im.Add(new ItemLayout(this.host.GetItemSequence().DefaultWidth, this.host.GetItemSequence().DefaultHeight, ss, sli, this.host.GetItemSequence().Title, s));
             }
             else
             {   // 幅と高さの変更
                 if (cbSrt.Checked)
                 {   // 間柱指定してる場合は、幅と高さを反映
-                    im.Add(new ItemLayout(this.currentNode.Node, ss, sli, s, this.host.__nd6b5d523260e7184915dbd85().alv));
+                    im.Add(new ItemLayout(this.currentNode.Node, ss, sli, s, this.host.GetProject().alv));
                 }
                 else
                 {
@@ -1059,9 +1103,9 @@ internal sealed partial class SheetEditorForm2 : Form
 
                     if (snp != 0)
                     {
-                        im.Add(new ItemLayout(sh, sno, snp, sle, this.host.__nd6b5d523260e7184915dbd85().alv));
+                        im.Add(new ItemLayout(sh, sno, snp, sle, this.host.GetProject().alv));
                         // フォルダ内に子供をそろえる
-                        if (this.host.__nd6b5d523260e7184915dbd85().alu == true)
+                        if (this.host.GetProject().alu == true)
                         {
                             // The whole subtree under this row receives the row's size.
                             this.AddChildLayouts(sh, sno, snp, im);
@@ -1118,7 +1162,7 @@ internal sealed partial class SheetEditorForm2 : Form
                 // 寸法が異なる子要素に幅と高さをコピーする
                 if ((alfn != child.Width) || (alfw != child.Height))
                 {
-                    im.Add(new ItemLayout(child, alfn, alfw, child.GetName(), this.host.__nd6b5d523260e7184915dbd85().alv));
+                    im.Add(new ItemLayout(child, alfn, alfw, child.GetName(), this.host.GetProject().alv));
                 }
                 AddChildLayouts(child, alfn, alfw, im);
             }
@@ -1133,7 +1177,7 @@ internal sealed partial class SheetEditorForm2 : Form
         if (this.host != null)
         {
             // 自動計算モードを元に戻す
-            this.host.__nd6b5d523260e7184915dbd85().als = this.savedCalcMode;	// 前回計算モード
+            this.host.GetProject().als = this.savedCalcMode;	// 前回計算モード
         }
 
         // undo/redo情報がないならもともと編集してないことにする
@@ -1146,12 +1190,12 @@ internal sealed partial class SheetEditorForm2 : Form
             return;
         }
 
-        this.host.jgh(this.undoEntries);
+        this.host.crt(this.undoEntries);
         this.DialogResult = System.Windows.Forms.DialogResult.OK;
 
         // 変更を反映して再描画する
-        this.host.__nd6b5d523260e7184915dbd85().AddFlags(StyleConfig.StyleFlags.fim);
-        this.host.__nd6b5d523260e7184915dbd85().RaiseChanged();
+        this.host.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.fim);
+        this.host.GetStyleConfig().RaiseChanged();
     }
 
     /// <summary>

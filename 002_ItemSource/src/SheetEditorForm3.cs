@@ -16,6 +16,25 @@ internal sealed partial class SheetEditorForm3 : System.Windows.Forms.Form {
     private int dashColumnCount = 4;
     private bool updating = false;
 
+    /// <summary>
+    /// Return ends the cell edit and moves to the next row, both while editing and not.
+    /// </summary>
+    public SheetEditorForm3() {
+      defaultKeyActions = new GrapeCity.Win.ElTabelleSheet.KeyAction[] {
+        new GrapeCity.Win.ElTabelleSheet.KeyAction(GrapeCity.Win.ElTabelleSheet.Key.RowNext, GrapeCity.Win.ElTabelleSheet.KeyActionType.Method,
+          new GrapeCity.Win.ElTabelleSheet.KeyMethodRunner(GrapeCity.Win.ElTabelleSheet.KeyMethods.EnableInCellEditingCompleteInner)),
+        new GrapeCity.Win.ElTabelleSheet.KeyAction(GrapeCity.Win.ElTabelleSheet.Key.Enter, GrapeCity.Win.ElTabelleSheet.KeyActionType.Method,
+          new GrapeCity.Win.ElTabelleSheet.KeyMethodRunner(GrapeCity.Win.ElTabelleSheet.KeyMethods.CancelInCellEditingCompleteInner))
+      };
+      editKeyActions = new GrapeCity.Win.ElTabelleSheet.KeyAction[] {
+        new GrapeCity.Win.ElTabelleSheet.KeyAction(GrapeCity.Win.ElTabelleSheet.Key.RowNext, GrapeCity.Win.ElTabelleSheet.KeyActionType.Method,
+          new GrapeCity.Win.ElTabelleSheet.KeyMethodRunner(GrapeCity.Win.ElTabelleSheet.KeyMethods.EnableInCellEditingCompleteInner)),
+        new GrapeCity.Win.ElTabelleSheet.KeyAction(GrapeCity.Win.ElTabelleSheet.Key.Enter, GrapeCity.Win.ElTabelleSheet.KeyActionType.Method,
+          new GrapeCity.Win.ElTabelleSheet.KeyMethodRunner(GrapeCity.Win.ElTabelleSheet.KeyMethods.CancelInCellEditingCompleteInner))
+      };
+      InitializeComponent();
+    }
+
     public SheetEditorForm3(StyleConfig config, ItemSequence itemSequence)
       : this() {
       styleConfig = config;
@@ -562,7 +581,7 @@ internal sealed partial class SheetEditorForm3 : System.Windows.Forms.Form {
         styleConfig.AddFlags(StyleConfig.StyleFlags.PenStyles);
         modified = false;
         styleConfig.SetHidden(true);
-        sequence.jca();
+        sequence.MarkChanged();
       }
       finally {
         Cursor = System.Windows.Forms.Cursors.Default;

@@ -1,4 +1,3 @@
-using MsoLib;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -121,7 +120,7 @@ internal sealed class SheetMappingForm : Form {
 
 		this.pageMode = pageMode;
 		styleConfig = host.GetStyleConfig();
-		sequence = host.GetSequence();
+		sequence = host.GetItemSequence();
 		// Stays Cancel unless Myapply completes at least once. FormClosed copies it into
 		// DialogResult and redraws the sequence only when it is OK.
 		result = DialogResult.Cancel;
@@ -1134,7 +1133,7 @@ internal sealed class SheetMappingForm : Form {
 					e.Graphics.DrawLine(pen, pt1, pt2);
 					break;
 				}
-			case HeadShape.Cross: // ＋
+			case HeadShape.Plus: // ＋
 				{
 					Point pt1 = new Point(rect.Left + rect.Height / 4, rect.Top + rect.Height / 2);
 					Point pt2 = new Point(pt1.X - rect.Height / 4, pt1.Y);

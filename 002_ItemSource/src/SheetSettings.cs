@@ -439,6 +439,32 @@ internal sealed partial class SheetSettings
         public override string ToString() {
             return Name;
         }
+
+        /// <summary>
+        /// 元の表から変わっていなければ真: 種類・名前・区分列・出力項目と並べ替え項目の順が同じ
+        /// </summary>
+        public bool dru() {
+            if (Source == null || Type != Source.TableType || Name != Source.Name || Kind != Source.Kind) {
+                return false;
+            }
+            if (Source.ItemSet.SelectedItems == null || Source.ItemSet.SelectedItems.Length != SelectedItems.Count) {
+                return false;
+            }
+            for (int i = 0; i < SelectedItems.Count; i++) {
+                if (Source.ItemSet.SelectedItems[i] != SelectedItems[i].Item) {
+                    return false;
+                }
+            }
+            if (Source.ItemSet.ExcludedItems == null || Source.ItemSet.ExcludedItems.Length != RemovedItems.Count) {
+                return false;
+            }
+            for (int i = 0; i < RemovedItems.Count; i++) {
+                if (Source.ItemSet.ExcludedItems[i] != RemovedItems[i].Item) {
+                    return false;
+                }
+            }
+            return true;
+        }
     }
 
     /// <summary>
@@ -703,6 +729,17 @@ internal sealed partial class SheetSettings
             eBaisuu = 16,
             e数量 = 17,
             eファイル別数量 = 18,
+        }
+
+        /// <summary>
+        /// Prepares a table's shown items and sort keys for a report with categoryCount category
+        /// levels: categories past that count are dropped from both lists, and keys whose column
+        /// is not shown are dropped from the key list.
+        /// </summary>
+        public static void dsr(List<EKoumoku> selected, List<EKoumoku> keys, bool secondary, SummaryTable.ELandaniaShuukeiType type, int categoryCount)
+        {
+            selected.RemoveAll(item => item >= EKoumoku.e区分1 && item <= EKoumoku.e区分10 && item - EKoumoku.e区分1 >= categoryCount);
+            keys.RemoveAll(item => !selected.Contains(item));
         }
     }
 }

@@ -72,8 +72,8 @@ internal sealed partial class SheetSettingsForm : Form
 		this.options = options;
 		// Copies the view's column flags so check edits stay in the dialog and go only to the
 		// dialogs it opens.
-		this.columnChecked = new bool[this.editor.__nd6b5d523260e7184915dbd85().layout.ahz.Length];
-		this.editor.__nd6b5d523260e7184915dbd85().layout.ahz.CopyTo(this.columnChecked, 0);
+		this.columnChecked = new bool[this.editor.GetStyleConfig().layout.ahz.Length];
+		this.editor.GetStyleConfig().layout.ahz.CopyTo(this.columnChecked, 0);
 		try
 		{
 			this.updating = true;
@@ -83,15 +83,15 @@ internal sealed partial class SheetSettingsForm : Form
 			// resets the alignment to BottomLeft.
 			if (this.options.HasAlignment)
 			{
-				this.options.Left = this.editor.__nd6b5d523260e7184915dbd85().aly;
-				this.options.Top = this.editor.__nd6b5d523260e7184915dbd85().alz;
+				this.options.Left = this.editor.GetProject().CopiesAcross;
+				this.options.Top = this.editor.GetProject().CopiesDown;
 				this.options.Wrap = false;
 				this.dimensionPanel.Visible = false;
 				this.guidePanel.Visible = true;
 			}
 			else
 			{
-				this.options.Descriptor = this.editor.__nd6b5d523260e7184915dbd85().layout.PrimaryPath;
+				this.options.Descriptor = this.editor.GetStyleConfig().layout.PrimaryPath;
 				this.options.Alignment = ContentAlignment.BottomLeft;
 				this.dimensionPanel.Visible = true;
 				this.guidePanel.Visible = false;
@@ -179,11 +179,11 @@ internal sealed partial class SheetSettingsForm : Form
 	{
 		Size s = new Size();
 		this.columnChoices.Clear();
-		if (this.columnChoices.Capacity < this.editor.__nd6b5d523260e7184915dbd85().CellStyles.Count - 1)
-			this.columnChoices.Capacity = this.editor.__nd6b5d523260e7184915dbd85().CellStyles.Count - 1;
+		if (this.columnChoices.Capacity < this.editor.GetStyleConfig().CellStyles.Count - 1)
+			this.columnChoices.Capacity = this.editor.GetStyleConfig().CellStyles.Count - 1;
 
-		while (this.columnChoices.Count < this.editor.__nd6b5d523260e7184915dbd85().CellStyles.Count - 1)
-			this.columnChoices.Add(new ColumnChoice(this.editor.__nd6b5d523260e7184915dbd85().CellStyles[this.columnChoices.Count + 1]));
+		while (this.columnChoices.Count < this.editor.GetStyleConfig().CellStyles.Count - 1)
+			this.columnChoices.Add(new ColumnChoice(this.editor.GetStyleConfig().CellStyles[this.columnChoices.Count + 1]));
 
 		// Clearing the binding first makes the combo reload when the same list instance is bound
 		// again.
@@ -212,11 +212,11 @@ internal sealed partial class SheetSettingsForm : Form
 	public void RefreshFieldItems()
 	{
 		this.fieldChoices.Clear();
-		if (this.fieldChoices.Capacity < this.editor.__nd6b5d523260e7184915dbd85().PenStyles.Count - 1)
-			this.fieldChoices.Capacity = this.editor.__nd6b5d523260e7184915dbd85().PenStyles.Count - 1;
+		if (this.fieldChoices.Capacity < this.editor.GetStyleConfig().PenStyles.Count - 1)
+			this.fieldChoices.Capacity = this.editor.GetStyleConfig().PenStyles.Count - 1;
 
-		while (this.fieldChoices.Count < this.editor.__nd6b5d523260e7184915dbd85().PenStyles.Count - 1)
-			this.fieldChoices.Add(new FieldChoice(this.editor.__nd6b5d523260e7184915dbd85().PenStyles[this.fieldChoices.Count + 1]));
+		while (this.fieldChoices.Count < this.editor.GetStyleConfig().PenStyles.Count - 1)
+			this.fieldChoices.Add(new FieldChoice(this.editor.GetStyleConfig().PenStyles[this.fieldChoices.Count + 1]));
 
 		this.penCombo.DataSource = null;
 		this.penCombo.DataSource = this.fieldChoices;
@@ -237,7 +237,7 @@ internal sealed partial class SheetSettingsForm : Form
 		{
 			this.updating = true;
 
-			ViewSettings view = this.editor.__nd6b5d523260e7184915dbd85().layout;
+			ViewSettings view = this.editor.GetStyleConfig().layout;
 			bool[] aa = view.titleHasValue;
 
 			this.columnCount = 0;
@@ -547,7 +547,7 @@ internal sealed partial class SheetSettingsForm : Form
 	{
 		if (this.editor != null)
 		{
-			SettingsForm form = new SettingsForm(this.editor.__nd6b5d523260e7184915dbd85(), this.editor.__nd6b5d523260e7184915dbd85());
+			SettingsForm form = new SettingsForm(this.editor.GetStyleConfig(), this.editor.GetItemSequence());
 
 			// Lists are rebuilt only when the attribute dialog returns OK.
 			if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -559,7 +559,7 @@ internal sealed partial class SheetSettingsForm : Form
 	{
 		if (this.editor != null)
 		{
-			SheetEditorForm3 form = new SheetEditorForm3(this.editor.__nd6b5d523260e7184915dbd85(), this.editor.__nd6b5d523260e7184915dbd85());
+			SheetEditorForm3 form = new SheetEditorForm3(this.editor.GetStyleConfig(), this.editor.GetItemSequence());
 
 			if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 				this.RefreshFieldItems();
@@ -622,7 +622,7 @@ internal sealed partial class SheetSettingsForm : Form
 	private void AddButton_Click(object sender, EventArgs e)
 	{
 		ViewSettings.PathSelection fi;
-		using (OptionsForm form = new OptionsForm(false, this.editor.__nd6b5d523260e7184915dbd85(), this.editor.__nd6b5d523260e7184915dbd85(), this.columnChecked, this.itemPathCombo.SelectedItem as ViewSettings.ItemPath))
+		using (OptionsForm form = new OptionsForm(false, this.editor.GetStyleConfig(), this.editor.GetItemSequence(), this.columnChecked, this.itemPathCombo.SelectedItem as ViewSettings.ItemPath))
 		{
 			// The key is applied whatever result the dialog returns.
 			form.ShowDialog();
@@ -712,8 +712,8 @@ internal sealed partial class SheetSettingsForm : Form
 				this.options.Enabled = !(this.options.Wrap);
 			}
 			// Stores the path as the new default and flags it so the changed default is saved.
-			this.editor.__nd6b5d523260e7184915dbd85().layout.PrimaryPath = this.options.Descriptor;
-			this.editor.__nd6b5d523260e7184915dbd85().AddFlags(StyleConfig.StyleFlags.PrimaryPath);
+			this.editor.GetStyleConfig().layout.PrimaryPath = this.options.Descriptor;
+			this.editor.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.PrimaryPath);
 		}
 		else
 		{
@@ -722,20 +722,29 @@ internal sealed partial class SheetSettingsForm : Form
 			this.options.Top = this.penCombo.SelectedIndex + 1;
 			// Stores the 1-based indices as defaults. Both flags are raised so both indices are
 			// saved.
-			this.editor.__nd6b5d523260e7184915dbd85().aly = this.options.Left;
-			this.editor.__nd6b5d523260e7184915dbd85().alz = this.options.Top;
-			this.editor.__nd6b5d523260e7184915dbd85().AddFlags(StyleConfig.StyleFlags.CellStyleIndex);
-			this.editor.__nd6b5d523260e7184915dbd85().AddFlags(StyleConfig.StyleFlags.PenStyleIndex);
+			this.editor.GetProject().CopiesAcross = this.options.Left;
+			this.editor.GetProject().CopiesDown = this.options.Top;
+			this.editor.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.CellStyleIndex);
+			this.editor.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.PenStyleIndex);
 		}
-		this.editor.__nd6b5d523260e7184915dbd85().alx = this.options.HasAlignment;
+		this.editor.GetProject().alx = this.options.HasAlignment;
 		if (this.options.IsVisible)
 			this.options.IsEnabled = this.avoidCornerCheck.Checked;
 
 		// The guide is added through a command so it can be undone. Change listeners are raised
 		// only after the command is in.
 		this.editor.crt(new AddShapeCommand(this.editor, this.shapes, this.options, false, false));
-		this.editor.__nd6b5d523260e7184915dbd85().RaiseChanged();
+		this.editor.GetStyleConfig().RaiseChanged();
 		this.DialogResult = System.Windows.Forms.DialogResult.OK;
+	}
+
+	/// <summary>
+	/// Text mode shows guidePanel and surface mode dimensionPanel, as the constructor sets them.
+	/// </summary>
+	private void UpdateModePanels()
+	{
+		this.dimensionPanel.Visible = !this.textRadio.Checked;
+		this.guidePanel.Visible = this.textRadio.Checked;
 	}
 
 	private void TextRadio_CheckedChanged(object sender, EventArgs e) => this.UpdateModePanels();

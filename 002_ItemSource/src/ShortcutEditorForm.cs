@@ -62,6 +62,11 @@ internal sealed partial class ShortcutEditorForm : Form
 
     private RadioButton altRadioButton;
 
+    private ShortcutEditorForm()
+    {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// Builds the command list, sets up the grid's drop-down editor and loads the project's
     /// shortcut table into the four arrays. Apply starts disabled because nothing is unsaved yet.
@@ -76,88 +81,88 @@ internal sealed partial class ShortcutEditorForm : Form
         commandItems.Add(header);
         // Count is read before Add, so the third argument is the item's own index in commandItems.
         // The first item gets 2, after the leading entry and the disabled header.
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429518), host.Command01, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429565), host.Command02, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429556), host.Command03, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429537), host.Command04, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429452), host.Command05, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458165), host.Command06, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429483), host.Command07, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622454054), host.Command08, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429518), host.col, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429565), host.com, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429556), host.con, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429537), host.coo, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429452), host.cop, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458165), host.coq, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429483), host.cor, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622454054), host.cos, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622430160));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458600), host.Command09, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458523), host.Command10, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458263), host.Command11, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622450680), host.Command12, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458193), host.Command13, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458221), host.Command14, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458212), host.Command15, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429908), host.Command16, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429949), host.Command17, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458600), host.cot, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458523), host.cou, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458263), host.SelectTool, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622450680), host.cow, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458193), host.CountTool, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458221), host.coy, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458212), host.coz, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429908), host.cpa, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429949), host.cpb, commandItems.Count), null));
         commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458156), host.SubCommands.First, commandItems.Count), null));
         commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458570), host.SubCommands.Second, commandItems.Count), null));
         commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429936), host.SubCommands.Third, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622440005));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458135), host.Command19, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429855), host.Command20, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458346), host.Command21, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429840), host.Command22, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458135), host.cpd, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429855), host.cpe, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458346), host.cpf, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429840), host.cpg, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622430147));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458254), host.Command23, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458241), host.Command24, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458294), host.Command25, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458281), host.Command26, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458206), host.Command27, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458254), host.cph, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458241), host.cpi, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458294), host.cpj, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458281), host.cpk, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458206), host.cpl, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622429111));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622436163), host.Command28, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622436681), host.Command29, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429881), host.Command30, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622455004), host.Command31, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622454987), host.Command32, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429790), host.Command33, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429771), host.Command34, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429818), host.Command35, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429795), host.Command36, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622436163), host.cpm, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622436681), host.cpn, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429881), host.cpo, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622455004), host.cpp, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622454987), host.cpq, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429790), host.cpr, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429771), host.cps, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429818), host.cpt, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429795), host.cpu, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622430202));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443720), host.Command37, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622459337), host.Command38, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429710), host.Command39, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443655), host.Command40, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443720), host.cpv, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622459337), host.cpw, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429710), host.cpx, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443655), host.cpy, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622430089));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443017), host.Command41, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443017), host.cpz, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622430120));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622459350), host.Command43, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622446792), host.Command44, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622459350), host.cqb, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622446792), host.cqc, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622430017));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458514), host.Command45, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458514), host.cqd, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622430052));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443704), host.Command42, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443704), host.cqa, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622430009));
         header.Enabled = false;
         commandItems.Add(header);
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429753), host.Command46, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443017), host.Command41, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443036), host.Command47, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443066), host.Command48, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443043), host.Command49, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429753), host.cqe, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443017), host.cpz, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443036), host.cqf, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443066), host.cqg, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622443043), host.cqh, commandItems.Count), null));
         // Read-only drop-down; with ValueAsIndex set, a cell's value is the selected item's
         // position rather than its text.
         SuperiorComboEditor editor = new SuperiorComboEditor();
@@ -171,7 +176,7 @@ internal sealed partial class ShortcutEditorForm : Form
         editor.DropDownWidth = 0;
         editor.Editable = false;
         editor.EditMode = (GrapeCity.Win.ElTabelleSheet.Editors.EditMode)0;
-        editor.Format = new MaskFormat(string.Empty, string.Empty, string.Empty);
+        editor.Format = new GrapeCity.Win.ElTabelleSheet.Editors.MaskFormat(string.Empty, string.Empty, string.Empty);
         editor.HighlightText = (HighlightText)2;
         editor.ImageWidth = 0;
         editor.ItemHeight = 12;
@@ -364,6 +369,40 @@ internal sealed partial class ShortcutEditorForm : Form
 
     private void OnNoModifierCheckedChanged(object sender, EventArgs e)
     {
+        SwitchModifierPage(sender);
+    }
+
+    private void OnShiftCheckedChanged(object sender, EventArgs e)
+    {
+        SwitchModifierPage(sender);
+    }
+
+    private void OnControlCheckedChanged(object sender, EventArgs e)
+    {
+        SwitchModifierPage(sender);
+    }
+
+    private void OnAltCheckedChanged(object sender, EventArgs e)
+    {
+        SwitchModifierPage(sender);
+    }
+
+    /// <summary>
+    /// Shows the page of the radio button just checked; the event of the one unchecked is ignored.
+    /// The grid writes are not user changes.
+    /// </summary>
+    private void SwitchModifierPage(object sender)
+    {
+        if (isUpdating || !((RadioButton) sender).Checked) {
+            return;
+        }
+        try
+        {
+            isUpdating = true;
+            ShowBindings();
+        } finally {
+            isUpdating = false;
+        }
     }
 
     /// <summary>

@@ -1,13 +1,14 @@
 sealed class ShowOptionsCommand : ListEntry
 {
+    public ShowOptionsCommand(EditorHost host, string name, int index = -1) : base(host, name, index) { }
     protected override void Execute()
     {
         // Same order as the properties command: apply, dialog, RaiseChanged, redraw.
         ItemBase.DisposeSelected(this.owner);
-        using (var form = new SettingsForm(this.owner.__nd6b5d523260e7184915dbd85(), this.owner.__nd6b5d523260e7184915dbd85()))
+        using (var form = new SettingsForm(this.owner.GetStyleConfig(), this.owner.GetItemSequence()))
         {
             form.ShowDialog();
-            this.owner.__nd6b5d523260e7184915dbd85().RaiseChanged();
+            this.owner.GetStyleConfig().RaiseChanged();
             this.owner.cru(EditorHost.ActionKind.app描);
         }
     }

@@ -54,7 +54,7 @@ internal sealed class RecordView : IDisposable, IRenderSink
         {
             if (node != null)
                 node.RemoveShape(shape);
-            host.Activate(EditorHost.ActionKind.TreeView);
+            host.cru(EditorHost.ActionKind.TreeView);
         }
     }
     public void Release(EditorHost host)
@@ -64,14 +64,14 @@ internal sealed class RecordView : IDisposable, IRenderSink
             node.AddShape(shape, true);
             // A group is not selected as a shape. The tree view is selected instead.
             if (shape.GetKind() == ShapeKind.Group)
-                host.Select(EditorHost.ActionKind.TreeView);
+                host.cru(EditorHost.ActionKind.TreeView);
             else
                 host.Select(shape);
             // The loop starts at the node itself, so the target and all its ancestors end up
             // expanded.
             for (TreeNode item = node; item != null; item = item.Parent)
                 item.Expand();
-            host.Activate(EditorHost.ActionKind.Canvas);
+            host.cru(EditorHost.ActionKind.Canvas);
         }
     }
     public void Commit()
@@ -97,6 +97,11 @@ internal sealed class RecordRowTemplate : Template
     private LabelCell labelCell3;
     private LabelCell labelCell4;
     private LabelCell labelCell5;
+
+    public RecordRowTemplate()
+    {
+        InitializeComponent();
+    }
 
     protected override void Dispose(bool disposing)
     {
@@ -279,9 +284,14 @@ internal sealed class RecordRowTemplate : Template
 
 internal class StateAccessor : ImageButtonControl
 {
+    public StateAccessor(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+        : base(false, GetState(host), caption, font, img)
+    {
+    }
+
     public static ListEntry GetState(EditorHost host)
     {
-        return host.CurrentEntry;
+        return host.cpo;
     }
 }
 
@@ -367,12 +377,12 @@ internal sealed class TreeItemSelection : IDisposable, IRenderSink
             }
         }
         if (this.node != null)
-            host.ElementTree.SelectNode(this.node);
+            host.cqy.SelectNode(this.node);
         // One refresh through the last item's TreeView covers every item, so all items are assumed
         // to share one tree.
         if (last != null)
             last.TreeView.Refresh();
-        host.Activate(EditorHost.ActionKind.TreeView);
+        host.cru(EditorHost.ActionKind.TreeView);
     }
     public void Release(EditorHost host)
     {
@@ -401,7 +411,7 @@ internal sealed class TreeItemSelection : IDisposable, IRenderSink
             if (this.node != null)
             {
                 this.node.AddRef();
-                host.ElementTree.SelectNode((FilterableTreeNode)null);
+                host.cqy.SelectNode((FilterableTreeNode)null);
             }
         }
         else if (parent != null)
@@ -426,12 +436,12 @@ internal sealed class TreeItemSelection : IDisposable, IRenderSink
             if (this.node != null)
             {
                 this.node.AddRef();
-                host.ElementTree.SelectNode((FilterableTreeNode)null);
+                host.cqy.SelectNode((FilterableTreeNode)null);
             }
         }
         if (last != null)
             last.TreeView.Refresh();
-        host.Activate(EditorHost.ActionKind.TreeView);
+        host.cru(EditorHost.ActionKind.TreeView);
     }
     public void Commit()
     {
@@ -516,7 +526,7 @@ internal sealed class RecordBatch : IDisposable, IRenderSink
                 if (shape != null)
                     node.RemoveShape(shape);
             }
-            host.Activate(EditorHost.ActionKind.TreeView);
+            host.cru(EditorHost.ActionKind.TreeView);
         }
     }
     public void Release(EditorHost host)
@@ -532,7 +542,7 @@ internal sealed class RecordBatch : IDisposable, IRenderSink
             // unlike RecordView.
             for (TreeNode item = node.Parent; item != null; item = item.Parent)
                 item.Expand();
-            host.Activate(EditorHost.ActionKind.TreeView);
+            host.cru(EditorHost.ActionKind.TreeView);
         }
     }
     public void Commit()

@@ -55,6 +55,11 @@ sealed partial class SourceSelectorForm : Form
 
 	#region Constructor
 
+	public SourceSelectorForm()
+	{
+		InitializeComponent();
+	}
+
 	public SourceSelectorForm(EditorHost editorHost):this()
 	{
 		host = editorHost;
@@ -62,11 +67,11 @@ sealed partial class SourceSelectorForm : Form
 		{
 			updating = true;
 
-			// With no entries, aom runs with a fixed resource name before the lists are built. The
+			// With no entries, the style is saved under a fixed resource name before the lists are built. The
 			// Entries.Count checks below therefore see the list after that call.
-			if (host.__nd6b5d523260e7184915dbd85().Entries.Count == 0)
+			if (host.GetProject().Entries.Count == 0)
 			{
-				host.__nd6b5d523260e7184915dbd85().aom(true, false, StringResourceLoader.LookupString(-622460064));
+				host.GetStyleConfig().SaveToFile(true, false, StringResourceLoader.LookupString(-622460064));
 			}
 
 			currentListComboBox.Items.Clear();
@@ -74,28 +79,28 @@ sealed partial class SourceSelectorForm : Form
 			saveListComboBox.Items.Clear();
 			deleteComboBox.Items.Clear();
 
-			// When akc is empty it is seeded from all and CurrentKey. The edit and save radios
-			// (driven by akb) then start on the same side as the current radios (driven by all).
+			// When StyleFilePath is empty it is seeded from CurrentKeyIsTitle and CurrentKey. The edit and save radios
+			// (driven by IsSharedStyle) then start on the same side as the current radios.
 			// crt is handed the seeded values.
-			if (string.IsNullOrEmpty(host.__nd6b5d523260e7184915dbd85().akc))
+			if (string.IsNullOrEmpty(host.GetItemSequence().StyleFilePath))
 			{
-				host.__nd6b5d523260e7184915dbd85().akb = host.__nd6b5d523260e7184915dbd85().all;
-				host.__nd6b5d523260e7184915dbd85().akc = host.__nd6b5d523260e7184915dbd85().CurrentKey;
+				host.GetItemSequence().IsSharedStyle = host.GetProject().CurrentKeyIsTitle;
+				host.GetItemSequence().StyleFilePath = host.GetProject().CurrentKey;
 
-				host.crt(host.__nd6b5d523260e7184915dbd85().akd, host.__nd6b5d523260e7184915dbd85().akb,
-					host.__nd6b5d523260e7184915dbd85().akc);
+				host.crt(host.GetItemSequence().Title, host.GetItemSequence().IsSharedStyle,
+					host.GetItemSequence().StyleFilePath);
 			}
 
 			int index = 0, currentIndex = -1, editIndex = -1;
-			foreach(Project.Entry entry in host.__nd6b5d523260e7184915dbd85().Entries)
+			foreach(Project.Entry entry in host.GetProject().Entries)
 			{
-				if (host.__nd6b5d523260e7184915dbd85().CurrentKey == entry.Key)
+				if (host.GetProject().CurrentKey == entry.Key)
 				{
 					currentIndex = index;
 				}
-				// The edit match counts only when akb is false. When akb is true, editIndex stays
+				// The edit match counts only when IsSharedStyle is false. When it is true, editIndex stays
 				// -1 and takes currentIndex below.
-				if (!host.__nd6b5d523260e7184915dbd85().akb && host.__nd6b5d523260e7184915dbd85().akc == entry.Key)
+				if (!host.GetItemSequence().IsSharedStyle && host.GetItemSequence().StyleFilePath == entry.Key)
 				{
 					editIndex = index;
 				}
@@ -110,7 +115,7 @@ sealed partial class SourceSelectorForm : Form
 
 			if (currentIndex < 0)
 			{
-				if (host.__nd6b5d523260e7184915dbd85().Entries.Count > 0)
+				if (host.GetProject().Entries.Count > 0)
 				{
 					currentListComboBox.SelectedIndex = 0;
 				}
@@ -128,7 +133,7 @@ sealed partial class SourceSelectorForm : Form
 			}
 			if (editIndex < 0)
 			{
-				if (host.__nd6b5d523260e7184915dbd85().Entries.Count > 0)
+				if (host.GetProject().Entries.Count > 0)
 				{
 					editListComboBox.SelectedIndex = 0;
 					saveListComboBox.SelectedIndex = 0;
@@ -140,7 +145,7 @@ sealed partial class SourceSelectorForm : Form
 				saveListComboBox.SelectedIndex = editIndex;
 			}
 
-			if (host.__nd6b5d523260e7184915dbd85().Entries.Count > 0)
+			if (host.GetProject().Entries.Count > 0)
 			{
 				// Delete starts with nothing selected, so a Delete click without an explicit
 				// choice is rejected by the index check in OnDeleteClick.
@@ -148,33 +153,33 @@ sealed partial class SourceSelectorForm : Form
 			}
 
 
-			currentListRadio.Checked = !host.__nd6b5d523260e7184915dbd85().all;
-			editListRadio.Checked = !host.__nd6b5d523260e7184915dbd85().akb;
-			saveListRadio.Checked = !host.__nd6b5d523260e7184915dbd85().akb;
+			currentListRadio.Checked = !host.GetProject().CurrentKeyIsTitle;
+			editListRadio.Checked = !host.GetItemSequence().IsSharedStyle;
+			saveListRadio.Checked = !host.GetItemSequence().IsSharedStyle;
 
-			currentListComboBox.Enabled = !host.__nd6b5d523260e7184915dbd85().all;
-			editListComboBox.Enabled = !host.__nd6b5d523260e7184915dbd85().akb;
-			saveListComboBox.Enabled = !host.__nd6b5d523260e7184915dbd85().akb;
+			currentListComboBox.Enabled = !host.GetProject().CurrentKeyIsTitle;
+			editListComboBox.Enabled = !host.GetItemSequence().IsSharedStyle;
+			saveListComboBox.Enabled = !host.GetItemSequence().IsSharedStyle;
 
-			currentFileRadio.Checked = host.__nd6b5d523260e7184915dbd85().all;
-			editFileRadio.Checked = host.__nd6b5d523260e7184915dbd85().akb;
-			saveFileRadio.Checked = host.__nd6b5d523260e7184915dbd85().akb;
+			currentFileRadio.Checked = host.GetProject().CurrentKeyIsTitle;
+			editFileRadio.Checked = host.GetItemSequence().IsSharedStyle;
+			saveFileRadio.Checked = host.GetItemSequence().IsSharedStyle;
 
-			currentBrowseButton.Enabled = host.__nd6b5d523260e7184915dbd85().all;
-			editBrowseButton.Enabled = host.__nd6b5d523260e7184915dbd85().akb;
-			saveBrowseButton.Enabled = host.__nd6b5d523260e7184915dbd85().akb;
+			currentBrowseButton.Enabled = host.GetProject().CurrentKeyIsTitle;
+			editBrowseButton.Enabled = host.GetItemSequence().IsSharedStyle;
+			saveBrowseButton.Enabled = host.GetItemSequence().IsSharedStyle;
 
 			saveNewRadio.Checked = false;
 			saveNewNameTextBox.Enabled = false;
 
-			if (host.__nd6b5d523260e7184915dbd85().all)
+			if (host.GetProject().CurrentKeyIsTitle)
 			{
-				currentFileTextBox.Text = host.__nd6b5d523260e7184915dbd85().CurrentKey;
+				currentFileTextBox.Text = host.GetProject().CurrentKey;
 			}
-			if (host.__nd6b5d523260e7184915dbd85().akb)
+			if (host.GetItemSequence().IsSharedStyle)
 			{
-				editFileTextBox.Text = host.__nd6b5d523260e7184915dbd85().akc;
-				saveFileTextBox.Text = host.__nd6b5d523260e7184915dbd85().akc;
+				editFileTextBox.Text = host.GetItemSequence().StyleFilePath;
+				saveFileTextBox.Text = host.GetItemSequence().StyleFilePath;
 			}
 		}
 		finally
@@ -614,14 +619,14 @@ sealed partial class SourceSelectorForm : Form
 		{
 			dialog.FileName = fileName;
 		}
-		else if (!string.IsNullOrEmpty(host.__nd6b5d523260e7184915dbd85().PrintHeader))
+		else if (!string.IsNullOrEmpty(host.GetProject().PrintHeader))
 		{
-			dialog.InitialDirectory = host.__nd6b5d523260e7184915dbd85().PrintHeader;
+			dialog.InitialDirectory = host.GetProject().PrintHeader;
 		}
 
 		if (dialog.ShowDialog() == DialogResult.OK)
 		{
-			host.__nd6b5d523260e7184915dbd85().PrintHeader = Path.GetDirectoryName(dialog.FileName);
+			host.GetProject().PrintHeader = Path.GetDirectoryName(dialog.FileName);
 
 			currentFileTextBox.Text = dialog.FileName;
 		}
@@ -641,14 +646,14 @@ sealed partial class SourceSelectorForm : Form
 		{
 			dialog.FileName = fileName;
 		}
-		else if (!string.IsNullOrEmpty(host.__nd6b5d523260e7184915dbd85().PrintHeader))
+		else if (!string.IsNullOrEmpty(host.GetProject().PrintHeader))
 		{
-			dialog.InitialDirectory = host.__nd6b5d523260e7184915dbd85().PrintHeader;
+			dialog.InitialDirectory = host.GetProject().PrintHeader;
 		}
 
 		if (dialog.ShowDialog() == DialogResult.OK)
 		{
-			host.__nd6b5d523260e7184915dbd85().PrintHeader = Path.GetDirectoryName(dialog.FileName);
+			host.GetProject().PrintHeader = Path.GetDirectoryName(dialog.FileName);
 
 			editFileTextBox.Text = dialog.FileName;
 		}
@@ -672,14 +677,14 @@ sealed partial class SourceSelectorForm : Form
 		{
 			dialog.FileName = fileName;
 		}
-		else if (!string.IsNullOrEmpty(host.__nd6b5d523260e7184915dbd85().PrintHeader))
+		else if (!string.IsNullOrEmpty(host.GetProject().PrintHeader))
 		{
-			dialog.InitialDirectory = host.__nd6b5d523260e7184915dbd85().PrintHeader;
+			dialog.InitialDirectory = host.GetProject().PrintHeader;
 		}
 
 		if (dialog.ShowDialog() == DialogResult.OK)
 		{
-			host.__nd6b5d523260e7184915dbd85().PrintHeader = Path.GetDirectoryName(dialog.FileName);
+			host.GetProject().PrintHeader = Path.GetDirectoryName(dialog.FileName);
 
 			saveFileTextBox.Text = dialog.FileName;
 		}
@@ -695,7 +700,7 @@ sealed partial class SourceSelectorForm : Form
 
 			// Both bounds are checked: SelectedIndex is -1 with no selection. With 3 entries, only
 			// 0 to 2 pass, so -1 and 3 both show the message.
-			if (index < 0 || host.__nd6b5d523260e7184915dbd85().Entries.Count <= index)
+			if (index < 0 || host.GetProject().Entries.Count <= index)
 			{
 				MessageBox.Show(
 					StringResourceLoader.LookupString(-622437079),
@@ -708,7 +713,7 @@ sealed partial class SourceSelectorForm : Form
 
 			bool notify = true;
 
-			host.__nd6b5d523260e7184915dbd85().SaveWithName(notify, false, host.__nd6b5d523260e7184915dbd85().Entries[index].Key);
+			host.GetProject().SaveWithName(notify, false, host.GetProject().Entries[index].Key);
 		}
 		else if (currentFileRadio.Checked)
 		{
@@ -737,15 +742,15 @@ sealed partial class SourceSelectorForm : Form
 
 			bool notify = true;
 
-			host.__nd6b5d523260e7184915dbd85().SaveWithName(notify, true, fileName);
+			host.GetProject().SaveWithName(notify, true, fileName);
 		}
 	}
 
 	void OnEditOpenClick(object sender, EventArgs e)
 	{
-		// When jch() is true, the user must answer Yes. Any other answer returns before any host
+		// When the style has unsaved edits, the user must answer Yes. Any other answer returns before any host
 		// state changes.
-		if (host.__nd6b5d523260e7184915dbd85().jch())
+		if (host.GetStyleConfig().IsHidden())
 		{
 			DialogResult answer = MessageBox.Show(
 				StringResourceLoader.LookupString(-622437026),
@@ -762,7 +767,7 @@ sealed partial class SourceSelectorForm : Form
 		{
 			int index = editListComboBox.SelectedIndex;
 
-			if (index < 0 || host.__nd6b5d523260e7184915dbd85().Entries.Count <= index)
+			if (index < 0 || host.GetProject().Entries.Count <= index)
 			{
 				MessageBox.Show(
 					StringResourceLoader.LookupString(-622437079),
@@ -773,15 +778,15 @@ sealed partial class SourceSelectorForm : Form
 				return;
 			}
 
-			// akb, akc and crt are updated only when aom succeeds. On failure the previous edit
+			// The style source and crt are updated only when the load succeeds. On failure the previous edit
 			// source stays in place.
-			if (host.__nd6b5d523260e7184915dbd85().aom(true, false, host.__nd6b5d523260e7184915dbd85().Entries[index].Key, false))
+			if (host.GetStyleConfig().LoadFromFile(true, false, host.GetProject().Entries[index].Key, false))
 			{
-				host.__nd6b5d523260e7184915dbd85().akb = false;
-				host.__nd6b5d523260e7184915dbd85().akc = host.__nd6b5d523260e7184915dbd85().Entries[index].Key;
+				host.GetItemSequence().IsSharedStyle = false;
+				host.GetItemSequence().StyleFilePath = host.GetProject().Entries[index].Key;
 				host.crt(
-					host.__nd6b5d523260e7184915dbd85().akd,
-					false, host.__nd6b5d523260e7184915dbd85().Entries[index].Key);
+					host.GetItemSequence().Title,
+					false, host.GetProject().Entries[index].Key);
 			}
 			else
 			{
@@ -792,8 +797,8 @@ sealed partial class SourceSelectorForm : Form
 					MessageBoxIcon.Hand);
 			}
 
-			// akm runs after both success and failure of the open.
-			host.__nd6b5d523260e7184915dbd85().akm();
+			// MarkChanged runs after both success and failure of the open.
+			host.GetItemSequence().MarkChanged();
 		}
 		else if (editFileRadio.Checked)
 		{
@@ -820,12 +825,12 @@ sealed partial class SourceSelectorForm : Form
 				return;
 			}
 
-			if (host.__nd6b5d523260e7184915dbd85().aom(true, true, fileName, false))
+			if (host.GetStyleConfig().LoadFromFile(true, true, fileName, false))
 			{
-				host.__nd6b5d523260e7184915dbd85().akb = true;
-				host.__nd6b5d523260e7184915dbd85().akc = fileName;
+				host.GetItemSequence().IsSharedStyle = true;
+				host.GetItemSequence().StyleFilePath = fileName;
 				host.crt(
-					host.__nd6b5d523260e7184915dbd85().akd,
+					host.GetItemSequence().Title,
 					true, fileName);
 			}
 			else
@@ -837,7 +842,7 @@ sealed partial class SourceSelectorForm : Form
 					MessageBoxIcon.Hand);
 			}
 
-			host.__nd6b5d523260e7184915dbd85().akm();
+			host.GetItemSequence().MarkChanged();
 		}
 	}
 
@@ -853,25 +858,25 @@ sealed partial class SourceSelectorForm : Form
 			{
 				int selected = currentListComboBox.SelectedIndex;
 
-				currentKey = selected < 0 ? null : host.__nd6b5d523260e7184915dbd85().Entries[selected].Key;
+				currentKey = selected < 0 ? null : host.GetProject().Entries[selected].Key;
 			}
 			string editKey;
 			{
 				int selected = editListComboBox.SelectedIndex;
 
-				editKey = selected < 0 ? null : host.__nd6b5d523260e7184915dbd85().Entries[selected].Key;
+				editKey = selected < 0 ? null : host.GetProject().Entries[selected].Key;
 			}
 			string saveKey;
 			{
 				int selected = saveListComboBox.SelectedIndex;
 
-				saveKey = selected < 0 ? null : host.__nd6b5d523260e7184915dbd85().Entries[selected].Key;
+				saveKey = selected < 0 ? null : host.GetProject().Entries[selected].Key;
 			}
 			string deleteKey;
 			{
 				int selected = deleteComboBox.SelectedIndex;
 
-				deleteKey = selected < 0 ? null : host.__nd6b5d523260e7184915dbd85().Entries[selected].Key;
+				deleteKey = selected < 0 ? null : host.GetProject().Entries[selected].Key;
 			}
 
 			if (saveNewRadio.Checked)
@@ -889,7 +894,7 @@ sealed partial class SourceSelectorForm : Form
 					return;
 				}
 
-				foreach (Project.Entry entry in host.__nd6b5d523260e7184915dbd85().Entries)
+				foreach (Project.Entry entry in host.GetProject().Entries)
 				{
 					// The duplicate check is an exact, case-sensitive string comparison against
 					// every existing key.
@@ -905,13 +910,13 @@ sealed partial class SourceSelectorForm : Form
 					}
 				}
 
-				if (host.__nd6b5d523260e7184915dbd85().aom(true, false, newName))
+				if (host.GetStyleConfig().SaveToFile(true, false, newName))
 				{
-					// The second aom(false) call runs only after a successful save and only when
-					// jbz() or SortOrdered is true.
-					if (host.__nd6b5d523260e7184915dbd85().jbz() || host.__nd6b5d523260e7184915dbd85().SortOrdered)
+					// The edit flag is cleared only after a successful save and only when
+					// it is set or SortOrdered is true.
+					if (host.GetStyleConfig().IsHidden() || host.GetProject().SortOrdered)
 					{
-						host.__nd6b5d523260e7184915dbd85().aom(false);
+						host.GetStyleConfig().SetHidden(false);
 					}
 				}
 				else
@@ -929,7 +934,7 @@ sealed partial class SourceSelectorForm : Form
 			{
 				int index = saveListComboBox.SelectedIndex;
 
-				if (index < 0 || host.__nd6b5d523260e7184915dbd85().Entries.Count <= index)
+				if (index < 0 || host.GetProject().Entries.Count <= index)
 				{
 					MessageBox.Show(
 						StringResourceLoader.LookupString(-622437079),
@@ -952,11 +957,11 @@ sealed partial class SourceSelectorForm : Form
 					return;
 				}
 
-				if (host.__nd6b5d523260e7184915dbd85().aom(true, false, host.__nd6b5d523260e7184915dbd85().Entries[index].Key))
+				if (host.GetStyleConfig().SaveToFile(true, false, host.GetProject().Entries[index].Key))
 				{
-					if (host.__nd6b5d523260e7184915dbd85().jbz() || host.__nd6b5d523260e7184915dbd85().SortOrdered)
+					if (host.GetStyleConfig().IsHidden() || host.GetProject().SortOrdered)
 					{
-						host.__nd6b5d523260e7184915dbd85().aom(false);
+						host.GetStyleConfig().SetHidden(false);
 					}
 				}
 				else
@@ -990,11 +995,11 @@ sealed partial class SourceSelectorForm : Form
 				return;
 			}
 
-			if (host.__nd6b5d523260e7184915dbd85().aom(true, true, fileName))
+			if (host.GetStyleConfig().SaveToFile(true, true, fileName))
 			{
-				if (host.__nd6b5d523260e7184915dbd85().jbz() || host.__nd6b5d523260e7184915dbd85().SortOrdered)
+				if (host.GetStyleConfig().IsHidden() || host.GetProject().SortOrdered)
 				{
-					host.__nd6b5d523260e7184915dbd85().aom(false);
+					host.GetStyleConfig().SetHidden(false);
 				}
 			}
 			else
@@ -1014,7 +1019,7 @@ sealed partial class SourceSelectorForm : Form
 	{
 		int index = deleteComboBox.SelectedIndex;
 
-		if (index < 0 || host.__nd6b5d523260e7184915dbd85().Entries.Count <= index)
+		if (index < 0 || host.GetProject().Entries.Count <= index)
 		{
 			MessageBox.Show(
 				StringResourceLoader.LookupString(-622437079),
@@ -1029,25 +1034,25 @@ sealed partial class SourceSelectorForm : Form
 		{
 			int selected = currentListComboBox.SelectedIndex;
 
-			currentKey = selected < 0 ? null : host.__nd6b5d523260e7184915dbd85().Entries[selected].Key;
+			currentKey = selected < 0 ? null : host.GetProject().Entries[selected].Key;
 		}
 		string editKey;
 		{
 			int selected = editListComboBox.SelectedIndex;
 
-			editKey = selected < 0 ? null : host.__nd6b5d523260e7184915dbd85().Entries[selected].Key;
+			editKey = selected < 0 ? null : host.GetProject().Entries[selected].Key;
 		}
 		string saveKey;
 		{
 			int selected = saveListComboBox.SelectedIndex;
 
-			saveKey = selected < 0 ? null : host.__nd6b5d523260e7184915dbd85().Entries[selected].Key;
+			saveKey = selected < 0 ? null : host.GetProject().Entries[selected].Key;
 		}
 		// The key is read before RemoveEntry because the index no longer identifies it once the
 		// entry is gone.
-		string deleteKey = host.__nd6b5d523260e7184915dbd85().Entries[index].Key;
+		string deleteKey = host.GetProject().Entries[index].Key;
 
-		if (!host.__nd6b5d523260e7184915dbd85().RemoveEntry(true, deleteKey))
+		if (!host.GetProject().RemoveEntry(true, deleteKey))
 		{
 			MessageBox.Show(
 				StringResourceLoader.LookupString(-622437165),
@@ -1080,7 +1085,7 @@ sealed partial class SourceSelectorForm : Form
 			deleteComboBox.Items.Clear();
 
 			int currentIndex = -1, editIndex = -1, saveIndex = -1, deleteIndex = -1, index = 0;
-			foreach(Project.Entry entry in host.__nd6b5d523260e7184915dbd85().Entries)
+			foreach(Project.Entry entry in host.GetProject().Entries)
 			{
 				if (entry.Key == currentKey)
 				{
@@ -1109,20 +1114,20 @@ sealed partial class SourceSelectorForm : Form
 
 			if (currentIndex < 0)
 			{
-				if (host.__nd6b5d523260e7184915dbd85().Entries.Count > 0)
+				if (host.GetProject().Entries.Count > 0)
 				{
 					currentListComboBox.SelectedIndex = 0;
 
-					// CurrentKey is moved only when akb is false: to the first entry, or to null
-					// if no entries remain. When akb is true, CurrentKey is left as it was.
-					if (!host.__nd6b5d523260e7184915dbd85().akb)
+					// CurrentKey is moved only when IsSharedStyle is false: to the first entry, or to null
+					// if no entries remain. When it is true, CurrentKey is left as it was.
+					if (!host.GetItemSequence().IsSharedStyle)
 					{
-						host.__nd6b5d523260e7184915dbd85().CurrentKey = host.__nd6b5d523260e7184915dbd85().Entries[0].Key;
+						host.GetProject().CurrentKey = host.GetProject().Entries[0].Key;
 					}
 				}
-				else if (!host.__nd6b5d523260e7184915dbd85().akb)
+				else if (!host.GetItemSequence().IsSharedStyle)
 				{
-					host.__nd6b5d523260e7184915dbd85().CurrentKey = null;
+					host.GetProject().CurrentKey = null;
 				}
 			}
 			else
@@ -1132,7 +1137,7 @@ sealed partial class SourceSelectorForm : Form
 
 			if (editIndex < 0)
 			{
-				if (host.__nd6b5d523260e7184915dbd85().Entries.Count > 0)
+				if (host.GetProject().Entries.Count > 0)
 				{
 					editListComboBox.SelectedIndex = 0;
 				}
@@ -1144,7 +1149,7 @@ sealed partial class SourceSelectorForm : Form
 
 			if (saveIndex < 0)
 			{
-				if (host.__nd6b5d523260e7184915dbd85().Entries.Count > 0)
+				if (host.GetProject().Entries.Count > 0)
 				{
 					saveListComboBox.SelectedIndex = 0;
 				}

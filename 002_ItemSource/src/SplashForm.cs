@@ -19,6 +19,10 @@ public sealed class SplashForm : Form {
 		base.Dispose(disposing);
 	}
 	
+	public SplashForm() {
+		InitializeComponent();
+	}
+	
 	private void InitializeComponent() {
 		this.pictureLogo = new System.Windows.Forms.PictureBox();
 		this.pictureMessage = new System.Windows.Forms.PictureBox();

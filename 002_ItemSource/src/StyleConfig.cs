@@ -117,7 +117,7 @@ internal sealed partial class StyleConfig
         // loaded and the call still reports success.
         if (isFullPath == false)
         {
-            path = host.__nd6b5d523260e7184915dbd85().LookupValue(fileName);
+            path = host.GetProject().LookupValue(fileName);
             if (string.IsNullOrEmpty(path) == true)
             {
                 this.LoadDefaults(suppressNotify);
@@ -514,7 +514,7 @@ internal sealed partial class StyleConfig
         string path = fileName;
         if (!isFullPath)
         {
-            path = host.__nd6b5d523260e7184915dbd85().CreateEntryFile(true, fileName);
+            path = host.GetProject().CreateEntryFile(true, fileName);
             // An empty path from the host ends the call before anything is written.
             if (string.IsNullOrEmpty(path))
             {
@@ -709,6 +709,57 @@ internal sealed partial class StyleConfig
             thirdWidth = source.thirdWidth;
         }
 
+        /// <summary>
+        /// One colour for fill and stroke, weight 0; widths below 1 become 1 as above.
+        /// </summary>
+        public CellStyle2(int level, Color color, int first, int second, int third) : this(color, color, 0, first, second, third, level)
+        {
+        }
+
+        /// <summary>
+        /// The widths: first (cel) is the screen width drawn with FillColor, second (cem) the
+        /// print width drawn with StrokeColor, third (cen) the monochrome width drawn in the grey
+        /// of Weight. The setters keep the value as given.
+        /// </summary>
+        public int cel()
+        {
+            return firstWidth;
+        }
+
+        public void jdw(int width)
+        {
+            firstWidth = width;
+        }
+
+        public int cem()
+        {
+            return secondWidth;
+        }
+
+        public void cem(int width)
+        {
+            secondWidth = width;
+        }
+
+        public int cen()
+        {
+            return thirdWidth;
+        }
+
+        public void cen(int width)
+        {
+            thirdWidth = width;
+        }
+
+        /// <summary>
+        /// The line-width code for the style at index: 1 to 9 keep their own number, any other
+        /// index gets 1.
+        /// </summary>
+        public static int cel(int index)
+        {
+            return (index >= 1 && index <= 9) ? index : 1;
+        }
+
         public override string ToString()
         {
             return string.Empty;
@@ -758,6 +809,38 @@ internal sealed partial class StyleConfig
             CapStyle = source.CapStyle;
             startWidth = source.startWidth;
             EndWidth = source.EndWidth;
+        }
+
+        /// <summary>
+        /// The start width; the setters keep the value as given.
+        /// </summary>
+        public float jdx()
+        {
+            return startWidth;
+        }
+
+        public void cet(float width)
+        {
+            startWidth = width;
+        }
+
+        public float ceu()
+        {
+            return EndWidth;
+        }
+
+        public void ceu(float width)
+        {
+            EndWidth = width;
+        }
+
+        /// <summary>
+        /// The line-type code for the style at index: 1 to 9 keep their own number, any other
+        /// index gets 1.
+        /// </summary>
+        public static int cet(int index)
+        {
+            return (index >= 1 && index <= 9) ? index : 1;
         }
 
         public override string ToString()

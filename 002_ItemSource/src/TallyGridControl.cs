@@ -54,12 +54,12 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
     // Working copies; the table's own item lists are not handed to dsr.
     List<SheetSettings.ItemSet.EKoumoku> list = new List<SheetSettings.ItemSet.EKoumoku>(this.table.ItemSet.SelectedItems);
     sortContext.Entries = new List<SheetSettings.ItemSet.EKoumoku>(this.table.ItemSet.ExcludedItems);
-    SheetSettings.ItemSet.dsr(list, sortContext.Entries, false, this.table.dst, this.categoryCount);
+    SheetSettings.ItemSet.dsr(list, sortContext.Entries, false, this.table.TableType, this.categoryCount);
     // List mode shows the details as they are. Tally mode splits long totals across rows. Any
     // other mode shows one grouped total per key.
-    if (this.table.dst == SheetSettings.SummaryTable.ELandaniaShuukeiType.e一覧表)
+    if (this.table.TableType == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い表)
       this.rows = new List<DetailRow>(details);
-    else if (this.table.dst == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表)
+    else if (this.table.TableType == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表)
     {
       this.rows = new List<DetailRow>();
       foreach (DetailRow total in this.BuildTally(details, list))
@@ -192,7 +192,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
     }
     // Tally slots take ScalePercent consecutive columns after all item columns, and all of them
     // share the single width dsk.
-    if (this.table.dst == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表)
+    if (this.table.TableType == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表)
     {
       this.tallyColumn = num;
       num += this.settings.ScalePercent;
@@ -219,23 +219,23 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
     Cell cell = column[this.numberColumn];
     // HorizontalResize takes a change in width, so subtracting the current width resizes the cell
     // to the stored layout width.
-    cell.HorizontalResize(this.table.Layout.dsc - cell.Width);
+    cell.HorizontalResize(this.table.Layout.LeftMargin - cell.Width);
     if (this.layerColumn >= 0)
     {
       cell = column[this.layerColumn];
-      cell.HorizontalResize(this.table.Layout.dsf - cell.Width);
+      cell.HorizontalResize(this.table.Layout.BottomMargin - cell.Width);
       cell.Value = StringResourceLoader.LookupString(-622416592);
     }
     if (this.codeColumn >= 0)
     {
       cell = column[this.codeColumn];
-      cell.HorizontalResize(this.table.Layout.dsg - cell.Width);
+      cell.HorizontalResize(this.table.Layout.ColumnWidth - cell.Width);
       cell.Value = StringResourceLoader.LookupString(-622460827);
     }
     if (this.itemColumn >= 0)
     {
       cell = column[this.itemColumn];
-      cell.HorizontalResize(this.table.Layout.dsh - cell.Width);
+      cell.HorizontalResize(this.table.Layout.RowHeight - cell.Width);
       cell.Value = StringResourceLoader.LookupString(-622451242);
     }
     // categoryColumns has 10 slots, so categoryNames must not hold more than 10 names.
@@ -244,19 +244,19 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
       if (this.categoryColumns[index] >= 0)
       {
         cell = column[this.categoryColumns[index]];
-        cell.HorizontalResize(this.table.Layout.dsm[index] - cell.Width);
+        cell.HorizontalResize(this.table.Layout.Offsets[index] - cell.Width);
         cell.Value = (object) this.categoryNames[index];
       }
     }
     if (this.seqColumn >= 0)
     {
       cell = column[this.seqColumn];
-      cell.HorizontalResize(this.table.Layout.dsi - cell.Width);
+      cell.HorizontalResize(this.table.Layout.HeaderHeight - cell.Width);
     }
     if (this.amountColumn >= 0)
     {
       cell = column[this.amountColumn];
-      cell.HorizontalResize(this.table.Layout.dsj - cell.Width);
+      cell.HorizontalResize(this.table.Layout.FooterHeight - cell.Width);
       cell.Value = StringResourceLoader.LookupString(-622459369);
     }
     if (this.tallyColumn >= 0)
@@ -264,7 +264,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
       for (int index = 0; index < this.settings.ScalePercent; ++index)
       {
         cell = column[this.tallyColumn + index];
-        cell.HorizontalResize(this.table.Layout.dsk - cell.Width);
+        cell.HorizontalResize(this.table.Layout.ColumnCount - cell.Width);
       }
     }
     // Sort before filling, so grid row i, rows[i] and detail.index all refer to the same row.
@@ -306,7 +306,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
         this.grid.SetValue(index1, this.seqColumn, (object) detail.order.ToString());
       // In tally mode, continuation rows (order 2 and up) leave the amount blank. This check must
       // match the one in the copy/print method.
-      if (this.table.dst != SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表 || detail.order == 1)
+      if (this.table.TableType != SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表 || detail.order == 1)
       {
         if (this.amountColumn >= 0)
           this.grid.SetValue(index1, this.amountColumn, (object) detail.amount.ToString(format, (IFormatProvider) CultureInfo.InvariantCulture));
@@ -319,7 +319,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
           this.grid.SetValue(index1, this.tallyColumn + index2, (object) detail.amountHistory[index2].ToString(format, (IFormatProvider) CultureInfo.InvariantCulture));
       }
     }
-    this.grid.ZoomFactor = this.table.Layout.dsn;
+    this.grid.ZoomFactor = this.table.Layout.Scale;
   }
 
   /// <summary>
@@ -336,13 +336,13 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
       if (!tally.ier(detail, out total))
       {
         total = new DetailRow(detail);
-        if (this.table.dst == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表)
+        if (this.table.TableType == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表)
           total.amountHistory = new List<Decimal>();
         // The total starts at zero, so the first detail's amount is added exactly once below.
         total.amount = new Decimal(0);
         tally.ieu(total);
       }
-      if (this.table.dst == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表)
+      if (this.table.TableType == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表)
         total.amountHistory.Add(detail.amount);
       total.amount = total.amount + detail.amount;
     }
@@ -352,7 +352,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
   /// <summary>
   /// True only for the same table instance; the match is by reference, not by value.
   /// </summary>
-  public bool __ndde1380bc6f01176d8045e5e(SheetSettings.SummaryTable table)
+  public bool IsFor(SheetSettings.SummaryTable table)
   {
     return object.ReferenceEquals((object) table, (object) this.table);
   }
@@ -361,53 +361,53 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
   /// Writes the current column widths and the zoom back into the layout. Controls made with the
   /// parameterless constructor have no settings and save nothing.
   /// </summary>
-  public void __ndde1380bc6f01176d8045e5e()
+  public void RefreshView()
   {
     if (this.settings == null)
       return;
     ColumnHeaderSection column = this.grid.ColumnHeaders[0];
     Cell cell = column[this.numberColumn];
-    this.table.Layout.dsc = cell.Width;
+    this.table.Layout.LeftMargin = cell.Width;
     if (this.layerColumn >= 0)
     {
       cell = column[this.layerColumn];
-      this.table.Layout.dsf = cell.Width;
+      this.table.Layout.BottomMargin = cell.Width;
     }
     if (this.codeColumn >= 0)
     {
       cell = column[this.codeColumn];
-      this.table.Layout.dsg = cell.Width;
+      this.table.Layout.ColumnWidth = cell.Width;
     }
     if (this.itemColumn >= 0)
     {
       cell = column[this.itemColumn];
-      this.table.Layout.dsh = cell.Width;
+      this.table.Layout.RowHeight = cell.Width;
     }
     for (int index = 0; index < categoryNames.Length; ++index)
     {
       if (this.categoryColumns[index] >= 0)
       {
         cell = column[this.categoryColumns[index]];
-        this.table.Layout.dsm[index] = cell.Width;
+        this.table.Layout.Offsets[index] = cell.Width;
       }
     }
     if (this.seqColumn >= 0)
     {
       cell = column[this.seqColumn];
-      this.table.Layout.dsi = cell.Width;
+      this.table.Layout.HeaderHeight = cell.Width;
     }
     if (this.amountColumn >= 0)
     {
       cell = column[this.amountColumn];
-      this.table.Layout.dsj = cell.Width;
+      this.table.Layout.FooterHeight = cell.Width;
     }
     if (this.tallyColumn >= 0)
     {
       // Only the first tally column's width is saved, and all tally columns are restored to it.
       cell = column[this.tallyColumn];
-      this.table.Layout.dsk = cell.Width;
+      this.table.Layout.ColumnCount = cell.Width;
     }
-    this.table.Layout.dsn = this.grid.ZoomFactor;
+    this.table.Layout.Scale = this.grid.ZoomFactor;
   }
 
   private bool IsSortableColumn(int cellIndex)
@@ -535,7 +535,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
   /// down by one because the row number column is left out. The cell count orderColumn - 1 also
   /// leaves out the order column.
   /// </summary>
-  public void __ndde1380bc6f01176d8045e5e(Graphics graphics, StyleConfig style)
+  public void PaintContent(Graphics graphics, StyleConfig style)
   {
     PrintContext printContext = new PrintContext();
     printContext.Host = this;
@@ -570,7 +570,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
       }
       if (this.seqColumn >= 1)
         gridRow.SetCell(this.seqColumn - 1, new SortKey(detail.order.ToString(), SortKey.SortKind.Numeric));
-      if (this.table.dst != SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表 || detail.order == 1)
+      if (this.table.TableType != SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表 || detail.order == 1)
       {
         if (this.amountColumn >= 1)
           gridRow.SetCell(this.amountColumn - 1, new SortKey(detail.amount.ToString(str, (IFormatProvider) CultureInfo.InvariantCulture), SortKey.SortKind.Numeric));
@@ -586,7 +586,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
     GridClipboard.CopyRowsToClipboard(printContext.Items, this.settings, graphics, style, this.tallyColumn >= 1 ? this.tallyColumn - 1 : -1);
   }
 
-  public void __ndde1380bc6f01176d8045e5e(ref Message message)
+  public void ProcessMessage(ref Message message)
   {
     this.grid.ForwardToHandle(ref message);
   }
@@ -632,12 +632,57 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
   {
     public Comparison<DetailRow> Comparer;
     public TallyGridControl Owner;
+
+    /// <summary>
+    /// Reverses the shown order: index holds each row's current position, and rows equal under
+    /// Comparer take their reversed position.
+    /// </summary>
+    public int bvp(DetailRow x, DetailRow y)
+    {
+      int result = this.Comparer(y, x);
+      return result != 0 ? result : y.index.CompareTo(x.index);
+    }
+
+    public int bvq(DetailRow x, DetailRow y) => this.bvp(x, y);
+
+    /// <summary>
+    /// Ascending by one column; ties keep their current order, so the parts of a split total stay
+    /// together.
+    /// </summary>
+    public int ThenByPosition(int result, DetailRow x, DetailRow y)
+    {
+      if (result == 0)
+        result = this.Comparer(x, y);
+      return result != 0 ? result : x.index.CompareTo(y.index);
+    }
+
+    public int bvr(DetailRow x, DetailRow y) => this.ThenByPosition(string.Compare(x.name, y.name), x, y);
+
+    public int bvs(DetailRow x, DetailRow y) => this.ThenByPosition(x.code.CompareTo(y.code), x, y);
+
+    public int bvt(DetailRow x, DetailRow y)
+    {
+      int result;
+      if (!DetailSortComparer.TryCompareNullValues(x, y, out result))
+        result = x.unit.bzh().CompareTo(y.unit.bzh());
+      return this.ThenByPosition(result, x, y);
+    }
+
+    public int bvu(DetailRow x, DetailRow y) => this.ThenByPosition(x.amount.CompareTo(y.amount), x, y);
   }
 
   private sealed partial class ColumnComparer
   {
     public ColumnSortState State;
     public int ColumnIndex;
+
+    public int bvx(DetailRow x, DetailRow y)
+    {
+      int result;
+      if (!DetailSortComparer.TryCompareNullValues(x, y, out result))
+        result = x.unit.jdp().jdo(this.ColumnIndex).CompareTo(y.unit.jdp().jdo(this.ColumnIndex));
+      return this.State.ThenByPosition(result, x, y);
+    }
   }
 
   private sealed partial class SortContext
@@ -647,11 +692,46 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
     /// </summary>
     public LayoutHolder Context;
     public List<SheetSettings.ItemSet.EKoumoku> Entries;
+
+    /// <summary>
+    /// Initial row order: by the table's sort columns; the parts of a split tally total follow
+    /// their order number.
+    /// </summary>
+    public int bwa(DetailRow x, DetailRow y)
+    {
+      int result = new DetailSortComparer(this.Entries).Compare(x, y);
+      if (result == 0 && this.Context.Layout.TableType == SheetSettings.SummaryTable.ELandaniaShuukeiType.e拾い集計表)
+        result = x.order.CompareTo(y.order);
+      return result;
+    }
   }
 
   private sealed partial class PrintContext
   {
     public List<GridRow> Items;
     public TallyGridControl Host;
+
+    /// <summary>
+    /// Adds the header row: the caption of every captioned column, in the same cells as the data
+    /// rows.
+    /// </summary>
+    public void bwd(string[] names)
+    {
+      GridRow row = new GridRow(this.Host.orderColumn - 1, GridRow.RowKind.Header);
+      if (this.Host.layerColumn >= 1)
+        row.SetCell(this.Host.layerColumn - 1, new SortKey(StringResourceLoader.LookupString(-622416592)));
+      if (this.Host.codeColumn >= 1)
+        row.SetCell(this.Host.codeColumn - 1, new SortKey(StringResourceLoader.LookupString(-622460827)));
+      if (this.Host.itemColumn >= 1)
+        row.SetCell(this.Host.itemColumn - 1, new SortKey(StringResourceLoader.LookupString(-622451242)));
+      for (int index = 0; index < this.Host.categoryCount; ++index)
+      {
+        if (this.Host.categoryColumns[index] >= 1)
+          row.SetCell(this.Host.categoryColumns[index] - 1, new SortKey(names[index]));
+      }
+      if (this.Host.amountColumn >= 1)
+        row.SetCell(this.Host.amountColumn - 1, new SortKey(StringResourceLoader.LookupString(-622459369)));
+      this.Items.Add(row);
+    }
   }
 }

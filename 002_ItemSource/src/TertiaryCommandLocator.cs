@@ -1,5 +1,10 @@
 class TertiaryCommandLocator : ImageButtonControl
 {
+    public TertiaryCommandLocator(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+        : base(false, GetTertiaryCommand(host), caption, font, img)
+    {
+    }
+
     /// <summary>
     /// Returns the entry held in the host's cpp field.
     /// </summary>

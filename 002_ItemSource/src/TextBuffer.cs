@@ -1,7 +1,7 @@
 /// <summary>
 /// Text starts null unless given to the constructor. Reset and Clear both return it to null.
 /// </summary>
-internal sealed class TextBuffer : TextBase {
+internal sealed class TextBuffer : StoreModel.StoreText {
     private string text;
 
     public TextBuffer(string text) {

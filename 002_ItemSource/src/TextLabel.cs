@@ -388,7 +388,7 @@ internal sealed class TextLabel : IndexPair
     /// 有効状態の設定
     /// </summary>
     /// <param name="enabled">有効か否か</param>
-    protected override void SetEnabledState(bool enabled)
+    protected override void OnEditingChanged(bool enabled)
     {
         if (this.mData == null)
         {
@@ -396,26 +396,26 @@ internal sealed class TextLabel : IndexPair
         }
         // The shape state is set before the base state, and a missing shape is created first.
         this.mData.SetEnabled(enabled);
-        base.SetEnabledState(enabled);
+        base.OnEditingChanged(enabled);
     }
 
     /// <summary>
     /// データ アクセスの取得
     /// </summary>
     /// <returns>データ アクセス</returns>
-    public override Bounds2 GetMode()
+    public override Bounds2 GetEditMode()
     {
-        return base.GetMode();
+        return base.GetEditMode();
     }
 
     /// <summary>
     /// データ アクセスの設定
     /// </summary>
     /// <param name="functor">データ アクセス</param>
-    public override void ApplyStroke(Bounds2 functor)
+    public override void SetMode(Bounds2 functor)
     {
         // The base takes the mode first, and then the shape receives the same value.
-        base.ApplyStroke(functor);
+        base.SetMode(functor);
 
         if (this.mData == null)
         {
@@ -476,9 +476,9 @@ internal sealed class TextLabel : IndexPair
     /// <summary>
     /// 文字オブジェクトの解放
     /// </summary>
-    protected override void ReleaseEngine()
+    protected override void ReleaseResources()
     {
-        base.ReleaseEngine();
+        base.ReleaseResources();
 
         if (this.mData != null)
         {
@@ -545,7 +545,7 @@ internal sealed class TextLabel : IndexPair
             return;
         }
 
-        StyleConfig Valuator = aPair.GetStyleConfig();
+        StyleConfig Valuator = aPair.Style;
         StyleConfig.CellStyle2 Style;
         // An index outside CellStyles falls back to the first style, so CellStyles must hold at
         // least one entry.
@@ -574,7 +574,7 @@ internal sealed class TextLabel : IndexPair
         SizeF sizeMm;
         // The draft size is used when IsAutoGasMetalArcWelding is true and either the mode is
         // something else or the projection is Primitive. Otherwise the normal size is used.
-        if (((ISelectable)this).IsAutoGasMetalArcWelding())
+        if (((ISelectable)this).IsEditing())
         {
             if (this.GetMode() != Bounds2.AutoGasMetalArcWelding ||
                 projection == DrawMode2.Primitive)
@@ -812,25 +812,25 @@ internal sealed class TextLabel : IndexPair
     /// 文字設定をバリュエータへ書き出す
     /// </summary>
     /// <param name="aPair">ペア</param>
-    public override void ExportTo(IRefreshable aPair)
+    public override void Bind(IRefreshable aPair)
     {
         // There is no null check here. A released label exports an empty size and a border width
         // of 0.
-        aPair.GetStyleConfig().TextSize = this.GetSize();
-        aPair.GetStyleConfig().FontName = this.fontName;
-        aPair.GetStyleConfig().Italic = this.IsItalic();
-        aPair.GetStyleConfig().Bold = this.IsBold();
-        aPair.GetStyleConfig().BorderWidth = this.GetBorderWidth();
-        aPair.GetStyleConfig().LayerIndex = this.FirstIndex();
+        aPair.Style.TextSize = this.GetSize();
+        aPair.Style.FontName = this.fontName;
+        aPair.Style.Italic = this.IsItalic();
+        aPair.Style.Bold = this.IsBold();
+        aPair.Style.BorderWidth = this.GetBorderWidth();
+        aPair.Style.LayerIndex = this.FirstIndex();
     }
 
     /// <summary>
     /// 移動・変形中の描画
     /// </summary>
-    public override void Draw(Graphics g, IRefreshable aPair, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float zoom, PointF scroll)
+    public override void Render(Graphics g, IRefreshable aPair, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float zoom, PointF scroll)
     {
         // The base draws first, and the shape is drawn over it.
-        base.Draw(g, aPair, origin, matrix, mode, zoom, scroll);
+        base.Render(g, aPair, origin, matrix, mode, zoom, scroll);
 
         if (this.mData != null)
         {
@@ -841,9 +841,9 @@ internal sealed class TextLabel : IndexPair
     /// <summary>
     /// 初期化
     /// </summary>
-    protected override void OnInitialize()
+    protected override void CommitEdit()
     {
-        base.OnInitialize();
+        base.CommitEdit();
 
         if (this.mData != null)
         {

@@ -188,9 +188,9 @@ sealed class TextShape : ReferenceSlot
     /// </summary>
     public System.Drawing.PointF GetDraftPosition()
     {
-        // Even a read goes through SetDraftMode(true), so calling any draft getter switches
+        // Even a read goes through SetEditing(true), so calling any draft getter switches
         // drafting on.
-        this.SetDraftMode(true);
+        this.SetEditing(true);
         return this.draftPlacement.Position;
     }
     /// <summary>
@@ -198,7 +198,7 @@ sealed class TextShape : ReferenceSlot
     /// </summary>
     public void SetDraftPosition(System.Drawing.PointF value)
     {
-        this.SetDraftMode(true);
+        this.SetEditing(true);
         this.draftPlacement.Position = value;
     }
     /// <summary>
@@ -206,7 +206,7 @@ sealed class TextShape : ReferenceSlot
     /// </summary>
     public float GetDraftSpacing()
     {
-        this.SetDraftMode(true);
+        this.SetEditing(true);
         return this.draftPlacement.Spacing;
     }
     /// <summary>
@@ -214,7 +214,7 @@ sealed class TextShape : ReferenceSlot
     /// </summary>
     public void SetDraftSpacing(float value)
     {
-        this.SetDraftMode(true);
+        this.SetEditing(true);
         this.draftPlacement.Spacing = value;
     }
     /// <summary>
@@ -222,7 +222,7 @@ sealed class TextShape : ReferenceSlot
     /// </summary>
     public System.Drawing.SizeF GetDraftSize()
     {
-        this.SetDraftMode(true);
+        this.SetEditing(true);
         return this.draftPlacement.Size;
     }
     /// <summary>
@@ -230,7 +230,7 @@ sealed class TextShape : ReferenceSlot
     /// </summary>
     public void SetDraftSize(System.Drawing.SizeF value)
     {
-        this.SetDraftMode(true);
+        this.SetEditing(true);
         this.draftPlacement.Size = value;
     }
     /// <summary>
@@ -238,7 +238,7 @@ sealed class TextShape : ReferenceSlot
     /// </summary>
     public float GetDraftAngle()
     {
-        this.SetDraftMode(true);
+        this.SetEditing(true);
         return this.draftPlacement.Angle;
     }
     /// <summary>
@@ -246,7 +246,7 @@ sealed class TextShape : ReferenceSlot
     /// </summary>
     public void SetDraftAngle(float value)
     {
-        this.SetDraftMode(true);
+        this.SetEditing(true);
         this.draftPlacement.Angle = value;
     }
     #endregion
@@ -254,7 +254,7 @@ sealed class TextShape : ReferenceSlot
     /// <summary>
     /// 是否記錄修改過的位置
     /// </summary>
-    protected override void SetDrafting(bool drafting)
+    protected override void OnEditingChanged(bool drafting)
     {
         if (drafting == true)
         {
@@ -275,30 +275,30 @@ sealed class TextShape : ReferenceSlot
     /// <summary>
     /// 狀態
     /// </summary>
-    public override Bounds2 GetState()
+    public override Bounds2 GetEditMode()
     {
-        return base.GetState();
+        return base.GetEditMode();
     }
     /// <summary>
     /// 狀態
     /// </summary>
-    public override void SetState(Bounds2 value)
+    public override void SetMode(Bounds2 value)
     {
-        base.SetState(value);
+        base.SetMode(value);
         // Any state other than Default turns renderMode Off, so the Default-state pass filter in
         // Draw starts over.
-        if (base.GetState() != Bounds2.Default) { this.renderMode = HandleMode.Off; }
+        if (base.GetEditMode() != Bounds2.Default) { this.renderMode = HandleMode.Off; }
     }
     #endregion
     #region 繪圖與選取
     /// <summary>
     /// 畫圖
     /// </summary>
-    public override void Draw(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 offset)
+    public override void Attach(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 offset)
     {
         // In the Default state, renderMode picks one pass: On draws only in the Secondary pass,
         // and Off draws in every other pass. In any other state, both passes draw.
-        if (base.GetState() == Bounds2.Default)
+        if (base.GetEditMode() == Bounds2.Default)
         {
             if (mode == DrawMode2.Secondary)
             {
@@ -317,7 +317,7 @@ sealed class TextShape : ReferenceSlot
         { return; }
         if (this.color == null)
         { return; }
-        StyleConfig style = view.GetStyle();
+        StyleConfig style = view.Style;
         DrawMode2 drawMode = mode;
         PenSpec pen;
         CachedColorBrush brush;
@@ -351,7 +351,7 @@ sealed class TextShape : ReferenceSlot
         System.Drawing.SizeF size;
         // The draft is drawn only while drafting, and only when the state is not Equal or the pass
         // is Secondary. Otherwise the committed placement is drawn.
-        if (((ISelectable)this).IsDrafting() == true && (base.GetState() != Bounds2.Equal || mode == DrawMode2.Secondary))
+        if (((ISelectable)this).IsEditing() == true && (base.GetEditMode() != Bounds2.Equal || mode == DrawMode2.Secondary))
         {
             position = this.GetDraftPosition();
             spacing = this.GetDraftSpacing();
@@ -413,7 +413,7 @@ sealed class TextShape : ReferenceSlot
         float angle;
         // Hit tests and bounds follow the draft whenever drafting is on, without the state check
         // Draw applies.
-        if (((ISelectable)this).IsDrafting() == true)
+        if (((ISelectable)this).IsEditing() == true)
         {
             position = this.GetDraftPosition(); spacing = this.GetDraftSpacing(); size = this.GetDraftSize();
             angle = this.GetDraftAngle();
@@ -432,7 +432,7 @@ sealed class TextShape : ReferenceSlot
     /// <summary>
     /// 點是否落在文字外框內
     /// </summary>
-    public override bool ContainsPoint(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Point screenPoint, System.Drawing.PointF point, float tolerance)
+    public override bool HitTest(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Point screenPoint, System.Drawing.PointF point, float tolerance)
     {
         Canvas.OrientedBox box = this.GetBox(graphics, view);
 
@@ -473,7 +473,7 @@ sealed class TextShape : ReferenceSlot
     /// <summary>
     /// 是否與線段相交
     /// </summary>
-    public override bool IntersectsSegment(System.Drawing.Graphics graphics, IRefreshable view, Vector2 start, Vector2 end, System.Drawing.PointF screenPoint, Vector2 firstHalf, Vector2 secondHalf, System.Drawing.PointF center)
+    public override bool Intersects(System.Drawing.Graphics graphics, IRefreshable view, Vector2 start, Vector2 end, System.Drawing.PointF screenPoint, Vector2 firstHalf, Vector2 secondHalf, System.Drawing.PointF center)
     {
         Canvas.OrientedBox box = this.GetBox(graphics, view);
         if (Single.IsNaN(box.Anchor.X)) { return false; }
@@ -504,7 +504,7 @@ sealed class TextShape : ReferenceSlot
     /// <summary>
     /// 物件是否全包含於矩形內
     /// </summary>
-    public override bool IntersectsRect(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Rectangle screenRect, System.Drawing.RectangleF rect)
+    public override bool IsInside(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Rectangle screenRect, System.Drawing.RectangleF rect)
     {
         Canvas.OrientedBox box = this.GetBox(graphics, view);
 
@@ -520,40 +520,40 @@ sealed class TextShape : ReferenceSlot
         return true;
     }
 
-    public override bool ReadXml(System.Xml.XmlNode node, StyleConfig style, Dictionary<int, string> table)
+    public override bool LoadXml(System.Xml.XmlNode node, StyleConfig style, Dictionary<int, string> table)
     {
         return false;
     }
-    public override bool WriteXml(System.Xml.XmlNode node, StyleConfig style, Dictionary<int, string> table)
+    public override bool SaveXml(System.Xml.XmlNode node, StyleConfig style, Dictionary<int, string> table)
     {
         return false;
     }
-    public override bool ReadStream(System.IO.Stream stream, StyleConfig style, ExportFormat format, float scale, int version)
+    public override bool ReadBinary(System.IO.Stream stream, StyleConfig style, ExportFormat format, float scale, int version)
     {
         return false;
     }
-    public override bool WriteStream(System.IO.Stream stream, StyleConfig style, ExportFormat format, System.Drawing.PointF origin, float scale)
+    public override bool WriteBinary(System.IO.Stream stream, StyleConfig style, ExportFormat format, System.Drawing.PointF origin, float scale)
     {
         return false;
     }
-    public override bool ImportFrom(DataModel model, System.Drawing.Graphics graphics, StyleConfig style, System.Drawing.PointF origin, float scale)
+    public override bool Import(DataModel model, System.Drawing.Graphics graphics, StyleConfig style, System.Drawing.PointF origin, float scale)
     {
         return false;
     }
 
-    public override bool CanEdit(StyleConfig style)
+    public override bool Validate(StyleConfig style)
     {
         return true;
     }
 
-    public override void Render(IRefreshable view)
+    public override void Bind(IRefreshable view)
     {
     }
 
     /// <summary>
     /// 取得外框範圍
     /// </summary>
-    public override void ExpandBounds(System.Drawing.Graphics graphics, IRefreshable view, ref System.Drawing.PointF min, ref System.Drawing.PointF max)
+    public override void Drag(System.Drawing.Graphics graphics, IRefreshable view, ref System.Drawing.PointF min, ref System.Drawing.PointF max)
     {
         Canvas.OrientedBox box = this.GetBox(graphics, view);
 
@@ -573,17 +573,17 @@ sealed class TextShape : ReferenceSlot
     }
     #endregion
 
-    public override bool IsTagged(IShape shape)
+    public override bool CopyTo(IShape shape)
     {
         return false;
     }
 
-    public override IShape GetLinkedShape()
+    public override IShape Clone()
     {
         return null;
     }
 
-    public override void GetGridOffset(ref int column, ref int row)
+    public override void GetSize(ref int column, ref int row)
     { }
 
     #region 移動物件
@@ -597,7 +597,7 @@ sealed class TextShape : ReferenceSlot
     /// <param name="mode">移動模式</param>
     /// <param name="scale">插入的比例</param>
     /// <param name="shift">插入的偏移</param>
-    public override void ApplyTransform(System.Drawing.Graphics graphics, IRefreshable view,
+    public override void Render(System.Drawing.Graphics graphics, IRefreshable view,
         System.Drawing.PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float scale, System.Drawing.PointF shift)
     {
         if (this.placement == null)
@@ -610,11 +610,11 @@ sealed class TextShape : ReferenceSlot
             // In Equal mode the scale is ignored and 1 is used.
             if (mode == EditorHost.MoveMode.Equal)
             {
-                ISelectable.aos(points, origin, matrix, 1, shift);
+                ISelectable.TransformPoints(points, origin, matrix, 1, shift);
             }
             else
             {
-                ISelectable.aos(points, origin, matrix, scale, shift);
+                ISelectable.TransformPoints(points, origin, matrix, scale, shift);
             }
             this.draftPlacement.Position = points[0];
             return;
@@ -786,7 +786,7 @@ sealed class TextShape : ReferenceSlot
     /// <summary>
     /// 將修改後的位置寫入
     /// </summary>
-    protected override void CommitDraft()
+    protected override void CommitEdit()
     {
         // If there is no draft, nothing is committed. The draft itself is left in place, and only
         // its position, size, angle and spacing are copied.

@@ -1,17 +1,22 @@
 sealed class ToggleCommand : ListEntry
 {
+    public ToggleCommand(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
     protected override void Execute()
     {
         // At most one panel is closed per call: cqp is checked only when cqo is off.
-        if (this.owner.cqo.__n4684bae880b639ca8476b60d())
+        if (this.owner.cqo.IsJidofuHenkounoKahi)
         {
-            this.owner.cqo.imz(false);
+            this.owner.cqo.UpdatePageSelection(false);
         }
         else
         {
-            if (this.owner.cqp.__n4684bae880b639ca8476b60d())
+            if (this.owner.cqp.IsShown)
             {
-                this.owner.cqp.imz(false);
+                this.owner.cqp.CheckAll(false);
             }
         }
     }
@@ -19,7 +24,7 @@ sealed class ToggleCommand : ListEntry
     internal override bool GetEnabled()
     {
         // Enabled while either panel reports true.
-        return this.owner.cqo.__n4684bae880b639ca8476b60d() ? true : this.owner.cqp.__n4684bae880b639ca8476b60d();
+        return this.owner.cqo.IsJidofuHenkounoKahi ? true : this.owner.cqp.IsShown;
     }
 
     /// <summary>

@@ -62,7 +62,7 @@ internal sealed partial class ToolController : IChildProvider
             try
             {
                 this.updating = true;
-                this.host.Raise(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.ToolChanged));
+                this.host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.ToolChanged));
             }
             finally
             {

@@ -38,7 +38,7 @@ internal static class ToolItemRegistry
 		ToolItemRegistry.itemsByKey.Add(StringResourceLoader.LookupString(-622429452), new ToolItemRegistry.TypePair(typeof(OwnerAccessor), typeof(TreeEditor)));
 		ToolItemRegistry.itemsByKey.Add(StringResourceLoader.LookupString(-622458165), new ToolItemRegistry.TypePair(typeof(ResolverA), typeof(ChartEditor)));
 		ToolItemRegistry.itemsByKey.Add(StringResourceLoader.LookupString(-622429483), new ToolItemRegistry.TypePair(typeof(CanvasAccessor), typeof(ComboEditor)));
-		ToolItemRegistry.itemsByKey.Add(StringResourceLoader.LookupString(-622454054), new ToolItemRegistry.TypePair(typeof(PrimaryCommandLocator), typeof(ButtonEditor)));
+		ToolItemRegistry.itemsByKey.Add(StringResourceLoader.LookupString(-622454054), new ToolItemRegistry.TypePair(typeof(PrimaryCommandLocator), typeof(ButtonEditor2)));
 		ToolItemRegistry.itemsByKey.Add(StringResourceLoader.LookupString(-622458600), new ToolItemRegistry.TypePair(typeof(HistoryAccessor), typeof(LabelEditor2)));
 		ToolItemRegistry.itemsByKey.Add(StringResourceLoader.LookupString(-622458523), new ToolItemRegistry.TypePair(typeof(SessionAccessor), typeof(MenuEditor)));
 		ToolItemRegistry.itemsByKey.Add(StringResourceLoader.LookupString(-622458263), new ToolItemRegistry.TypePair(typeof(CoreServiceProvider), typeof(TabEditor)));

@@ -32,6 +32,11 @@ internal sealed partial class ToolStripDockHost : UserControl
 
 	private static Comparison<Control> locationComparison;
 
+	private ToolStripDockHost()
+	{
+		InitializeComponent();
+	}
+
 	public ToolStripDockHost(EditorHost editorHost)
 		: this()
 	{

@@ -90,22 +90,22 @@ internal sealed class ToolStripLayoutContainer : ToolStripContainer {
         toolbarStrip.LayoutStyle = ToolStripLayoutStyle.Table;
         toolbarStrip.AutoSize = true;
         toolbarStrip.Items.Add(host.ToolbarControl);
-        host.ToolbarDockHelper.AttachLeftPanel(base.LeftToolStripPanel);
-        host.ToolbarDockHelper.AttachRightPanel(base.RightToolStripPanel);
+        host.cqy.SetLeftPanel(base.LeftToolStripPanel);
+        host.cqy.SetRightPanel(base.RightToolStripPanel);
         toolbarStrip.Layout += OnToolbarLayout;
 
         sidebarStrip.LayoutStyle = ToolStripLayoutStyle.Table;
         sidebarStrip.AutoSize = true;
-        sidebarStrip.Items.Add(host.SidebarControl);
-        host.SidebarDockHelper.AttachTopPanel(base.TopToolStripPanel);
-        host.SidebarDockHelper.AttachBottomPanel(base.BottomToolStripPanel);
+        sidebarStrip.Items.Add(host.cqi);
+        host.SidebarDockHelper.SetTopPanel(base.TopToolStripPanel);
+        host.SidebarDockHelper.SetBottomPanel(base.BottomToolStripPanel);
         sidebarStrip.Layout += OnSidebarLayout;
 
         statusStrip.LayoutStyle = ToolStripLayoutStyle.Table;
         statusStrip.AutoSize = true;
         statusStrip.Items.Add(host.StatusControl);
-        host.StatusDockHelper.AttachTopPanel(base.TopToolStripPanel);
-        host.StatusDockHelper.AttachBottomPanel(base.BottomToolStripPanel);
+        host.StatusDockHelper.SetTopPanel(base.TopToolStripPanel);
+        host.StatusDockHelper.SetBottomPanel(base.BottomToolStripPanel);
         statusStrip.Layout += OnStatusLayout;
     }
 
@@ -355,7 +355,7 @@ internal sealed class ToolStripLayoutContainer : ToolStripContainer {
     }
     private void ResizeSidebar(ToolStripPanel panel) {
         if (panel.Width <= 10) { return; }
-        host.SidebarControl.SetDeferredWidth(panel.Width - sidebarStrip.Left);
+        host.cqi.SetDeferredWidth(panel.Width - sidebarStrip.Left);
     }
     private void ResizeStatus(ToolStripPanel panel) {
         if (panel.Width <= 10) { return; }

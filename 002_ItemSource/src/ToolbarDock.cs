@@ -5,6 +5,11 @@ using System.Windows.Forms;
 
 internal sealed partial class ToolbarDock : UserControl
 {
+    private ToolbarDock()
+    {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// SetOwner, SetTopPanel and SetBottomPanel must be called before any drag or label click,
     /// since those handlers dereference the fields they set.
@@ -12,7 +17,7 @@ internal sealed partial class ToolbarDock : UserControl
     public ToolbarDock(EditorHost host) : this()
     {
         this.host = host;
-        this.host.__nd6b5d523260e7184915dbd85().FlagsChanged += this.OnFlagsChanged;
+        this.host.GetStyleConfig().FlagsChanged += this.OnFlagsChanged;
     }
 
     public string GetTitleText()
@@ -32,7 +37,7 @@ internal sealed partial class ToolbarDock : UserControl
     {
         if ((flags & StyleConfig.StyleFlags.All) == StyleConfig.StyleFlags.All || (flags & StyleConfig.StyleFlags.PaperSize) == StyleConfig.StyleFlags.PaperSize)
         {
-            Size size = this.host.__nd6b5d523260e7184915dbd85().fcb();
+            Size size = this.host.GetStyleConfig().PageSize;
             // Only the five named landscape sizes get a name. Any other size, portrait included,
             // shows its width and height.
             if (size == PaperSizeDialog.PaperA0Landscape)
@@ -62,7 +67,7 @@ internal sealed partial class ToolbarDock : UserControl
         }
         if ((flags & StyleConfig.StyleFlags.All) == StyleConfig.StyleFlags.All || (flags & StyleConfig.StyleFlags.Scale) == StyleConfig.StyleFlags.Scale)
         {
-            this.scaleLabel.Text = string.Format(StringResourceLoader.LookupString(-622430233), this.host.__nd6b5d523260e7184915dbd85().akf, this.host.__nd6b5d523260e7184915dbd85().akg);
+            this.scaleLabel.Text = string.Format(StringResourceLoader.LookupString(-622430233), this.host.GetStyleConfig().Step, this.host.GetStyleConfig().Threshold);
         }
     }
 
@@ -325,13 +330,13 @@ internal sealed partial class ToolbarDock : UserControl
             point2.Y += this.Height;
         }
         ItemBase.DisposeSelected(this.host);
-        using (PaperSizeDialog dialog = new PaperSizeDialog(point2, isTop, this.host.__nd6b5d523260e7184915dbd85().fcb()))
+        using (PaperSizeDialog dialog = new PaperSizeDialog(point2, isTop, this.host.GetStyleConfig().PageSize))
         {
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 // The current size is read again after the dialog closes and passed along with the
                 // chosen size.
-                this.host.crt(new ThumbnailSizer(this.host.__nd6b5d523260e7184915dbd85().fcb(), dialog.SelectedSize));
+                this.host.crt(new ThumbnailSizer(this.host.GetStyleConfig().PageSize, dialog.SelectedSize));
             }
         }
     }

@@ -77,7 +77,7 @@ sealed class ToolbarGroup : IDisposable
         // is cleared.
         strip.Items.Clear();
 
-        var m = page.cdp();
+        var m = page.Clone();
 
         name = m.Title;
         uniqueId = m.Id;
@@ -101,7 +101,7 @@ sealed class ToolbarGroup : IDisposable
             // Texts for which CreateHostedToolItem returns null are skipped, so items can be
             // shorter than m.Texts.
             var item = ToolItemRegistry.CreateHostedToolItem
-                (i.Label, host, i.Extent, i.Caption, i.TextFont, i.cea(images));
+                (i.Label, host, i.Extent, i.Caption, i.TextFont, i.GetImage(images));
 
             if (item != null) { items.Add(new ToolbarGroupItem(i, item)); }
         }
@@ -127,7 +127,7 @@ sealed class ToolbarGroup : IDisposable
     public ToolbarGroupItem AddItem(EditorHost host, Dictionary<int, Project.PageImage> images, Project.TextItem source)
     {
         ToolStripItem item = ToolItemRegistry.CreateHostedToolItem
-            (source.Label, host, source.Extent, source.Caption, source.TextFont, source.cea(images));
+            (source.Label, host, source.Extent, source.Caption, source.TextFont, source.GetImage(images));
 
         // On a null result the group and isDirty stay unchanged.
         if (item == null) { return null; }
@@ -153,9 +153,9 @@ sealed class ToolbarGroup : IDisposable
             var entry = items[index];
             if (entry.handler != null)
             {
-                entry.handler.__nb9c20dfd8acaa3629b7e43ab(
+                entry.handler.UpdateContent(
                     entry.source.Caption, entry.source.TextFont
-                    , entry.source.cea(images), entry.source.Extent);
+                    , entry.source.GetImage(images), entry.source.Extent);
             }
             // isDirty is set even when the entry has no handler.
             isDirty = true;
@@ -250,7 +250,7 @@ sealed class ToolbarGroup : IDisposable
         /// <param name="item">ツールストリップの項目</param>
         public ToolbarGroupItem(Project.TextItem source, ToolStripItem item)
         {
-            this.source = source.cea();
+            this.source = source.Clone();
             // handler is null when the item does not implement IContentHost. Dispose, RefreshItem
             // and ToString check for that.
             handler = item as IContentHost;
@@ -261,7 +261,7 @@ sealed class ToolbarGroup : IDisposable
         {
             // The handler's own text is used when there is one. Otherwise the registry name is
             // used.
-            if (handler != null) { return handler.__nb9c20dfd8acaa3629b7e43ab(); }
+            if (handler != null) { return handler.GetCaption(); }
             return ToolItemRegistry.GetItemName(item);
         }
     }

@@ -45,16 +45,16 @@ internal sealed class TransformTween : IDisposable, IRenderSink
 	/// <param name="BKeepState">更新を開始しない場合は true</param>
 	public TransformTween(ImageElement Element, PointF Offset, float Scale, bool BKeepState)
 	{
-		// Selection, mode and preview angle are cleared before the old offset and scale are
+		// Editing, mode and scale override are cleared before the old offset and scale are
 		// captured.
-		Element.SetSelected(false);
+		Element.SetEditing(false);
 		((ISelectable)Element).SetMode(Bounds2.None);
-		((ISelectable)Element).SetPreviewAngle(null);
+		((ISelectable)Element).SetOpacity(null);
 		this.MElement = Element;
-		// With BKeepState true, no update is begun here, but Dispose still calls EndUpdate.
+		// With BKeepState true, no reference is taken here, but Dispose still calls Release.
 		if (!BKeepState)
 		{
-			((ISelectable)this.MElement).BeginUpdate();
+			((ISelectable)this.MElement).AddRef();
 		}
 		// The old values come from the element as it is now. The new values come from the
 		// arguments.
@@ -72,7 +72,7 @@ internal sealed class TransformTween : IDisposable, IRenderSink
 	{
 		if (this.MElement != null)
 		{
-			((ISelectable)this.MElement).EndUpdate();
+			((ISelectable)this.MElement).Release();
 		}
 	}
 
@@ -91,14 +91,14 @@ internal sealed class TransformTween : IDisposable, IRenderSink
 	/// 変更前の状態に戻す
 	/// </summary>
 	/// <param name="Host">エディタ</param>
-	public void Revert(EditorHost Host)
+	public void Undo(EditorHost Host)
 	{
 		// Offset and scale are both assigned before one refresh is requested.
 		if (this.MElement != null)
 		{
 			this.MElement.Offset = this.MOldOffset;
 			this.MElement.Scale = this.MOldScale;
-			Host.NotifyChanged(EditorHost.ActionKind.Refresh);
+			Host.cru(EditorHost.ActionKind.Refresh);
 		}
 	}
 
@@ -113,7 +113,7 @@ internal sealed class TransformTween : IDisposable, IRenderSink
 		{
 			this.MElement.Offset = this.MNewOffset;
 			this.MElement.Scale = this.MNewScale;
-			Host.NotifyChanged(EditorHost.ActionKind.Refresh);
+			Host.cru(EditorHost.ActionKind.Refresh);
 		}
 	}
 

@@ -15,9 +15,15 @@ internal abstract class TreeItemBase : TreeNode, IElementContainer
 
     public abstract IEnumerable<IShape> Query(ItemFilter filter);
 
-    public abstract IEnumerable<IShape> QueryAll(ItemFilter filter);
+    public abstract IEnumerable<IShape> QuerySecondary(ItemFilter filter);
 
     public abstract IEnumerable<IShape> QueryFiltered(ItemFilter filter);
+
+    public abstract bool IsBusy();
+
+    public abstract bool IsChecked();
+
+    public abstract FilterableTreeNode DetachAndFindActive();
 
     /// <summary>
     /// Each item takes the next id and registers itself. Dictionary.Add throws if the id is already

@@ -30,13 +30,13 @@ internal sealed class TreeItemSource : TreeItemBase
         if (displayText == null)
         {
             // 新しいファイルのときは
-            if (string.IsNullOrEmpty(owner.Project.Title))
+            if (string.IsNullOrEmpty(owner.Items.Title))
             {
                 return StringResourceLoader.LookupString(-622457029);
             }
             else
             {
-                return owner.Project.Title;
+                return owner.Items.Title;
             }
         }
 
@@ -50,12 +50,12 @@ internal sealed class TreeItemSource : TreeItemBase
     public string GetLabel()
     {
         // An empty title gives an empty string here, not the default label used by ToString.
-        if (string.IsNullOrEmpty(owner.Project.Title))
+        if (string.IsNullOrEmpty(owner.Items.Title))
         {
             return string.Empty;
         }
 
-        return owner.Project.Title;
+        return owner.Items.Title;
     }
 
     /// <summary>
@@ -64,14 +64,13 @@ internal sealed class TreeItemSource : TreeItemBase
     /// <param name="a">図面名称</param>
     public void SetLabel(string a)
     {
-        owner.Project.Title = a;
+        owner.Items.Title = a;
         // This requires the node to be in a TreeView, or TreeView is null.
         this.TreeView.Refresh();
     }
 
-    public override bool IsBusy
+    public override bool IsChecked()
     {
-        get
         {
             return false;
         }
@@ -83,7 +82,7 @@ internal sealed class TreeItemSource : TreeItemBase
     public override void Reset()
     {
         // A new layer node takes the project's width and height.
-        FilterableTreeNode i = new FilterableTreeNode(owner, "", owner.Project.Width, owner.Project.Height);
+        FilterableTreeNode i = new FilterableTreeNode(owner, "", owner.Items.DefaultWidth, owner.Items.DefaultHeight);
         // 名称
         i.Text = ProjectTreePanel.defaultNodeLabel;
         i.pendingName = null;
@@ -92,18 +91,17 @@ internal sealed class TreeItemSource : TreeItemBase
         // childnode が見えるように
         Expand();
         // もし誰も選択したノードがいないとき、追加したノードを選択
-        if (owner.TreePanel.GetActiveValue() == null)
+        if (owner.cqy.GetActiveValue() == null)
         {
             // It is selected only when nothing is active, so an existing selection is kept.
-            owner.TreePanel.SetActiveValue(i);
+            owner.cqy.SetActiveValue(i);
         }
         // ここで編集可能に
         i.BeginEdit();
     }
 
-    public override bool IsReady
+    public override bool IsBusy()
     {
-        get
         {
             return true;
         }
@@ -189,9 +187,33 @@ internal sealed class TreeItemSource : TreeItemBase
         Nodes.Clear();
     }
 
+    /// <summary>
+    /// The children a query walks: none if any Excluded bit is set, last to first if every
+    /// Reverse bit is set.
+    /// </summary>
+    private IEnumerable<TreeNode> ChildNodes(ItemFilter a)
+    {
+        if ((a & ItemFilter.Excluded) != 0)
+        {
+            yield break;
+        }
+        if ((a & ItemFilter.Reverse) == ItemFilter.Reverse)
+        {
+            for (int i = Nodes.Count - 1; i >= 0; i--)
+            {
+                yield return Nodes[i];
+            }
+            yield break;
+        }
+        foreach (TreeNode node in Nodes)
+        {
+            yield return node;
+        }
+    }
+
     public override IEnumerable<IShape> Query(ItemFilter a)
     {
-        foreach ( var node in Nodes) {
+        foreach ( var node in ChildNodes(a)) {
             // Children that are not FilterableTreeNode are skipped. Results are yielded lazily,
             // child by child, in node order.
             FilterableTreeNode cj = node as FilterableTreeNode;
@@ -210,7 +232,7 @@ internal sealed class TreeItemSource : TreeItemBase
 
     public override IEnumerable<IShape> QuerySecondary(ItemFilter a)
     {
-        foreach (var node in Nodes)
+        foreach (var node in ChildNodes(a))
         {
             FilterableTreeNode cj = node as FilterableTreeNode;
             if (cj == null)
@@ -228,7 +250,7 @@ internal sealed class TreeItemSource : TreeItemBase
 
     public override IEnumerable<IShape> QueryFiltered(ItemFilter a)
     {
-        foreach (var node in Nodes)
+        foreach (var node in ChildNodes(a))
         {
             FilterableTreeNode cj = node as FilterableTreeNode;
             if (cj == null)
@@ -247,7 +269,7 @@ internal sealed class TreeItemSource : TreeItemBase
     /// <summary>
     /// 全ての子ノードに問い合わせ、最初に得られたノードを返す
     /// </summary>
-    public override FilterableTreeNode AddRef()
+    public override FilterableTreeNode DetachAndFindActive()
     {
         FilterableTreeNode result = null;
         foreach (TreeNode node in Nodes)
@@ -260,12 +282,12 @@ internal sealed class TreeItemSource : TreeItemBase
             // AddRef is still called on every later child, but its result is discarded.
             if (result != null)
             {
-                cj.AddRef();
+                cj.DetachAndFindActive();
                 continue;
             }
             // A null result here lets the next child supply the value. With no such child, null is
             // returned.
-            result = cj.AddRef();
+            result = cj.DetachAndFindActive();
         }
 
         return result;

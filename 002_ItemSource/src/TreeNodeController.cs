@@ -32,20 +32,20 @@ internal sealed class TreeNodeController : System.IDisposable, IRenderSink
     {
         if ( parentNode is IElementContainer t )
         {
-            t.__n6856ecde3bfec96be531743a();
+            t.Release();
         }
 
         parentNode = null;
 
         if ( null != movingNode )
         {
-            movingNode.__n6856ecde3bfec96be531743a();
+            movingNode.Release();
             movingNode = null;
         }
 
         if ( null != linkedNode )
         {
-            linkedNode.__n6856ecde3bfec96be531743a();
+            linkedNode.Release();
             linkedNode = null;
         }
     }
@@ -55,21 +55,21 @@ internal sealed class TreeNodeController : System.IDisposable, IRenderSink
         return false;
     }
     //先ずは開始
-    public void __ne8911a240dfae208595ebee5( EditorHost host )
+    public void Undo( EditorHost host )
     {
         if ( movingNode != null )
         {
             // Releases the reference held from a previous start before linkedNode is replaced.
             if ( linkedNode != null )
             {
-                linkedNode.__n6856ecde3bfec96be531743a();
+                linkedNode.Release();
             }
-            linkedNode = movingNode.AddRef();
+            linkedNode = movingNode.DetachAndFindActive();
             movingNode.RemoveSelf();
             if ( linkedNode != null )
             {
                 linkedNode.AddRef();
-                host.cqy.dei( (FilterableTreeNode)null );
+                host.cqy.SetActiveValue( (FilterableTreeNode)null );
             }
         }
     }
@@ -86,13 +86,13 @@ internal sealed class TreeNodeController : System.IDisposable, IRenderSink
             movingNode.AttachShapes();
             if ( linkedNode != null )
             {
-                host.cqy.dei( linkedNode );
+                host.cqy.SetActiveValue( linkedNode );
             }
 
             // Expands the parent so the restored node is visible.
             parentNode.Expand();
         }
     }
-    public void __ne8911a240dfae208595ebee5()
+    public void Commit()
     {}
 }

@@ -3,7 +3,12 @@ using System.Windows.Forms;
 
 internal sealed class ValidateDocumentAction : ListEntry
 {
-    protected override void GetEnabled()
+    public ValidateDocumentAction(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
+    protected override void Execute()
     {
         AccessCheck.hii();
 
@@ -18,7 +23,7 @@ internal sealed class ValidateDocumentAction : ListEntry
         }
 
         // Change notification and cru run whether or not jgi() succeeded.
-        owner.__nd6b5d523260e7184915dbd85().RaiseChanged();
+        owner.GetStyleConfig().RaiseChanged();
         owner.cru(EditorHost.ActionKind.ail);
     }
 }

@@ -18,6 +18,11 @@ internal sealed partial class ValueDialog : Form, HostControl
     private readonly Point startLocation;
     public int SelectedValue;
 
+    public ValueDialog()
+    {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// The values are set after InitializeComponent runs. valueUpDown has a minimum of 1, so a
     /// value below 1 throws.
@@ -64,7 +69,7 @@ internal sealed partial class ValueDialog : Form, HostControl
         base.Dispose(disposing);
     }
 
-    public void RouteMessage(ref Message message)
+    public void __n076dda519b64033b86b88f67(ref Message message)
     {
         // The walk starts at host, not at this dialog, and hands the message to the first
         // HostControl ancestor. If none is found, the message is dropped.
@@ -73,7 +78,7 @@ internal sealed partial class ValueDialog : Form, HostControl
             HostControl target = control as HostControl;
             if (target != null)
             {
-                target.RouteMessage(ref message);
+                target.__n076dda519b64033b86b88f67(ref message);
                 return;
             }
         }
@@ -186,7 +191,7 @@ internal sealed partial class ValueDialog : Form, HostControl
         // base.WndProc.
         if (message.Msg == 0x20a)
         {
-            this.RouteMessage(ref message);
+            this.__n076dda519b64033b86b88f67(ref message);
         }
         else
         {

@@ -1,5 +1,7 @@
-internal sealed class ValueOverrideRecord : OverrideRecordBase
+internal sealed class ValueOverrideRecord : StoreModel.StoreOverride
 {
+	internal ForecastSummary summary;
+
 	/// <summary>
 	/// The summary is given this record and holds every value; each override below only reads and
 	/// writes it, so the record keeps no copy of its own.
@@ -157,5 +159,10 @@ internal sealed class ValueOverrideRecord : OverrideRecordBase
 		}
 
 		set{summary.Cap=value;}
+	}
+
+	internal override HeaderBase GetHeader()
+	{
+		return summary;
 	}
 }

@@ -1,6 +1,6 @@
 internal sealed class ViewComponent : ListEntry
 {
-	protected override void NotifyOwner()
+	protected override void Execute()
 	{
 		owner.jgc();
 	}

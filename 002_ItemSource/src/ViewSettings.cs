@@ -2214,7 +2214,7 @@ internal sealed partial class ViewSettings
                     }
                     // Digits are appended as ph.erh returns them, not as read. start still marks
                     // the source position.
-                    stringBuilder.Append(ph.erh(ch, out converted));
+                    stringBuilder.Append(ToHalfWidthDigit(ch, out converted));
                 }
                 else
                 {

@@ -91,7 +91,7 @@ sealed internal partial class WatermarkForm : Form
 				}
 
 				this.defaultRadio.Enabled = this.previewButton.CanUseDefault();
-				this.defaultRadio.Checked = this.previewButton.GetImageKind() == ButtonImageKind.Default;
+				this.defaultRadio.Checked = this.previewButton.GetImageKind() == ButtonImageKind.ImageList;
 
 				this.textRadio.Checked = this.previewButton.GetImageKind() == ButtonImageKind.Text;
 
@@ -170,6 +170,69 @@ sealed internal partial class WatermarkForm : Form
 	private void imageRadio_CheckedChanged(object sender, EventArgs e)
 	{
 		this.UpdateControlStates();
+	}
+
+	/// <summary>
+	/// Enables the inputs of the chosen face and shows that face on the preview button.
+	/// </summary>
+	private void UpdateControlStates()
+	{
+		this.fontButton.Enabled = this.textRadio.Checked;
+		this.captionBox.Enabled = this.textRadio.Checked;
+		this.fileButton.Enabled = this.imageRadio.Checked;
+		this.applySizeButton.Text = this.textRadio.Checked ? "削除" : "設定";
+
+		if (this.updating || this.previewButton == null)
+		{
+			return;
+		}
+
+		if (this.defaultRadio.Checked)
+		{
+			this.previewButton.SetContent(null, null, null);
+		}
+		else if (this.textRadio.Checked)
+		{
+			this.previewButton.SetContent(this.captionBox.Text, this.CurrentWatermark.TextFont, null);
+		}
+		else if (this.imageRadio.Checked && this.selectedImage != null)
+		{
+			this.previewButton.SetContent(null, null, this.selectedImage.Picture);
+		}
+	}
+
+	private void captionBox_TextChanged(object sender, EventArgs e)
+	{
+		if (this.updating || this.previewButton == null || !this.textRadio.Checked)
+		{
+			return;
+		}
+
+		this.previewButton.SetContent(this.captionBox.Text, this.CurrentWatermark.TextFont, null);
+	}
+
+	private void widthBox_ValueChanged(object sender, EventArgs e)
+	{
+		if (this.updating || this.previewButton == null)
+		{
+			return;
+		}
+
+		this.CurrentWatermark.Extent.Width = (int)this.widthBox.Value;
+		this.previewButton.SetItemSize(this.CurrentWatermark.Extent);
+		this.LayoutPreview();
+	}
+
+	private void heightBox_ValueChanged(object sender, EventArgs e)
+	{
+		if (this.updating || this.previewButton == null)
+		{
+			return;
+		}
+
+		this.CurrentWatermark.Extent.Height = (int)this.heightBox.Value;
+		this.previewButton.SetItemSize(this.CurrentWatermark.Extent);
+		this.LayoutPreview();
 	}
 
 	private void SelectImageFile()

@@ -14,7 +14,7 @@ sealed class WheelForwardingComboBox : ComboBox {
 			for (Control parent = Parent; parent != null; parent = parent.Parent) {
 				HostControl hostControl = parent as HostControl;
 				if (hostControl != null) {
-					hostControl.ForwardMouseWheel(ref message);
+					hostControl.__n076dda519b64033b86b88f67(ref message);
 					return;
 				}
 			}

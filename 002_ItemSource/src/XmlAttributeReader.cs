@@ -235,7 +235,7 @@ internal sealed class DrawingSurface : System.Windows.Forms.UserControl, IRefres
         }
     }
 
-    public System.Drawing.Drawing2D.Matrix TransformMatrix
+    public System.Drawing.Drawing2D.Matrix Transform
     {
         get
         {

@@ -2,6 +2,11 @@ using System.Drawing;
 
 sealed class ZoomToFitCommand : ListEntry
 {
+    public ZoomToFitCommand(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
     protected override void Execute()
     {
         AccessCheck.hii();

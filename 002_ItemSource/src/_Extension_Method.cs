@@ -7,9 +7,9 @@ using System.Xml;
 
 internal interface IControlWindow
 {
-	void Initialize();
-	void Paint(Graphics graphics, StyleConfig style);
-	bool CanAccept(SheetSettings.SummaryTable table);
+	void RefreshView();
+	void PaintContent(Graphics graphics, StyleConfig style);
+	bool IsFor(SheetSettings.SummaryTable table);
 	void ProcessMessage(ref Message message);
 }
 
@@ -28,15 +28,26 @@ internal interface ITransaction : IDisposable
 /// </summary>
 internal interface IShape : IComparable<IShape>
 {
+	ulong GetId();
 	void SetId(ulong id);
-	void SetVisible(bool visible);
-	void SetLocked(bool locked);
-	void ApplyStroke(Bounds2 bounds);
+	ShapeKind GetKind();
+	FilterableTreeNode GetOwner();
 	void AddSegment(FilterableTreeNode node);
+	void Detach();
+	void AddRef();
+	void Release();
+	bool IsEditing();
+	void SetEditing(bool editing);
+	void Commit();
+	Bounds2 GetEditMode();
+	void SetMode(Bounds2 mode);
+	bool IsActive();
+	void SetLocked(bool locked);
+	bool IsLocked();
+	void SetVisible(bool visible);
 	void SetOpacity(float? opacity);
+	void Invalidate();
 	void Attach(Canvas canvas, IRefreshable view, DrawMode2 mode, Vector2 origin);
-	void Move(Vector2 offset);
-	void Scale(PointF center, EditorHost.MoveMode mode, float factor, PointF offset);
 	void Render(Graphics graphics, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float zoom, PointF offset);
 	bool HitTest(Graphics graphics, IRefreshable view, Point point, PointF origin, float zoom);
 	bool Intersects(Graphics graphics, IRefreshable view, Vector2 start1, Vector2 end1, PointF offset1, Vector2 start2, Vector2 end2, PointF offset2);
@@ -46,20 +57,20 @@ internal interface IShape : IComparable<IShape>
 	/// caller.
 	/// </summary>
 	bool TrySnap(Graphics graphics, IRefreshable view, ref PointF point, float tolerance);
-	bool ReadXml(XmlNode node, StyleConfig style, Dictionary<int, string> names);
-	bool ReadXmlAttributes(XmlNode node, StyleConfig style, Dictionary<int, string> names);
-	bool Load(Stream stream, StyleConfig style, ExportFormat format, float zoom, int version);
-	bool LoadWithOffset(Stream stream, StyleConfig style, ExportFormat format, PointF offset, float zoom);
+	bool LoadXml(XmlNode node, StyleConfig style, Dictionary<int, string> names);
+	bool SaveXml(XmlNode node, StyleConfig style, Dictionary<int, string> names);
+	bool ReadBinary(Stream stream, StyleConfig style, ExportFormat format, float zoom, int version);
+	bool WriteBinary(Stream stream, StyleConfig style, ExportFormat format, PointF offset, float zoom);
 	bool Import(DataModel model, Graphics graphics, StyleConfig style, PointF offset, float zoom);
 	bool Validate(StyleConfig style);
 	void Bind(IRefreshable view);
 	void Drag(Graphics graphics, IRefreshable view, ref PointF start, ref PointF end);
-	bool IsSameAs(IShape other);
+	IShape Clone();
+	bool CopyTo(IShape other);
 	/// <summary>
 	/// Both sizes are ref, so the caller's values reach the implementation and can be overwritten.
 	/// </summary>
 	void GetSize(ref int width, ref int height);
-	void SetSelected(bool selected);
 	void Highlight(Graphics graphics, IRefreshable view, TransformMatrix matrix, bool on);
 	void RenderWithShadow(Graphics graphics, IRefreshable view, PointF origin, TransformMatrix matrix, EditorHost.MoveMode mode, float zoom, PointF offset, bool shadow);
 }
@@ -93,8 +104,25 @@ internal interface IElementContainer
 	void Adopt(IElementContainer child);
 	void InsertChild(int index, IElementContainer child);
 	void Flush();
+	/// <summary>
+	/// Reference count: the creator holds the first reference, each parent one more.
+	/// </summary>
+	void AddRef();
+	void Release();
+	/// <summary>
+	/// Shown (drawn and picked).
+	/// </summary>
+	bool IsBusy();
+	/// <summary>
+	/// The active layer, or a tree holding it.
+	/// </summary>
+	bool IsChecked();
+	/// <summary>
+	/// Detaches the shapes of this subtree from their layers and returns the first active layer.
+	/// </summary>
+	FilterableTreeNode DetachAndFindActive();
 	IEnumerable<IShape> Query(ItemFilter filter);
-	IEnumerable<IShape> QueryAll(ItemFilter filter);
+	IEnumerable<IShape> QuerySecondary(ItemFilter filter);
 	IEnumerable<IShape> QueryFiltered(ItemFilter filter);
 }
 
@@ -173,6 +201,14 @@ internal interface IChildProvider
 
 internal interface IRefreshable
 {
+	Project Project { get; }
+	StyleConfig Style { get; }
+	ItemSequence Items { get; }
+	/// <summary>
+	/// Scratch matrix for computing points; Refresh resets it.
+	/// </summary>
+	System.Drawing.Drawing2D.Matrix Transform { get; }
+	ViewportTransform Viewport { get; }
 	void Refresh();
 }
 
@@ -193,7 +229,14 @@ internal interface IDisplayState
 	bool IsEnabledFor(SelectionEventArgs2.ItemInfo item);
 	void SetEnabledFor(SelectionEventArgs2.ItemInfo item, bool enabled);
 	void SetLevel(float level);
-	void Deactivate();
+	/// <summary>
+	/// Called after the strip's size changes.
+	/// </summary>
+	void Relayout();
+	/// <summary>
+	/// Called when the strip is shown in the dock: shows the current values.
+	/// </summary>
+	void Present();
 }
 
 internal struct ChannelHandle
@@ -203,7 +246,10 @@ internal struct ChannelHandle
 
 internal interface IRenderSink : IDisposable
 {
-	void Acquire(EditorHost host);
+	/// <summary>
+	/// Takes the change back; Release makes (or remakes) it.
+	/// </summary>
+	void Undo(EditorHost host);
 	void Release(EditorHost host);
 }
 

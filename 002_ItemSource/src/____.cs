@@ -525,9 +525,9 @@ internal abstract class SerializableElement : ISerializableElement {
 
 internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
    EditorHost document; //インプレイスの呼び先
-   ItemList<IShape> primaryShapes; //図形のリスト
-   ItemList<IShape> secondaryShapes; //図形のリスト
-   ItemList<IShape> markerShapes; //図形のリスト
+   ItemList<IShape> primaryShapes = new ItemList<IShape>(); //図形のリスト
+   ItemList<IShape> secondaryShapes = new ItemList<IShape>(); //図形のリスト
+   ItemList<IShape> markerShapes = new ItemList<IShape>(); //図形のリスト
 
    public int Width;
    public int Height;
@@ -545,8 +545,8 @@ internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
       // A zero dimension falls back to the document defaults, so GetAspectRatio normally avoids
       // dividing by zero.
       if(Width==0 || Height==0) {
-          Width=host.GetItemSequence().DefaultWidth;
-          Height=host.GetItemSequence().DefaultHeight;
+          Width=host.Items.DefaultWidth;
+          Height=host.Items.DefaultHeight;
       }
 
       ImageIndex = 1;
@@ -669,7 +669,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
    public override void Populate(bool value, List<FilterableTreeNode> changed) { 
       if(IsBusy()!=value) {
          SetBusy(value);
-         // Each node whose state changes is recorded and has its shapes detached via AddRef.
+         // Each node whose state changes is recorded and gains a reference held by that list.
          if(changed!=null) { //nullじゃなければ自身追加
             changed.Add(this);
             AddRef();
@@ -685,7 +685,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
    //ツリービューから自身を取り除く
    public void RemoveSelf() {
       Remove();
-      IsBusy();
+      Release();
    }
 
    //全ベクター図形を除去
@@ -712,14 +712,14 @@ internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
       markerShapes.Clear();
       if(Nodes.Count>0) { // 子がおるなら
          foreach(IElementContainer child in Nodes) {
-            if(child!=null) child.IsBusy();
+            if(child!=null) child.Release();
          }
          Nodes.Clear();
       }
    }
 
    // ベクター図形の親画層を外し，最初のチェック済み画層を返す
-   public override FilterableTreeNode AddRef() {
+   public override FilterableTreeNode DetachAndFindActive() {
       foreach(IShape shape in primaryShapes) {
          // ベクター図形クラス
          shape.AddSegment(null);
@@ -737,9 +737,9 @@ internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
           FilterableTreeNode child = node as FilterableTreeNode;
           if (child!=null) {
               if (found==null) {
-                  found = child.AddRef();
+                  found = child.DetachAndFindActive();
               } else {
-                  child.AddRef();
+                  child.DetachAndFindActive();
               }
           }
       }
@@ -801,7 +801,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
       if(checkExisting) {
          IShape existing;
          // 同じベクター図形が見つかった（画層）
-         if(list.TryFind(shape, out existing)) {
+         if(list.ier(shape, out existing)) {
              // 同じ画層リストに登録した場合は何もしない
              if (Object.ReferenceEquals(shape, existing)) {
                  return;
@@ -815,10 +815,10 @@ internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
       shape.AddSegment(this);
       // ベクター図形のIDを設定
       if(needsNewId || shape.GetId()==0) { //ID
-          shape.SetId(document.GetItemSequence().NextId++);
+          shape.SetId(document.Items.NextId++);
       }
       // 画層リストに登録
-      list.Insert(shape);
+      list.ieu(shape);
    }
     
    public bool RemoveShape(IShape shape) { 
@@ -834,7 +834,7 @@ internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
       }
       // Returns false without touching the shape if it is not in the matching list.
       if(list.Remove(shape)) {
-         shape.Deselect();
+         shape.SetEditing(false);
          shape.Invalidate();
          shape.AddSegment(null);
          return true;
@@ -842,20 +842,6 @@ internal sealed partial class FilterableTreeNode : TreeItemBase  { //画層
       return false;
    }
     
-   // 図形の一覧を返す
-   public override IEnumerable<IShape> Query(ItemFilter filter) {
-      return new DescendantsIterator(-2){owner=this, filter = filter};
-   }
-    
-   // 図形の一覧を返す
-   public override IEnumerable<IShape> Pick(ItemFilter filter) {
-      return new PickIterator(-2){owner=this, filter = filter};
-   }
-    
-   // 図形の一覧を返す
-   public override IEnumerable<IShape> QueryFiltered(ItemFilter filter) {
-      return new FilteredDescendantsIterator(-2){owner=this, filter=filter};
-   }
 }//FilterableTreeNode
 
 

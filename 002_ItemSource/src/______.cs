@@ -18,6 +18,11 @@ internal sealed class MultiRowHeaderTemplate : GrapeCity.Win.MultiRow.Template
     private GrapeCity.Win.MultiRow.ColumnFooterSection columnFooterSection;
     private GrapeCity.Win.MultiRow.TextBoxCell footerTextBoxCell;
 
+    public MultiRowHeaderTemplate()
+    {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// A footerColumn of -1 means no footer. For footerColumn &gt;= 0, the label cell goes under
     /// column footerColumn - 1 and the total cell under column footerColumn. Both must fall within

@@ -9,6 +9,7 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 {
     private readonly EditorHost host;
     private readonly string documentName;
+    private readonly ArrayBackedStore store;
 
     public PageLayoutBuilder(ArrayBackedStore source, EditorHost editor, string name)
     {
@@ -38,67 +39,67 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 	{
 		// With no style file, defaults are loaded. If the named style file fails to load, defaults
 		// are reset and the import stops before the document is touched.
-		if (string.IsNullOrEmpty(this.host.GetDocument().GetStyleFileName()))
+		if (string.IsNullOrEmpty(this.host.GetItemSequence().GetStyleFileName()))
 		{
-			this.host.GetDocument().LoadDefaults(true);
+			this.host.GetStyleConfig().LoadDefaults(true);
 		}
-		else if (!this.host.GetDocument().LoadFromFile(true, this.host.GetDocument().IsSharedStyle, this.host.GetDocument().StyleFilePath, true))
+		else if (!this.host.GetStyleConfig().LoadFromFile(true, this.host.GetItemSequence().IsSharedStyle, this.host.GetItemSequence().StyleFilePath, true))
 		{
-			this.host.GetDocument().ResetDefaults();
+			this.host.GetStyleConfig().ResetDefaults();
 			error = StringResourceLoader.LookupString(-622453265);
 			return false;
 		}
 		try
 		{
-			this.host.GetDocument().SetModified(false);
-			this.host.GetDocument().Title = title;
+			this.host.GetItemSequence().SetModified(false);
+			this.host.GetItemSequence().Title = title;
 			uint paperIndex = this.store.PaperSizeIndex;
 			// Indices 5 to 7 and any index above 14 fall back to the same size as index 0.
 			switch (paperIndex)
 			{
 			default:
-				this.host.GetDocument().PaperSize = new Size(1189, 841);
+				this.host.GetItemSequence().PaperSize = new Size(1189, 841);
 				break;
 			case 0u:
-				this.host.GetDocument().PaperSize = new Size(1189, 841);
+				this.host.GetItemSequence().PaperSize = new Size(1189, 841);
 				break;
 			case 1u:
-				this.host.GetDocument().PaperSize = new Size(841, 594);
+				this.host.GetItemSequence().PaperSize = new Size(841, 594);
 				break;
 			case 2u:
-				this.host.GetDocument().PaperSize = new Size(594, 420);
+				this.host.GetItemSequence().PaperSize = new Size(594, 420);
 				break;
 			case 3u:
-				this.host.GetDocument().PaperSize = new Size(420, 297);
+				this.host.GetItemSequence().PaperSize = new Size(420, 297);
 				break;
 			case 4u:
-				this.host.GetDocument().PaperSize = new Size(297, 210);
+				this.host.GetItemSequence().PaperSize = new Size(297, 210);
 				break;
 			case 8u:
-				this.host.GetDocument().PaperSize = new Size(1682, 1189);
+				this.host.GetItemSequence().PaperSize = new Size(1682, 1189);
 				break;
 			case 9u:
-				this.host.GetDocument().PaperSize = new Size(2378, 1682);
+				this.host.GetItemSequence().PaperSize = new Size(2378, 1682);
 				break;
 			case 10u:
-				this.host.GetDocument().PaperSize = new Size(3364, 2378);
+				this.host.GetItemSequence().PaperSize = new Size(3364, 2378);
 				break;
 			case 11u:
-				this.host.GetDocument().PaperSize = new Size(4756, 3364);
+				this.host.GetItemSequence().PaperSize = new Size(4756, 3364);
 				break;
 			case 12u:
-				this.host.GetDocument().PaperSize = new Size(10000, 7073);
+				this.host.GetItemSequence().PaperSize = new Size(10000, 7073);
 				break;
 			case 13u:
-				this.host.GetDocument().PaperSize = new Size(50000, 35366);
+				this.host.GetItemSequence().PaperSize = new Size(50000, 35366);
 				break;
 			case 14u:
-				this.host.GetDocument().PaperSize = new Size(100000, 70732);
+				this.host.GetItemSequence().PaperSize = new Size(100000, 70732);
 				break;
 			}
-			this.host.GetDocument().BackgroundColor = PageLayoutBuilder.ToColor(this.store.Palette[0].Rgb);
+			this.host.GetStyleConfig().BackgroundColor = PageLayoutBuilder.ToColor(this.store.Palette[0].Rgb);
 			FilterableTreeNode[,] layers = new FilterableTreeNode[16, 16];
-			TreeItemSource root = (this.host.LayerTree.GetTreeView().Nodes[0] as TreeItemSource);
+			TreeItemSource root = (this.host.cqy.GetTreeView().Nodes[0] as TreeItemSource);
 			for (int i = 0; i < 16; i++)
 			{
 				// A group whose Visible is 0 hides all sixteen of its layers, whatever their own
@@ -111,8 +112,8 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 				root.Nodes.Add(group);
 				if (i == 0)
 				{
-					this.host.GetDocument().DefaultWidth = group.Width;
-					this.host.GetDocument().DefaultHeight = group.Height;
+					this.host.GetItemSequence().DefaultWidth = group.Width;
+					this.host.GetItemSequence().DefaultHeight = group.Height;
 				}
 				for (int j = 0; j < 16; j++)
 				{
@@ -126,7 +127,7 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 					// layer match it.
 					if ((ulong)this.store.ActiveGroup == (ulong)((long)i) && (ulong)this.store.Groups[i].ActiveLayer == (ulong)((long)j))
 					{
-						this.host.LayerTree.SelectLayer(layers[i, j]);
+						this.host.cqy.SelectLayer(layers[i, j]);
 					}
 				}
 			}
@@ -178,21 +179,21 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 						}
 					}
 				}
-				if (this.host.LayerTree.GetSelectedLayer() != null)
+				if (this.host.cqy.GetSelectedLayer() != null)
 				{
-					this.host.LayerTree.GetSelectedLayer().Expand();
-					this.host.LayerTree.GetSelectedLayer().Parent.Expand();
+					this.host.cqy.GetSelectedLayer().Expand();
+					this.host.cqy.GetSelectedLayer().Parent.Expand();
 					// This assumes the tree is root, then group, then layer, which is how the loop
 					// above builds it.
-					this.host.LayerTree.GetSelectedLayer().Parent.Parent.Expand();
+					this.host.cqy.GetSelectedLayer().Parent.Parent.Expand();
 				}
 			}
 		}
 		finally
 		{
-			this.host.GetDocument().AddFlags(StyleConfig.StyleFlags.Normal);
-			this.host.GetDocument().RaiseChanged();
-			this.host.UpdateTitle(this.host.GetDocument().Title, this.host.GetDocument().FilePath, this.host.GetDocument().IsModified);
+			this.host.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.Normal);
+			this.host.GetStyleConfig().RaiseChanged();
+			this.host.UpdateTitle(this.host.GetItemSequence().Title, this.host.GetItemSequence().FilePath, this.host.GetItemSequence().IsModified);
 		}
 		error = null;
 		return true;
@@ -205,7 +206,7 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 		{
 			int result;
 			int mapped;
-			if (this.host.GetDocument().IndexMap.TryGetValue(index, out mapped))
+			if (this.host.GetStyleConfig().IndexMap.TryGetValue(index, out mapped))
 			{
 				result = mapped;
 			}
@@ -223,7 +224,7 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 		{
 			int result;
 			int mapped;
-			if (this.host.GetDocument().ColorIndexMap.TryGetValue(index, out mapped))
+			if (this.host.GetStyleConfig().ColorIndexMap.TryGetValue(index, out mapped))
 			{
 				result = mapped;
 			}
@@ -994,5 +995,67 @@ internal sealed partial class TempImageStore : IDisposable
 		public int Length;
 		public bool IsValid;
 		private static Predicate<TempImageStore.DataBuffer> bufferMatch;
+
+		/// <summary>
+		/// Gives the buffer size bytes. While the buffers together would pass maxBufferSize the
+		/// oldest ones are released first; a size that can never fit leaves Bytes null.
+		/// </summary>
+		public void Allocate(long size)
+		{
+			this.Release();
+			if (size < 0L || size > (long)TempImageStore.maxBufferSize)
+			{
+				return;
+			}
+			if (TempImageStore.buffers == null)
+			{
+				TempImageStore.buffers = new TrackedList<TempImageStore.DataBuffer>();
+			}
+			while ((long)TempImageStore.allocatedSize + size > (long)TempImageStore.maxBufferSize)
+			{
+				TempImageStore.DataBuffer oldest = null;
+				foreach (TempImageStore.DataBuffer buffer in TempImageStore.buffers)
+				{
+					oldest = buffer;
+					break;
+				}
+				if (oldest == null)
+				{
+					break;
+				}
+				oldest.Release();
+			}
+			this.Bytes = new byte[size];
+			this.Length = (int)size;
+			this.IsValid = true;
+			TempImageStore.allocatedSize += this.Length;
+			TempImageStore.buffers.Register(this);
+		}
+
+		/// <summary>
+		/// Frees the bytes; the owner reads them back from its file when needed again.
+		/// </summary>
+		public void Release()
+		{
+			if (this.Bytes != null)
+			{
+				TempImageStore.allocatedSize -= this.Length;
+				this.Bytes = null;
+				this.IsValid = false;
+				if (TempImageStore.buffers != null)
+				{
+					TempImageStore.buffers.Remove(this);
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// A store holding a copy of the image at sourcePath, as ImportImage makes it.
+	/// </summary>
+	public TempImageStore(string sourcePath) : this()
+	{
+		string error;
+		this.ImportImage(sourcePath, out error);
 	}
 }

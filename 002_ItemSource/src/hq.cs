@@ -10,68 +10,103 @@ using GrapeCity.Win.MultiRow;
 
 class ProfileAccessor : ImageButtonControl
 {
+	public ProfileAccessor(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, GetProfile(host), caption, font, img)
+	{
+	}
+
 	public static ListEntry GetProfile(EditorHost host)
 	{
 		// A null host throws NullReferenceException.
-		return host.ProfileEntry;
+		return host.cpe;
 	}
 }
 class SessionAccessor : ImageButtonControl
 {
+	public SessionAccessor(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, GetSession(host), caption, font, img)
+	{
+	}
+
 	public static ListEntry GetSession(EditorHost host)
 	{
-		return host.SessionEntry;
+		return host.cou;
 	}
 }
 sealed class OptionsDialogCommand : ListEntry
 {
-	protected override void GetEnabled()
+	public OptionsDialogCommand(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
+	protected override void Execute()
 	{
 		ItemBase.DisposeSelected(this.owner);
 		// Pending edits are committed before the modal dialog opens, so it starts from the
 		// editor's committed state.
-		this.owner.Editor.CommitPending();
+		this.owner.CommitPending();
 		using (OptionsForm3 form = new OptionsForm3(this.owner))
 		{
 			form.ShowDialog();
 			// Runs after the dialog closes, whatever its result, while the form is still
 			// undisposed.
-			this.owner.NotifyAction(EditorHost.ActionKind.DialogClosed);
+			this.owner.cru(EditorHost.ActionKind.DialogClosed);
 		}
 	}
 }
 class SettingsAccessor : ImageButtonControl
 {
+	public SettingsAccessor(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, GetSettings(host), caption, font, img)
+	{
+	}
+
 	public static ListEntry GetSettings(EditorHost host)
 	{
-		return host.SettingsEntry;
+		return host.con;
 	}
 }
 sealed class DetailsDialogCommand : ListEntry
 {
-	protected override void GetEnabled()
+	public DetailsDialogCommand(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
+	protected override void Execute()
 	{
 		ItemBase.DisposeSelected(this.owner);
-		this.owner.Editor.CommitPending();
+		this.owner.CommitPending();
 		using (ConfigForm form = new ConfigForm(this.owner))
 		{
 			form.ShowDialog();
-			this.owner.NotifyAction(EditorHost.ActionKind.DialogClosed);
+			this.owner.cru(EditorHost.ActionKind.DialogClosed);
 		}
 	}
 }
 class PreviewAccessor : ImageButtonControl
 {
+	public PreviewAccessor(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, GetPreview(host), caption, font, img)
+	{
+	}
+
 	public static ListEntry GetPreview(EditorHost host)
 	{
-		return host.PreviewEntry;
+		return host.cpm;
 	}
 }
 class HistoryAccessor : ImageButtonControl
 {
+	public HistoryAccessor(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+		: base(false, GetHistory(host), caption, font, img)
+	{
+	}
+
 	public static ListEntry GetHistory(EditorHost host)
 	{
-		return host.HistoryEntry;
+		return host.cot;
 	}
 }
 sealed class NamedBlob

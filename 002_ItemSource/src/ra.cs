@@ -1,9 +1,14 @@
 internal sealed class StatusCommand : ListEntry
 {
-    protected override void GetEnabled() {
+    public StatusCommand(EditorHost host, string name, int index = -1)
+        : base(host, name, index)
+    {
+    }
+
+    protected override void Execute() {
         // Runs before akl, so the selection is cleared on every outcome.
         ItemBase.DisposeSelected(this.owner);
-        switch (this.owner.__nd6b5d523260e7184915dbd85().akl(true, false))
+        switch (this.owner.GetItemSequence().akl(true, false))
         {
         case ActionKind.SucceedMessageShown: return;
         case ActionKind.GlobalCancelButtonClicked: System.Windows.Forms.MessageBox.Show(StringResourceLoader.LookupString(-622425841), StringResourceLoader.LookupString(-622425790), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk); return;
@@ -19,15 +24,30 @@ internal sealed class StatusCommand : ListEntry
 
 internal class EpkSelector : ToggleButtonControl
 {
-    public static ContainerItemBase SelectEpk(EditorHost host) => host.cpc.epk;
+    public EpkSelector(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+        : base(false, SelectEpk(host), caption, font, img)
+    {
+    }
+
+    public static ContainerItemBase SelectEpk(EditorHost host) => host.Tools.lineTool;
 }
 
 internal class EplSelector : ToggleButtonControl
 {
-    public static ContainerItemBase SelectEpl(EditorHost host) => host.cpc.epl;
+    public EplSelector(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+        : base(false, SelectEpl(host), caption, font, img)
+    {
+    }
+
+    public static ContainerItemBase SelectEpl(EditorHost host) => host.Tools.arcTool;
 }
 
 internal class KeySelector : CheckBoxControlBase
 {
+    public KeySelector(EditorHost host, string caption, System.Drawing.Font font, System.Drawing.Image img)
+        : base(false, SelectKey(host), caption, font, img)
+    {
+    }
+
     public static ItemBase SelectKey(EditorHost host) => host.cpk;
 }

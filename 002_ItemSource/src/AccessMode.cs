@@ -1,0 +1,8 @@
+/// <summary>
+/// Direction of a BinarySerializer.
+/// </summary>
+internal enum AccessMode
+{
+	Read,
+	Write,
+}

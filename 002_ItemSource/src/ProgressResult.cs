@@ -1,0 +1,10 @@
+/// <summary>
+/// Outcome of ProgressDialog.Run/RunWith.
+/// </summary>
+internal enum ProgressResult
+{
+    Succeeded,
+    Failed,
+    Cancelled,
+    Aborted
+}

@@ -1,0 +1,42 @@
+/// <summary>
+/// Kind of a shape: the list bit (Primary, Secondary, or exactly Marker) a layer files it under,
+/// plus the type bits.
+/// </summary>
+[System.Flags]
+internal enum ShapeKind
+{
+	None = 0,
+	Primary = 0x1000,
+	Secondary = 0x2000,
+	Marker = 0x4000,
+	Geometry = Primary,
+	Line = Primary | 0x1,
+	Polyline = Primary | 0x2,
+	Arc = Primary | 0x4,
+	Text = Primary | 0x8,
+	Label = Text,
+	Image = Primary | 0x10,
+	ArrowLine = Line | 0x20,
+	Point = Secondary | 0x40,
+	Auxiliary = Secondary | 0x80,
+	Handle = 0x100,
+	Crosshair = Marker,
+	USER_MACRODEFINE = 0x200,
+	LineA = ArrowLine,
+	LineB = Polyline,
+	LineExtra = Secondary | 0x400,
+	AreaA = Secondary | 0x800,
+	AreaB = Secondary | 0x8000,
+	AreaExtra = Secondary | 0x10000,
+	Lines = LineA | LineB,
+	Areas = AreaA | AreaB,
+	LinesAndAreas = Lines | Areas,
+	Group = 0x20000,
+	Position = 0x40000,
+	Size = 0x80000,
+	Registered = 0x100000,
+	All = 0x1FFFFF,
+	点 = Line,
+	線 = Polyline,
+	テキストからの生成要素 = Registered,
+}
