@@ -140,8 +140,8 @@ internal abstract class AnnotationLabel : EngineHolder
   /// <returns>移動中のタイトルオフセットが返ります。</returns>
   public Vector2 GetSecondaryOffset()
   {
-    // _calcTitleOff is dereferenced right after, so EnsureTracking must leave it created.
-    EnsureTracking(true);
+    // _calcTitleOff is dereferenced right after, so SetEditing must leave it created.
+    SetEditing(true);
     return _calcTitleOff.Offset;
   }
 
@@ -149,7 +149,7 @@ internal abstract class AnnotationLabel : EngineHolder
   /// <param name="offset">タイトルオフセットを指定します。</param>
   public void SetSecondaryOffset(Vector2 offset)
   {
-    EnsureTracking(true);
+    SetEditing(true);
     _calcTitleOff.Offset = offset;
   }
 
@@ -157,7 +157,7 @@ internal abstract class AnnotationLabel : EngineHolder
   /// <returns>移動中のラベルの位置が返ります。</returns>
   public PointF GetSecondaryPosition()
   {
-    EnsureTracking(true);
+    SetEditing(true);
     PointF basePoint = GetBasePoint();
     return new PointF(basePoint.X + _calcTitleOff.Offset.GetX(), basePoint.Y + _calcTitleOff.Offset.GetY());
   }
@@ -166,7 +166,7 @@ internal abstract class AnnotationLabel : EngineHolder
   /// <param name="position">ラベルの位置を指定します。</param>
   public void SetSecondaryPosition(PointF position)
   {
-    EnsureTracking(true);
+    SetEditing(true);
     PointF basePoint = GetBasePoint();
     _calcTitleOff.Offset = new Vector2(position.X - basePoint.X, position.Y - basePoint.Y);
   }
@@ -175,7 +175,7 @@ internal abstract class AnnotationLabel : EngineHolder
   /// <returns>移動中のラベルの角度が返ります。</returns>
   public float GetSecondaryAngle()
   {
-    EnsureTracking(true);
+    SetEditing(true);
     return _calcTitleOff.Angle;
   }
 
@@ -183,7 +183,7 @@ internal abstract class AnnotationLabel : EngineHolder
   /// <param name="angle">ラベルの角度を指定します。</param>
   public void SetSecondaryAngle(float angle)
   {
-    EnsureTracking(true);
+    SetEditing(true);
     _calcTitleOff.Angle = angle;
   }
 
@@ -250,6 +250,9 @@ internal abstract class AnnotationLabel : EngineHolder
 
   /// <summary>数量の基になる値を取得します。</summary>
   /// <returns>数量の基になる値が返ります。</returns>
+  /// <summary>集計ラベル（ページ表を参照するラベル）かどうかを取得します。</summary>
+  protected abstract bool IsTotalLabel();
+
   protected virtual decimal GetUnitFactor()
   {
     // The base value is 0, so the quantity shows 0 unless a subclass overrides this.
@@ -263,7 +266,7 @@ internal abstract class AnnotationLabel : EngineHolder
     ISelectable selectable = this;
     float scale = 1f;
     // A fixed scale wins over the engine's aspect ratio; with neither the scale is 1.
-    float? fixedScale = selectable.GetFixedScale();
+    float? fixedScale = selectable.GetOpacity();
     if (fixedScale.HasValue)
       scale = fixedScale.Value;
     else if (selectable.CurrentEngine != null)
@@ -351,20 +354,20 @@ internal abstract class AnnotationLabel : EngineHolder
     int width;
     if (mode == DrawMode2.Print || mode == DrawMode2.Plot)
     {
-      pen = new PenSpec(cell.StrokeColor, cell.GetStrokeWidth());
-      width = cell.GetStrokeWidth();
+      pen = new PenSpec(cell.StrokeColor, cell.cem());
+      width = cell.cem();
     }
     else if (mode == DrawMode2.PrintGray || mode == DrawMode2.PlotGray)
     {
       // Weight goes into all three channels to make a gray; Color.FromArgb throws
       // ArgumentException for values outside 0–255.
-      pen = new PenSpec(Color.FromArgb((int)cell.Weight, (int)cell.Weight, (int)cell.Weight), cell.GetGrayWidth());
-      width = cell.GetGrayWidth();
+      pen = new PenSpec(Color.FromArgb((int)cell.Weight, (int)cell.Weight, (int)cell.Weight), cell.cen());
+      width = cell.cen();
     }
     else
     {
-      pen = new PenSpec(cell.FillColor, cell.GetWidth());
-      width = cell.GetWidth();
+      pen = new PenSpec(cell.FillColor, cell.cel());
+      width = cell.cel();
     }
 
     // Clamped to at least 1 because it divides every dash length; the pen keeps the unclamped
@@ -379,9 +382,9 @@ internal abstract class AnnotationLabel : EngineHolder
       for (int i = 0; i < dashes.Length; i++)
       {
         if (mode == DrawMode2.Plot || mode == DrawMode2.PlotGray)
-          dashes[i] *= penStyle.GetPlotScale();
+          dashes[i] *= penStyle.ceu();
         else
-          dashes[i] *= penStyle.GetScale();
+          dashes[i] *= penStyle.jdx();
         dashes[i] /= width;
       }
       pen.SetDashPattern(dashes);
@@ -638,13 +641,13 @@ internal abstract class AnnotationLabel : EngineHolder
         cell = SelectCellStyle(style, lineStyleIndex);
 
         if (mode == DrawMode2.Highlight)
-          pen = new PenSpec(style.HighlightColor, cell.GetWidth());
+          pen = new PenSpec(style.HighlightColor, cell.cel());
         else if (mode == DrawMode2.Print || mode == DrawMode2.Plot)
-          pen = new PenSpec(cell.StrokeColor, cell.GetStrokeWidth());
+          pen = new PenSpec(cell.StrokeColor, cell.cem());
         else if (mode == DrawMode2.PrintGray || mode == DrawMode2.PlotGray)
-          pen = new PenSpec(Color.FromArgb((int)cell.Weight, (int)cell.Weight, (int)cell.Weight), cell.GetGrayWidth());
+          pen = new PenSpec(Color.FromArgb((int)cell.Weight, (int)cell.Weight, (int)cell.Weight), cell.cen());
         else
-          pen = new PenSpec(cell.FillColor, cell.GetWidth());
+          pen = new PenSpec(cell.FillColor, cell.cel());
 
         StyleConfig.PenStyle penStyle = SelectPenStyle(style, penStyleIndex);
         float[] dashes = penStyle.GetDashPattern();
@@ -653,9 +656,9 @@ internal abstract class AnnotationLabel : EngineHolder
           for (int i = 0; i < dashes.Length; i++)
           {
             if (mode == DrawMode2.Plot || mode == DrawMode2.PlotGray)
-              dashes[i] *= penStyle.GetPlotScale();
+              dashes[i] *= penStyle.ceu();
             else
-              dashes[i] *= penStyle.GetScale();
+              dashes[i] *= penStyle.jdx();
             // Dash lengths are scaled for plot or screen, then divided by the pen width, because
             // GDI+ dash patterns are measured in pen widths.
             dashes[i] /= pen.Width;
@@ -666,10 +669,10 @@ internal abstract class AnnotationLabel : EngineHolder
           pen.SetDashPattern(null);
         break;
       case DrawMode2.Primary:
-        pen = new PenSpec(style.PrimaryStyle.FillColor, style.PrimaryStyle.GetWidth());
+        pen = new PenSpec(style.PrimaryStyle.FillColor, style.PrimaryStyle.cel());
         break;
       case DrawMode2.Secondary:
-        pen = new PenSpec(style.SecondaryStyle.FillColor, style.SecondaryStyle.GetWidth());
+        pen = new PenSpec(style.SecondaryStyle.FillColor, style.SecondaryStyle.cel());
         break;
       default:
         return;

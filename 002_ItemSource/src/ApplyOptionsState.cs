@@ -7,13 +7,13 @@ internal sealed class ApplyOptionsState : ListEntry
 
 	protected override void Execute()
 	{
-		if (owner.cqo.IsAvailable())
+		if (owner.cqo.IsJidofuHenkounoKahi)
 		{
-			owner.cqo.SetActive(true);
+			owner.cqo.UpdatePageSelection(true);
 		}
-		else if (owner.cqp.IsAvailable())
+		else if (owner.cqp.IsShown)
 		{
-			owner.cqp.SetActive(true);
+			owner.cqp.CheckAll(true);
 		}
 	}
 
@@ -22,9 +22,9 @@ internal sealed class ApplyOptionsState : ListEntry
 	/// </summary>
 	internal override bool GetEnabled()
 	{
-		if (!owner.cqo.IsAvailable())
+		if (!owner.cqo.IsJidofuHenkounoKahi)
 		{
-			return owner.cqp.IsAvailable();
+			return owner.cqp.IsShown;
 		}
 		return true;
 	}

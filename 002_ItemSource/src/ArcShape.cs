@@ -269,10 +269,10 @@ internal sealed partial class ArcShape : ReferenceSlot {
             pen = new PenSpec(style.HighlightColor, 3f);
             break;
         case DrawMode2.Selected:
-            pen = new PenSpec(style.PrimaryStyle.Color, 3f);
+            pen = new PenSpec(style.PrimaryStyle.FillColor, 3f);
             break;
         case DrawMode2.Secondary:
-            pen = new PenSpec(style.SecondaryStyle.Color, 3f);
+            pen = new PenSpec(style.SecondaryStyle.FillColor, 3f);
             break;
         }
         PointF center;
@@ -985,10 +985,49 @@ internal sealed partial class ArcShape : ReferenceSlot {
         public bool IsFullCircle;
         public double StartRadians;
         public double EndRadians;
+        /// <summary>
+        /// Whether the direction of (x, y) from the centre lies within the arc.
+        /// </summary>
+        public bool Contains(double x, double y) {
+            if (IsFullCircle) {
+                return true;
+            }
+            double angle = Math.Atan2(y, x);
+            while (angle < StartRadians) {
+                angle += 2d * Math.PI;
+            }
+            while (angle >= StartRadians + 2d * Math.PI) {
+                angle -= 2d * Math.PI;
+            }
+            return angle <= EndRadians;
+        }
     }
     private sealed partial class ArcSearchState {
         public AngleRange Range;
         public AngleFilter Filter;
+        /// <summary>
+        /// Whether the circle x² + y² = radiusSquared meets the row y = level between from and to
+        /// at a point the filter accepts.
+        /// </summary>
+        public bool CrossesRow(double level, double from, double to, double radiusSquared) {
+            double square = radiusSquared - level * level;
+            if (square < 0d) {
+                return false;
+            }
+            double x = Math.Sqrt(square);
+            return (from <= x && x <= to && Filter(x, level)) || (from <= -x && -x <= to && Filter(-x, level));
+        }
+        /// <summary>
+        /// The same for the column x = level between from and to.
+        /// </summary>
+        public bool CrossesColumn(double level, double from, double to, double radiusSquared) {
+            double square = radiusSquared - level * level;
+            if (square < 0d) {
+                return false;
+            }
+            double y = Math.Sqrt(square);
+            return (from <= y && y <= to && Filter(level, y)) || (from <= -y && -y <= to && Filter(level, -y));
+        }
     }
     private delegate bool AngleFilter(double x, double y);
     /// <summary>

@@ -9,6 +9,12 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 {
 	private LineShape line;
 	private System.Nullable<float> opacity = default(System.Nullable<float>);
+	/// <summary>
+	/// An empty label for Clone to copy into.
+	/// </summary>
+	internal ArrowLine()
+	{
+	}
 	public ArrowLine(StyleConfig style, ViewSettings.PathSelection selection, int id, System.Drawing.PointF start, System.Drawing.PointF end) : base(style, selection, style.layout.BorderColor, id)
 	{
 		// The pen colour starts empty; Draw replaces the pen before each paint.
@@ -147,7 +153,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 			line = new LineShape(true);
 		}
 		// The line's active state is set before the base reacts to tracking.
-		line.SetActive(tracking);
+		line.SetEditing(tracking);
 		base.OnEditingChanged(tracking);
 	}
 	public override Bounds2 GetEditMode()
@@ -161,24 +167,24 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		{
 			line = new LineShape(true);
 		}
-		line.SetEditMode(mode);
+		line.SetMode(mode);
 	}
-	public System.Drawing.PointF GetPoint(int index)
+	public System.Drawing.PointF GetPointLocation(int index)
 	{
 		if (line == null)
 		{
 			// NaN marks "no point" when there is no line.
 			return new System.Drawing.PointF(float.NaN, float.NaN);
 		}
-		return line.GetPoint(index);
+		return line.GetPointLocation(index);
 	}
-	public bool HasPoint(int index)
+	public bool HasCorner(int index)
 	{
 		if (line == null)
 		{
 			return false;
 		}
-		return line.HasPoint(index);
+		return line.HasCorner(index);
 	}
 	public int Length
 	{
@@ -189,7 +195,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 				// -1 means there is no line.
 				return -1;
 			}
-			return line.Length;
+			return line.GetEditControlId();
 		}
 		set
 		{
@@ -197,7 +203,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 			{
 				line = new LineShape(true);
 			}
-			line.Length = value;
+			line.SetEditControlId(value);
 		}
 	}
 	public int Priority
@@ -233,7 +239,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 	{
 		return ShapeKind.ArrowLine;
 	}
-	protected override bool UsesUnitFactor()
+	protected override bool IsTotalLabel()
 	{
 		return false;
 	}
@@ -267,8 +273,8 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		{
 			return new decimal(0);
 		}
-		// This factor is the raw Length. UsesUnitFactor returns false for this shape.
-		return line.Length;
+		// This factor is the raw length. IsTotalLabel returns false for this shape.
+		return line.GetLength();
 	}
 	public override System.Nullable<float> GetOpacity()
 	{
@@ -311,11 +317,11 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		// The pen is rebuilt from the current style and mode on every draw, so the empty pen given
 		// at construction is never used for drawing.
 		line.GetPen().CopyFrom(CreatePen(view.Style, mode));
-		line.DrawShape(canvas, view, mode, offset);
+		line.Attach(canvas, view, mode, offset);
 		// The base is drawn after the line, so it paints over it.
 		base.Attach(canvas, view, mode, offset);
 	}
-	public void FindHit(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Point point, System.Drawing.PointF location, ref HitInfo hit)
+	public void MeasureHit(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Point point, System.Drawing.PointF location, ref HitInfo hit)
 	{
 		if (!((ISelectable)this).IsVisible())
 		{
@@ -336,7 +342,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		{
 			return;
 		}
-		line.FindHit(graphics, view, point, location, ref hit);
+		line.MeasureHit(graphics, view, point, location, ref hit);
 	}
 	public override bool HitTest(System.Drawing.Graphics graphics, IRefreshable view, System.Drawing.Point point, System.Drawing.PointF location, float tolerance)
 	{
@@ -353,7 +359,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 			return false;
 		}
 		// Either the line or the base part being near counts as a hit.
-		if (line.IsHit(graphics, view, point, location, tolerance))
+		if (line.HitTest(graphics, view, point, location, tolerance))
 		{
 			return true;
 		}
@@ -373,7 +379,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		{
 			return false;
 		}
-		if (line.IsInsideRegion(graphics, view, first1, first2, firstPoint, second1, second2, secondPoint))
+		if (line.Intersects(graphics, view, first1, first2, firstPoint, second1, second2, secondPoint))
 		{
 			return true;
 		}
@@ -394,7 +400,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 			return false;
 		}
 		// Unlike the hit tests, the line and the base must both lie inside the rectangle.
-		if (!line.IsInsideRect(graphics, view, rectangle, area))
+		if (!line.IsInside(graphics, view, rectangle, area))
 		{
 			return false;
 		}
@@ -414,14 +420,14 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		{
 			return false;
 		}
-		return line.TrySnapToEndpoint(graphics, view, ref point, tolerance);
+		return line.TrySnap(graphics, view, ref point, tolerance);
 	}
 	public override void Drag(System.Drawing.Graphics graphics, IRefreshable view, ref System.Drawing.PointF min, ref System.Drawing.PointF max)
 	{
 		base.Drag(graphics, view, ref min, ref max);
 		if (line != null)
 		{
-			line.ExpandBounds(graphics, view, ref min, ref max);
+			line.Drag(graphics, view, ref min, ref max);
 		}
 	}
 	public override IShape Clone()
@@ -484,7 +490,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		base.CommitEdit();
 		if (line != null)
 		{
-			((ISelectable)line).CommitMove();
+			((ISelectable)line).Commit();
 		}
 	}
 	public decimal GetRealLength()
@@ -496,12 +502,12 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 		float scale = 1f;
 		if (((ISelectable)this).GetOwner() != null)
 		{
-			scale = ((ISelectable)this).GetOwner().GetScale();
+			scale = ((ISelectable)this).GetOwner().GetAspectRatio();
 		}
 		// Length divided by scale times 1000, rounded to 3 places with midpoints away from zero.
 		// Example: Length 12345 at scale 2 gives 6.1725, which rounds to 6.173. With no owner the
 		// scale is 1.
-		return decimal.Round(line.Length / ((decimal)scale * new decimal(1000)), 3, System.MidpointRounding.AwayFromZero);
+		return decimal.Round(line.GetLength() / ((decimal)scale * new decimal(1000)), 3, System.MidpointRounding.AwayFromZero);
 	}
 	public override bool LoadXml(System.Xml.XmlNode node, StyleConfig style, System.Collections.Generic.Dictionary<int, string> names)
 	{

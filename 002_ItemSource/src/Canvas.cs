@@ -151,6 +151,23 @@ internal sealed class Canvas : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// Draws image upright over rect (drawing coordinates).
+	/// </summary>
+	public void DrawImage(Image image, RectangleF rect)
+	{
+		PointF[] corners = new PointF[] {
+			new PointF(rect.Left, rect.Bottom),
+			new PointF(rect.Right, rect.Bottom),
+			new PointF(rect.Left, rect.Top)
+		};
+		using (Matrix matrix = CreateMatrix())
+		{
+			matrix.TransformPoints(corners);
+		}
+		graphics.DrawImage(image, corners);
+	}
+
 	public void FillPolygon(CachedColorBrush brush, PointF[] points, FillMode mode)
 	{
 		using (GraphicsPath path = new GraphicsPath(mode))

@@ -151,7 +151,7 @@ internal partial class CanvasInteractionTool : ItemBase
                         // current group.
                         SetSelectedShape(null, false);
                         Host.GetItemSequence().MarkModified();
-                        Host.crt(new RecordView(son, Host.cqy.GetCurrentGroup()));
+                        Host.crt(new RecordView(son, Host.cqy.GetActiveValue()));
                         ((ISelectable)son).Activate();
                     } else {
                         LineShape2 group = new LineShape2(
@@ -162,7 +162,7 @@ internal partial class CanvasInteractionTool : ItemBase
                             );
                         SetSelectedShape(null, false);
                         Host.GetItemSequence().MarkModified();
-                        Host.crt(new RecordView(group, Host.cqy.GetCurrentGroup()));
+                        Host.crt(new RecordView(group, Host.cqy.GetActiveValue()));
                         ((ISelectable)group).Activate();
                     }
                     currentCursor.Invalidate(true);
@@ -259,7 +259,7 @@ internal partial class CanvasInteractionTool : ItemBase
                                 || (shape.GetKind() & ShapeKind.線) == ShapeKind.線) {
                                 if (shape.HitTest(g, Host, monitor.GetMouseArgs().Location, point, threshold)) {
                                     shape.Bind(Host);
-                                    Host.cqy.SelectNode(shape.GetTreeNode());
+                                    Host.cqy.SetActiveValue(shape.GetTreeNode());
                                     // Expanding the parent shows the selected node in the tree.
                                     shape.GetTreeNode().Parent.Expand();
                                     if (null != currentCursor) {

@@ -1,4 +1,3 @@
-using MsoLib.MsoBaseLib;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -682,7 +681,7 @@ internal partial class CanvasInteractionTool : ItemBase
 	{
 		IShape lin = this.selectedShape;
 		lin.Bind(this.Host);
-		this.Host.cqy.SelectNode(this.selectedShape.GetTreeNode());
+		this.Host.cqy.SetActiveValue(this.selectedShape.GetTreeNode());
 		// The parent node is expanded so the selected node can be seen.
 		this.selectedShape.GetTreeNode().Parent.Expand();
 
@@ -1752,7 +1751,7 @@ internal partial class CanvasInteractionTool : ItemBase
 
 					this.Host.GetItemSequence().MarkModified();
 
-					this.Host.crt(new RecordView(label, this.Host.cqy.GetTargetNode()));
+					this.Host.crt(new RecordView(label, this.Host.cqy.GetActiveValue()));
 					((ISelectable)label).Release();
 				}
 				else
@@ -1776,7 +1775,7 @@ internal partial class CanvasInteractionTool : ItemBase
 
 					this.Host.GetItemSequence().MarkModified();
 
-					this.Host.crt(new RecordView(shape, this.Host.cqy.GetTargetNode()));
+					this.Host.crt(new RecordView(shape, this.Host.cqy.GetActiveValue()));
 
 					((ISelectable)shape).Release();
 				}

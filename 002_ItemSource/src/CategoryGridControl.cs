@@ -218,11 +218,11 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
                 }
             } else {
                 if (workItemColumn >= 0) {
-                    grid.SetValue(i, workItemColumn, item.Format.bzh().ToString());
+                    grid.SetValue(i, workItemColumn, item.Format.GetCaption().ToString());
                 }
                 for (int c = 0; c < categoryNames.Length; c++) {
                     if (categoryColumns[c] >= 0) {
-                        grid.SetValue(i, categoryColumns[c], item.Format.jdp().jdo(c).ToString());
+                        grid.SetValue(i, categoryColumns[c], item.Format.GetPath()[c].ToString());
                     }
                 }
             }
@@ -435,11 +435,11 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
                 }
             } else {
                 if (workItemColumn >= 1) {
-                    row.SetCell(workItemColumn - 1, new SortKey(item.Format.bzh().ToString()));
+                    row.SetCell(workItemColumn - 1, new SortKey(item.Format.GetCaption().ToString()));
                 }
-                for (int c = 0; c < item.Format.jdp().bzd(); c++) {
+                for (int c = 0; c < item.Format.GetPath().Count; c++) {
                     if (categoryColumns[c] >= 1) {
-                        row.SetCell(categoryColumns[c] - 1, new SortKey(item.Format.jdp().jdo(c).ToString()));
+                        row.SetCell(categoryColumns[c] - 1, new SortKey(item.Format.GetPath()[c].ToString()));
                     }
                 }
             }
@@ -520,7 +520,7 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
         public int dti(ReportColumn x, ReportColumn y) {
             int result;
             if (!ItemSortComparer.TryCompareNulls(x, y, out result)) {
-                result = x.Format.bzh().CompareTo(y.Format.bzh());
+                result = x.Format.GetCaption().CompareTo(y.Format.GetCaption());
             }
             return ThenByPosition(result, x, y);
         }
@@ -534,7 +534,7 @@ internal sealed partial class CategoryGridControl : UserControl, IControlWindow 
         public int dtm(ReportColumn x, ReportColumn y) {
             int result;
             if (!ItemSortComparer.TryCompareNulls(x, y, out result)) {
-                result = x.Format.jdp().jdo(categoryIndex).CompareTo(y.Format.jdp().jdo(categoryIndex));
+                result = x.Format.GetPath()[categoryIndex].CompareTo(y.Format.GetPath()[categoryIndex]);
             }
             return sortState.ThenByPosition(result, x, y);
         }

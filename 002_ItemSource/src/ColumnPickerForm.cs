@@ -107,10 +107,10 @@ internal sealed partial class ColumnPickerForm : Form
         editorHost = ilSolidApp;
         handles = shapes;
         alignmentOption = option;
-        // This is a copy, so ticking columns in this dialog does not change layout.ColumnChecks
+        // This is a copy, so ticking columns in this dialog does not change layout.subtitleOptions
         // directly.
-        columnChecks = new bool[editorHost.GetStyleConfig().layout.ColumnChecks.Length];
-        editorHost.GetStyleConfig().layout.ColumnChecks.CopyTo(columnChecks, 0);
+        columnChecks = new bool[editorHost.GetStyleConfig().layout.subtitleOptions.Length];
+        editorHost.GetStyleConfig().layout.subtitleOptions.CopyTo(columnChecks, 0);
         ApplyOption();
     }
 
@@ -131,8 +131,8 @@ internal sealed partial class ColumnPickerForm : Form
             }
         }
         alignmentOption = option;
-        columnChecks = new bool[editorHost.GetStyleConfig().layout.ColumnChecks.Length];
-        editorHost.GetStyleConfig().layout.ColumnChecks.CopyTo(columnChecks, 0);
+        columnChecks = new bool[editorHost.GetStyleConfig().layout.subtitleOptions.Length];
+        editorHost.GetStyleConfig().layout.subtitleOptions.CopyTo(columnChecks, 0);
         ApplyOption();
     }
 
@@ -161,7 +161,7 @@ internal sealed partial class ColumnPickerForm : Form
         {
             updating = true;
             ViewSettings settings = editorHost.GetStyleConfig().layout;
-            bool[] enabled = settings.ColumnEnabled;
+            bool[] enabled = settings.subtitleHasValue;
             columnCount = 0;
             // Counts only the leading enabled columns, stopping at the first disabled one, up to
             // 10. For example, {true, true, false, true} gives 2. The enabled array is read up to
@@ -227,13 +227,13 @@ internal sealed partial class ColumnPickerForm : Form
             // then listed, stored in the settings and selected.
             if (selection == null)
             {
-                captionComboBox.Items.Add(ViewSettings.DefaultCaption);
+                captionComboBox.Items.Add(ViewSettings.EmptyCaption);
                 if (settings.SubtitleCaptions == null)
                 {
                     settings.SubtitleCaptions = new ItemList<ViewSettings.Caption>();
                 }
-                settings.SubtitleCaptions.AddUnique(ViewSettings.DefaultCaption);
-                captionComboBox.SelectedItem = ViewSettings.DefaultCaption;
+                settings.SubtitleCaptions.AddUnique(ViewSettings.EmptyCaption);
+                captionComboBox.SelectedItem = ViewSettings.EmptyCaption;
             }
             else
             {
@@ -246,7 +246,7 @@ internal sealed partial class ColumnPickerForm : Form
             {
                 if (selection == null)
                 {
-                    selection = new ViewSettings.PathSelection(ViewSettings.DefaultCaption, path);
+                    selection = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, path);
                 }
                 else if (selection.GetPath() == null)
                 {
@@ -344,7 +344,7 @@ internal sealed partial class ColumnPickerForm : Form
         ViewSettings.PathSelection selection = alignmentOption.Source;
         if (selection == null)
         {
-            selection = new ViewSettings.PathSelection(ViewSettings.DefaultCaption, path);
+            selection = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, path);
         }
         else if (selection.GetPath().CompareTo(path) != 0)
         {
@@ -464,7 +464,7 @@ internal sealed partial class ColumnPickerForm : Form
             ViewSettings.PathSelection selection = alignmentOption.Source;
             if (selection == null)
             {
-                selection = new ViewSettings.PathSelection(ViewSettings.DefaultCaption, form.selectedKey);
+                selection = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, form.selectedKey);
             }
             else if (selection.GetPath().CompareTo(form.selectedKey) != 0)
             {
@@ -485,7 +485,7 @@ internal sealed partial class ColumnPickerForm : Form
                 ViewSettings.PathSelection selection = alignmentOption.Source;
                 if (selection == null)
                 {
-                    selection = new ViewSettings.PathSelection(ViewSettings.DefaultCaption, dialog.pickedCombination);
+                    selection = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, dialog.pickedCombination);
                 }
                 else if (selection.GetPath().CompareTo(dialog.pickedCombination) != 0)
                 {
@@ -508,7 +508,7 @@ internal sealed partial class ColumnPickerForm : Form
         ViewSettings.PathSelection selection = alignmentOption.Source;
         if (selection == null)
         {
-            selection = new ViewSettings.PathSelection(ViewSettings.DefaultCaption, path);
+            selection = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, path);
         }
         else if (selection.GetPath().CompareTo(path) != 0)
         {

@@ -3,16 +3,16 @@ internal sealed class ModeSwitchOne : ListEntry {
     protected override void Execute() {
         // The first view takes precedence; the second view is switched only when the first is
         // hidden.
-        if (owner.cqm.IsVisible()) owner.cqm.SetLayout(Project.PaperLayout.ModeOne);
-        else if (owner.cqn.IsVisible()) owner.cqn.SetLayout(Project.PaperLayout.ModeOne);
+        if (owner.cqm.IsAttached()) owner.cqm.ApplyMode(Project.PaperLayout.ModeOne);
+        else if (owner.cqn.IsAttached()) owner.cqn.ApplyMode(Project.PaperLayout.ModeOne);
     }
     /// <summary>
     /// Enabled whenever either view is visible, which is the same condition under which Execute can
     /// switch a layout.
     /// </summary>
     internal override bool GetEnabled() {
-        if (owner.cqm.IsVisible()) return true;
-        return owner.cqn.IsVisible();
+        if (owner.cqm.IsAttached()) return true;
+        return owner.cqn.IsAttached();
     }
     internal override void SetEnabled(bool a) { }
 }
@@ -20,12 +20,12 @@ internal sealed class ModeSwitchOne : ListEntry {
 internal sealed class ModeSwitchTwo : ListEntry {
     public ModeSwitchTwo(EditorHost host, string name, int index = -1) : base(host, name, index) { }
     protected override void Execute() {
-        if (owner.cqm.IsVisible()) owner.cqm.SetLayout(Project.PaperLayout.ModeTwo);
-        else if (owner.cqn.IsVisible()) owner.cqn.SetLayout(Project.PaperLayout.ModeTwo);
+        if (owner.cqm.IsAttached()) owner.cqm.ApplyMode(Project.PaperLayout.ModeTwo);
+        else if (owner.cqn.IsAttached()) owner.cqn.ApplyMode(Project.PaperLayout.ModeTwo);
     }
     internal override bool GetEnabled() {
-        if (owner.cqm.IsVisible()) return true;
-        return owner.cqn.IsVisible();
+        if (owner.cqm.IsAttached()) return true;
+        return owner.cqn.IsAttached();
     }
     internal override void SetEnabled(bool a) { }
 }

@@ -80,7 +80,7 @@ internal sealed class DisposableRingBuffer : IDisposable
 		int pos = (Head > 0) ? (Head - 1) : (Capacity - 1);
 		while (Slots[pos] != null)
 		{
-			if (!Slots[pos].IsEmpty())
+			if (!Slots[pos].GetMergeable())
 				return true;
 			else if (pos == Mark)
 				return false;
@@ -122,7 +122,7 @@ internal sealed class DisposableRingBuffer : IDisposable
 		while (this.Slots[i] != null)
 		{
 			//何の操作もしないオブジェクトは消す
-			if (this.Slots[i].IsEmpty())
+			if (this.Slots[i].GetMergeable())
 			{
 				this.Slots[i].Dispose();
 				this.Slots[i] = null;
@@ -147,7 +147,7 @@ internal sealed class DisposableRingBuffer : IDisposable
 		while (this.Slots[i] != null)
 		{
 			//何の操作もしないオブジェクトは消す
-			if (this.Slots[i].IsEmpty())
+			if (this.Slots[i].GetMergeable())
 			{
 				this.Slots[i].Dispose();
 				this.Slots[i] = null;

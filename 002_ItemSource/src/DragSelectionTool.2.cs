@@ -41,7 +41,7 @@ internal sealed partial class DragSelectionTool : ItemBase
         monitor.AddCommandVisibilityHandler(new EventHandler<CommandEventArgs>(this.UpdateVisibility));
         monitor.AddCommandActivatedHandler(new EventHandler<CommandEventArgs>(this.MarkActive));
         monitor.AddCancelHandler(new EventHandler(this.ClearAll));
-        this.stateController.UpdateStatus(SelectionEventArgs2.ItemInfo.LabelPlacement, false);
+        this.stateController.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.LabelPlacement, false);
         this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
         this.Host.Tools.SetToolsEnabled(true);
         this.Host.cru(EditorHost.ActionKind.Started);
@@ -77,7 +77,7 @@ internal sealed partial class DragSelectionTool : ItemBase
                             this.Host.ClearSelection();
                             ((ISelectable)this.pendingItem).Commit();
                             this.pendingItem.ApplyStroke(Bounds2.None);
-                            this.Host.crt(new RecordView(this.pendingItem, this.Host.cqy.GetCurrentLayer()));
+                            this.Host.crt(new RecordView(this.pendingItem, this.Host.cqy.GetActiveValue()));
                             this.stateController.RememberText(this.pendingItem.GetText());
                             // Clearing the pending label lets the next click start a fresh one.
                             this.pendingItem = null;
@@ -148,10 +148,10 @@ internal sealed partial class DragSelectionTool : ItemBase
                                 if (item.GetKind() == ShapeKind.Label && item.HitTest(graphics, this.Host, monitor.GetLastMouseEvent().Location, point, tolerance))
                                 {
                                     item.Bind(this.Host);
-                                    this.Host.cqy.SelectNode(item.GetNode());
+                                    this.Host.cqy.SetActiveValue(item.GetNode());
                                     // The parent is expanded so the selected node is visible.
                                     item.GetNode().Parent.Expand();
-                                    this.stateController.UpdateStatus();
+                                    this.stateController.__n4684bae880b639ca8476b60d();
                                     break;
                                 }
                             }

@@ -173,7 +173,7 @@ sealed partial class DragSelectionTool : ItemBase
         {
             // Only OK passes the label's text on to stateController.asv. Cancel passes nothing.
             if (dialog.ShowDialog() == DialogResult.OK)
-            { stateController.asv(selectedItem.GetText()); }
+            { stateController.RememberText(selectedItem.GetText()); }
         }
 
         // This is checked again because ShowDialog pumps messages, and handlers that clear
@@ -197,7 +197,7 @@ sealed partial class DragSelectionTool : ItemBase
         if (selectedItem == null) { return; }
 
         selectedItem.ExportTo(Host);
-        Host.cqy.dei(((ISelectable)selectedItem).__na426e153f68ae3fcbe2e33e5());
+        Host.cqy.SetActiveValue(((ISelectable)selectedItem).__na426e153f68ae3fcbe2e33e5());
         ((ISelectable)selectedItem).__na426e153f68ae3fcbe2e33e5().Parent.Expand();
         stateController.__n4684bae880b639ca8476b60d();
         ResetSelection(false);
@@ -455,7 +455,7 @@ sealed partial class DragSelectionTool : ItemBase
                     contextMenu.Items.Add(locateMenuItem);
                     editMenuItem.Enabled = true;
                     contextMenu.Items.Add(editMenuItem);
-                    Host.crt((EditorHost.ActionKind)3);
+                    Host.cru((EditorHost.ActionKind)3);
                     // Show(Point) takes screen coordinates, which match Cursor.Position.
                     contextMenu.Show(Cursor.Position);
                     return;

@@ -35,6 +35,264 @@ internal sealed partial class EditorHost
 	private IEventHub hub;
 
 	/// <summary>
+	/// The angle step of the line tools' option strip; 0 means free rotation.
+	/// </summary>
+	internal sealed class AngleStep
+	{
+		private readonly EditorHost host;
+
+		public AngleStep(EditorHost host)
+		{
+			this.host = host;
+		}
+
+		public float GetAngleStep()
+		{
+			return this.host.LineCursor.GetSelectedValue();
+		}
+
+		/// <summary>
+		/// Keeps the used step at the front of the strip's recent steps.
+		/// </summary>
+		public void SetChanged(bool changed)
+		{
+			this.host.LineCursor.CommitSelection(changed);
+		}
+	}
+
+	/// <summary>
+	/// The size of a drawing unit on paper.
+	/// </summary>
+	internal sealed class UnitMeasure
+	{
+		/// <summary>
+		/// Drawing coordinates are paper millimetres.
+		/// </summary>
+		public float GetMillimetersPerUnit()
+		{
+			return 1f;
+		}
+	}
+
+	/// <summary>
+	/// The delete and change sounds of the object groups.
+	/// </summary>
+	internal sealed class GroupSound
+	{
+		private readonly EditorHost host;
+		private bool ready;
+
+		public GroupSound(EditorHost host)
+		{
+			this.host = host;
+		}
+
+		public bool IsReady()
+		{
+			return this.ready;
+		}
+
+		public void Prepare(bool enable)
+		{
+			this.ready = enable;
+		}
+
+		/// <summary>
+		/// Shows the shapes the delete sound is for; false when there is no sound to play, which
+		/// is the case for every group since the drawing keeps no sounds.
+		/// </summary>
+		public bool PlayFor(List<IShape> shapes)
+		{
+			return this.Show(shapes);
+		}
+
+		public bool ChangeFor(List<IShape> shapes)
+		{
+			return this.Show(shapes);
+		}
+
+		private bool Show(List<IShape> shapes)
+		{
+			this.host.ClearSelection();
+			foreach (IShape shape in shapes)
+			{
+				this.host.crt(shape, false);
+			}
+			this.host.cru(ActionKind.Redraw);
+			return false;
+		}
+	}
+
+	internal readonly AngleStep AngleSettings;
+	internal readonly UnitMeasure Measure = new UnitMeasure();
+	internal readonly GroupSound Sound;
+	private ColorMode printColorMode;
+
+	/// <summary>
+	/// Colour or monochrome for the next print pass.
+	/// </summary>
+	internal void SetPrintColorMode(ColorMode mode)
+	{
+		this.printColorMode = mode;
+	}
+
+	internal ColorMode GetPrintColorMode()
+	{
+		return this.printColorMode;
+	}
+
+	/// <summary>
+	/// Whether "select all" is offered.
+	/// </summary>
+	internal static bool jft()
+	{
+		return true;
+	}
+
+	/// <summary>
+	/// The move mode of the transform strip: copy (Equal) when its lock cell is set.
+	/// </summary>
+	internal MoveMode jfu()
+	{
+		return this.cqu.IsLocked() ? MoveMode.Equal : MoveMode.Move;
+	}
+
+	/// <summary>
+	/// Reloads the drawing's style set: the defaults, or its style file; false when the file
+	/// cannot be read (the defaults are then put back).
+	/// </summary>
+	internal bool jgi()
+	{
+		ItemSequence document = this.GetItemSequence();
+		StyleConfig style = this.GetStyleConfig();
+		bool loaded = true;
+		if (string.IsNullOrEmpty(document.StyleFilePath))
+		{
+			style.LoadDefaults(true);
+		}
+		else if (!style.LoadFromFile(true, document.IsSharedStyle, document.StyleFilePath, true))
+		{
+			style.ResetDefaults();
+			loaded = false;
+		}
+		this.cqy.Refresh();
+		this.cru(ActionKind.Full);
+		return loaded;
+	}
+
+	/// <summary>
+	/// Ends the running tool before a document-wide action; false while the print-area tool holds
+	/// the canvas.
+	/// </summary>
+	internal bool cry()
+	{
+		if (this.crr)
+		{
+			return false;
+		}
+		ItemBase.DisposeSelected(this);
+		return true;
+	}
+
+	/// <summary>Clears the hover highlights before a drag.</summary>
+	internal void csh()
+	{
+		this.highlights.Clear();
+		this.Invalidate();
+	}
+
+	/// <summary>Resets the canvas for a new drag: no preview, no cursor point.</summary>
+	internal void csi()
+	{
+		this.previews.Clear();
+		this.cursorPointSet = false;
+		this.Invalidate();
+	}
+
+	/// <summary>Drops the transform preview and the selection after a reset.</summary>
+	internal void csb()
+	{
+		this.previews.Clear();
+		this.ClearSelection();
+	}
+
+	/// <summary>Redraws the transform preview after the strip's values changed.</summary>
+	internal void csc()
+	{
+		this.cru(ActionKind.Overlay);
+	}
+
+	/// <summary>Ends the running session's temporary shapes.</summary>
+	internal void jge()
+	{
+		this.ClearTemporary();
+		this.IsCapturing = false;
+	}
+
+	/// <summary>Redraws everything after an import that is not reported.</summary>
+	internal void csd()
+	{
+		this.cqy.Refresh();
+		this.cru(ActionKind.Full);
+	}
+
+	/// <summary>Ends a creation preview.</summary>
+	internal void EndPreview()
+	{
+		this.previews.Clear();
+		this.overlays.Clear();
+		this.Invalidate();
+	}
+
+	/// <summary>Starts an interaction session: nothing snapped, nothing previewed.</summary>
+	internal void BeginSession()
+	{
+		this.IsSnapped = false;
+		this.previews.Clear();
+		this.Invalidate();
+	}
+
+	/// <summary>Takes the mouse for the running tool.</summary>
+	internal void CaptureMouse()
+	{
+		this.IsCapturing = true;
+		this.Capture = true;
+	}
+
+	/// <summary>Commits the value being typed in an option strip.</summary>
+	internal void CommitPending()
+	{
+		this.Validate();
+	}
+
+	internal void CommitEdits()
+	{
+		this.Validate();
+	}
+
+	/// <summary>Shows the changed view settings.</summary>
+	internal void ApplySettings()
+	{
+		this.RedrawWindow();
+	}
+
+	/// <summary>
+	/// Brings shapes into view: centres the view on the point; with fit, zooms to the shapes too.
+	/// </summary>
+	internal void crt(ICollection<IShape> shapes, PointF center, bool fit)
+	{
+		ViewportTransform v = this.GetDocument();
+		if (fit)
+		{
+			v.ResetView();
+		}
+		PointF now = v.ViewPointToDocument(new Point(this.ClientSize.Width / 2, this.ClientSize.Height / 2));
+		PointF origin = v.GetOrigin();
+		v.SetOrigin(new PointF(origin.X + center.X - now.X, origin.Y + center.Y - now.Y));
+		this.cru(ActionKind.Full);
+	}
+
+	/// <summary>
 	/// The canvas cursor.
 	/// </summary>
 	internal CursorMode cre
@@ -74,11 +332,11 @@ internal sealed partial class EditorHost
 	}
 
 	/// <summary>
-	/// Drawing units per millimetre of the view's scale.
+	/// Drawing units per millimetre, the unit of the option strips' lengths.
 	/// </summary>
 	internal float GetUnitScale()
 	{
-		return 1f / this.GetDocument().GetFitScale();
+		return 1f / this.Measure.GetMillimetersPerUnit();
 	}
 
 	/// <summary>
@@ -165,7 +423,6 @@ internal sealed partial class EditorHost
 		if (!this.selection.Contains(shape))
 		{
 			this.selection.Add(shape);
-			shape.SetSelected(true);
 		}
 		if (redraw)
 		{
@@ -178,17 +435,12 @@ internal sealed partial class EditorHost
 	{
 		if (this.selection.Remove(shape))
 		{
-			shape.SetSelected(false);
 			this.Invalidate();
 		}
 	}
 
 	internal void ClearSelection()
 	{
-		foreach (IShape shape in this.selection)
-		{
-			shape.SetSelected(false);
-		}
 		this.selection.Clear();
 		this.cursorPointSet = false;
 		this.Invalidate();
@@ -282,7 +534,6 @@ internal sealed partial class EditorHost
 	protected override void OnPaint(PaintEventArgs e)
 	{
 		ViewportTransform v = this.GetDocument();
-		v.SetViewSize(this.ClientSize);
 		e.Graphics.Clear(this.BackColor);
 		Rectangle paper = v.RectangleToRoundedView(v.GetPageBounds());
 		using (SolidBrush brush = new SolidBrush(this.GetStyleConfig().BackgroundColor))
@@ -342,8 +593,83 @@ internal sealed partial class EditorHost
 	protected override void OnResize(EventArgs e)
 	{
 		base.OnResize(e);
-		this.GetDocument().SetViewSize(this.ClientSize);
+		if (this.ClientSize.Width > 0 && this.ClientSize.Height > 0)
+		{
+			this.GetDocument().SetPageSize(this.ClientSize);
+		}
 		this.Invalidate();
+	}
+
+	/// <summary>
+	/// A step of the host's own cursor modes: shows its cursor while started and signals on a
+	/// mouse click on the canvas.
+	/// </summary>
+	private sealed class CursorHub : IEventHub
+	{
+		private readonly EditorHost host;
+		private readonly Cursor cursor;
+		private ValueChangedHandler handlers;
+
+		public CursorHub(EditorHost host, Cursor cursor)
+		{
+			this.host = host;
+			this.cursor = cursor;
+		}
+
+		public void Subscribe(ValueChangedHandler handler)
+		{
+			this.handlers += handler;
+		}
+
+		public void ClearHandlers()
+		{
+			this.handlers = null;
+		}
+
+		public void Start()
+		{
+			this.host.Cursor = this.cursor;
+			this.host.MouseClick += this.OnMouseClick;
+		}
+
+		public void Stop()
+		{
+			this.host.MouseClick -= this.OnMouseClick;
+			this.host.jga();
+		}
+
+		private void OnMouseClick(object sender, MouseEventArgs e)
+		{
+			ValueChangedHandler handler = this.handlers;
+			if (handler != null)
+			{
+				handler((int)e.Button);
+			}
+		}
+	}
+
+	/// <summary>The hub of the normal cursor mode.</summary>
+	internal IEventHub __n33e433e987055174c4ec2ad6()
+	{
+		return new CursorHub(this, Cursors.Default);
+	}
+
+	/// <summary>The hub of cursor mode ぎ.</summary>
+	internal IEventHub __n38af2558ef738a26216fa88a()
+	{
+		return new CursorHub(this, Cursors.Cross);
+	}
+
+	/// <summary>The hub of cursor modes さ and け.</summary>
+	internal IEventHub __n0d7eb5a855f812df349db103()
+	{
+		return new CursorHub(this, Cursors.SizeAll);
+	}
+
+	/// <summary>The hub of cursor mode き.</summary>
+	internal IEventHub __nb483ecb7f2457a406b4311bb()
+	{
+		return new CursorHub(this, Cursors.Hand);
 	}
 
 	/// <summary>

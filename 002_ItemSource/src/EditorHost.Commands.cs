@@ -73,43 +73,19 @@ internal sealed partial class EditorHost
 	/// </summary>
 	internal List<ItemBase> cok;
 
-	/// <summary>
-	/// The pen, line and arc sub-mode actions by shortcut name.
-	/// </summary>
-	internal sealed class SubCommandSet
-	{
-		private readonly ToolController tools;
-
-		public SubCommandSet(ToolController tools)
-		{
-			this.tools = tools;
-		}
-
-		public ITransaction First
-		{
-			get { return this.tools.penTool; }
-		}
-
-		public ITransaction Second
-		{
-			get { return this.tools.lineTool; }
-		}
-
-		public ITransaction Third
-		{
-			get { return this.tools.arcTool; }
-		}
-	}
-
-	internal SubCommandSet SubCommands;
-
 	private static string Name(int id)
 	{
 		return StringResourceLoader.LookupString(id);
 	}
 
+	/// <summary>
+	/// Creates the commands and tools. cos and cqd to cqh stay null: no command class of the
+	/// program is theirs, so their buttons and shortcuts do nothing.
+	/// </summary>
 	private void CreateCommands()
 	{
+		this.cok = new List<ItemBase>();
+		this.Tools = new ToolController(this);
 		this.col = new ModeSwitchOne(this, Name(-622429518));
 		this.com = new ModeSwitchTwo(this, Name(-622429565));
 		this.con = new DialogLauncher(this, Name(-622429556));
@@ -117,7 +93,6 @@ internal sealed partial class EditorHost
 		this.cop = new DialogCommand(this, Name(-622429452));
 		this.coq = new DragController(this);
 		this.cor = new RecentFilesMenu(this);
-		this.cos = new ValidateDocumentAction(this, Name(-622454054));
 		this.cot = new ViewComponent(this, Name(-622458600));
 		this.cou = new RunCommandNode(this, Name(-622458523));
 		this.SelectTool = new InteractionTool(this);
@@ -127,14 +102,12 @@ internal sealed partial class EditorHost
 		this.coz = new MapViewLoader(this);
 		this.cpa = new CommandStateGate(this, Name(-622429908));
 		this.cpb = new ApplyCommand(this, Name(-622429949));
-		this.Tools = new ToolController(this);
-		this.SubCommands = new SubCommandSet(this.Tools);
 		this.cpd = new RefreshCommand(this, Name(-622458135));
 		this.cpe = new DetailsDialogCommand(this, Name(-622429855));
 		this.cpf = new StatusCommand(this, Name(-622458346));
 		this.cpg = new ModeToggle(this, Name(-622429840));
-		this.cph = new LineModeTool(this);
-		this.cpi = new PathModeTool(this);
+		this.cph = new SegmentModeTool(this);
+		this.cpi = new LineModeTool(this);
 		this.cpj = new PointEditorTool(this);
 		this.cpk = new DragSelectionTool(this);
 		this.cpl = new EditorTool(this);
@@ -155,12 +128,6 @@ internal sealed partial class EditorHost
 		this.cqa = new ResetStateAction(this, Name(-622443704));
 		this.cqb = new RefreshCommand2(this, Name(-622459350));
 		this.cqc = new ResultDialog(this, Name(-622446792));
-		this.cqd = new ShowDialogAction(this, Name(-622458514));
-		this.cqe = new ValidateDocumentAction(this, Name(-622429753));
-		this.cqf = new SyncStateAction(this, Name(-622443036));
-		this.cqg = new ApplyStateAction(this, Name(-622443066));
-		this.cqh = new ResetStateAction(this, Name(-622443043));
-		this.cok = new List<ItemBase>();
 		this.cok.Add(this.coq);
 		this.cok.Add(this.SelectTool);
 		this.cok.Add(this.CountTool);
@@ -207,36 +174,56 @@ internal sealed partial class EditorHost
 	}
 
 	/// <summary>
+	/// Option-strip events posted to the running tool; its DragMonitor listens while started.
+	/// </summary>
+	internal event EventHandler<SelectionEventArgs2> SelectionPosted;
+
+	/// <summary>
+	/// Asks the running tool to drop its current step; its DragMonitor listens while started.
+	/// </summary>
+	internal event EventHandler CancelPosted;
+
+	/// <summary>
 	/// Posts an option-strip event to the running tool.
 	/// </summary>
 	internal void crt(SelectionEventArgs2 e)
 	{
-		if (this.hub != null)
+		EventHandler<SelectionEventArgs2> handler = this.SelectionPosted;
+		if (handler != null)
 		{
-			this.hub.RaiseSelection(e);
+			handler(this, e);
 		}
 	}
 
 	/// <summary>
-	/// Posts a plain refresh event to the running tool.
+	/// Posts a cancel to the running tool and refreshes.
 	/// </summary>
 	internal void crt(EventArgs e)
 	{
-		if (this.hub != null)
+		EventHandler handler = this.CancelPosted;
+		if (handler != null)
 		{
-			this.hub.RaiseCancel(e);
+			handler(this, e);
 		}
 		this.cru(ActionKind.Refresh);
+	}
+
+	/// <summary>
+	/// Takes a new style source for the drawing (a settings entry key, or a file when shared) and
+	/// shows it with the drawing's title.
+	/// </summary>
+	internal void crt(string title, bool isSharedStyle, string styleSource)
+	{
+		ItemSequence document = this.GetItemSequence();
+		document.IsSharedStyle = isSharedStyle;
+		document.StyleFilePath = styleSource;
+		document.MarkModified();
+		this.UpdateTitle(title, styleSource, document.IsModified);
 	}
 
 	internal void crt(iu kind)
 	{
 		this.crt(new EventArgs());
-	}
-
-	internal void crt(ActionKind kind)
-	{
-		this.cru(kind);
 	}
 
 	/// <summary>

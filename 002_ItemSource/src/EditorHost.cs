@@ -144,6 +144,7 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 	private readonly ViewportTransform view;
 	private readonly DisposableRingBuffer history;
 	private readonly ScreenInfo screenInfo;
+	private readonly System.Drawing.Drawing2D.Matrix transform = new System.Drawing.Drawing2D.Matrix();
 	private Color lastBackColor;
 	private Size lastSize;
 	private bool lastMaximize;
@@ -173,12 +174,13 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		this.owner = owner;
 		this.SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.Selectable, true);
 		this.screenInfo = new ScreenInfo(this);
+		this.AngleSettings = new AngleStep(this);
+		this.Sound = new GroupSound(this);
 		this.project = new Project(this);
-		this.project.OpenDocument(false);
+		this.project.OpenDocument(true);
 		this.styleConfig = new StyleConfig(this);
-		this.styleConfig.LoadDefaults(true);
 		this.itemSequence = new ItemSequence(this);
-		this.view = new ViewportTransform(this.itemSequence.PaperSize, this.project, this.styleConfig, this.itemSequence);
+		this.view = new ViewportTransform(new Size(100, 100), this.project, this.styleConfig, this.itemSequence);
 		this.history = new DisposableRingBuffer(this, 100);
 		this.lastBackColor = this.screenInfo.Backcolor;
 		this.lastSize = this.screenInfo.Size;
@@ -205,6 +207,48 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		get { return this.screenInfo; }
 	}
 
+	public Project Project
+	{
+		get { return this.project; }
+	}
+
+	public StyleConfig Style
+	{
+		get { return this.styleConfig; }
+	}
+
+	public ItemSequence Items
+	{
+		get { return this.itemSequence; }
+	}
+
+	/// <summary>
+	/// Scratch matrix for computing points; Refresh resets it.
+	/// </summary>
+	public System.Drawing.Drawing2D.Matrix Transform
+	{
+		get { return this.transform; }
+	}
+
+	public ViewportTransform Viewport
+	{
+		get { return this.view; }
+	}
+
+	/// <summary>
+	/// The drawing's paper in drawing coordinates.
+	/// </summary>
+	internal RectangleF DocumentBounds
+	{
+		get { return this.view.GetPageBounds(); }
+	}
+
+	public override void Refresh()
+	{
+		this.transform.Reset();
+		base.Refresh();
+	}
+
 	internal Project GetProject()
 	{
 		return this.project;
@@ -229,14 +273,6 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 	}
 
 	/// <summary>
-	/// Undo and redo of the undoable commands run through crt.
-	/// </summary>
-	internal DisposableRingBuffer GetHistory()
-	{
-		return this.history;
-	}
-
-	/// <summary>
 	/// Saves the settings and the strip layout when the main window closes.
 	/// </summary>
 	public void OnClosed(object sender, FormClosedEventArgs e)
@@ -255,7 +291,7 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		{
 			this.MenuGenerator.SaveLayout();
 		}
-		p.SaveContents(false, p.Pages, p.Images);
+		p.SaveContents(true, p.Pages, p.Images);
 		this.history.Dispose();
 	}
 
@@ -325,26 +361,62 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 
 	private void CreateMenus()
 	{
-		this.FileMenuItem = new ToolStripMenuItem(StringResourceLoader.LookupString(-622429518));
-		this.EditMenuItem = new ToolStripMenuItem(StringResourceLoader.LookupString(-622458600));
-		this.ViewMenuItem = new ToolStripMenuItem(StringResourceLoader.LookupString(-622436681));
-		this.ToolMenuItem = new ToolStripMenuItem(StringResourceLoader.LookupString(-622458263));
-		this.HelpMenuItem = new ToolStripMenuItem(StringResourceLoader.LookupString(-622429795));
-		this.AddMenuItems(this.FileMenuItem, new ITransaction[] { this.cor, this.cpn, this.cpp, this.cpm });
-		this.AddMenuItems(this.EditMenuItem, new ITransaction[] { this.cot, this.cou });
-		this.AddMenuItems(this.ViewMenuItem, new ITransaction[] { this.cpd, this.cpq, this.cpo });
-		this.AddMenuItems(this.ToolMenuItem, new ITransaction[] { this.SelectTool, this.cph, this.cpi, this.cpj, this.cpk, this.cpl, this.CountTool, this.coz, this.coq });
-		this.AddMenuItems(this.HelpMenuItem, new ITransaction[] { this.cpe });
-		this.mnu短縮モード = new ToolStripMenuItem(StringResourceLoader.LookupString(-622429908));
-		this.mnu短縮モード.Click += (sender, e) => this.cpa.Commit();
-		this.mnu右クリックメニュー = new ToolStripMenuItem(StringResourceLoader.LookupString(-622429949));
-		this.mnu右クリックメニュー.Click += (sender, e) => this.cpb.Commit();
+		this.FileMenuItem = new ToolStripMenuItem("ファイル(&F)");
+		this.EditMenuItem = new ToolStripMenuItem("編集(&E)");
+		this.ViewMenuItem = new ToolStripMenuItem("表示(&V)");
+		this.ToolMenuItem = new ToolStripMenuItem("ツール(&T)");
+		this.HelpMenuItem = new ToolStripMenuItem("ヘルプ(&H)");
+		this.AddMenuItems(this.FileMenuItem, new ITransaction[] { this.cor, this.cqc, this.cpf, this.cpn, this.cpw });
+		this.AddMenuItems(this.EditMenuItem, new ITransaction[] { this.cot, this.cou, this.coy });
+		this.AddMenuItems(this.ViewMenuItem, new ITransaction[] { this.cpd, this.cpm, this.cpp, this.cpq, this.cpr, this.cps, this.cpt, this.cpu, this.cop, this.con });
+		this.AddMenuItems(this.ToolMenuItem, new ITransaction[] { this.SelectTool, this.cph, this.cpi, this.cpj, this.cpk, this.cpl, this.CountTool, this.coz, this.coq, this.cpe });
+		this.AddMenuItems(this.HelpMenuItem, new ITransaction[] { this.cqd });
+		this.mnu短縮モード = new ToolStripMenuItem("短縮モード");
+		this.mnu短縮モード.Click += this.OnShortModeClick;
+		this.mnu右クリックメニュー = new ToolStripMenuItem("右クリックメニュー");
+		this.mnu右クリックメニュー.Click += this.OnMenuAtCursorClick;
 		this.cmu = new ToolStripMenuItem[10];
 		for (int i = 0; i < this.cmu.Length; i++)
 		{
 			this.cmu[i] = new ToolStripMenuItem();
 			this.cmu[i].Click += this.OnRecentFileClick;
 		}
+	}
+
+	/// <summary>
+	/// Short mode hides the docked strips around the drawing, or shows them again.
+	/// </summary>
+	private void OnShortModeClick(object sender, EventArgs e)
+	{
+		bool shortMode = !this.mnu短縮モード.Checked;
+		this.mnu短縮モード.Checked = shortMode;
+		if (this.MenuGenerator != null)
+		{
+			this.MenuGenerator.TopToolStripPanelVisible = !shortMode;
+			this.MenuGenerator.LeftToolStripPanelVisible = !shortMode;
+			this.MenuGenerator.RightToolStripPanelVisible = !shortMode;
+			this.MenuGenerator.BottomToolStripPanelVisible = !shortMode;
+		}
+	}
+
+	/// <summary>
+	/// Shows the main menus as a popup at the cursor.
+	/// </summary>
+	private void OnMenuAtCursorClick(object sender, EventArgs e)
+	{
+		ContextMenuStrip menu = new ContextMenuStrip();
+		foreach (ToolStripMenuItem top in new ToolStripMenuItem[] { this.FileMenuItem, this.EditMenuItem, this.ViewMenuItem, this.ToolMenuItem, this.HelpMenuItem })
+		{
+			ToolStripMenuItem copy = new ToolStripMenuItem(top.Text);
+			foreach (ToolStripItem item in top.DropDownItems)
+			{
+				ToolStripItem source = item;
+				copy.DropDownItems.Add(source.Text, null, (s, args) => source.PerformClick());
+			}
+			menu.Items.Add(copy);
+		}
+		menu.Closed += (s, args) => menu.BeginInvoke(new MethodInvoker(menu.Dispose));
+		menu.Show(Cursor.Position);
 	}
 
 	private void AddMenuItems(ToolStripMenuItem menu, ITransaction[] commands)
@@ -375,33 +447,18 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 	}
 
 	/// <summary>
-	/// Loads a drawing and its layers, and puts it at the front of the recent files.
+	/// Loads a drawing into the layers and puts it at the front of the recent files.
 	/// </summary>
 	internal void OpenFile(string fileName)
 	{
 		ItemBase.DisposeSelected(this);
 		this.ClearSelection();
 		this.history.Clear();
-		this.cqy.ReloadTree();
-		ArrayBackedStore store = new ArrayBackedStore();
-		string message;
-		if (store.LookupWithFlag(fileName, false, null) != 0 || !store.IsReady())
-		{
-			message = string.Format(StringResourceLoader.LookupString(-622454012), fileName);
-			MessageBox.Show(message, StringResourceLoader.LookupString(-622460362), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-			return;
-		}
-		string title = System.IO.Path.GetFileNameWithoutExtension(fileName);
-		using (PageLayoutBuilder builder = new PageLayoutBuilder(store, this, title))
-		{
-			if (!builder.BuildDocument(title, out message))
-			{
-				MessageBox.Show(message, StringResourceLoader.LookupString(-622460362), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-				return;
-			}
-		}
 		this.GetItemSequence().FilePath = fileName;
-		this.GetProject().InsertSlot(fileName, default(Project.SlotKind));
+		if (this.GetItemSequence().akl(false, true) == global::ActionKind.Compleate)
+		{
+			this.GetProject().InsertSlot(fileName, Project.SlotKind.Drawing);
+		}
 		this.GetDocument().ResetView();
 		this.cru(ActionKind.Full);
 	}

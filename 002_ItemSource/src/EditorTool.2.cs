@@ -114,7 +114,7 @@ internal sealed partial class EditorTool : ItemBase
 
                             this.Host.GetItemSequence().akn();
 
-                            this.Host.crt(new RecordView(this.selectedElement, this.Host.cqy.jgu()));
+                            this.Host.crt(new RecordView(this.selectedElement, this.Host.cqy.GetActiveValue()));
 
                         }
                         finally

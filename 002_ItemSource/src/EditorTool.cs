@@ -499,7 +499,7 @@ internal sealed partial class EditorTool : ItemBase
                 {
                     AlignElement(Host.GetStyleConfig().FitImageToWidth, Host.GetStyleConfig().ImageAlignment);
                     Host.GetStyleConfig().NotifyChanged();
-                    Host.crt(new RecordView(selectedElement, Host.cqy.GetActiveLayer()));
+                    Host.crt(new RecordView(selectedElement, Host.cqy.GetActiveValue()));
                     ((ISelectable)selectedElement).Release();
                     selectedElement = null;
                 }

@@ -25,19 +25,19 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 		this.items = new IShape[ itemList.Count ];
 		int i = 0;
 		foreach ( IShape item in itemList ) {
-			// Only items passing ItemFilter2.ayb are stored, packed from index 0; rejected items
+			// Only items passing ItemFilter2.Accepts are stored, packed from index 0; rejected items
 			// are never kept.
-			if ( ItemFilter2.ayb( item ) ) {
+			if ( ItemFilter2.Accepts( item ) ) {
 				this.items[ i++ ] = item;
 				if ( !doDispose ) {
 					// Called on each kept item only when doDispose is false; its return value is
 					// discarded here.
-					item.__na426e153f68ae3fcbe2e33e5();
+					item.AddRef();
 				}
 			} else if ( doDispose ) {
 				// With doDispose set, rejected items get the same call that Dispose makes on
 				// stored items; without it they are left untouched.
-				item.__n4b0eef52e072b54b11389245();
+				item.Release();
 			}
 		}
 		// Slots after the last kept item stay null. With 5 items and 3 passing, indices 3 and 4
@@ -61,7 +61,7 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 		if ( this.items != null ) {
 			for ( int i = 0; i < this.items.Length; ++i ) {
 				if ( this.items[ i ] != null ) {
-					this.items[ i ].__n4b0eef52e072b54b11389245();
+					this.items[ i ].Release();
 					this.items[ i ] = null;
 				}
 			}
@@ -72,7 +72,7 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 	/// <summary>
 	/// この操作を適用できるかを表す値を取得します。
 	/// </summary>
-	public bool CanApply { get { return true; } }
+	public bool GetMergeable() { return true; }
 
 	/// <summary>
 	/// アイテムの操作をエディタに適用します。
@@ -87,7 +87,7 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 					frame.jgp( item );
 					// The flags returned by each item are OR-ed together to pick the list refresh
 					// below.
-					ccu |= item.__na426e153f68ae3fcbe2e33e5();
+					ccu |= item.GetKind();
 				}
 			}
 			
@@ -96,8 +96,8 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 			}
 
 			if ( frame.jgl() ) {
-				frame.cqn.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Move, false );
-				frame.cqn.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Hide, false );
+				frame.cqn.SetEnabledFor( SelectionEventArgs2.ItemInfo.Move, false );
+				frame.cqn.SetEnabledFor( SelectionEventArgs2.ItemInfo.Hide, false );
 			}
 			if ( this.updateView ) {
 				// Label and Group together take priority over Position or Size; with neither
@@ -131,18 +131,18 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 					// Items go through crt here and through jgp in Apply; flags are gathered the
 					// same way.
 					frame.crt( item, true );
-					ccu |= item.__na426e153f68ae3fcbe2e33e5();
+					ccu |= item.GetKind();
 				}
 			}
 
 			// previousLocation is used only here, and only when autoLayout was set.
 			if ( this.autoLayout ) {
 				frame.jgk( this.previousLocation );
-				frame.cqm.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Move, true );
-				frame.cqm.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Lock, true );
+				frame.cqm.SetEnabledFor( SelectionEventArgs2.ItemInfo.Move, true );
+				frame.cqm.SetEnabledFor( SelectionEventArgs2.ItemInfo.Lock, true );
 			} else if ( !frame.jgl() ) {
-				frame.cqn.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Move, true );
-				frame.cqn.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Hide, true );
+				frame.cqn.SetEnabledFor( SelectionEventArgs2.ItemInfo.Move, true );
+				frame.cqn.SetEnabledFor( SelectionEventArgs2.ItemInfo.Hide, true );
 			}
 			
 			if ( this.updateView ) {

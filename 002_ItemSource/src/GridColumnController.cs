@@ -73,11 +73,11 @@ sealed partial class GridColumnController {
 			PopulateFirstItems();
 		} else if ((flags & StyleConfig.StyleFlags.SelectedCellStyleChanged) == StyleConfig.StyleFlags.SelectedCellStyleChanged) {
 			CountedComboCellType countedCell = grid[0, "cmbZahyou"] as CountedComboCellType;
-			// SelectedCellStyle is 1-based and the cell index 0-based; a value outside
-			// 1..Items.Count falls back to repopulating.
-			if (countedCell != null && (1 <= host.GetStyleConfig().SelectedCellStyle &&
-					host.GetStyleConfig().SelectedCellStyle <= countedCell.Items.Count)) {
-				countedCell.SetSelectedIndex(host.GetStyleConfig().SelectedCellStyle - 1);
+			// CopiesAcross, the selected cell style, is 1-based and the cell index 0-based; a
+			// value outside 1..Items.Count falls back to repopulating.
+			if (countedCell != null && (1 <= host.GetProject().CopiesAcross &&
+					host.GetProject().CopiesAcross <= countedCell.Items.Count)) {
+				countedCell.SetSelectedIndex(host.GetProject().CopiesAcross - 1);
 			} else {
 				PopulateFirstItems();
 			}
@@ -93,9 +93,9 @@ sealed partial class GridColumnController {
 		if ((flags & StyleConfig.StyleFlags.SelectedPenStyleChanged) == StyleConfig.StyleFlags.SelectedPenStyleChanged) {
 			ValuedComboCellType makuhariCell = grid[0, "cmbMakuhari"] as ValuedComboCellType;
 			if (makuhariCell != null) {
-				if (1 <= host.GetStyleConfig().
-						SelectedPenStyle && host.GetStyleConfig().SelectedPenStyle <= makuhariCell.Items.Count) {
-					makuhariCell.SetSelectedIndex(host.GetStyleConfig().SelectedPenStyle - 1);
+				if (1 <= host.GetProject().
+						CopiesDown && host.GetProject().CopiesDown <= makuhariCell.Items.Count) {
+					makuhariCell.SetSelectedIndex(host.GetProject().CopiesDown - 1);
 					return;
 				}
 			}
@@ -123,9 +123,9 @@ sealed partial class GridColumnController {
 			}
 		}
 		// A selection outside 1..items.Count selects index 0.
-		if (1 <= host.GetStyleConfig().SelectedCellStyle &&
-				host.GetStyleConfig().SelectedCellStyle <= items.Count) {
-			countedCell.SetSelectedIndex(host.GetStyleConfig().SelectedCellStyle - 1);
+		if (1 <= host.GetProject().CopiesAcross &&
+				host.GetProject().CopiesAcross <= items.Count) {
+			countedCell.SetSelectedIndex(host.GetProject().CopiesAcross - 1);
 		} else {
 			countedCell.SetSelectedIndex(0);
 		}
@@ -150,9 +150,9 @@ sealed partial class GridColumnController {
 				valuedCell.Items.Add(item);
 			}
 		}
-		if (1 <= host.GetStyleConfig().SelectedPenStyle &&
-				host.GetStyleConfig().SelectedPenStyle <= items.Count) {
-			valuedCell.SetSelectedIndex(host.GetStyleConfig().SelectedPenStyle - 1);
+		if (1 <= host.GetProject().CopiesDown &&
+				host.GetProject().CopiesDown <= items.Count) {
+			valuedCell.SetSelectedIndex(host.GetProject().CopiesDown - 1);
 		} else {
 			valuedCell.SetSelectedIndex(0);
 		}
@@ -245,8 +245,8 @@ sealed partial class GridColumnController {
 					updating = true;
 					Cell cell = grid[0, e.CellName];
 					CountedComboCellType countedCell = cell as CountedComboCellType;
-					host.GetStyleConfig().
-						SelectedCellStyle = countedCell.GetSelectedIndex() + 1;
+					host.GetProject().
+						CopiesAcross = countedCell.GetSelectedIndex() + 1;
 					host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
 				} finally {
 					updating = false;
@@ -261,8 +261,8 @@ sealed partial class GridColumnController {
 					updating = true;
 					Cell cell = grid[0, e.CellName];
 					ValuedComboCellType valuedCell = cell as ValuedComboCellType;
-					host.GetStyleConfig().
-						SelectedPenStyle = valuedCell.GetSelectedIndex() + 1;
+					host.GetProject().
+						CopiesDown = valuedCell.GetSelectedIndex() + 1;
 					host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Style));
 				} finally {
 					updating = false;

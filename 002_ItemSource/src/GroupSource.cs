@@ -1,7 +1,8 @@
 using StoreModel;
 
 /// <summary>
-/// Exposes a ReportEntry (a block definition) as a StoreGroup. Each property reads and writes a field of GroupEntry, and each child element adds its record to GroupEntry.Children.
+/// Exposes a ReportEntry (a block definition) as a StoreGroup. Each property reads and writes a
+/// field of GroupEntry, and each child element adds its record to GroupEntry.Children.
 /// </summary>
 internal sealed class GroupSource : StoreGroup
 {

@@ -106,6 +106,47 @@ internal sealed class ImageElement : ReferenceSlot
 		return ShapeKind.Image;
 	}
 
+	/// <summary>
+	/// Draws the bitmap over its bounds in the plain passes; the highlight, selected and preview
+	/// passes outline the bounds in the style's colour instead.
+	/// </summary>
+	public override void Attach(Canvas _canvas, IRefreshable _note, DrawMode2 _mode, Vector2 _offset)
+	{
+		if (!((ISelectable)this).IsVisible() || this.imageStore == null)
+		{
+			return;
+		}
+		RectangleF bounds = this.GetImageBounds();
+		if (bounds.Width <= 0f || bounds.Height <= 0f)
+		{
+			return;
+		}
+		bounds.Offset(_offset.GetX(), _offset.GetY());
+		StyleConfig style = _note.Style;
+		switch (_mode)
+		{
+		case DrawMode2.Highlight:
+			_canvas.DrawRectangle(new PenSpec(style.HighlightColor, 3f), bounds);
+			return;
+		case DrawMode2.Selected:
+			_canvas.DrawRectangle(new PenSpec(style.PrimaryStyle.FillColor, 3f), bounds);
+			return;
+		case DrawMode2.Secondary:
+			_canvas.DrawRectangle(new PenSpec(style.SecondaryStyle.FillColor, 3f), bounds);
+			return;
+		}
+		TempImageStore.DataBuffer data = this.imageStore.LoadImageData();
+		if (data == null || data.Bytes == null)
+		{
+			return;
+		}
+		using (MemoryStream stream = new MemoryStream(data.Bytes, 0, data.Length))
+		using (Bitmap bitmap = new Bitmap(stream))
+		{
+			_canvas.DrawImage(bitmap, bounds);
+		}
+	}
+
 	public override bool HitTest(Graphics _g, IRefreshable _note, Point _pt, PointF _ptF, float _thin)
 	{
 		TempImageStore.DataBuffer lo = this.imageStore.LoadImageData();

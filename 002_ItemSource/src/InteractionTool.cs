@@ -63,11 +63,11 @@ internal sealed class InteractionTool : ItemBase
             viewTransform = null;
         }
         ShapeList transforms = new ShapeList();
-        if (Host.cqv.inv())
+        if (Host.cqv.IsEditing())
         {
-            transforms.Add(new MirrorTransform(Host.cqv.jsn()));
+            transforms.Add(new MirrorTransform(Host.cqv.GetPrimaryValue()));
         }
-        float scale = Host.cqv.jsp();
+        float scale = Host.cqv.GetQuantity();
         // Zero would give a degenerate matrix and 1 is the identity, so neither adds a scale step.
         if (scale != 0F)
         {
@@ -76,9 +76,9 @@ internal sealed class InteractionTool : ItemBase
                 transforms.Add(new ScaleTransform(scale, scale));
             }
         }
-        if (Host.cqv.inw() != 0F)
+        if (Host.cqv.GetSecondaryValue() != 0F)
         {
-            transforms.Add(new RotateTransform(Host.cqv.inw()));
+            transforms.Add(new RotateTransform(Host.cqv.GetSecondaryValue()));
         }
         if (transforms.IsEmpty() == true)
         {
@@ -102,12 +102,12 @@ internal sealed class InteractionTool : ItemBase
         float termLength = 0F;
         float? termLengthN;
         termLengthN = null;
-        // When inu() is false, termLength stays 0, every shape draws at deltaScale 1 and its
+        // When IsLocked() is false, termLength stays 0, every shape draws at deltaScale 1 and its
         // opacity is set to null.
-        if (Host.cqv.inu() == true)
+        if (Host.cqv.IsLocked() == true)
         {
             Host.GetItemSequence().akn();
-            termLength = Host.cqy.jgu().GetAspectRatio();
+            termLength = Host.cqy.GetActiveValue().GetAspectRatio();
             termLengthN = termLength;
         }
         using (Graphics g = Host.CreateGraphics())
@@ -151,14 +151,14 @@ internal sealed class InteractionTool : ItemBase
         else
         {
             FilterableTreeNode drawManager = null;
-            // Without inu(), ItemPainter gets a null manager.
-            if (Host.cqv.inu() == true)
+            // Without IsLocked(), ItemPainter gets a null manager.
+            if (Host.cqv.IsLocked() == true)
             {
                 Host.GetItemSequence().akn();
-                drawManager = Host.cqy.jgu();
+                drawManager = Host.cqy.GetActiveValue();
             }
             Host.crt(new ItemPainter(Host.jfx(), drawManager, true, viewTransform, Host.jfw(), a, false));
-            Host.cqv.inw(true);
+            Host.cqv.RefreshCellValues(true);
         }
         if (viewTransform != null)
         {
@@ -202,7 +202,7 @@ internal sealed class InteractionTool : ItemBase
         Host.csl();
         Host.GetItemSequence().akn();
         // Commits with no transform, passing jfw() as both points.
-        Host.crt(new ItemPainter(Host.jfx(), Host.cqy.jgu(), true, null, Host.jfw(), Host.jfw(), false));
+        Host.crt(new ItemPainter(Host.jfx(), Host.cqy.GetActiveValue(), true, null, Host.jfw(), Host.jfw(), false));
     }
 
     private void MoveSelected(object sender, EventArgs e)

@@ -223,6 +223,8 @@ abstract class ItemBase : ITransaction, IDisposable
         return false;
     }
 
+    bool ITransaction.Commit() { return this.TryActivate(); }
+
     /// <summary>
     /// 編集可能か
     /// </summary>
@@ -233,7 +235,7 @@ abstract class ItemBase : ITransaction, IDisposable
         if (AccessCheck.jqv())
         {
             int a = 0;
-            foreach (IShape shape in this.Host.GetItemSequence().akm(default(ItemFilter)))
+            foreach (IShape shape in this.Host.GetItemSequence().GetItems(default(ItemFilter)))
             {
                 if (++a > 30)
                 {
@@ -258,7 +260,7 @@ abstract class ItemBase : ITransaction, IDisposable
 
         if (AccessCheck.jqv())
         {
-            foreach (IShape shape in this.Host.GetItemSequence().akm(default(ItemFilter)))
+            foreach (IShape shape in this.Host.GetItemSequence().GetItems(default(ItemFilter)))
             {
                 if (++count > 30) { break; }
             }

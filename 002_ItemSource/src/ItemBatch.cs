@@ -31,7 +31,7 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 			if ( !doDispose ) {
 				// Called on each item only when doDispose is false; its return value is discarded
 				// here.
-				item.__na426e153f68ae3fcbe2e33e5();
+				item.AddRef();
 			}
 		}
 		for ( ; i < this.items.Length; ++i ) {
@@ -54,7 +54,7 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 			for ( int i = 0; i < this.items.Length; ++i ) {
 				if ( this.items[ i ] != null ) {
 					// Every remaining item gets this call, whatever doDispose was at construction.
-					this.items[ i ].__n4b0eef52e072b54b11389245();
+					this.items[ i ].Release();
 					this.items[ i ] = null;
 				}
 			}
@@ -65,7 +65,7 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 	/// <summary>
 	/// この操作を適用できるかを表す値を取得します。
 	/// </summary>
-	public bool CanApply { get { return true; } }
+	public bool GetMergeable() { return true; }
 
 	/// <summary>
 	/// アイテムの操作をエディタに適用します。
@@ -80,18 +80,18 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 					// Apply uses crt and Release uses jgp here, the opposite pairing from
 					// FilteredItemBatch.
 					frame.crt( item, true );
-					ccu |= item.__na426e153f68ae3fcbe2e33e5();
+					ccu |= item.GetKind();
 				}
 			}
 
 			if ( this.autoLayout ) {
 				// previousLocation is used only when autoLayout is set.
 				frame.jgk( this.previousLocation );
-				frame.cqm.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Move, true );
-				frame.cqm.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Lock, true );
+				frame.cqm.SetEnabledFor( SelectionEventArgs2.ItemInfo.Move, true );
+				frame.cqm.SetEnabledFor( SelectionEventArgs2.ItemInfo.Lock, true );
 			} else if ( !frame.jgl() ) {
-				frame.cqn.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Move, true );
-				frame.cqn.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Hide, true );
+				frame.cqn.SetEnabledFor( SelectionEventArgs2.ItemInfo.Move, true );
+				frame.cqn.SetEnabledFor( SelectionEventArgs2.ItemInfo.Hide, true );
 			}
 
 			if ( this.updateView ) {
@@ -123,7 +123,7 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 			foreach ( IShape item in this.items ) {
 				if ( item != null ) {
 					frame.jgp( item );
-					ccu |= item.__na426e153f68ae3fcbe2e33e5();
+					ccu |= item.GetKind();
 				}
 			}
 
@@ -133,8 +133,8 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 			}
 
 			if ( frame.jgl() ) {
-				frame.cqn.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Move, false );
-				frame.cqn.__n4684bae880b639ca8476b60d( SelectionEventArgs2.ItemInfo.Hide, false );
+				frame.cqn.SetEnabledFor( SelectionEventArgs2.ItemInfo.Move, false );
+				frame.cqn.SetEnabledFor( SelectionEventArgs2.ItemInfo.Hide, false );
 			}
 
 			if ( this.updateView ) {

@@ -34,6 +34,12 @@ internal sealed class ItemSequence
 	/// <summary>Number the next annotation label gets.</summary>
 	public int NextItemNumber = 1;
 
+	/// <summary>Style file the drawing uses; empty for the defaults.</summary>
+	public string StyleFilePath = string.Empty;
+
+	/// <summary>The style file is a shared (registered) one, not a private copy.</summary>
+	public bool IsSharedStyle;
+
 	private bool modified;
 
 	public ItemSequence(EditorHost host)
@@ -51,6 +57,11 @@ internal sealed class ItemSequence
 		modified = value;
 	}
 
+	public string GetStyleFileName()
+	{
+		return string.IsNullOrEmpty(StyleFilePath) ? string.Empty : Path.GetFileName(StyleFilePath);
+	}
+
 	public void MarkModified()
 	{
 		modified = true;
@@ -58,7 +69,7 @@ internal sealed class ItemSequence
 
 	private TreeItemSource GetRoot()
 	{
-		TreeView tree = host.LayerTree.GetTreeView();
+		TreeView tree = host.cqy.GetTreeView();
 		if (tree.Nodes.Count == 0)
 		{
 			return null;
@@ -174,7 +185,7 @@ internal sealed class ItemSequence
 		}
 		if (replace)
 		{
-			host.LayerTree.ReloadTree();
+			host.cqy.ReloadTree();
 		}
 		string title = Path.GetFileNameWithoutExtension(path);
 		string message;

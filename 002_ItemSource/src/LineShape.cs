@@ -233,7 +233,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
             PointMode = HandleMode.Default;
         }
     }
-    public PointF GetPoint(int _ptIndex)
+    public PointF GetPointLocation(int _ptIndex)
     {
         switch (_ptIndex)
         {
@@ -243,7 +243,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         // Any index other than 0 or 1 yields a NaN point instead of throwing.
         return new PointF(Single.NaN, Single.NaN);
     }
-    public bool IsPointFixed(int _ptIndex)
+    public bool HasCorner(int _ptIndex)
     {
         return false;
     }
@@ -307,10 +307,10 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
             pen.Color = drawingInfo.HighlightColor;
             break;
         case DrawMode2.Ryo:
-            pen   = new PenSpec(drawingInfo.PrimaryStyle.cee, (float)drawingInfo.PrimaryStyle.cel());
+            pen   = new PenSpec(drawingInfo.PrimaryStyle.FillColor, (float)drawingInfo.PrimaryStyle.cel());
             break;
         case DrawMode2.Hin:
-            pen   = new PenSpec(drawingInfo.any.cee, (float)drawingInfo.any.cel());
+            pen   = new PenSpec(drawingInfo.SecondaryStyle.FillColor, (float)drawingInfo.SecondaryStyle.cel());
             break;
         }
 
@@ -344,10 +344,10 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
             points[1] = bend.Value;
             points[2] = ep;
             // With a bend, the line is drawn as a three-point polyline through it.
-            g.bcj(pen, points, false);
+            g.DrawPolyline(pen, points, false);
             return;
         }
-        g.bcj(pen, sp, ep);
+        g.DrawLine(pen, sp, ep);
     }
     /// <summary>
     /// 【ダミー】 常に -1 を戻します。
@@ -370,18 +370,11 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// 【ダミー】 常に -1 を戻します。
     /// </summary>
     /// <returns></returns>
-    [System.Runtime.CompilerServices.SpecialName]
-    public int Priority()
+    public int Priority
     {
-        return -1;
-    }
-    /// <summary>
-    /// 【ダミー】 何もしない。
-    /// </summary>
-    /// <param name="_cellPosID"></param>
-    [System.Runtime.CompilerServices.SpecialName]
-    public void Priority(int _cellPosID)
-    {
+        get { return -1; }
+        // 【ダミー】 何もしない。
+        set { }
     }
     private float InnerProduct(PointF A, PointF B)
     {
@@ -409,7 +402,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         // MaxValue lets the first computed distance always replace the start value.
         distance.PointDistance = Single.MaxValue;
         distance.SegmentDistance = Single.MaxValue;
-        CalcHitDistance(g, docMarginNode, fmPoint, layoutPoint, ref distance);
+        MeasureHit(g, docMarginNode, fmPoint, layoutPoint, ref distance);
 
         thickness *= thickness;
 
@@ -420,7 +413,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
     /// endpoint, with its index in ayw. ayz tracks the nearest point on the segment, with ayy
     /// always 0.
     /// </summary>
-    public void CalcHitDistance(Graphics g, IRefreshable docMarginNode, System.Drawing.Point fmPoint, System.Drawing.PointF layoutPoint, ref HitInfo hit)
+    public void MeasureHit(Graphics g, IRefreshable docMarginNode, System.Drawing.Point fmPoint, System.Drawing.PointF layoutPoint, ref HitInfo hit)
     {
         if (!((ISelectable)this).IsVisible())
         { // 視認しない
@@ -551,7 +544,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         }
         // The line is treated as a box centred on mid. Its half-extents are axis, half the
         // segment, and Axis, which is perpendicular with length w.
-        float w = m_pen.Width * docMarginNode.Style.jno();
+        float w = m_pen.Width * docMarginNode.Viewport.GetFitScale();
 
         Vector2 axis = new Vector2((ep.X - sp.X) / 2, (ep.Y - sp.Y) / 2);
         float denom = (float)(Math.Sqrt(axis.GetX() * axis.GetX() + axis.GetY() * axis.GetY())) / w;

@@ -35,25 +35,25 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         return hdu.IsActive();
     }
 
-    public override void IsSelected(bool been)
+    public override void SetLocked(bool been)
     {
         if (hdu == null)
         {
             hdu = new LineShape(true);
         }
-        hdu.IsSelected(been);
+        hdu.SetLocked(been);
     }
 
-    public override bool IsSelected()
+    public override bool IsLocked()
     {
         if (hdu == null)
         {
             return false;
         }
-        return hdu.IsSelected();
+        return hdu.IsLocked();
     }
 
-    public override void IsLocked(bool been)
+    public override void SetVisible(bool been)
     {
         // was empty core ...?
         if (hdu == null)
@@ -61,7 +61,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
             hdu = new LineShape(true);
         }
 
-        hdu.IsLocked(been);
+        hdu.SetVisible(been);
     }
 
     public override string ToString()
@@ -177,7 +177,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         }
 
         // The core receives the new state before the base class handles it.
-        hdu.IsActive(been);
+        hdu.SetEditing(been);
         base.OnEditingChanged(been);
     }
 
@@ -200,23 +200,23 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         hdu.SetMode(obrr);
     }
 
-    public System.Drawing.PointF GetPointAt(int parameter)
+    public System.Drawing.PointF GetPointLocation(int parameter)
     {
         if (hdu == null)
         {
             // NaN marks "no core", so callers can tell it apart from a real origin point.
             return new System.Drawing.PointF(float.NaN, float.NaN);
         }
-        return hdu.GetPointAt(parameter);
+        return hdu.GetPointLocation(parameter);
     }
 
-    public bool HasPointAt(int parameter)
+    public bool HasCorner(int parameter)
     {
         if (hdu == null)
         {
             return false;
         }
-        return hdu.HasPointAt(parameter);
+        return hdu.HasCorner(parameter);
     }
 
     public int PointIndex()
@@ -226,7 +226,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
             // -1 means there is no core.
             return -1;
         }
-        return hdu.PointIndex();
+        return hdu.GetEditControlId();
     }
 
     public void PointIndex(int value)
@@ -236,27 +236,30 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
             hdu = new LineShape(true);
         }
 
-        hdu.PointIndex(value);
+        hdu.SetEditControlId(value);
     }
 
-    public int Priority()
+    public int Priority
     {
+        get
+        {
         if (hdu == null)
         {
             return -1;
         }
-        return hdu.Priority();
-    }
+        return hdu.Priority;
+        }
 
-    public void Priority(int value)
-    {
+        set
+        {
         // was core empty ...?
         if (hdu == null)
         {
             hdu = new LineShape(true);
         }
 
-        hdu.Priority(value);
+        hdu.Priority = value;
+        }
     }
 
     protected override void ReleaseResources()
@@ -328,10 +331,10 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
     /// </summary>
     public override void Attach(Canvas pape, IRefreshable layerStorage, DrawMode2 mode, Vector2 cxtype)
     {
-        // Draws only when IsLocked() is true and IsSelected() is false. The hit tests below use
+        // Draws only when IsVisible() is true and IsLocked() is false. The hit tests below use
         // the same gate.
-        if ((!IsLocked())
-                || (IsSelected())
+        if ((!IsVisible())
+                || (IsLocked())
                 || (hdu == null))
         {
             return;
@@ -361,7 +364,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
             pentool.Width = 1.0f;
         }
         StyleConfig.PenStyle pet = ResolveFill(layerStorage);
-        float[] cso = pet.cet();
+        float[] cso = pet.GetDashPattern();
         // Each dash entry is scaled by the summary or normal factor, then divided by the pen
         // width, so pattern lengths are given relative to the width. For example, an entry of 4
         // with factor 2 and width 2 gives 4. This changes the array returned by cet() in place.
@@ -384,53 +387,53 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         }
 
         // ペンのセットのみで、描画処理へ
-        hdu.DrawShape(pape, layerStorage, mode, cxtype);
+        hdu.Attach(pape, layerStorage, mode, cxtype);
     }
 
-    public void GetHitInfo(Graphics pape, IRefreshable layerStorage, System.Drawing.Point treat, System.Drawing.PointF auth, ref HitInfo shiftStatus)
+    public void MeasureHit(Graphics pape, IRefreshable layerStorage, System.Drawing.Point treat, System.Drawing.PointF auth, ref HitInfo shiftStatus)
     {
-        if ((!IsLocked()) || (IsSelected()) || (hdu == null))
+        if ((!IsVisible()) || (IsLocked()) || (hdu == null))
         {
             return;
         }
-        hdu.GetHitInfo(pape, layerStorage, treat, auth, ref shiftStatus);
+        hdu.MeasureHit(pape, layerStorage, treat, auth, ref shiftStatus);
     }
 
     public override bool HitTest(Graphics pape, IRefreshable layerStorage, System.Drawing.Point tp, System.Drawing.PointF dp, float trim)
     {
-        if ((!this.IsLocked()) || (this.IsSelected()) || (hdu == null))
+        if ((!this.IsVisible()) || (this.IsLocked()) || (hdu == null))
         {
             return false;
         }
-        return hdu.IsHit(pape, layerStorage, tp, dp, trim);
+        return hdu.HitTest(pape, layerStorage, tp, dp, trim);
     }
 
     public override bool Intersects(Graphics pape, IRefreshable layerStorage, Vector2 distribution, Vector2 universal, System.Drawing.PointF papyrus, Vector2 point, Vector2 party, System.Drawing.PointF precision)
     {
-        if ((!IsLocked()) || (IsSelected()) || (hdu == null))
+        if ((!IsVisible()) || (IsLocked()) || (hdu == null))
         {
             return false;
         }
-        return hdu.IsInsideRegion(pape, layerStorage, distribution, universal, papyrus, point, party, precision);
+        return hdu.Intersects(pape, layerStorage, distribution, universal, papyrus, point, party, precision);
     }
 
     // 選択矩形の中に入っているか
     public override bool IsInside(Graphics pape, IRefreshable layerStorage, System.Drawing.Rectangle papyrus, System.Drawing.RectangleF area0)
     {
-        if ((!IsLocked()) || (IsSelected()) || (hdu == null))
+        if ((!IsVisible()) || (IsLocked()) || (hdu == null))
         {
             return false;
         }
-        return hdu.IsInsideRect(pape, layerStorage, papyrus, area0);
+        return hdu.IsInside(pape, layerStorage, papyrus, area0);
     }
 
     public override bool TrySnap(Graphics pape, IRefreshable layerStorage, ref System.Drawing.PointF dp, float sc)
     {
-        if ((!IsLocked()) || (IsSelected()) || (hdu == null))
+        if ((!IsVisible()) || (IsLocked()) || (hdu == null))
         {
             return false;
         }
-        return hdu.TrySnapToEndpoint(pape, layerStorage, ref dp, sc);
+        return hdu.TrySnap(pape, layerStorage, ref dp, sc);
     }
 
     public override void Drag(Graphics pape, IRefreshable layerStorage, ref System.Drawing.PointF tp, ref System.Drawing.PointF dp)
@@ -438,7 +441,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         if (hdu != null)
         {
             // Only the core's bounds are involved. With no core, tp and dp stay unchanged.
-            hdu.ExpandBounds(pape, layerStorage, ref tp, ref dp);
+            hdu.Drag(pape, layerStorage, ref tp, ref dp);
         }
     }
 
@@ -505,7 +508,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         base.CommitEdit();
         if (hdu != null)
         {
-            hdu.Initialize();
+            hdu.Commit();
         }
     }
 
@@ -518,14 +521,14 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
 
         // 基本ライン幅は１/１０００に。有効数字は３桁
         float accuracy = 1;
-        if (Parent() != null)
+        if (((ISelectable)this).GetOwner() != null)
         {
-            accuracy = Parent().czr();
+            accuracy = ((ISelectable)this).GetOwner().GetAspectRatio();
         }
 
-        // Divides by the parent's czr() times 1000 and rounds to 3 decimals, with halves rounded
+        // Divides by the owning layer's aspect ratio times 1000 and rounds to 3 decimals, with halves rounded
         // away from zero. For example, a width of 1234.5 with factor 1 gives 1.235.
-        return decimal.Round(hdu.GetLineWidth() / ((decimal)(float)accuracy * 1000),
+        return decimal.Round(hdu.GetLength() / ((decimal)(float)accuracy * 1000),
             3, System.MidpointRounding.AwayFromZero);
     }
 

@@ -139,6 +139,16 @@ public sealed partial class MainForm : Form, HostControl {
 	}
 	#endregion
 
+	#region キー入力
+	private void MainForm_KeyDown(object sender, KeyEventArgs e) {
+		// A key reaches the form itself only while no child has the focus: give it back to the
+		// drawing.
+		if (!presenter.Focused) {
+			presenter.Focus();
+		}
+	}
+	#endregion
+
 	#region 子コントロールから転送されたマウスホイール
 	public void __n076dda519b64033b86b88f67(ref Message m) {
 		// WM_MOUSEWHEEL: the high word of WParam is the delta, LParam the pointer in screen

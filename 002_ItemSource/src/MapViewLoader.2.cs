@@ -15,15 +15,15 @@ internal sealed partial class MapViewLoader : ItemBase {
                 Host.cru(EditorHost.ActionKind.Drag);
                 {
     var monitor = new DragMonitor(this);
-                    monitor.ees(new System.EventHandler<SelectionEventArgs2>(OnStateChanged));
-                    monitor.efa(new System.Windows.Forms.MouseEventHandler(OnClick));
-                    monitor.efa(new System.EventHandler(OnReset));
+                    monitor.AddKeyInput(new System.EventHandler<SelectionEventArgs2>(OnStateChanged));
+                    monitor.AddMouseMove(new System.Windows.Forms.MouseEventHandler(OnClick));
+                    monitor.AddDeselect(new System.EventHandler(OnReset));
                     yield return (monitor);
                     while (true) {
                         var state = new DragState();
                         state.Owner = this;
-                        Host.GetItemSequence().akn();
-                        var point = Host.GetDocument().fca(monitor.jhj().Location);
+                        Host.GetItemSequence().MarkModified();
+                        var point = Host.GetDocument().ViewPointToDocument(monitor.GetMouseArgs().Location);
                         state.Start = new System.Drawing.PointF(point.X, point.Y);
                         state.End = new System.Drawing.PointF(0, 0);
                         {
@@ -32,9 +32,9 @@ internal sealed partial class MapViewLoader : ItemBase {
                             // Nothing is recorded when a click picks no items, so empty clicks add
                             // no undo step.
                             if (items.Count > 0) {
-                                Host.GetItemSequence().akn();
-                                Host.crt((IRenderSink)new RecordBatch(items, Host.cqy.jgu(), true));
-                                settings.inw(true);
+                                Host.GetItemSequence().MarkModified();
+                                Host.crt((IRenderSink)new RecordBatch(items, Host.cqy.GetActiveValue(), true));
+                                settings.RefreshCellValues(true);
                             }
                         }
                         Host.csc();

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-sealed class MapViewLoader : ItemBase
+sealed partial class MapViewLoader : ItemBase
 {
     /// <summary>
     /// 変換行列
@@ -82,10 +82,10 @@ sealed class MapViewLoader : ItemBase
         if (this.transformMode == default(EditorHost.MoveMode)) { return; }
 
         this.RebuildTransform();
-        this.Host.GetItemSequence().akn();
+        this.Host.GetItemSequence().MarkModified();
 
         // Read once and used for every shape in the loop.
-        float px_mm = this.Host.cqy.jgu().czr();
+        float px_mm = this.Host.cqy.GetActiveValue().GetAspectRatio();
 
         #region 描画
         using (Graphics gr = this.Host.CreateGraphics())
@@ -93,7 +93,7 @@ sealed class MapViewLoader : ItemBase
             foreach (var shape in this.Host.jgb())
             {
                 shape.RenderWithShadow(gr, this.Host, this.Host.jfw(), this.transformer, this.transformMode, px_mm, this.Host.jfw(), false);
-                shape.ApplyStroke((Bounds2)(byte)2);
+                shape.SetMode((Bounds2)(byte)2);
                 shape.SetOpacity(px_mm);
             }
         }
@@ -123,7 +123,7 @@ sealed class MapViewLoader : ItemBase
         this.Host.cqi.SetContent(this.settings);
 
         // 再描画
-        this.Host.crt(this.EnumerateDrawItems());
+        this.Host.crt(this.RunSequence());
     }
     #endregion
 
@@ -189,6 +189,31 @@ sealed class MapViewLoader : ItemBase
         public PointF Start;
         public PointF End;
         public MapViewLoader Owner;
+
+        /// <summary>
+        /// Copies of the shapes being previewed, each put through the preview's transform and
+        /// placed at Start.
+        /// </summary>
+        public List<IShape> gob()
+        {
+            List<IShape> items = new List<IShape>();
+            EditorHost host = this.Owner.Host;
+            float scale = host.cqy.GetActiveValue().GetAspectRatio();
+            using (Graphics g = host.CreateGraphics())
+            {
+                foreach (IShape shape in host.jgb())
+                {
+                    IShape copy = shape.Clone();
+                    if (copy == null)
+                    {
+                        continue;
+                    }
+                    copy.RenderWithShadow(g, host, host.jfw(), this.Owner.transformer, this.Owner.transformMode, scale, this.Start, true);
+                    items.Add(copy);
+                }
+            }
+            return items;
+        }
     }
 
     private delegate List<IShape> ItemListFactory();

@@ -227,9 +227,9 @@ internal sealed partial class MappingDialog : Form
 
             if (m_PINParamDialog)
             {
-                hasValue = settings.aia;
-                texts = settings.aib;
-                captionLists = settings.aif;
+                hasValue = settings.subtitleHasValue;
+                texts = settings.subtitleTexts;
+                captionLists = settings.subtitleCaptionLists;
             }
             else
             {
@@ -400,12 +400,12 @@ internal sealed partial class MappingDialog : Form
             if (m_PINParamDialog)
             {
                 selSeg = m_formData.layout.SecondaryPath.jdp();
-                selSegParamOk = m_formData.layout.aih;
+                selSegParamOk = m_formData.layout.subtitleOptions;
             }
             else
             {
                 selSeg = m_formData.layout.PrimaryPath.jdp();
-                selSegParamOk = m_formData.layout.ahz;
+                selSegParamOk = m_formData.layout.titleOptions;
             }
 
             if (validList != null)
@@ -479,7 +479,7 @@ internal sealed partial class MappingDialog : Form
                     }
                     else
                     {
-                        newParaParamList[i].ieu(new ComboItem2(ViewSettings.ahr));
+                        newParaParamList[i].ieu(new ComboItem2(ViewSettings.EmptyCaption));
                     }
                 }
             }
@@ -549,14 +549,14 @@ internal sealed partial class MappingDialog : Form
 
                 if (m_PINParamDialog)
                 {
-                    roadMatrix = m_formData.layout.aih;
+                    roadMatrix = m_formData.layout.subtitleOptions;
                     prepCmd = (StyleConfig.StyleFlags)8;
                     postCmd = (StyleConfig.StyleFlags)(1 << 8);
                     segList = m_formData.layout.PageTable.jdr(m_formData.layout);
                 }
                 else
                 {
-                    roadMatrix = m_formData.layout.ahz;
+                    roadMatrix = m_formData.layout.titleOptions;
                     prepCmd = (StyleConfig.StyleFlags)4;
                     postCmd = (StyleConfig.StyleFlags)(1 << 7);
                     segList = m_formData.layout.ColumnTable.jdr(m_formData.layout);

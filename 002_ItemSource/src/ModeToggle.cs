@@ -6,7 +6,7 @@ internal sealed class ModeToggle : ListEntry
     }
 
     // Methods
-    internal override bool GetEnabled() { return base.owner.cqn.IsActive(); }
+    internal override bool GetEnabled() { return base.owner.cqn.IsAttached(); }
     /// <summary>
     /// Ignores the value; enabled state follows EditState alone.
     /// </summary>
@@ -16,7 +16,7 @@ internal sealed class ModeToggle : ListEntry
     /// </summary>
     protected override void Execute()
     {
-        if (base.owner.cqn.IsActive())
+        if (base.owner.cqn.IsAttached())
         {
             base.owner.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.ToggleMode));
         }

@@ -296,9 +296,9 @@ internal sealed partial class OptionsForm : Form
                 ItemList<Caption>[] items;
                 if (this.pageMode)
                 {
-                    checks = s.pageTitleHasValue;
-                    hwords = s.pageTitleTexts;
-                    items = s.pageTitleCaptionLists;
+                    checks = s.subtitleHasValue;
+                    hwords = s.subtitleTexts;
+                    items = s.subtitleCaptionLists;
                 }
                 else
                 {
@@ -474,12 +474,12 @@ internal sealed partial class OptionsForm : Form
                     }
                     else if (this.pageMode)
                     {
-                        toggles = s.pageTitleChecks;
+                        toggles = s.subtitleOptions;
                         path = s.SecondaryPath.GetPath();
                     }
                     else
                     {
-                        toggles = s.titleChecks;
+                        toggles = s.titleOptions;
                         path = s.PrimaryPath.GetPath();
                     }
 
@@ -833,15 +833,15 @@ internal sealed partial class OptionsForm : Form
             this.numericLeftGap.Value = this.NoteValueRestorer(page.GetScale(), 0m);
         }
 
-        this.comboFrameStyle.SelectedIndex = this.PrevLayoutIndex(entry.GetCellStyleIndex());
-        this.comboGuideStyle.SelectedIndex = this.PrevStyleIndex(entry.GetPenStyleIndex());
-        this.comboFirstTextChar.SelectedIndex = this.Index(entry.GetHeadShape());
-        this.comboFontFamily.SelectedIndex = this.IndexFontFamilyName(entry.GetFontName());
-        this.checkboxEntireItalic.Checked = entry.GetEntireItalic();
-        this.checkboxNoteItalic.Checked = entry.GetNoteItalic();
-        this.numericNoteFontSpace.Value = this.NoteValueRestorer(entry.GetNoteFontSpace(), 0.01m);
-        this.numericNoteFontAscent.Value = this.NoteValueRestorer(entry.GetNoteFontAscent(), 0.01m);
-        this.comboTextStyle.SelectedIndex = this.PrevLayoutIndex(entry.GetTextStyleIndex());
+        this.comboFrameStyle.SelectedIndex = this.PrevLayoutIndex(entry.GetWidth());
+        this.comboGuideStyle.SelectedIndex = this.PrevStyleIndex(entry.GetHeight());
+        this.comboFirstTextChar.SelectedIndex = this.Index(entry.GetShape());
+        this.comboFontFamily.SelectedIndex = this.IndexFontFamilyName(entry.GetLabel());
+        this.checkboxEntireItalic.Checked = entry.GetFlag1();
+        this.checkboxNoteItalic.Checked = entry.GetFlag2();
+        this.numericNoteFontSpace.Value = this.NoteValueRestorer(entry.GetOffsetX(), 0.01m);
+        this.numericNoteFontAscent.Value = this.NoteValueRestorer(entry.GetOffsetY(), 0.01m);
+        this.comboTextStyle.SelectedIndex = this.PrevLayoutIndex(entry.GetWeight());
     }
 
     /// <summary>
@@ -956,15 +956,15 @@ internal sealed partial class OptionsForm : Form
 
                 if (data != null)
                 {
-                    data.SetCellStyleIndex(NextLayoutIndex(this.comboFrameStyle.SelectedIndex));
-                    data.SetPenStyleIndex(NextStyleIndex(this.comboGuideStyle.SelectedIndex));
-                    data.SetHeadShape(Code(this.comboFirstTextChar.SelectedIndex));
-                    data.SetFontName(FontFamilyNameOf(this.comboFontFamily.SelectedIndex));
-                    data.SetEntireItalic(this.checkboxEntireItalic.Checked);
-                    data.SetNoteItalic(this.checkboxNoteItalic.Checked);
-                    data.SetNoteFontSpace(this.numericNoteFontSpace.Value);
-                    data.SetNoteFontAscent(this.numericNoteFontAscent.Value);
-                    data.SetTextStyleIndex(NextLayoutIndex(this.comboTextStyle.SelectedIndex));
+                    data.SetWidth(NextLayoutIndex(this.comboFrameStyle.SelectedIndex));
+                    data.SetHeight(NextStyleIndex(this.comboGuideStyle.SelectedIndex));
+                    data.SetShape(Code(this.comboFirstTextChar.SelectedIndex));
+                    data.SetLabel(FontFamilyNameOf(this.comboFontFamily.SelectedIndex));
+                    data.SetFlag1(this.checkboxEntireItalic.Checked);
+                    data.SetFlag2(this.checkboxNoteItalic.Checked);
+                    data.SetOffsetX(this.numericNoteFontSpace.Value);
+                    data.SetOffsetY(this.numericNoteFontAscent.Value);
+                    data.SetWeight(NextLayoutIndex(this.comboTextStyle.SelectedIndex));
                     if (this.pageMode)
                     {
                         entry = new PageEntry(pageData);
@@ -1061,13 +1061,13 @@ internal sealed partial class OptionsForm : Form
         StyleFlags checkFlag, pathFlag;
         if (this.pageMode)
         {
-            checks = this.styleConfig.layout.pageTitleChecks;
+            checks = this.styleConfig.layout.subtitleOptions;
             checkFlag = StyleFlags.PageLayout;
             pathFlag = StyleFlags.PageSelection;
         }
         else
         {
-            checks = this.styleConfig.layout.titleChecks;
+            checks = this.styleConfig.layout.titleOptions;
             checkFlag = StyleFlags.ColumnLayout;
             pathFlag = StyleFlags.ColumnSelection;
         }
@@ -1129,7 +1129,7 @@ internal sealed partial class OptionsForm : Form
         ItemList<Caption>[] items;
         if (this.pageMode)
         {
-            items = m.pageTitleCaptionLists;
+            items = m.subtitleCaptionLists;
         }
         else
         {
@@ -1205,7 +1205,7 @@ internal sealed partial class OptionsForm : Form
             ItemList<Caption>[] items;
             if (this.pageMode)
             {
-                items = m.pageTitleCaptionLists;
+                items = m.subtitleCaptionLists;
             }
             else
             {
@@ -1239,15 +1239,15 @@ internal sealed partial class OptionsForm : Form
                 columnData.Column = NextStyleIndex(this.comboGoHoriz.SelectedIndex);
                 data = columnData;
             }
-            data.SetCellStyleIndex(NextLayoutIndex(this.comboFrameStyle.SelectedIndex));
-            data.SetPenStyleIndex(NextStyleIndex(this.comboGuideStyle.SelectedIndex));
-            data.SetHeadShape(Code(this.comboFirstTextChar.SelectedIndex));
-            data.SetFontName(FontFamilyNameOf(this.comboFontFamily.SelectedIndex));
-            data.SetEntireItalic(this.checkboxEntireItalic.Checked);
-            data.SetNoteItalic(this.checkboxNoteItalic.Checked);
-            data.SetNoteFontSpace(this.numericNoteFontSpace.Value);
-            data.SetNoteFontAscent(this.numericNoteFontAscent.Value);
-            data.SetTextStyleIndex(NextLayoutIndex(this.comboTextStyle.SelectedIndex));
+            data.SetWidth(NextLayoutIndex(this.comboFrameStyle.SelectedIndex));
+            data.SetHeight(NextStyleIndex(this.comboGuideStyle.SelectedIndex));
+            data.SetShape(Code(this.comboFirstTextChar.SelectedIndex));
+            data.SetLabel(FontFamilyNameOf(this.comboFontFamily.SelectedIndex));
+            data.SetFlag1(this.checkboxEntireItalic.Checked);
+            data.SetFlag2(this.checkboxNoteItalic.Checked);
+            data.SetOffsetX(this.numericNoteFontSpace.Value);
+            data.SetOffsetY(this.numericNoteFontAscent.Value);
+            data.SetWeight(NextLayoutIndex(this.comboTextStyle.SelectedIndex));
             // Register returns the key and the stored entry, and the stored one becomes
             // currentEntry.
             if (this.pageMode)
@@ -1409,7 +1409,7 @@ internal sealed partial class OptionsForm : Form
         rect = new Rectangle(2, e.Bounds.Top + 2, size1.Width, e.Bounds.Height - 4);
         e.Graphics.DrawString(text, this.Font, brush, rect);
         rect = new Rectangle(ax, e.Bounds.Top + 2, e.Bounds.Width - ax - 2, e.Bounds.Height - 4);
-        e.Graphics.DrawString(StringResourceLoader.LookupString(-622454541) + layout.Source.GetWidth().ToString() + StringResourceLoader.LookupString(-622454533), this.Font, brush, rect);
+        e.Graphics.DrawString(StringResourceLoader.LookupString(-622454541) + layout.Source.cel().ToString() + StringResourceLoader.LookupString(-622454533), this.Font, brush, rect);
     }
 
     /// <summary>
@@ -1428,7 +1428,7 @@ internal sealed partial class OptionsForm : Form
         SecondaryRow current = this.penRows[index];
         string text = string.Format(StringResourceLoader.LookupString(-622454554), index + 1);
         Size size1 = TextRenderer.MeasureText(e.Graphics, text, this.Font);
-        string label = string.Format(StringResourceLoader.LookupString(-622454589), current.Source.GetWidth());
+        string label = string.Format(StringResourceLoader.LookupString(-622454589), current.Source.jdx());
         Size size2 = TextRenderer.MeasureText(e.Graphics, label, this.Font);
         Rectangle rect = e.Bounds;
         int more = rect.Width - 4;
@@ -1454,7 +1454,7 @@ internal sealed partial class OptionsForm : Form
                 }
                 // GDI+ dash lengths are multiples of the pen width, so dividing by 3 for the
                 // 3-pixel pen keeps the sample at the style's own lengths.
-                pattern = current.Source.GetDashPattern();
+                pattern = current.Source.cet();
                 if (pattern != null)
                 {
                     for (j = 0; j < pattern.Length; j++)

@@ -97,11 +97,11 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
  }
  public PointCollection.Endpoint GetEditPathArrow() {
   SetEditing(true);
-  return editPath.Arrow;
+  return editPath.ActiveEndpoint;
  }
  public void SetEditPathArrow(PointCollection.Endpoint pyVal) {
   SetEditing(true);
-  editPath.Arrow = pyVal;
+  editPath.ActiveEndpoint = pyVal;
  }
  /// <summary>
  /// Entering editing builds editPath from basePath only if none exists, so pending edits survive a
@@ -134,7 +134,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
  /// <summary>
  /// An out-of-range index yields a NaN point rather than throwing.
  /// </summary>
- public PointF GetPoint(int index) {
+ public PointF GetPointLocation(int index) {
   if (index < 0 || index >= GetBasePath().Count)
    return new PointF(float.NaN, float.NaN);
   return GetBasePath()[index];
@@ -142,7 +142,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
  /// <summary>
  /// At least three points must remain, and an open path keeps both endpoints.
  /// </summary>
- public bool CanDeletePoint(int index) {
+ public bool HasCorner(int index) {
   if (basePath == null || basePath.Count <= 2)
    return false;
   if (index == 0 || index == basePath.Count - 1)
@@ -156,11 +156,9 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
  public void SetSelectedIndex(int value) {
   selectedIndex = value;
  }
- public int Priority() {
-  return priority;
- }
- public void Priority(int value) {
-  priority = value;
+ public int Priority {
+  get { return priority; }
+  set { priority = value; }
  }
  public HandleMode GetDefaultStyle() {
   return defaultStyle;
@@ -193,7 +191,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
   context.owner = this;
   // When Inactive with no per-index styles, Editing mode draws only if the default style is
   // Hidden, and every other mode draws only if it is Visible.
-  if (GetAppliedStroke() == Bounds2.Inactive) {
+  if (GetEditMode() == Bounds2.Inactive) {
    if (vertexStyles == null || vertexStyles.Count == 0) {
     if (edgeStyles == null || edgeStyles.Count == 0) {
      if (context.mode == DrawMode2.Editing) {
@@ -211,7 +209,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
    return;
   // While Moving, only Editing-mode draws show the edit path; other modes keep showing the base
   // path.
-  if (((ISelectable)this).IsEditing() && (GetAppliedStroke() != Bounds2.Moving || context.mode == DrawMode2.Editing)) {
+  if (((ISelectable)this).IsEditing() && (GetEditMode() != Bounds2.Moving || context.mode == DrawMode2.Editing)) {
    if (editPath == null || editPath.Count <= 1)
     return;
    context.points = new PointCollection(editPath);
@@ -235,10 +233,10 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
    context.style.Color = xs.HighlightColor;
    break;
   case DrawMode2.Selected:
-   context.style = new PenSpec(xs.PrimaryStyle.Color, (float)xs.PrimaryStyle.GetWidth());
+   context.style = new PenSpec(xs.PrimaryStyle.FillColor, (float)xs.PrimaryStyle.cel());
    break;
   case DrawMode2.Editing:
-   context.style = new PenSpec(xs.SecondaryStyle.Color, (float)xs.SecondaryStyle.GetWidth());
+   context.style = new PenSpec(xs.SecondaryStyle.FillColor, (float)xs.SecondaryStyle.cel());
    break;
   default:
    return;
@@ -247,7 +245,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
   context.hitTest = new IndexPredicate(context.IsVisibleControlPoint);
   // Three or more points, or an arrow, are drawn point by point. A two-point path is drawn as one
   // line when index 0 is visible.
-  if (context.points.Count >= 3 || context.points.Arrow != null) {
+  if (context.points.Count >= 3 || context.points.ActiveEndpoint != null) {
    DrawJob job = new DrawJob();
    job.context = context;
    job.predicate = new IndexPredicate(context.IsIncludedControlPoint);
@@ -282,7 +280,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
   closestParam.PointDistance = float.MaxValue;
   closestParam.SegmentDistance = float.MaxValue;
   closestParam.CornerDistance = float.MaxValue;
-  FindNearest(g, mtx, ptMouse, ptPos, ref closestParam);
+  MeasureHit(g, mtx, ptMouse, ptPos, ref closestParam);
   epsilon *= epsilon;
   if (closestParam.PointDistance < epsilon || closestParam.SegmentDistance < epsilon || closestParam.CornerDistance < epsilon)
    return true;
@@ -292,7 +290,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
  /// Lowers the three running minima in closestParam (vertex, edge, arc) and sets their indices. The
  /// caller seeds each minimum, and an exact hit (squared distance almost 0) returns at once.
  /// </summary>
- public void FindNearest(Graphics g, IRefreshable mtx, Point ptMouse, PointF ptPos, ref HitInfo closestParam) {
+ public void MeasureHit(Graphics g, IRefreshable mtx, Point ptMouse, PointF ptPos, ref HitInfo closestParam) {
   if (!((ISelectable)this).IsVisible())
    return;
   if (stroke == null)
@@ -587,7 +585,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
    return false;
   bool isClosed = pis.IsClosed;
   // The stroke width in drawing scale is used as the half-thickness of each segment's test box.
-  float epsilon = stroke.Width * mtx.Style.GetScale();
+  float epsilon = stroke.Width * mtx.Viewport.GetFitScale();
   for (int i = 0; i < pis.Count; i++) {
    // Each step tests vertex i's arc, then the straight connector from its end to the start of
    // vertex j. An open path stops before the wrap-around connector.
@@ -692,7 +690,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
   if (stroke == null)
    return false;
   // Shapes in the Inactive state never snap.
-  if (GetAppliedStroke() == Bounds2.Inactive)
+  if (GetEditMode() == Bounds2.Inactive)
    return false;
   PointCollection pis;
   if (((ISelectable)this).IsEditing())
@@ -797,7 +795,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
    if (item == null)
     ds[i] = 0;
    else {
-    ds[i] = item.GetBulge();
+    ds[i] = item.GetRadius();
     if (ds[i] != 0)
      isAllZero = false;
    }
@@ -809,7 +807,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
     ISelectable.TransformPoints(ds, axis0, action, scaleX, basePt);
    for (int i = 0; i < ds.Length; i++) {
     if (ds[i] > 0)
-     editPath.EnsureIndexer().SetBulge(i, ds[i]);
+     editPath.EnsureIndexer().SetCornerRadius(i, ds[i]);
    }
   }
  }
@@ -877,15 +875,83 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
   public PathShape owner;
   public Canvas target;
   public DrawMode2 mode;
+  /// <summary>
+  /// While one part is edited, the Editing pass draws only the parts styled Hidden and the other
+  /// passes only those styled Visible; otherwise every part is drawn.
+  /// </summary>
+  private bool IsDrawn(Dictionary<int, HandleMode> styles, int index) {
+   if (owner.GetEditMode() != Bounds2.Inactive)
+    return true;
+   HandleMode style;
+   if (styles == null || !styles.TryGetValue(index, out style))
+    style = owner.defaultStyle;
+   if (mode == DrawMode2.Editing)
+    return style == HandleMode.Hidden;
+   return style == HandleMode.Visible;
+  }
+  /// <summary>
+  /// Whether edge index (from vertex index to the next) is drawn in this pass.
+  /// </summary>
+  public bool IsVisibleControlPoint(int index) {
+   return IsDrawn(owner.edgeStyles, index);
+  }
+  /// <summary>
+  /// Whether the rounded corner at vertex index is drawn in this pass.
+  /// </summary>
+  public bool IsIncludedControlPoint(int index) {
+   return IsDrawn(owner.vertexStyles, index);
+  }
  }
  private sealed partial class DrawJob {
   public DrawContext context;
   public IndexPredicate predicate;
   public PenSpec pen;
+  /// <summary>
+  /// Draws the rounded corner at vertex index and the edge to the next vertex; an edge ending
+  /// at the dragged point is drawn in this job's pen.
+  /// </summary>
+  public void DrawPoint(int index) {
+   PointCollection points = context.points;
+   int count = points.Count;
+   PointCollection.SegmentData corner = points.FindSegment(index);
+   if (corner != null && predicate(index))
+    context.target.DrawArc(context.style, corner.GetCenter(), corner.GetRadius(), corner.GetStartAngle(), corner.GetSweepAngle());
+   if (index >= count - 1 && !points.IsClosed)
+    return;
+   if (!context.hitTest(index))
+    return;
+   int next = (index + 1) % count;
+   PointCollection.SegmentData nextCorner = points.FindSegment(next);
+   PointF start = corner != null ? corner.GetEnd() : points[index];
+   PointF end = nextCorner != null ? nextCorner.GetStart() : points[next];
+   PenSpec edgePen = context.style;
+   if (points.ActiveEndpoint != null) {
+    if (points.ActiveEndpoint.index == index) {
+     start = points.ActiveEndpoint.point;
+     edgePen = pen;
+    }
+    else if (points.ActiveEndpoint.index == next) {
+     end = points.ActiveEndpoint.point;
+     edgePen = pen;
+    }
+   }
+   context.target.DrawLine(edgePen, start, end);
+  }
  }
  private sealed partial class ArcRange {
   public double startAngle;
   public double endAngle;
+  /// <summary>
+  /// Whether the direction of (x, y) from the centre lies within the arc.
+  /// </summary>
+  public bool IsOnArc(double x, double y) {
+   double angle = Math.Atan2(y, x);
+   while (angle < startAngle)
+    angle += 2 * Math.PI;
+   while (angle >= startAngle + 2 * Math.PI)
+    angle -= 2 * Math.PI;
+   return angle <= endAngle;
+  }
  }
  private delegate bool IndexPredicate(int index);
  private delegate bool CirclePointTest(double x, double y);

@@ -1,7 +1,8 @@
 using StoreModel;
 
 /// <summary>
-/// Exposes a PricingRecord (a text) as an IPayload. Each property reads and writes a field of Record.
+/// Exposes a PricingRecord (a text) as an IPayload. Each property reads and writes a field of
+/// Record.
 /// </summary>
 internal sealed class PayloadLink : IPayload
 {

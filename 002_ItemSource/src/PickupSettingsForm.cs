@@ -802,9 +802,9 @@ internal sealed partial class PickupSettingsForm : Form
         secondaryItemRemoveButton.Enabled = true;
         secondaryItemAddButton.Enabled = (secondaryCurrent.CandidateItems.Count > 0);
         secondaryCandidateCombo.Enabled = (secondaryCurrent.CandidateItems.Count > 0);
-        // Only items whose kind is listed by dss for this table type are added to PendingItems
+        // Only items whose kind is listed by GetDefaultItems for this table type are added to PendingItems
         // here. Other selected items are never offered for the tally list by this path.
-        foreach (SheetSettings.ItemSet.EKoumoku kou in SheetSettings.ItemSet.dss(true, secondaryCurrent.Type, false))
+        foreach (SheetSettings.ItemSet.EKoumoku kou in SheetSettings.ItemSet.GetDefaultItems(true, secondaryCurrent.Type, false))
         {
             if (ko.Item == kou)
             {
@@ -1638,7 +1638,7 @@ internal sealed partial class PickupSettingsForm : Form
         primaryItemRemoveButton.Enabled = true;
         primaryItemAddButton.Enabled = (primaryCurrent.CandidateItems.Count > 0);
         primaryCandidateCombo.Enabled = (primaryCurrent.CandidateItems.Count > 0);
-        foreach (SheetSettings.ItemSet.EKoumoku kou in SheetSettings.ItemSet.dss(false, primaryCurrent.Type, false))
+        foreach (SheetSettings.ItemSet.EKoumoku kou in SheetSettings.ItemSet.GetDefaultItems(false, primaryCurrent.Type, false))
         {
             if (ko.Item == kou)
             {
@@ -2034,19 +2034,19 @@ internal sealed partial class PickupSettingsForm : Form
                 // family.
                 if (primaryFont < 0 || secondaryFont < 0 || headerFont < 0 || ruleFont < 0)
                 {
-                    if (String.Compare(family.Name, settings.PrimaryOptions.dre) == 0)
+                    if (String.Compare(family.Name, settings.PrimaryOptions.Text) == 0)
                     {
                         primaryFont = primaryFontCombo.Items.Count - 1;
                     }
-                    if (String.Compare(family.Name, settings.SecondaryOptions.dre) == 0)
+                    if (String.Compare(family.Name, settings.SecondaryOptions.Text) == 0)
                     {
                         secondaryFont = primaryFontCombo.Items.Count - 1;
                     }
-                    if (String.Compare(family.Name, settings.HeaderStyle.drv) == 0)
+                    if (String.Compare(family.Name, settings.HeaderStyle.FontName) == 0)
                     {
                         headerFont = primaryFontCombo.Items.Count - 1;
                     }
-                    if (String.Compare(family.Name, settings.dot.drv) == 0)
+                    if (String.Compare(family.Name, settings.SecondaryHeaderStyle.FontName) == 0)
                     {
                         ruleFont = primaryFontCombo.Items.Count - 1;
                     }
@@ -2080,17 +2080,17 @@ internal sealed partial class PickupSettingsForm : Form
             {
                 frameColorCombo.SelectedIndex = 0;
             }
-            if (1 <= settings.PrimaryOptions.drk && settings.PrimaryOptions.drk < cellStyles.Count)
+            if (1 <= settings.PrimaryOptions.Size && settings.PrimaryOptions.Size < cellStyles.Count)
             {
-                primaryColorCombo.SelectedIndex = settings.PrimaryOptions.drk - 1;
+                primaryColorCombo.SelectedIndex = settings.PrimaryOptions.Size - 1;
             }
             else
             {
                 primaryColorCombo.SelectedIndex = 0;
             }
-            if (1 <= settings.SecondaryOptions.drk && settings.SecondaryOptions.drk < cellStyles.Count)
+            if (1 <= settings.SecondaryOptions.Size && settings.SecondaryOptions.Size < cellStyles.Count)
             {
-                secondaryColorCombo.SelectedIndex = settings.SecondaryOptions.drk - 1;
+                secondaryColorCombo.SelectedIndex = settings.SecondaryOptions.Size - 1;
             }
             else
             {
@@ -2108,27 +2108,27 @@ internal sealed partial class PickupSettingsForm : Form
             }
             autoFitCheck.Checked = settings.AutoFit;
             primaryFontCombo.SelectedIndex = primaryFont;
-            primaryBoldCheck.Checked = settings.PrimaryOptions.drf;
-            primaryItalicCheck.Checked = settings.PrimaryOptions.drg;
+            primaryBoldCheck.Checked = settings.PrimaryOptions.IsBold;
+            primaryItalicCheck.Checked = settings.PrimaryOptions.IsItalic;
             // Width and height must lie in 0.01..99.99 and spacing in 0..99.99, the designer
             // limits of these controls, or the assignment throws.
-            primaryWidthUpDown.Value = settings.PrimaryOptions.drh;
-            primaryHeightUpDown.Value = settings.PrimaryOptions.dri;
-            primarySpacingUpDown.Value = settings.PrimaryOptions.drj;
+            primaryWidthUpDown.Value = settings.PrimaryOptions.OffsetX;
+            primaryHeightUpDown.Value = settings.PrimaryOptions.OffsetY;
+            primarySpacingUpDown.Value = settings.PrimaryOptions.Width;
             secondaryFontCombo.SelectedIndex = secondaryFont;
-            secondaryBoldCheck.Checked = settings.SecondaryOptions.drf;
-            secondaryItalicCheck.Checked = settings.SecondaryOptions.drg;
-            secondaryWidthUpDown.Value = settings.SecondaryOptions.drh;
-            secondaryHeightUpDown.Value = settings.SecondaryOptions.dri;
-            secondarySpacingUpDown.Value = settings.SecondaryOptions.drj;
+            secondaryBoldCheck.Checked = settings.SecondaryOptions.IsBold;
+            secondaryItalicCheck.Checked = settings.SecondaryOptions.IsItalic;
+            secondaryWidthUpDown.Value = settings.SecondaryOptions.OffsetX;
+            secondaryHeightUpDown.Value = settings.SecondaryOptions.OffsetY;
+            secondarySpacingUpDown.Value = settings.SecondaryOptions.Width;
             headerFontCombo.SelectedIndex = headerFont;
-            headerSizeCombo.Text = settings.HeaderStyle.drw.ToString();
-            headerBoldCheck.Checked = settings.HeaderStyle.drx;
-            headerItalicCheck.Checked = settings.HeaderStyle.dry;
+            headerSizeCombo.Text = settings.HeaderStyle.FontSize.ToString();
+            headerBoldCheck.Checked = settings.HeaderStyle.IsBold;
+            headerItalicCheck.Checked = settings.HeaderStyle.IsItalic;
             // An empty colour means no custom colour: the check box is cleared and the preview
             // shows system window colours. SaveSettings writes Color.Empty back for an unchecked
             // box, so the setting survives a round trip.
-            if (settings.HeaderStyle.drz.IsEmpty)
+            if (settings.HeaderStyle.ForeColor.IsEmpty)
             {
                 headerForeColorCheck.Checked = false;
                 headerPreviewText.ForeColor = SystemColors.WindowText;
@@ -2136,9 +2136,9 @@ internal sealed partial class PickupSettingsForm : Form
             else
             {
                 headerForeColorCheck.Checked = true;
-                headerPreviewText.ForeColor = settings.HeaderStyle.drz;
+                headerPreviewText.ForeColor = settings.HeaderStyle.ForeColor;
             }
-            if (settings.HeaderStyle.dsa.IsEmpty)
+            if (settings.HeaderStyle.BackColor.IsEmpty)
             {
                 headerBackColorCheck.Checked = false;
                 headerPreviewText.BackColor = SystemColors.Window;
@@ -2146,13 +2146,13 @@ internal sealed partial class PickupSettingsForm : Form
             else
             {
                 headerBackColorCheck.Checked = true;
-                headerPreviewText.BackColor = settings.HeaderStyle.dsa;
+                headerPreviewText.BackColor = settings.HeaderStyle.BackColor;
             }
             ruleFontCombo.SelectedIndex = ruleFont;
-            ruleSizeCombo.Text = settings.dot.drw.ToString();
-            ruleBoldCheck.Checked = settings.dot.drx;
-            ruleItalicCheck.Checked = settings.dot.dry;
-            if (settings.dot.drz.IsEmpty)
+            ruleSizeCombo.Text = settings.SecondaryHeaderStyle.FontSize.ToString();
+            ruleBoldCheck.Checked = settings.SecondaryHeaderStyle.IsBold;
+            ruleItalicCheck.Checked = settings.SecondaryHeaderStyle.IsItalic;
+            if (settings.SecondaryHeaderStyle.ForeColor.IsEmpty)
             {
                 ruleForeColorCheck.Checked = false;
                 rulePreviewText.ForeColor = SystemColors.WindowText;
@@ -2160,9 +2160,9 @@ internal sealed partial class PickupSettingsForm : Form
             else
             {
                 ruleForeColorCheck.Checked = true;
-                rulePreviewText.ForeColor = settings.dot.drz;
+                rulePreviewText.ForeColor = settings.SecondaryHeaderStyle.ForeColor;
             }
-            if (settings.dot.dsa.IsEmpty)
+            if (settings.SecondaryHeaderStyle.BackColor.IsEmpty)
             {
                 ruleBackColorCheck.Checked = false;
                 rulePreviewText.BackColor = SystemColors.Window;
@@ -2170,7 +2170,7 @@ internal sealed partial class PickupSettingsForm : Form
             else
             {
                 ruleBackColorCheck.Checked = true;
-                rulePreviewText.BackColor = settings.dot.dsa;
+                rulePreviewText.BackColor = settings.SecondaryHeaderStyle.BackColor;
             }
             // The groups are enabled directly here because OnShowHeaderChanged returns early while
             // initializing.
@@ -2192,12 +2192,12 @@ internal sealed partial class PickupSettingsForm : Form
     //              ■入力内容を保存
     private void SaveSettings()
     {
-        // doc is set only when the scale actually changes.
+        // IsModified is set only when the scale actually changes.
         int scale = (int)scaleUpDown.Value;
         if (settings.ScalePercent != scale)
         {
             settings.ScalePercent = scale;
-            settings.doc = true;
+            settings.IsModified = true;
         }
         // The two table flags are kept apart: primary changes go to IsLoaded and secondary changes
         // go to IsStale. Each update also replaces the settings' table list with a fresh one.
@@ -2219,14 +2219,14 @@ internal sealed partial class PickupSettingsForm : Form
         {
             if (primaryColorCombo.SelectedIndex < cellStyles.Count - 1)
             {
-                settings.PrimaryOptions.drk = primaryColorCombo.SelectedIndex + 1;
+                settings.PrimaryOptions.Size = primaryColorCombo.SelectedIndex + 1;
             }
         }
         if (0 <= secondaryColorCombo.SelectedIndex)
         {
             if (secondaryColorCombo.SelectedIndex < cellStyles.Count - 1)
             {
-                settings.SecondaryOptions.drk = secondaryColorCombo.SelectedIndex + 1;
+                settings.SecondaryOptions.Size = secondaryColorCombo.SelectedIndex + 1;
             }
         }
         List<StyleConfig.PenStyle> penStyles = style.PenStyles;
@@ -2245,86 +2245,86 @@ internal sealed partial class PickupSettingsForm : Form
         {
             if (primaryFontCombo.SelectedIndex < primaryFontCombo.Items.Count)
             {
-                settings.PrimaryOptions.dre = primaryFontCombo.Items[primaryFontCombo.SelectedIndex].ToString();
+                settings.PrimaryOptions.Text = primaryFontCombo.Items[primaryFontCombo.SelectedIndex].ToString();
             }
         }
-        settings.PrimaryOptions.drf = primaryBoldCheck.Checked;
-        settings.PrimaryOptions.drg = primaryItalicCheck.Checked;
-        settings.PrimaryOptions.drh = primaryWidthUpDown.Value;
-        settings.PrimaryOptions.dri = primaryHeightUpDown.Value;
-        settings.PrimaryOptions.drj = primarySpacingUpDown.Value;
+        settings.PrimaryOptions.IsBold = primaryBoldCheck.Checked;
+        settings.PrimaryOptions.IsItalic = primaryItalicCheck.Checked;
+        settings.PrimaryOptions.OffsetX = primaryWidthUpDown.Value;
+        settings.PrimaryOptions.OffsetY = primaryHeightUpDown.Value;
+        settings.PrimaryOptions.Width = primarySpacingUpDown.Value;
         if (0 <= secondaryFontCombo.SelectedIndex)
         {
             if (secondaryFontCombo.SelectedIndex < secondaryFontCombo.Items.Count)
             {
-                settings.SecondaryOptions.dre = secondaryFontCombo.Items[secondaryFontCombo.SelectedIndex].ToString();
+                settings.SecondaryOptions.Text = secondaryFontCombo.Items[secondaryFontCombo.SelectedIndex].ToString();
             }
         }
-        settings.SecondaryOptions.drf = secondaryBoldCheck.Checked;
-        settings.SecondaryOptions.drg = secondaryItalicCheck.Checked;
-        settings.SecondaryOptions.drh = secondaryWidthUpDown.Value;
-        settings.SecondaryOptions.dri = secondaryHeightUpDown.Value;
-        settings.SecondaryOptions.drj = secondarySpacingUpDown.Value;
+        settings.SecondaryOptions.IsBold = secondaryBoldCheck.Checked;
+        settings.SecondaryOptions.IsItalic = secondaryItalicCheck.Checked;
+        settings.SecondaryOptions.OffsetX = secondaryWidthUpDown.Value;
+        settings.SecondaryOptions.OffsetY = secondaryHeightUpDown.Value;
+        settings.SecondaryOptions.Width = secondarySpacingUpDown.Value;
         if (0 <= headerFontCombo.SelectedIndex)
         {
             if (headerFontCombo.SelectedIndex < headerFontCombo.Items.Count)
             {
-                settings.HeaderStyle.drv = headerFontCombo.Items[headerFontCombo.SelectedIndex].ToString();
+                settings.HeaderStyle.FontName = headerFontCombo.Items[headerFontCombo.SelectedIndex].ToString();
             }
         }
         // Size text that is not an integer in 1..FontSizeMax leaves the stored size unchanged.
         int size;
         if (int.TryParse(headerSizeCombo.Text, out size) && 1 <= size && size <= FontSizeMax)
         {
-            settings.HeaderStyle.drw = size;
+            settings.HeaderStyle.FontSize = size;
         }
-        settings.HeaderStyle.drx = headerBoldCheck.Checked;
-        settings.HeaderStyle.dry = headerItalicCheck.Checked;
+        settings.HeaderStyle.IsBold = headerBoldCheck.Checked;
+        settings.HeaderStyle.IsItalic = headerItalicCheck.Checked;
         // An unchecked colour box stores Color.Empty, not the preview colour.
         if (headerForeColorCheck.Checked)
         {
-            settings.HeaderStyle.drz = headerPreviewText.ForeColor;
+            settings.HeaderStyle.ForeColor = headerPreviewText.ForeColor;
         }
         else
         {
-            settings.HeaderStyle.drz = Color.Empty;
+            settings.HeaderStyle.ForeColor = Color.Empty;
         }
         if (headerBackColorCheck.Checked)
         {
-            settings.HeaderStyle.dsa = headerPreviewText.BackColor;
+            settings.HeaderStyle.BackColor = headerPreviewText.BackColor;
         }
         else
         {
-            settings.HeaderStyle.dsa = Color.Empty;
+            settings.HeaderStyle.BackColor = Color.Empty;
         }
         if (0 <= ruleFontCombo.SelectedIndex)
         {
             if (ruleFontCombo.SelectedIndex < ruleFontCombo.Items.Count)
             {
-                settings.dot.drv = ruleFontCombo.Items[ruleFontCombo.SelectedIndex].ToString();
+                settings.SecondaryHeaderStyle.FontName = ruleFontCombo.Items[ruleFontCombo.SelectedIndex].ToString();
             }
         }
         if (int.TryParse(ruleSizeCombo.Text, out size) && 1 <= size && size <= FontSizeMax)
         {
-            settings.dot.drw = size;
+            settings.SecondaryHeaderStyle.FontSize = size;
         }
-        settings.dot.drx = ruleBoldCheck.Checked;
-        settings.dot.dry = ruleItalicCheck.Checked;
+        settings.SecondaryHeaderStyle.IsBold = ruleBoldCheck.Checked;
+        settings.SecondaryHeaderStyle.IsItalic = ruleItalicCheck.Checked;
         if (ruleForeColorCheck.Checked)
         {
-            settings.dot.drz = rulePreviewText.ForeColor;
+            settings.SecondaryHeaderStyle.ForeColor = rulePreviewText.ForeColor;
         }
         else
         {
-            settings.dot.drz = Color.Empty;
+            settings.SecondaryHeaderStyle.ForeColor = Color.Empty;
         }
         if (ruleBackColorCheck.Checked)
         {
-            settings.dot.dsa = rulePreviewText.BackColor;
+            settings.SecondaryHeaderStyle.BackColor = rulePreviewText.BackColor;
         }
         else
         {
-            settings.dot.dsa = Color.Empty;
+            settings.SecondaryHeaderStyle.BackColor = Color.Empty;
         }
         settings.ShowHeader = showHeaderCheck.Checked;
         // modified is cleared only after SaveConfig returns, so if it throws the form stays marked

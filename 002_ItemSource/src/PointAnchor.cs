@@ -32,9 +32,9 @@ internal sealed class PointAnchor : System.IDisposable, IRenderSink
 	
 	#region IRenderSink
 
-	public bool Switch
+	public bool GetMergeable()
 	{
-		get { return false; }
+		return false;
 	}
 	
 	public void Undo(EditorHost host)

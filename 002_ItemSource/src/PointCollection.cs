@@ -230,7 +230,7 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
                 {
                     // A rounded previous corner leaves along its arc end point, so the incoming
                     // edge is measured from there and not from the raw point.
-                    previous = segment.GetEndPoint();
+                    previous = segment.GetEnd();
                 }
             }
         }
@@ -247,7 +247,7 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
             }
             else
             {
-                previous = segment.GetEndPoint();
+                previous = segment.GetEnd();
             }
         }
         PointF next;
@@ -272,7 +272,7 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
                 else
                 {
                     // A rounded next corner is entered at its arc start point.
-                    next = segment.GetStartPoint();
+                    next = segment.GetStart();
                 }
             }
         }
@@ -289,7 +289,7 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
             }
             else
             {
-                next = segment.GetStartPoint();
+                next = segment.GetStart();
             }
         }
         // From here, previous and next are vectors from the corner to its neighbours.
@@ -401,7 +401,7 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
             return null;
         }
         SegmentData segment = this.entries[_index].segment;
-        if (((segment != null) && (segment.GetRadius() > 0f)) && (segment.GetStartPoint() != segment.GetEndPoint()))
+        if (((segment != null) && (segment.GetRadius() > 0f)) && (segment.GetStart() != segment.GetEnd()))
         {
             return segment;
         }
@@ -489,6 +489,171 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
             this.startPoint = other.startPoint;
             this.endPoint = other.endPoint;
         }
+
+        // The fillet is kept as its radius and the half corner angle (degrees) it was made for;
+        // the handle length is the distance from the corner to where the arc meets an edge.
+        private float maxRadius;
+
+        public float GetRadius()
+        {
+            return this.radius;
+        }
+
+        public PointF GetCenter()
+        {
+            return this.center;
+        }
+
+        /// <summary>
+        /// Where the arc meets the edge from the previous vertex.
+        /// </summary>
+        public PointF GetStart()
+        {
+            return this.startPoint;
+        }
+
+        /// <summary>
+        /// Where the arc meets the edge to the next vertex.
+        /// </summary>
+        public PointF GetEnd()
+        {
+            return this.endPoint;
+        }
+
+        /// <summary>
+        /// Angle of the arc's first end, seen from the centre, in degrees; the arc runs
+        /// counter-clockwise from there by the sweep angle.
+        /// </summary>
+        public float GetStartAngle()
+        {
+            return this.startAngle;
+        }
+
+        public float GetSweepAngle()
+        {
+            return this.sweepAngle;
+        }
+
+        public bool IsLine()
+        {
+            return !(this.radius > 0f);
+        }
+
+        public float GetMaxRadius()
+        {
+            return this.maxRadius;
+        }
+
+        public float GetHandleLength()
+        {
+            if (this.radius <= 0f)
+            {
+                return 0f;
+            }
+            return this.radius / (float)Math.Tan(this.angle * Math.PI / 180d);
+        }
+
+        public void Translate(Vector2 offset)
+        {
+            this.center.X += offset.GetX();
+            this.center.Y += offset.GetY();
+            this.startPoint.X += offset.GetX();
+            this.startPoint.Y += offset.GetY();
+            this.endPoint.X += offset.GetX();
+            this.endPoint.Y += offset.GetY();
+        }
+
+        /// <summary>
+        /// Rounds the corner with a handle of the given length, at most the shorter edge. False
+        /// (and no arc) for a corner that cannot be rounded.
+        /// </summary>
+        private bool SetHandle(ArcParameters corner, float handle)
+        {
+            if (float.IsNaN(corner.scale) || corner.IsDegenerate() || !(handle > 0f))
+            {
+                this.radius = 0f;
+                return false;
+            }
+            float longest = Math.Min(corner.previousLength, corner.nextLength);
+            this.maxRadius = longest * corner.tangentHalfAngle;
+            if (handle > longest)
+            {
+                handle = longest;
+            }
+            this.radius = handle * corner.tangentHalfAngle;
+            this.angle = corner.halfAngle * 180f / (float)Math.PI;
+            PointF bisector = new PointF(corner.previousDirection.X + corner.nextDirection.X, corner.previousDirection.Y + corner.nextDirection.Y);
+            float length = (float)Math.Sqrt(bisector.X * bisector.X + bisector.Y * bisector.Y);
+            float distance = handle * corner.scale;
+            this.center = new PointF(corner.center.X + bisector.X / length * distance, corner.center.Y + bisector.Y / length * distance);
+            this.startPoint = new PointF(corner.center.X + corner.previousDirection.X * handle, corner.center.Y + corner.previousDirection.Y * handle);
+            this.endPoint = new PointF(corner.center.X + corner.nextDirection.X * handle, corner.center.Y + corner.nextDirection.Y * handle);
+            this.startAngle = corner.startAngle;
+            this.sweepAngle = corner.supplementAngle;
+            return true;
+        }
+
+        /// <summary>
+        /// Rounds the corner with radius, cut down to the largest the corner allows.
+        /// </summary>
+        public bool TrySetRadius(ArcParameters corner, float radius)
+        {
+            if (corner.IsDegenerate() || float.IsNaN(corner.scale))
+            {
+                this.radius = 0f;
+                return false;
+            }
+            return SetHandle(corner, radius / corner.tangentHalfAngle);
+        }
+
+        public void ApplyRadius(ArcParameters corner, float radius)
+        {
+            TrySetRadius(corner, radius);
+        }
+
+        /// <summary>
+        /// Rounds the corner so that the arc passes the point's place on the corner's bisector.
+        /// </summary>
+        public bool FitThrough(ArcParameters corner, PointF point)
+        {
+            if (corner.IsDegenerate() || float.IsNaN(corner.scale))
+            {
+                this.radius = 0f;
+                return false;
+            }
+            PointF bisector = new PointF(corner.previousDirection.X + corner.nextDirection.X, corner.previousDirection.Y + corner.nextDirection.Y);
+            float length = (float)Math.Sqrt(bisector.X * bisector.X + bisector.Y * bisector.Y);
+            float along = ((point.X - corner.center.X) * bisector.X + (point.Y - corner.center.Y) * bisector.Y) / length;
+            // The arc crosses the bisector at handle × (scale − tangentHalfAngle) from the corner.
+            return SetHandle(corner, along / (corner.scale - corner.tangentHalfAngle));
+        }
+
+        /// <summary>
+        /// Sets the handle length to the point's distance from the corner.
+        /// </summary>
+        public bool TrySetFromPoint(ArcParameters corner, PointF point)
+        {
+            float dx = point.X - corner.center.X;
+            float dy = point.Y - corner.center.Y;
+            return SetHandle(corner, (float)Math.Sqrt(dx * dx + dy * dy));
+        }
+
+        /// <summary>
+        /// Sets the handle length to the nearest multiple of step.
+        /// </summary>
+        public bool TrySetFromAngle(ArcParameters corner, float step)
+        {
+            if (!(step > 0f))
+            {
+                return false;
+            }
+            float handle = (float)Math.Round(GetHandleLength() / step) * step;
+            if (handle <= 0f)
+            {
+                handle = step;
+            }
+            return SetHandle(corner, handle);
+        }
     }
 
     public sealed class PointIndexer
@@ -498,6 +663,18 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
         public PointIndexer(PointCollection owner)
         {
             this.owner = owner;
+        }
+
+        /// <summary>
+        /// Rounds corner index with radius; no rounding where the corner does not allow it.
+        /// </summary>
+        public void SetCornerRadius(int index, float radius)
+        {
+            SegmentData segment = this.owner.GetOrCreateSegment(index);
+            if (segment != null)
+            {
+                segment.TrySetRadius(ComputeArc(index, this.owner), radius);
+            }
         }
     }
 
@@ -589,5 +766,13 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
         public float scale;
         public double previousAngle;
         public double nextAngle;
+
+        /// <summary>
+        /// A corner too straight to round.
+        /// </summary>
+        public bool IsDegenerate()
+        {
+            return float.IsNaN(this.tangentHalfAngle) || !(this.tangentHalfAngle > 0f);
+        }
     }
 }

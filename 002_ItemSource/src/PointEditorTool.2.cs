@@ -68,7 +68,7 @@ internal sealed partial class PointEditorTool : ItemBase {
             this.Host.GetItemSequence().BeginEdit();
             ((ISelectable)this.tempPoint).Select();
             this.tempPoint.SetMode(Bounds2.None);
-            this.Host.crt(new RecordView(this.tempPoint, this.Host.cqy.GetCurrentGroup()));
+            this.Host.crt(new RecordView(this.tempPoint, this.Host.cqy.GetActiveValue()));
             // The temporary point is cleared after it is recorded, so a later event cannot add it
             // twice.
             this.tempPoint=null;
@@ -129,7 +129,7 @@ internal sealed partial class PointEditorTool : ItemBase {
             foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible)) {
               if (shape.GetKind()==ShapeKind.Label && shape.HitTest(graphics, this.Host, eventTask.GetEventArgs().Location, point, tolerance)) {
                 shape.Bind(this.Host);
-                this.Host.cqy.SelectNode(shape.GetTreeNode());
+                this.Host.cqy.SetActiveValue(shape.GetTreeNode());
                 shape.GetTreeNode().Parent.Expand();
                 this.undoCommand.Complete();
                 // Only the first visible label that is hit gets selected.

@@ -177,7 +177,7 @@ internal sealed partial class PointEditorTool : ItemBase
         if (this.selectedPoint != null)
         {
             this.selectedPoint.AssignTarget(this.Host);
-            this.Host.cqy.SelectNode(this.selectedPoint.GetTreeNode());
+            this.Host.cqy.SetActiveValue(this.selectedPoint.GetTreeNode());
             // GetTreeNode() must have a parent here, or Expand throws.
             this.selectedPoint.GetTreeNode().Parent.Expand();
             this.undoCommand.Reload();

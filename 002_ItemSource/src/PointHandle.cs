@@ -32,11 +32,11 @@ internal sealed class PointHandle : AnnotationLabel {
 
 
     /// 回転中心点が自動設定かどうか
-    public override bool IsSelected() {
+    public override bool IsActive() {
         return (state & HandleState.Selected) == HandleState.Selected;
     }
     /// 回転中心点が自動設定かどうか
-    public override void IsSelected(bool value) {
+    public override void SetLocked(bool value) {
         if (value) {
             // Only this bit changes; the other flags in state are kept.
             state |= HandleState.Selected;
@@ -45,11 +45,11 @@ internal sealed class PointHandle : AnnotationLabel {
         }
     }
     /// 回転中心点の取得中が自明かどうか
-    public override bool IsHovered() {
+    public override bool IsLocked() {
         return (state & HandleState.Hovered) == HandleState.Hovered;
     }
     /// 回転中心点の取得中が自明かどうか
-    public override void IsHovered(bool value) {
+    public override void SetVisible(bool value) {
         if (value) {
             state |= HandleState.Hovered;
         } else {
@@ -155,7 +155,7 @@ internal sealed class PointHandle : AnnotationLabel {
     #endregion
 
     /// 多点オブジェクトかどうか
-    protected override bool GetUnitFactor() {
+    protected override bool IsTotalLabel() {
         return true;
     }
 
@@ -176,7 +176,7 @@ internal sealed class PointHandle : AnnotationLabel {
         // unknown draw mode.
         try {
             // 表示レヴェルが範囲外だったり、取得中、自明フラグが立っていれば描画しない
-            if (GetMode() == Bounds2.Done) {
+            if (GetEditMode() == Bounds2.Done) {
                 // Once done, a moving draw shows the handle only in mode None, and every other
                 // draw mode only in mode Normal.
                 if (drawMode == DrawMode2.Moving) {
@@ -207,10 +207,10 @@ internal sealed class PointHandle : AnnotationLabel {
                     brush = new CachedColorBrush(style.HighlightColor);
                     break;
                 case DrawMode2.Primary:
-                    brush = new CachedColorBrush(style.PrimaryStyle.cee);
+                    brush = new CachedColorBrush(style.PrimaryStyle.FillColor);
                     break;
                 case DrawMode2.Moving:
-                    brush = new CachedColorBrush(style.any.cee);
+                    brush = new CachedColorBrush(style.SecondaryStyle.FillColor);
                     break;
                 case DrawMode2.Normal:
                 case DrawMode2.Print:
@@ -229,7 +229,7 @@ internal sealed class PointHandle : AnnotationLabel {
             if (((ISelectable)this).IsEditing()) {
                 // While in work, only a moving draw uses the pivot; otherwise the reference vertex
                 // is drawn.
-                if ((GetMode() != Bounds2.InWork) || (drawMode == DrawMode2.Moving)) {
+                if ((GetEditMode() != Bounds2.InWork) || (drawMode == DrawMode2.Moving)) {
                     center = TargetPosition();
                 } else {
                     center = LocalPosition();
@@ -243,7 +243,7 @@ internal sealed class PointHandle : AnnotationLabel {
             center.X += offset.GetX();
             center.Y += offset.GetY();
 
-            canvas.bcj(brush, new RectangleF(center.X - size / 2f, center.Y - size / 2f, size, size));
+            canvas.FillRectangle(brush, new RectangleF(center.X - size / 2f, center.Y - size / 2f, size, size));
         } finally {
             base.Attach(canvas, target, drawMode, offset);
         }

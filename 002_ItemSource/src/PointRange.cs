@@ -24,7 +24,7 @@ internal sealed class PointRange : IDisposable, IRenderSink
     /// <summary>
     /// Always ready, since both points are fixed at construction.
     /// </summary>
-    public bool IsReady()
+    public bool GetMergeable()
     {
         return true;
     }

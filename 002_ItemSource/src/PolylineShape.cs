@@ -9,6 +9,13 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
     private PathShape _geometry;
     private float? _aspectRate = null;
 
+    /// <summary>
+    /// An empty label for Clone to copy into.
+    /// </summary>
+    internal PolylineShape()
+    {
+    }
+
     public PolylineShape(StyleConfig config, ViewSettings.PathSelection selection, int level, ICollection<PointF> points, bool closed)
         : base(config, selection, config.layout.BorderColor, level)
     {
@@ -21,35 +28,35 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         _geometry = new PathShape(new PenSpec(Color.Empty), points);
     }
 
-    public override bool IsModified()
+    public override bool IsActive()
     {
         if (_geometry == null) return false;
-        return ((ISelectable)_geometry).IsModified();
+        return ((ISelectable)_geometry).IsActive();
     }
 
     #region 形状
-    public override void SetClosed(bool value)
+    public override void SetLocked(bool value)
     {
         if (_geometry == null)
         {
             _geometry = new PathShape(true);
         }
-        _geometry.SetClosed(value);
+        _geometry.SetLocked(value);
     }
 
-    public override bool IsClosed()
+    public override bool IsLocked()
     {
         if (_geometry == null) return false;
-        return ((ISelectable)_geometry).IsClosed();
+        return ((ISelectable)_geometry).IsLocked();
     }
 
-    public override void SetSmoothed(bool value)
+    public override void SetVisible(bool value)
     {
         if (_geometry == null)
         {
             _geometry = new PathShape(true);
         }
-        ((ISelectable)_geometry).SetSmoothed(value);
+        ((ISelectable)_geometry).SetVisible(value);
     }
 
     public override string ToString()
@@ -187,7 +194,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         {
             _geometry = new PathShape(true);
         }
-        _geometry.SetModified(value);
+        _geometry.SetEditing(value);
         base.OnEditingChanged(value);
     }
 
@@ -207,16 +214,16 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         _geometry.SetMode(value);
     }
 
-    public PointF GetPosition(int index)
+    public PointF GetPointLocation(int index)
     {
         if (_geometry == null) return new PointF(float.NaN, float.NaN);
-        return _geometry.GetPosition(index);
+        return _geometry.GetPointLocation(index);
     }
 
-    public bool GetRounding(int index)
+    public bool HasCorner(int index)
     {
         if (_geometry == null) return false;
-        return _geometry.GetRounding(index);
+        return _geometry.HasCorner(index);
     }
 
     public int VertexFocusIndex
@@ -224,12 +231,12 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         get
         {
             if (_geometry == null) return -1;
-            return _geometry.VertexFocusIndex;
+            return _geometry.GetSelectedIndex();
         }
         set
         {
             if (_geometry == null) return;
-            _geometry.VertexFocusIndex = value;
+            _geometry.SetSelectedIndex(value);
         }
     }
 
@@ -254,7 +261,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         // instead of using a disposed object.
         if (_geometry != null)
         {
-            _geometry.Dispose();
+            ((ISelectable)_geometry).Release();
             _geometry = null;
         }
     }
@@ -264,7 +271,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         return ShapeKind.Polyline;
     }
 
-    protected override bool UsesUnitFactor()
+    protected override bool IsTotalLabel()
     {
         return false;
     }
@@ -289,10 +296,10 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         // gives NaN, and a single point gives that point.
         PointF start = points[0];
         PointCollection.SegmentData segment = points.FindSegment(0);
-        if (segment != null) start = segment.GetArcEnd();
+        if (segment != null) start = segment.GetEnd();
         PointF end = points[1];
         segment = points.FindSegment(1);
-        if (segment != null) end = segment.GetArcStart();
+        if (segment != null) end = segment.GetStart();
         return new PointF(start.X + (end.X - start.X) * 0.5f, start.Y + (end.Y - start.Y) * 0.5f);
     }
 
@@ -304,12 +311,12 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         return _geometry.GetLength();
     }
 
-    public override float? GetScaleOverride()
+    public override float? GetOpacity()
     {
         return _aspectRate;
     }
 
-    public override void SetScaleOverride(float? value)
+    public override void SetOpacity(float? value)
     {
         _aspectRate = value;
     }
@@ -352,12 +359,12 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
     public override void Attach(Canvas canvas, IRefreshable target, DrawMode2 mode, Vector2 offset)
     {
         if (!((ISelectable)this).IsVisible()) return;
-        if (((ISelectable)this).IsClosed()) return;
+        if (((ISelectable)this).IsLocked()) return;
         if (_geometry == null) return;
         // The stroke is refreshed from the current pen on every draw so that style changes take
         // effect. The geometry is drawn before the base, so the base is drawn over it.
         _geometry.GetStroke().CopyFrom(CreatePen(target.Style, mode));
-        _geometry.Draw(canvas, target, mode, offset);
+        _geometry.Attach(canvas, target, mode, offset);
         base.Attach(canvas, target, mode, offset);
     }
 
@@ -375,59 +382,59 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         base.CommitEdit();
         if (_geometry != null)
         {
-            ((ISelectable)_geometry).Synchronize();
+            ((ISelectable)_geometry).Commit();
         }
     }
     #endregion
 
     #region 汎用コマンド
-    public void CollectHit(Graphics g, IRefreshable target, Point pixel, PointF point, ref HitInfo hit)
+    public void MeasureHit(Graphics g, IRefreshable target, Point pixel, PointF point, ref HitInfo hit)
     {
         if (!((ISelectable)this).IsVisible()) return;
-        if (((ISelectable)this).IsClosed()) return;
+        if (((ISelectable)this).IsLocked()) return;
         if (_geometry == null) return;
         // This fills hit.LabelDistance first. An exact zero means the hit is already exact, so the
         // geometry is not asked to refine it.
         GetDistanceTo(g, target, pixel, point, out hit.LabelDistance);
         if (FloatComparer.AlmostEqual(hit.LabelDistance, 0f)) return;
-        _geometry.CollectHit(g, target, pixel, point, ref hit);
+        _geometry.MeasureHit(g, target, pixel, point, ref hit);
     }
 
     public override bool HitTest(Graphics g, IRefreshable target, Point pixel, PointF point, float tolerance)
     {
         if (!((ISelectable)this).IsVisible()) return false;
-        if (((ISelectable)this).IsClosed()) return false;
+        if (((ISelectable)this).IsLocked()) return false;
         if (_geometry == null) return false;
-        if (_geometry.IsNear(g, target, pixel, point, tolerance)) return true;
+        if (_geometry.HitTest(g, target, pixel, point, tolerance)) return true;
         return base.HitTest(g, target, pixel, point, tolerance);
     }
 
     public override bool Intersects(Graphics g, IRefreshable target, Vector2 start1, Vector2 end1, PointF point1, Vector2 start2, Vector2 end2, PointF point2)
     {
         if (!((ISelectable)this).IsVisible()) return false;
-        if (((ISelectable)this).IsClosed()) return false;
+        if (((ISelectable)this).IsLocked()) return false;
         if (_geometry == null) return false;
-        if (_geometry.IntersectsSegment(g, target, start1, end1, point1, start2, end2, point2)) return true;
+        if (_geometry.Intersects(g, target, start1, end1, point1, start2, end2, point2)) return true;
         return base.Intersects(g, target, start1, end1, point1, start2, end2, point2);
     }
 
     public override bool IsInside(Graphics g, IRefreshable target, Rectangle pixelArea, RectangleF area)
     {
         if (!((ISelectable)this).IsVisible()) return false;
-        if (((ISelectable)this).IsClosed()) return false;
+        if (((ISelectable)this).IsLocked()) return false;
         if (_geometry == null) return false;
         // Both the geometry and the base must lie inside the area. In contrast, IsNear and
         // IntersectsSegment accept a match from either.
-        if (!_geometry.IsWithin(g, target, pixelArea, area)) return false;
+        if (!_geometry.IsInside(g, target, pixelArea, area)) return false;
         return base.IsInside(g, target, pixelArea, area);
     }
 
     public override bool TrySnap(Graphics g, IRefreshable target, ref PointF point, float tolerance)
     {
         if (!((ISelectable)this).IsVisible()) return false;
-        if (((ISelectable)this).IsClosed()) return false;
+        if (((ISelectable)this).IsLocked()) return false;
         if (_geometry == null) return false;
-        return _geometry.HitTestAt(g, target, ref point, tolerance);
+        return _geometry.TrySnap(g, target, ref point, tolerance);
     }
 
     public override void Drag(Graphics g, IRefreshable target, ref PointF min, ref PointF max)
@@ -435,7 +442,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         base.Drag(g, target, ref min, ref max);
         if (_geometry != null)
         {
-            _geometry.ExpandBounds(g, target, ref min, ref max);
+            _geometry.Drag(g, target, ref min, ref max);
         }
     }
 
@@ -443,16 +450,16 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
     {
         if (_geometry == null) return 0m;
         float scale = 1f;
-        float? scaleOverride = GetScaleOverride();
+        float? scaleOverride = GetOpacity();
         // An explicit scale override takes precedence over the unit's scale. The default of 1
         // applies when neither exists.
         if (scaleOverride.HasValue)
         {
-            scale = GetScaleOverride().Value;
+            scale = GetOpacity().Value;
         }
-        else if (GetUnit() != null)
+        else if (((ISelectable)this).GetOwner() != null)
         {
-            scale = GetUnit().GetScale();
+            scale = ((ISelectable)this).GetOwner().GetAspectRatio();
         }
         // The result is geometry length divided by scale × 1000, rounded to 3 decimals with
         // midpoints rounded away from zero. A length of 12345 with scale 2 gives 6.1725, which
@@ -481,7 +488,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         // are passed to the new geometry.
         if (t._geometry != null)
         {
-            t._geometry.Dispose();
+            ((ISelectable)t._geometry).Release();
             t._geometry = null;
         }
         if (_geometry == null) return true;
@@ -532,7 +539,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         {
             if (radii[i] != 0f)
             {
-                _geometry.GetBasePathCursor().SetFillet(i, radii[i]);
+                _geometry.GetBasePathCursor().SetCornerRadius(i, radii[i]);
             }
         }
         return base.LoadXml(node, config, versionTable);
@@ -553,9 +560,9 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
             XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622453871), points[i]);
             PointCollection.SegmentData segment = _geometry.GetBasePathNode(i);
             // The radius attribute is written only for rounded corners.
-            if (segment != null && segment.GetFilletRadius() > 0f)
+            if (segment != null && segment.GetRadius() > 0f)
             {
-                XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622449671), (decimal)segment.GetFilletRadius());
+                XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622449671), (decimal)segment.GetRadius());
             }
             node.AppendChild(element);
         }
@@ -596,7 +603,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         {
             if (radii[i] != 0f)
             {
-                _geometry.GetBasePathCursor().SetFillet(i, radii[i]);
+                _geometry.GetBasePathCursor().SetCornerRadius(i, radii[i]);
             }
         }
         return ok;
@@ -624,9 +631,9 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
             ItemSequence.Write(stream, point);
             PointCollection.SegmentData segment = _geometry.GetBasePathNode(i);
             float radius = 0f;
-            if (segment != null && segment.GetFilletRadius() > 0f)
+            if (segment != null && segment.GetRadius() > 0f)
             {
-                radius = segment.GetFilletRadius() / scale;
+                radius = segment.GetRadius() / scale;
             }
             // A radius is written for every vertex, with zero for sharp corners, so each record
             // has the same layout after the count.
@@ -647,9 +654,9 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         PointCollection.SegmentData segment = _geometry.GetBasePathNode(0);
         if (segment != null)
         {
-            if (segment.GetFilletRadius() > 0f)
+            if (segment.GetRadius() > 0f)
             {
-                start = segment.GetArcEnd();
+                start = segment.GetEnd();
             }
         }
         // Export coordinates are relative to origin and divided by scale. With origin (10,10) and
@@ -675,9 +682,9 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
             line.Flags = (byte)penStyle.Order;
             PointF end = points[i];
             segment = _geometry.GetBasePathNode(i);
-            if (segment != null && segment.GetFilletRadius() > 0f)
+            if (segment != null && segment.GetRadius() > 0f)
             {
-                end = segment.GetArcStart();
+                end = segment.GetStart();
             }
             end.X -= origin.X;
             end.Y -= origin.Y;
@@ -690,9 +697,9 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
             model.objectStore.Add(line);
             // A rounded corner adds an arc record, and the next run starts at the arc's far end.
             // Without a fillet, the next run starts at this run's end.
-            if (segment != null && segment.GetFilletRadius() > 0f)
+            if (segment != null && segment.GetRadius() > 0f)
             {
-                start = segment.GetArcEnd();
+                start = segment.GetEnd();
                 start.X -= origin.X;
                 start.Y -= origin.Y;
                 start.X /= scale;
@@ -703,7 +710,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
                 arc.Flags = (byte)penStyle.Order;
                 arc.CenterX = (segment.GetCenter().X - origin.X) / scale;
                 arc.CenterY = (segment.GetCenter().Y - origin.Y) / scale;
-                arc.RadiusX = segment.GetArcRadius() / scale;
+                arc.RadiusX = segment.GetRadius() / scale;
                 arc.Style = 0u;
                 arc.RadiusY = 1d;
                 // The segment angles are in degrees and are converted to radians here. For

@@ -17,7 +17,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 	/// <summary>
 	/// コンストラクタ
 	/// </summary>
-	internal PolylineShape2() { }
+	internal PolylineShape2() : base(0, 0) { }
 
 	/// <summary>
 	/// コンストラクタ
@@ -40,9 +40,8 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		this.pathShape = new PathShape(new PenSpec(Color.Empty), points);
 	}
 
-	public override bool IsSelected
+	public override bool IsActive()
 	{
-		get
 		{
 			// A shape with no path reports itself unselected without creating one. Getters like
 			// this never allocate, unlike the accessors further down.
@@ -50,21 +49,23 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			{
 				return false;
 			}
-			return ((ISelectable)this.pathShape).IsSelected;
+			return ((ISelectable)this.pathShape).IsActive();
 		}
 	}
 
-	public override bool IsClosed
+	public override bool IsLocked()
 	{
-		get
 		{
 			if (this.pathShape == null)
 			{
 				return false;
 			}
-			return ((ISelectable)this.pathShape).IsClosed;
+			return ((ISelectable)this.pathShape).IsLocked();
 		}
-		set
+	}
+
+	public override void SetVisible(bool value)
+	{
 		{
 			if (this.pathShape == null)
 			{
@@ -72,19 +73,18 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 				// kept rather than dropped.
 				this.pathShape = new PathShape(true);
 			}
-			this.pathShape.IsClosed = value;
+			this.pathShape.SetVisible(value);
 		}
 	}
 
-	public override bool IsVisible
+	public override void SetLocked(bool value)
 	{
-		set
 		{
 			if (this.pathShape == null)
 			{
 				this.pathShape = new PathShape(true);
 			}
-			((ISelectable)this.pathShape).IsVisible = value;
+			((ISelectable)this.pathShape).SetLocked(value);
 		}
 	}
 
@@ -220,26 +220,28 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		}
 		// The path's selection is set before the base class reacts, so base code sees the path
 		// already updated.
-		this.pathShape.IsSelected = state;
+		this.pathShape.SetEditing(state);
 		base.OnEditingChanged(state);
 	}
 
-	public override Bounds2 Settings
+	public override Bounds2 GetEditMode()
 	{
-		get
 		{
-			return base.Settings;
+			return base.GetEditMode();
 		}
-		set
+	}
+
+	public override void SetMode(Bounds2 value)
+	{
 		{
 			// Base settings are stored first. The stroke is then pushed to the path, which is
 			// created if absent.
-			base.Settings = value;
+			base.SetMode(value);
 			if (this.pathShape == null)
 			{
 				this.pathShape = new PathShape(true);
 			}
-			this.pathShape.ApplyStroke(value);
+			this.pathShape.SetMode(value);
 		}
 	}
 
@@ -247,22 +249,22 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 	/// グリップ点を取得します
 	/// </summary>
 	/// <param name="index">グリップ点インデックス</param>
-	public PointF GetGripPoint(int index)
+	public PointF GetPointLocation(int index)
 	{
 		if (this.pathShape == null)
 		{
 			return new PointF(float.NaN, float.NaN);
 		}
-		return this.pathShape.GetGripPoint(index);
+		return this.pathShape.GetPointLocation(index);
 	}
 
-	public bool IsGripPointSelected(int index)
+	public bool HasCorner(int index)
 	{
 		if (this.pathShape == null)
 		{
 			return false;
 		}
-		return this.pathShape.IsGripPointSelected(index);
+		return this.pathShape.HasCorner(index);
 	}
 
 	/// <summary>
@@ -276,7 +278,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			{
 				return -1;
 			}
-			return this.pathShape.SelectedIndex;
+			return this.pathShape.GetSelectedIndex();
 		}
 		set
 		{
@@ -284,7 +286,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			{
 				this.pathShape = new PathShape(true);
 			}
-			this.pathShape.SelectedIndex = value;
+			this.pathShape.SetSelectedIndex(value);
 		}
 	}
 
@@ -315,14 +317,13 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		base.ReleaseResources();
 		if (this.pathShape != null)
 		{
-			((ISelectable)this.pathShape).Dispose();
+			((ISelectable)this.pathShape).Release();
 			this.pathShape = null;
 		}
 	}
 
-	public override ShapeKind GetMode
+	public override ShapeKind GetKind()
 	{
-		get
 		{
 			return ShapeKind.Polyline;
 		}
@@ -332,20 +333,20 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 	{
 		// An index outside the style list falls back to entry 0, so the list must hold at least
 		// one entry.
-		if (0 > FirstIndex || FirstIndex >= view.Style.CellStyles.Count)
+		if (0 > FirstIndex() || FirstIndex() >= view.Style.CellStyles.Count)
 		{
 			return view.Style.CellStyles[0];
 		}
-		return view.Style.CellStyles[FirstIndex];
+		return view.Style.CellStyles[FirstIndex()];
 	}
 
 	protected virtual StyleConfig.PenStyle GetPenStyle(IRefreshable view)
 	{
-		if (0 > SecondIndex || SecondIndex >= view.Style.PenStyles.Count)
+		if (0 > SecondIndex() || SecondIndex() >= view.Style.PenStyles.Count)
 		{
 			return view.Style.PenStyles[0];
 		}
-		return view.Style.PenStyles[SecondIndex];
+		return view.Style.PenStyles[SecondIndex()];
 	}
 
 	public HandleMode GetArrowHead()
@@ -391,7 +392,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 	{
 		// Hidden shapes, closed shapes and shapes without a path are not drawn. The same guard
 		// opens every hit test below.
-		if (!((ISelectable)this).IsVisible || ((ISelectable)this).IsClosed || this.pathShape == null)
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || this.pathShape == null)
 		{
 			return;
 		}
@@ -399,17 +400,17 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		PenSpec pen = this.pathShape.GetStroke();
 		if (mode == DrawMode2.Print || mode == DrawMode2.Plot)
 		{
-			pen.SetColorAndWidth(cellStyle.StrokeColor, (float)cellStyle.GetPrintWidth());
+			pen.SetColorAndWidth(cellStyle.StrokeColor, (float)cellStyle.cem());
 		}
 		else if (mode == DrawMode2.PrintGray || mode == DrawMode2.PlotGray)
 		{
 			// Weight feeds all three channels, giving a grey. Color.FromArgb throws if it lies
 			// outside 0 to 255.
-			pen.SetColorAndWidth(Color.FromArgb((int)cellStyle.Weight, (int)cellStyle.Weight, (int)cellStyle.Weight), (float)cellStyle.GetMonochromeWidth());
+			pen.SetColorAndWidth(Color.FromArgb((int)cellStyle.Weight, (int)cellStyle.Weight, (int)cellStyle.Weight), (float)cellStyle.cen());
 		}
 		else
 		{
-			pen.SetColorAndWidth(cellStyle.FillColor, (float)cellStyle.GetDisplayWidth());
+			pen.SetColorAndWidth(cellStyle.FillColor, (float)cellStyle.cel());
 		}
 		// A zero or negative width is raised to 1, which also keeps the dash division below from
 		// dividing by zero.
@@ -427,11 +428,11 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 				{
 					// Plot modes scale dashes for the printer; all other modes use the screen
 					// scale.
-					dashes[i] *= penStyle.GetPrintScale();
+					dashes[i] *= penStyle.ceu();
 				}
 				else
 				{
-					dashes[i] *= penStyle.GetDisplayScale();
+					dashes[i] *= penStyle.jdx();
 				}
 				// GDI+ measures dash lengths in multiples of the pen width, so each scaled length
 				// is divided by it. For example, dash 6 at scale 2 with width 4 gives 3.
@@ -439,21 +440,21 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			}
 			pen.SetDashPattern(dashes);
 		}
-		this.pathShape.Draw(canvas, view, mode, offset);
+		this.pathShape.Attach(canvas, view, mode, offset);
 	}
 
-	public void GetHitInfo(Graphics graphics, IRefreshable view, Point point, PointF location, ref HitInfo hitInfo)
+	public void MeasureHit(Graphics graphics, IRefreshable view, Point point, PointF location, ref HitInfo hitInfo)
 	{
-		if (!((ISelectable)this).IsVisible || ((ISelectable)this).IsClosed || this.pathShape == null)
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || this.pathShape == null)
 		{
 			return;
 		}
-		this.pathShape.GetHitInfo(graphics, view, point, location, ref hitInfo);
+		this.pathShape.MeasureHit(graphics, view, point, location, ref hitInfo);
 	}
 
 	public override bool HitTest(Graphics graphics, IRefreshable view, Point point, PointF location, float tolerance)
 	{
-		if (!((ISelectable)this).IsVisible || ((ISelectable)this).IsClosed || this.pathShape == null)
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || this.pathShape == null)
 		{
 			return false;
 		}
@@ -462,36 +463,36 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 
 	public override bool Intersects(Graphics graphics, IRefreshable view, Vector2 a1, Vector2 a2, PointF location1, Vector2 b1, Vector2 b2, PointF location2)
 	{
-		if (!((ISelectable)this).IsVisible || ((ISelectable)this).IsClosed || this.pathShape == null)
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || this.pathShape == null)
 		{
 			return false;
 		}
-		return this.pathShape.HitTestArea(graphics, view, a1, a2, location1, b1, b2, location2);
+		return this.pathShape.Intersects(graphics, view, a1, a2, location1, b1, b2, location2);
 	}
 
 	public override bool IsInside(Graphics graphics, IRefreshable view, Rectangle rectangle, RectangleF area)
 	{
-		if (!((ISelectable)this).IsVisible || ((ISelectable)this).IsClosed || this.pathShape == null)
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || this.pathShape == null)
 		{
 			return false;
 		}
-		return this.pathShape.HitTestRect(graphics, view, rectangle, area);
+		return this.pathShape.IsInside(graphics, view, rectangle, area);
 	}
 
 	public override bool TrySnap(Graphics graphics, IRefreshable view, ref PointF point, float tolerance)
 	{
-		if (!((ISelectable)this).IsVisible || ((ISelectable)this).IsClosed || this.pathShape == null)
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || this.pathShape == null)
 		{
 			return false;
 		}
-		return this.pathShape.HitTestPoint(graphics, view, ref point, tolerance);
+		return this.pathShape.TrySnap(graphics, view, ref point, tolerance);
 	}
 
 	public override void Drag(Graphics graphics, IRefreshable view, ref PointF from, ref PointF to)
 	{
 		if (this.pathShape != null)
 		{
-			this.pathShape.MoveHandle(graphics, view, ref from, ref to);
+			this.pathShape.Drag(graphics, view, ref from, ref to);
 		}
 	}
 
@@ -507,7 +508,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			return null;
 		}
 		PointCollection points = GetPoints();
-		return new PolylineShape2((ICollection<PointF>)points, this.pathShape.IsBasePathClosed(), FirstIndex, SecondIndex);
+		return new PolylineShape2((ICollection<PointF>)points, this.pathShape.IsBasePathClosed(), FirstIndex(), SecondIndex());
 	}
 
 	public override bool CopyTo(IShape target)
@@ -524,7 +525,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		// The target's old path is disposed before it is replaced.
 		if (other.pathShape != null)
 		{
-			((ISelectable)other.pathShape).Dispose();
+			((ISelectable)other.pathShape).Release();
 			other.pathShape = null;
 		}
 		if (this.pathShape == null)
@@ -542,7 +543,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		base.Render(graphics, view, origin, matrix, moveMode, scale, offset);
 		if (this.pathShape != null)
 		{
-			this.pathShape.Render(graphics, view, origin, matrix, moveMode, scale, offset, false);
+			this.pathShape.RenderWithShadow(graphics, view, origin, matrix, moveMode, scale, offset, false);
 		}
 	}
 
@@ -551,7 +552,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		base.CommitEdit();
 		if (this.pathShape != null)
 		{
-			((ISelectable)this.pathShape).Initialize();
+			((ISelectable)this.pathShape).Commit();
 		}
 	}
 
@@ -566,9 +567,9 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		}
 		// Without an owner the scale is taken as 1. The owner's scale must not be zero.
 		float scale = 1f;
-		if (((ISelectable)this).Owner != null)
+		if (((ISelectable)this).GetOwner() != null)
 		{
-			scale = ((ISelectable)this).Owner.GetScale();
+			scale = ((ISelectable)this).GetOwner().GetAspectRatio();
 		}
 		// Drawing units are divided by scale times 1000 and rounded to three places, with halves
 		// rounded away from zero. For example, length 24691 at scale 2 gives 12.3455, reported as
@@ -663,9 +664,9 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622453871), points[i]);
 			PointCollection.SegmentData segment = this.pathShape.GetBasePathNode(i);
 			// The radius attribute is written only for rounded corners.
-			if (segment != null && segment.GetCornerRadius() > 0f)
+			if (segment != null && segment.GetRadius() > 0f)
 			{
-				XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622449671), (decimal)segment.GetCornerRadius());
+				XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622449671), (decimal)segment.GetRadius());
 			}
 			node.AppendChild(element);
 		}
@@ -744,9 +745,9 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			ItemSequence.Write(stream, point);
 			PointCollection.SegmentData segment = this.pathShape.GetBasePathNode(i);
 			float radius = 0f;
-			if (segment != null && segment.GetCornerRadius() > 0f)
+			if (segment != null && segment.GetRadius() > 0f)
 			{
-				radius = segment.GetCornerRadius() / scale;
+				radius = segment.GetRadius() / scale;
 			}
 			// A radius of 0 is written for sharp corners so every vertex has the same record
 			// layout.
@@ -773,9 +774,9 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 		PointCollection.SegmentData segment = this.pathShape.GetBasePathNode(0);
 		if (segment != null)
 		{
-			if (segment.GetCornerRadius() > 0f)
+			if (segment.GetRadius() > 0f)
 			{
-				start = segment.GetArcEnd();
+				start = segment.GetEnd();
 			}
 		}
 		start.X -= origin.X;
@@ -800,11 +801,11 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			line.Flags = (byte)penStyle.Order;
 			PointF end = points[i];
 			segment = this.pathShape.GetBasePathNode(i);
-			if (segment != null && segment.GetCornerRadius() > 0f)
+			if (segment != null && segment.GetRadius() > 0f)
 			{
 				// A line reaching a rounded vertex stops at the arc start. The arc follows, and
 				// the next line begins at the arc end.
-				end = segment.GetArcStart();
+				end = segment.GetStart();
 			}
 			end.X -= origin.X;
 			end.Y -= origin.Y;
@@ -815,9 +816,9 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			line.EndX = end.X;
 			line.EndY = end.Y;
 			model.objectStore.Add(line);
-			if (segment != null && segment.GetCornerRadius() > 0f)
+			if (segment != null && segment.GetRadius() > 0f)
 			{
-				start = segment.GetArcEnd();
+				start = segment.GetEnd();
 				start.X -= origin.X;
 				start.Y -= origin.Y;
 				start.X /= scale;
@@ -826,9 +827,9 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 				arc.ResetDefaults();
 				arc.LineWidth = (ushort)cellStyle.Level;
 				arc.Flags = (byte)penStyle.Order;
-				arc.CenterX = (segment.GetArcCenter().X - origin.X) / scale;
-				arc.CenterY = (segment.GetArcCenter().Y - origin.Y) / scale;
-				arc.RadiusX = segment.GetArcRadius() / scale;
+				arc.CenterX = (segment.GetCenter().X - origin.X) / scale;
+				arc.CenterY = (segment.GetCenter().Y - origin.Y) / scale;
+				arc.RadiusX = segment.GetRadius() / scale;
 				arc.Style = 0u;
 				arc.RadiusY = 1d;
 				// Angles are supplied in degrees and converted to radians.

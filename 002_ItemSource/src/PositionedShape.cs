@@ -13,26 +13,26 @@ internal sealed class PositionedShape : IndexPair {
 	public PositionedShape(PointF a, SizeF b, float c, float d, float e, int f, int g) : base(f, g) {
 		_shape = new ArcShape(new PenSpec(Color.Empty), a, b, c, d, e);
 	}
+	public override bool IsActive() {
+		if (_shape == null) {
+			return false;
+		}
+		return ((ISelectable)_shape).IsActive();
+	}
+	/// <summary>
+	/// Setters build a default shape when none exists, so they never fail on a released item.
+	/// </summary>
+	public override void SetLocked(bool b) {
+		if (_shape == null) {
+			_shape = new ArcShape(true);
+		}
+		_shape.SetLocked(b);
+	}
 	public override bool IsLocked() {
 		if (_shape == null) {
 			return false;
 		}
 		return ((ISelectable)_shape).IsLocked();
-	}
-	/// <summary>
-	/// Setters build a default shape when none exists, so they never fail on a released item.
-	/// </summary>
-	public override void SetSelected(bool b) {
-		if (_shape == null) {
-			_shape = new ArcShape(true);
-		}
-		_shape.SetSelected(b);
-	}
-	public override bool IsSelected() {
-		if (_shape == null) {
-			return false;
-		}
-		return ((ISelectable)_shape).IsSelected();
 	}
 	public override void SetVisible(bool b) {
 		if (_shape == null) {
@@ -175,7 +175,7 @@ internal sealed class PositionedShape : IndexPair {
 			_shape = new ArcShape(true);
 		}
 		// The shape is updated before the base handler runs.
-		_shape.SetLockState(b);
+		_shape.SetEditing(b);
 		base.OnEditingChanged(b);
 	}
 	public override Bounds2 GetEditMode() {
@@ -187,7 +187,7 @@ internal sealed class PositionedShape : IndexPair {
 		if (_shape == null) {
 			_shape = new ArcShape(true);
 		}
-		_shape.InteractionMode(a);
+		_shape.SetMode(a);
 	}
 	public PointF GetPointAt(int a) {
 		if (_shape == null) {
@@ -207,7 +207,7 @@ internal sealed class PositionedShape : IndexPair {
 		// The shape is disposed and nulled, so getters return defaults afterwards and setters
 		// build a new one.
 		if (_shape != null) {
-			((ISelectable)_shape).Dispose();
+			((ISelectable)_shape).Release();
 			_shape = null;
 		}
 	}
@@ -241,19 +241,19 @@ internal sealed class PositionedShape : IndexPair {
 	}
 	public override void Attach(Canvas a, IRefreshable b, DrawMode2 c, Vector2 d) {
 		// Hidden or selected items are neither drawn nor hit-tested, here or in the methods below.
-		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || _shape == null) {
 			return;
 		}
 		StyleConfig.CellStyle2 e = GetLineStyle(b);
 		PenSpec f = _shape.Stroke();
 		if (c == DrawMode2.SpecificLayer || c == DrawMode2.SpecificBlock) {
-			f.SetColorAndWidth(e.StrokeColor, (float)e.GetWidthForLayer());
+			f.SetColorAndWidth(e.StrokeColor, (float)e.cem());
 		} else if (c == DrawMode2.BlockInLayer || c == DrawMode2.BlockInBlock) {
 			// Block modes draw in gray, with R = G = B = Weight. Color.FromArgb throws if Weight
 			// is outside 0–255.
-			f.SetColorAndWidth(Color.FromArgb((int)e.Weight, (int)e.Weight, (int)e.Weight), (float)e.GetWidthForBlock());
+			f.SetColorAndWidth(Color.FromArgb((int)e.Weight, (int)e.Weight, (int)e.Weight), (float)e.cen());
 		} else {
-			f.SetColorAndWidth(e.FillColor, (float)e.GetWidth());
+			f.SetColorAndWidth(e.FillColor, (float)e.cel());
 		}
 		// A zero or negative width from the style is drawn as 1.
 		if (f.Width <= 0f) {
@@ -264,9 +264,9 @@ internal sealed class PositionedShape : IndexPair {
 		if (h != null) {
 			for (int i = 0; i < h.Length; ++i) {
 				if (c == DrawMode2.SpecificBlock || c == DrawMode2.BlockInBlock) {
-					h[i] *= g.GetLayerScale();
+					h[i] *= g.ceu();
 				} else {
-					h[i] *= g.GetScale();
+					h[i] *= g.jdx();
 				}
 				// This divides by the final pen width, which is why the width is forced to at
 				// least 1 above. For example, dash 4, scale 2 and width 2 give 4.
@@ -274,41 +274,41 @@ internal sealed class PositionedShape : IndexPair {
 			}
 			f.SetDashPattern(h);
 		}
-		_shape.DrawArc(a, b, c, d);
+		_shape.Attach(a, b, c, d);
 	}
 	public void DrawOverlay(Graphics a, IRefreshable b, Point c, PointF d, ref HitInfo e) {
-		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || _shape == null) {
 			return;
 		}
 		_shape.UpdateHitResult(a, b, c, d, ref e);
 	}
 	public override bool HitTest(Graphics a, IRefreshable b, Point c, PointF d, float e) {
-		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || _shape == null) {
 			return false;
 		}
 		return _shape.HitTest(a, b, c, d, e);
 	}
 	public override bool Intersects(Graphics a, IRefreshable b, Vector2 c, Vector2 d, PointF e, Vector2 f, Vector2 g, PointF h) {
-		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || _shape == null) {
 			return false;
 		}
-		return _shape.IntersectsArea(a, b, c, d, e, f, g, h);
+		return _shape.Intersects(a, b, c, d, e, f, g, h);
 	}
 	public override bool IsInside(Graphics a, IRefreshable d, Rectangle c, RectangleF b) {
-		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || _shape == null) {
 			return false;
 		}
-		return _shape.IsInsideRect(a, d, c, b);
+		return _shape.IsInside(a, d, c, b);
 	}
 	public override bool TrySnap(Graphics a, IRefreshable d, ref PointF b, float c) {
-		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsSelected() || _shape == null) {
+		if (!((ISelectable)this).IsVisible() || ((ISelectable)this).IsLocked() || _shape == null) {
 			return false;
 		}
-		return _shape.TrySnapTo(a, d, ref b, c);
+		return _shape.TrySnap(a, d, ref b, c);
 	}
 	public override void Drag(Graphics a, IRefreshable d, ref PointF c, ref PointF b) {
 		if (_shape != null) {
-			_shape.GetBounds(a, d, ref c, ref b);
+			_shape.Drag(a, d, ref c, ref b);
 		}
 	}
 	/// <summary>
@@ -333,7 +333,7 @@ internal sealed class PositionedShape : IndexPair {
 		// disposed.
 		if (_shape == null) {
 			if (b._shape != null) {
-				((ISelectable)b._shape).Dispose();
+				((ISelectable)b._shape).Release();
 				b._shape = null;
 			}
 			return true;
@@ -361,7 +361,7 @@ internal sealed class PositionedShape : IndexPair {
 	protected override void CommitEdit() {
 		base.CommitEdit();
 		if (_shape != null) {
-			((ISelectable)_shape).Reset();
+			((ISelectable)_shape).Commit();
 		}
 	}
 	public override bool LoadXml(XmlNode a, StyleConfig b, Dictionary<int, string> c) {

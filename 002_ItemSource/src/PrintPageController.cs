@@ -125,7 +125,7 @@ internal sealed class PrintPageController : IRefreshable
     /// </summary>
     public void Redraw()
     {
-        host.Redraw();
+        host.cru(EditorHost.ActionKind.Redraw);
     }
 
     /// <summary>

@@ -189,9 +189,9 @@ internal sealed class QuickFilterPanel
                 {
                     if (checkedFlags[it])
                     {
-                        if (it < selection.GetPath().GetCount())
+                        if (it < selection.GetPath().Count)
                         {
-                            required[it] = selection.GetPath().GetAt(it);
+                            required[it] = selection.GetPath()[it];
                         }
                         else
                         {
@@ -313,7 +313,7 @@ internal sealed class QuickFilterPanel
             {
                 // A path with more segments than there are columns cannot be shown against the
                 // check cells and is skipped.
-                if (candidate.GetCount() <= columnCount)
+                if (candidate.Count <= columnCount)
                 {
                     if (matchAll || candidate.Matches(required))
                     {
@@ -706,7 +706,7 @@ internal sealed class QuickFilterPanel
                 {
                     cell = multiRow[0, checkCellNames[column]];
                     var checkBox = cell as CheckBoxCell;
-                    string text = path.GetAt(column).ToString();
+                    string text = path[column].ToString();
                     if (text == null)
                     {
                         text = string.Empty;

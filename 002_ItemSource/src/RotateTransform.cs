@@ -1,6 +1,5 @@
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using MsoLib.MsoBaseLib;
 
 internal sealed class RotateTransform : MatrixTransform {
     private float angle;

@@ -1,7 +1,8 @@
 using StoreModel;
 
 /// <summary>
-/// Exposes a ProjectMetrics (an image) as a StoreRowSource. Each property reads and writes a field of SourceHeader.
+/// Exposes a ProjectMetrics (an image) as a StoreRowSource. Each property reads and writes a field
+/// of SourceHeader.
 /// </summary>
 internal sealed class RowSource : StoreRowSource
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using MsoLib.MsoBaseLib;
 
 internal sealed class ScaleTransform : MatrixTransform {
     private float scaleX;

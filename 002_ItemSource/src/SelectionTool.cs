@@ -96,7 +96,7 @@ internal sealed partial class SelectionTool : ItemBase
                             // leaves the previous selection as it was.
                             if (connectLines.Count > 0)
                             {
-                                tool.Host.SetSelection(new ItemBatch(connectLines, false, new PointF(), false, true));
+                                tool.Host.crt(new ItemBatch(connectLines, false, new PointF(), false, true));
                             }
                         }
                         else
@@ -104,7 +104,7 @@ internal sealed partial class SelectionTool : ItemBase
                             List<IShape> connectLines = new List<IShape>();
                             foreach (var item in tool.Host.GetProject().GetShapes(false))
                             {
-                                if (!tool.Host.IsLocked(item))
+                                if (!tool.Host.jgo(item))
                                 {
                                     // With flag filtering on, a shape passes if it has the Primary
                                     // or the Secondary bit. With it off, the next test lets
@@ -126,7 +126,7 @@ internal sealed partial class SelectionTool : ItemBase
                             }
                             if (connectLines.Count > 0)
                             {
-                                tool.Host.SetSelection(new FilteredItemBatch(connectLines, false, new PointF(), false, true));
+                                tool.Host.crt(new FilteredItemBatch(connectLines, false, new PointF(), false, true));
                             }
                         }
                     }
@@ -210,7 +210,7 @@ internal sealed partial class SelectionTool : ItemBase
                             }
                             if (connectLines.Count > 0)
                             {
-                                tool.Host.SetSelection(new ItemBatch(connectLines, false, new PointF(), false, true));
+                                tool.Host.crt(new ItemBatch(connectLines, false, new PointF(), false, true));
                             }
                         }
                         else
@@ -218,7 +218,7 @@ internal sealed partial class SelectionTool : ItemBase
                             List<IShape> connectLines = new List<IShape>();
                             foreach (var item in tool.Host.GetProject().GetShapes(false))
                             {
-                                if (!tool.Host.IsLocked(item))
+                                if (!tool.Host.jgo(item))
                                 {
                                     if (!tool.Host.Settings.FilterByFlags() ||
                                          (item.GetKind() & ShapeKind.Primary) == ShapeKind.Primary ||
@@ -237,7 +237,7 @@ internal sealed partial class SelectionTool : ItemBase
                             }
                             if (connectLines.Count > 0)
                             {
-                                tool.Host.SetSelection(new FilteredItemBatch(connectLines, false, new PointF(), false, true));
+                                tool.Host.crt(new FilteredItemBatch(connectLines, false, new PointF(), false, true));
                             }
                         }
                     }
@@ -267,7 +267,7 @@ internal sealed partial class SelectionTool : ItemBase
                             // Host items skip the lock and kind filters used in the other branch.
                             if (item.HitTest(g, tool.Host, monitor.GetCurrentMouse().Location, localPoint, tolerance))
                             {
-                                tool.Host.SetSelection(new ItemBatch(new IShape[] { item }, false, new PointF(), false, true));
+                                tool.Host.crt(new ItemBatch(new IShape[] { item }, false, new PointF(), false, true));
                                 // Only the first shape hit in enumeration order is selected. If
                                 // nothing is hit, the selection stays unchanged.
                                 break;
@@ -281,7 +281,7 @@ internal sealed partial class SelectionTool : ItemBase
                         // reach.
                         foreach (var item in tool.Host.GetProject().GetShapes(true))
                         {
-                            if (!tool.Host.IsLocked(item))
+                            if (!tool.Host.jgo(item))
                             {
                                 if (!tool.Host.Settings.FilterByFlags() ||
                                      (item.GetKind() & ShapeKind.Primary) == ShapeKind.Primary ||
@@ -292,7 +292,7 @@ internal sealed partial class SelectionTool : ItemBase
                                     {
                                         if (item.HitTest(g, tool.Host, monitor.GetCurrentMouse().Location, localPoint, tolerance))
                                         {
-                                            tool.Host.SetSelection(new FilteredItemBatch(new IShape[] { item }, false, new PointF(), false, true));
+                                            tool.Host.crt(new FilteredItemBatch(new IShape[] { item }, false, new PointF(), false, true));
                                             break;
                                         }
                                     }
@@ -320,7 +320,7 @@ internal sealed partial class SelectionTool : ItemBase
         {
             foreach (IShape item in node.Query(ItemFilter.All))
             {
-                if (!Host.IsLocked(item) && (item.GetKind() & kind & ~ShapeKind.Primary) != 0)
+                if (!Host.jgo(item) && (item.GetKind() & kind & ~ShapeKind.Primary) != 0)
                 {
                     shapes.Add(item);
                 }
@@ -330,7 +330,7 @@ internal sealed partial class SelectionTool : ItemBase
         {
             foreach (IShape item in node.QuerySecondary(ItemFilter.All))
             {
-                if (!Host.IsLocked(item) && (item.GetKind() & kind & ~ShapeKind.Secondary) != 0)
+                if (!Host.jgo(item) && (item.GetKind() & kind & ~ShapeKind.Secondary) != 0)
                 {
                     shapes.Add(item);
                 }
@@ -338,7 +338,7 @@ internal sealed partial class SelectionTool : ItemBase
         }
         if (shapes.Count > 0)
         {
-            Host.SetSelection(new FilteredItemBatch(shapes, false, new PointF(), false, true));
+            Host.crt(new FilteredItemBatch(shapes, false, new PointF(), false, true));
         }
     }
 }

@@ -214,7 +214,7 @@ internal sealed partial class DragController : ItemBase
 				this.Host.cru(this.Host.jfw());
 				// jfw is mapped through jnq to client coordinates and then through PointToScreen,
 				// because Cursor.Position takes screen coordinates.
-				Cursor.Position = this.Host.PointToScreen(this.Host.GetDocument().jnq(this.Host.jfw()));
+				Cursor.Position = this.Host.PointToScreen(this.Host.GetDocument().ToRoundedViewPoint(this.Host.jfw()));
 				this.Host.csh();
 				this.Host.cru(EditorHost.ActionKind.angleReset);
 				return;

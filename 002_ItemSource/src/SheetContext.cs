@@ -1,7 +1,8 @@
 using StoreModel;
 
 /// <summary>
-/// Exposes a BudgetSummary (a block reference) as a StoreTag. Each property reads and writes a field of ContextHeader.
+/// Exposes a BudgetSummary (a block reference) as a StoreTag. Each property reads and writes a
+/// field of ContextHeader.
 /// </summary>
 internal sealed class SheetContext : StoreTag
 {

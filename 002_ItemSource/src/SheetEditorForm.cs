@@ -49,21 +49,21 @@ internal sealed class SheetEditorForm : Form {
         styleConfig = settings;
         sequence = itemSequence;
         if(subtitleMode) {
-            enabledFlags = styleConfig.layout.aia;
-            texts = styleConfig.layout.aib;
-            captionLists = styleConfig.layout.aif;
+            enabledFlags = styleConfig.layout.subtitleHasValue;
+            texts = styleConfig.layout.subtitleTexts;
+            captionLists = styleConfig.layout.subtitleCaptionLists;
             headerCaptions = styleConfig.layout.SubtitleCaptions;
             showHeader = styleConfig.layout.ShowSubtitle;
-            checkFlags = styleConfig.layout.aic;
-            orders = styleConfig.layout.aie;
+            checkFlags = styleConfig.layout.subtitleAscending;
+            orders = styleConfig.layout.subtitleSortOrders;
         } else {
             enabledFlags = styleConfig.layout.titleHasValue;
             texts = styleConfig.layout.titleTexts;
             captionLists = styleConfig.layout.titleCaptionLists;
             headerCaptions = styleConfig.layout.TitleCaptions;
             showHeader = styleConfig.layout.ShowTitle;
-            checkFlags = styleConfig.layout.ahu;
-            orders = styleConfig.layout.ahw;
+            checkFlags = styleConfig.layout.titleAscending;
+            orders = styleConfig.layout.titleSortOrders;
         }
 
         // Rows from the first disabled row on keep their raw order value in ranks.

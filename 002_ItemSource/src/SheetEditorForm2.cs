@@ -79,7 +79,7 @@ internal sealed partial class SheetEditorForm2 : Form
         // カレント部材と同層にする
         if (current == null)
         {
-            np = this.host.cqy.jgt();
+            np = this.host.cqy.GetFirstFolder();
         }
         else
         {

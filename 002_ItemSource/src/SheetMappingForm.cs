@@ -445,16 +445,16 @@ internal sealed class SheetMappingForm : Form {
 			}
 
 			// 以下, 共通処理
-			sheet[3, m].Value = CellStyleIndex(entry.GetCellStyle());
-			sheet[4, m].Value = PenStyleIndex(entry.GetPenStyle());
+			sheet[3, m].Value = CellStyleIndex(entry.GetWidth());
+			sheet[4, m].Value = PenStyleIndex(entry.GetHeight());
 			sheet[5, m].Value = ShapeIndex(entry.GetShape());
-			sheet[6, m].Value = FontIndex(entry.GetFontName());
+			sheet[6, m].Value = FontIndex(entry.GetLabel());
 			// The two check columns hold 1 or 0, and ToBool reads them back.
-			sheet[7, m].Value = entry.GetFirstFlag() ? 1 : 0;
-			sheet[8, m].Value = entry.GetSecondFlag() ? 1 : 0;
-			sheet[9, m].Value = ToDecimal(entry.GetFirstSize(), 0.01m);
-			sheet[10, m].Value = ToDecimal(entry.GetSecondSize(), 0.01m);
-			sheet[11, m].Value = CellStyleIndex(entry.GetMarkerStyle());
+			sheet[7, m].Value = entry.GetFlag1() ? 1 : 0;
+			sheet[8, m].Value = entry.GetFlag2() ? 1 : 0;
+			sheet[9, m].Value = ToDecimal(entry.GetOffsetX(), 0.01m);
+			sheet[10, m].Value = ToDecimal(entry.GetOffsetY(), 0.01m);
+			sheet[11, m].Value = CellStyleIndex(entry.GetWeight());
 		}
 
 		//-----------------------------------------
@@ -800,15 +800,15 @@ internal sealed class SheetMappingForm : Form {
 				}
 
 				// 共通の設定
-				data.SetCellStyle(this.CellStyleIndex(sheet[3, nrow].Value));
-				data.SetPenStyle(this.PenStyleIndex(sheet[4, nrow].Value));
+				data.SetWidth(this.CellStyleIndex(sheet[3, nrow].Value));
+				data.SetHeight(this.PenStyleIndex(sheet[4, nrow].Value));
 				data.SetShape(this.ToShape(sheet[5, nrow].Value));
-				data.SetFontName(this.FontName(sheet[6, nrow].Value));
-				data.SetFirstFlag(this.ToBool(sheet[7, nrow].Value));
-				data.SetSecondFlag(this.ToBool(sheet[8, nrow].Value));
-				data.SetFirstSize(this.ToDecimal(sheet[9, nrow].Value, 0.01m));
-				data.SetSecondSize(this.ToDecimal(sheet[10, nrow].Value, 0.01m));
-				data.SetMarkerStyle(this.CellStyleIndex(sheet[11, nrow].Value));
+				data.SetLabel(this.FontName(sheet[6, nrow].Value));
+				data.SetFlag1(this.ToBool(sheet[7, nrow].Value));
+				data.SetFlag2(this.ToBool(sheet[8, nrow].Value));
+				data.SetOffsetX(this.ToDecimal(sheet[9, nrow].Value, 0.01m));
+				data.SetOffsetY(this.ToDecimal(sheet[10, nrow].Value, 0.01m));
+				data.SetWeight(this.CellStyleIndex(sheet[11, nrow].Value));
 
 				// 変更データ設定
 				if (pageMode) {
@@ -931,7 +931,7 @@ internal sealed class SheetMappingForm : Form {
 		e.Graphics.DrawString(name, Font, br, rect);
 		// 名称
 		rect = new Rectangle(x, e.Bounds.Top + 2, e.Bounds.Width - x - 2, e.Bounds.Height - 4);
-		e.Graphics.DrawString(StringResourceLoader.LookupString(-622454541) + ff.sourceOption.GetLabel().ToString() + StringResourceLoader.LookupString(-622454533), Font, br, rect);
+		e.Graphics.DrawString(StringResourceLoader.LookupString(-622454541) + ff.sourceOption.cel().ToString() + StringResourceLoader.LookupString(-622454533), Font, br, rect);
 	}
 
 	/// <summary>
@@ -951,7 +951,7 @@ internal sealed class SheetMappingForm : Form {
 		string name = string.Format(StringResourceLoader.LookupString(-622454554), index + 1);
 		Size sz1 = TextRenderer.MeasureText(e.Graphics, name, Font);
 		// テキスト2
-		string final = string.Format(StringResourceLoader.LookupString(-622454589), imgitem2.sourceValue.GetLabel());
+		string final = string.Format(StringResourceLoader.LookupString(-622454589), imgitem2.sourceValue.jdx());
 		Size sz2 = TextRenderer.MeasureText(e.Graphics, final, Font);
 		// 矩形
 		Rectangle rect = e.Bounds;
@@ -973,7 +973,7 @@ internal sealed class SheetMappingForm : Form {
 					imgitem2.cachedPen.SetStartCap(LineCap.Flat);
 					imgitem2.cachedPen.SetEndCap(LineCap.Flat);
 				}
-				float[] pat = imgitem2.sourceValue.GetDashPattern();
+				float[] pat = imgitem2.sourceValue.cet();
 				if (pat != null) {
 					// 線幅 3 に合わせてパターンを縮める
 					for (int i = 0; i < pat.Length; i++) {

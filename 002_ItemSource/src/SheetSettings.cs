@@ -387,16 +387,16 @@ internal sealed partial class SheetSettings
             PendingItems.Clear();
             RemovedItems.Clear();
             foreach (ItemSet.EKoumoku item in ItemSet.GetDefaultItems(extended, Type, false)) {
-                CandidateItems.AddItem(new ItemLabel(item, false, categoryNames));
+                CandidateItems.ieu(new ItemLabel(item, false, categoryNames));
             }
             foreach (ItemSet.EKoumoku item in table.ItemSet.SelectedItems) {
                 ItemLabel label;
                 // A selected item is kept only if it is among the defaults for this table type.
                 // Stored items outside that list are dropped, and the ones kept are removed from
                 // the candidates.
-                if (CandidateItems.TryFind(new ItemLabel(item, false, categoryNames), out label)) {
+                if (CandidateItems.ier(new ItemLabel(item, false, categoryNames), out label)) {
                     SelectedItems.Add(label);
-                    PendingItems.AddItem(label);
+                    PendingItems.ieu(label);
                     CandidateItems.Remove(label);
                 }
             }
@@ -404,7 +404,7 @@ internal sealed partial class SheetSettings
                 ItemLabel label;
                 // An excluded item counts only if it is also selected. Pending therefore ends as
                 // selected minus excluded.
-                if (PendingItems.TryFind(new ItemLabel(item, false, categoryNames), out label)) {
+                if (PendingItems.ier(new ItemLabel(item, false, categoryNames), out label)) {
                     RemovedItems.Add(label);
                     PendingItems.Remove(label);
                 }
@@ -425,11 +425,11 @@ internal sealed partial class SheetSettings
             foreach (ItemSet.EKoumoku item in ItemSet.GetDefaultItems(extended, Type, false)) {
                 ItemLabel label = new ItemLabel(item, false, categoryNames);
                 SelectedItems.Add(label);
-                PendingItems.AddItem(label);
+                PendingItems.ieu(label);
             }
             foreach (ItemSet.EKoumoku item in ItemSet.GetDefaultExcludedItems(extended, Type, false)) {
                 ItemLabel label;
-                if (PendingItems.TryFind(new ItemLabel(item, false, categoryNames), out label)) {
+                if (PendingItems.ier(new ItemLabel(item, false, categoryNames), out label)) {
                     RemovedItems.Add(label);
                     PendingItems.Remove(label);
                 }

@@ -72,8 +72,8 @@ internal sealed partial class SheetSettingsForm : Form
 		this.options = options;
 		// Copies the view's column flags so check edits stay in the dialog and go only to the
 		// dialogs it opens.
-		this.columnChecked = new bool[this.editor.GetStyleConfig().layout.ahz.Length];
-		this.editor.GetStyleConfig().layout.ahz.CopyTo(this.columnChecked, 0);
+		this.columnChecked = new bool[this.editor.GetStyleConfig().layout.titleOptions.Length];
+		this.editor.GetStyleConfig().layout.titleOptions.CopyTo(this.columnChecked, 0);
 		try
 		{
 			this.updating = true;
@@ -291,12 +291,12 @@ internal sealed partial class SheetSettingsForm : Form
 
 			if (fi == null)
 			{
-				this.captionCombo.Items.Add(ViewSettings.ahr);
+				this.captionCombo.Items.Add(ViewSettings.EmptyCaption);
 				if (view.TitleCaptions == null)
 					view.TitleCaptions = new ItemList<ViewSettings.Caption>();
 
-				view.TitleCaptions.ieu(ViewSettings.ahr);
-				this.captionCombo.SelectedItem = ViewSettings.ahr;
+				view.TitleCaptions.ieu(ViewSettings.EmptyCaption);
+				this.captionCombo.SelectedItem = ViewSettings.EmptyCaption;
 			}
 			else
 				this.captionCombo.SelectedItem = fi.bzh();
@@ -305,7 +305,7 @@ internal sealed partial class SheetSettingsForm : Form
 			foreach (ViewSettings.ItemPath item in view.ColumnTable.jdr(view))
 			{
 				if (fi == null)
-					fi = new ViewSettings.PathSelection(ViewSettings.ahr, item);
+					fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, item);
 				else if (fi.jdp() == null)
 					fi = new ViewSettings.PathSelection(fi.bzh(), item);
 
@@ -378,7 +378,7 @@ internal sealed partial class SheetSettingsForm : Form
 
 		ViewSettings.PathSelection fi = options.Descriptor;
 		if (fi == null)
-			fi = new ViewSettings.PathSelection(ViewSettings.ahr, fh);
+			fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, fh);
 		else if (fi.jdp().CompareTo(fh) != 0)
 			fi = new ViewSettings.PathSelection(fi.bzh(), fh);
 
@@ -628,7 +628,7 @@ internal sealed partial class SheetSettingsForm : Form
 			form.ShowDialog();
 			fi = this.options.Descriptor;
 			if (fi == null)
-				fi = new ViewSettings.PathSelection(ViewSettings.ahr, form.selectedKey);
+				fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, form.selectedKey);
 			else if (fi.jdp().CompareTo(form.selectedKey) != 0)
 				fi = new ViewSettings.PathSelection(fi.bzh(), form.selectedKey);
 
@@ -647,7 +647,7 @@ internal sealed partial class SheetSettingsForm : Form
 			{
 				fi = this.options.Descriptor;
 				if (fi == null)
-					fi = new ViewSettings.PathSelection(ViewSettings.ahr, dialog.pickedCombination);
+					fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, dialog.pickedCombination);
 				else if (fi.jdp().CompareTo(dialog.pickedCombination) != 0)
 					fi = new ViewSettings.PathSelection(fi.bzh(), dialog.pickedCombination);
 
@@ -672,7 +672,7 @@ internal sealed partial class SheetSettingsForm : Form
 
 			ViewSettings.PathSelection fi = this.options.Descriptor;
 			if (fi == null)
-				fi = new ViewSettings.PathSelection(ViewSettings.ahr, fh);
+				fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, fh);
 			else if (fi.jdp().CompareTo(fh) != 0)
 				fi = new ViewSettings.PathSelection(fi.bzh(), fh);
 			this.options.Descriptor = fi;

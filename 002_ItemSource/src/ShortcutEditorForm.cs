@@ -101,9 +101,9 @@ internal sealed partial class ShortcutEditorForm : Form
         commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458212), host.coz, commandItems.Count), null));
         commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429908), host.cpa, commandItems.Count), null));
         commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429949), host.cpb, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458156), host.SubCommands.First, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458570), host.SubCommands.Second, commandItems.Count), null));
-        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429936), host.SubCommands.Third, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458156), host.Tools.penTool, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622458570), host.Tools.lineTool, commandItems.Count), null));
+        commandItems.Add(new ComboItem(30, null, new Project.KeyBinding(StringResourceLoader.LookupString(-622429936), host.Tools.arcTool, commandItems.Count), null));
         header = new ComboItem(StringResourceLoader.LookupString(-622440005));
         header.Enabled = false;
         commandItems.Add(header);

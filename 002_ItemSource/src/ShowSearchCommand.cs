@@ -9,7 +9,7 @@ sealed class ShowSearchCommand : ListEntry
     {
         // Unlike the properties dialog, no selected item is applied first. A redraw follows the
         // close.
-        using (var form = new SheetEditorForm2(this.owner, this.owner.cqy.jgu()))
+        using (var form = new SheetEditorForm2(this.owner, this.owner.cqy.GetActiveValue()))
         {
             form.ShowDialog();
             this.owner.cru(EditorHost.ActionKind.app描);

@@ -23,8 +23,8 @@ internal sealed class RecordView : IDisposable, IRenderSink
         // Selection, stroke and opacity are cleared before the reference is taken. The shape and
         // the optional node stay referenced until Dispose.
         this.shape = shape;
-        this.shape.SetSelected(false);
-        this.shape.ApplyStroke(Bounds2.None);
+        this.shape.SetEditing(false);
+        this.shape.SetMode(Bounds2.None);
         this.shape.SetOpacity(null);
         this.shape.AddRef();
         this.node = node;
@@ -47,7 +47,7 @@ internal sealed class RecordView : IDisposable, IRenderSink
             node = null;
         }
     }
-    public bool CanUndo { get { return false; } }
+    public bool GetMergeable() { return false; }
     public void Undo(EditorHost host)
     {
         if (shape != null)
@@ -66,7 +66,7 @@ internal sealed class RecordView : IDisposable, IRenderSink
             if (shape.GetKind() == ShapeKind.Group)
                 host.cru(EditorHost.ActionKind.TreeView);
             else
-                host.Select(shape);
+                host.crt(shape, true);
             // The loop starts at the node itself, so the target and all its ancestors end up
             // expanded.
             for (TreeNode item = node; item != null; item = item.Parent)
@@ -364,7 +364,7 @@ internal sealed class TreeItemSelection : IDisposable, IRenderSink
             this.node = null;
         }
     }
-    public bool CanUndo { get { return false; } }
+    public bool GetMergeable() { return false; }
     public void Undo(EditorHost host)
     {
         TreeNode last = null;
@@ -377,7 +377,7 @@ internal sealed class TreeItemSelection : IDisposable, IRenderSink
             }
         }
         if (this.node != null)
-            host.cqy.SelectNode(this.node);
+            host.cqy.SetActiveValue(this.node);
         // One refresh through the last item's TreeView covers every item, so all items are assumed
         // to share one tree.
         if (last != null)
@@ -411,7 +411,7 @@ internal sealed class TreeItemSelection : IDisposable, IRenderSink
             if (this.node != null)
             {
                 this.node.AddRef();
-                host.cqy.SelectNode((FilterableTreeNode)null);
+                host.cqy.SetActiveValue((FilterableTreeNode)null);
             }
         }
         else if (parent != null)
@@ -436,7 +436,7 @@ internal sealed class TreeItemSelection : IDisposable, IRenderSink
             if (this.node != null)
             {
                 this.node.AddRef();
-                host.cqy.SelectNode((FilterableTreeNode)null);
+                host.cqy.SetActiveValue((FilterableTreeNode)null);
             }
         }
         if (last != null)
@@ -471,8 +471,8 @@ internal sealed class RecordBatch : IDisposable, IRenderSink
         int count = 0;
         foreach (IShape shape in shapes)
         {
-            shape.SetSelected(false);
-            shape.ApplyStroke(Bounds2.None);
+            shape.SetEditing(false);
+            shape.SetMode(Bounds2.None);
             shape.SetOpacity(null);
             // Rejected shapes are left out. With owned set, the caller's reference passes to this
             // object, so a rejected shape is released at once. Without it, each kept shape gets
@@ -516,7 +516,7 @@ internal sealed class RecordBatch : IDisposable, IRenderSink
             node = null;
         }
     }
-    public bool CanUndo { get { return false; } }
+    public bool GetMergeable() { return false; }
     public void Undo(EditorHost host)
     {
         if (shapes != null && node != null)

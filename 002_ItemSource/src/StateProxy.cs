@@ -1,7 +1,8 @@
 using StoreModel;
 
 /// <summary>
-/// Exposes a StateRecord (a solid) as a PropertyProxyBase. Each property reads and writes a field of ProxyHeader.
+/// Exposes a StateRecord (a solid) as a PropertyProxyBase. Each property reads and writes a field
+/// of ProxyHeader.
 /// </summary>
 internal sealed class StateProxy : PropertyProxyBase
 {

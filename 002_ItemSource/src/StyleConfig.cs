@@ -847,7 +847,31 @@ internal sealed partial class StyleConfig
         {
             return string.Empty;
         }
+
+        /// <summary>
+        /// A copy of the dash pattern, null for a solid line; callers scale the copy for drawing.
+        /// </summary>
+        public float[] cet()
+        {
+            return dashPattern == null ? null : (float[])dashPattern.Clone();
+        }
+
+        /// <summary>
+        /// The pattern is copied, as in the constructor.
+        /// </summary>
+        public void cet(float[] pattern)
+        {
+            dashPattern = pattern == null ? null : (float[])pattern.Clone();
+        }
     }
 
     public delegate void FlagsChangedHandler(StyleFlags flags);
+
+    /// <summary>
+    /// Reads the drawing's style file again, as opening the drawing does.
+    /// </summary>
+    public void Reload()
+    {
+        this.LoadFromFile(true, host.GetItemSequence().IsSharedStyle, host.GetItemSequence().StyleFilePath, false);
+    }
 }

@@ -295,11 +295,11 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
       else
       {
         if (this.itemColumn >= 0)
-          this.grid.SetValue(index1, this.itemColumn, (object) detail.unit.bzh().ToString());
+          this.grid.SetValue(index1, this.itemColumn, (object) detail.unit.GetCaption().ToString());
         for (int index2 = 0; index2 < names.Length; ++index2)
         {
           if (this.categoryColumns[index2] >= 0)
-            this.grid.SetValue(index1, this.categoryColumns[index2], (object) detail.unit.jdp().jdo(index2).ToString());
+            this.grid.SetValue(index1, this.categoryColumns[index2], (object) detail.unit.GetPath()[index2].ToString());
         }
       }
       if (this.seqColumn >= 0)
@@ -559,13 +559,13 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
       else
       {
         if (this.itemColumn >= 1)
-          gridRow.SetCell(this.itemColumn - 1, new SortKey(detail.unit.bzh().ToString()));
-        // The loop is bounded by the unit's own bzd() count, not by categoryNames.Length as on
+          gridRow.SetCell(this.itemColumn - 1, new SortKey(detail.unit.GetCaption().ToString()));
+        // The loop is bounded by the unit's own path Count, not by categoryNames.Length as on
         // screen.
-        for (int index1 = 0; index1 < detail.unit.jdp().bzd(); ++index1)
+        for (int index1 = 0; index1 < detail.unit.GetPath().Count; ++index1)
         {
           if (this.categoryColumns[index1] >= 1)
-            gridRow.SetCell(this.categoryColumns[index1] - 1, new SortKey(detail.unit.jdp().jdo(index1).ToString()));
+            gridRow.SetCell(this.categoryColumns[index1] - 1, new SortKey(detail.unit.GetPath()[index1].ToString()));
         }
       }
       if (this.seqColumn >= 1)
@@ -664,7 +664,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
     {
       int result;
       if (!DetailSortComparer.TryCompareNullValues(x, y, out result))
-        result = x.unit.bzh().CompareTo(y.unit.bzh());
+        result = x.unit.GetCaption().CompareTo(y.unit.GetCaption());
       return this.ThenByPosition(result, x, y);
     }
 
@@ -680,7 +680,7 @@ internal sealed partial class TallyGridControl : UserControl, IControlWindow
     {
       int result;
       if (!DetailSortComparer.TryCompareNullValues(x, y, out result))
-        result = x.unit.jdp().jdo(this.ColumnIndex).CompareTo(y.unit.jdp().jdo(this.ColumnIndex));
+        result = x.unit.GetPath()[this.ColumnIndex].CompareTo(y.unit.GetPath()[this.ColumnIndex]);
       return this.State.ThenByPosition(result, x, y);
     }
   }

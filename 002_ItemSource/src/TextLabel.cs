@@ -58,36 +58,36 @@ internal sealed class TextLabel : IndexPair
     /// 有効か否か
     /// </summary>
     /// <returns>有効か否か</returns>
-    public override bool IsEnabled()
+    public override bool IsActive()
     {
         // A released label counts as not enabled.
         if (this.mData == null)
         {
             return false;
         }
-        return ((ISelectable)this.mData).IsEnabled();
+        return ((ISelectable)this.mData).IsActive();
     }
 
     /// <summary>
     /// 選択状態の設定
     /// </summary>
     /// <param name="enabled">選択状態</param>
-    public override void SetSelected(bool enabled)
+    public override void SetLocked(bool enabled)
     {
         if (this.mData == null)
         {
             return;
         }
-        this.mData.SetSelected(enabled);
+        this.mData.SetLocked(enabled);
     }
 
     /// <summary>
     /// 選択されているか否か
     /// </summary>
     /// <returns>選択されているか否か</returns>
-    public override bool IsSelected()
+    public override bool IsLocked()
     {
-        return this.mData == null ? false : ((ISelectable)this.mData).IsSelected();
+        return this.mData == null ? false : ((ISelectable)this.mData).IsLocked();
     }
 
     /// <summary>
@@ -395,7 +395,7 @@ internal sealed class TextLabel : IndexPair
             this.mData = new TextShape(true);
         }
         // The shape state is set before the base state, and a missing shape is created first.
-        this.mData.SetEnabled(enabled);
+        this.mData.SetEditing(enabled);
         base.OnEditingChanged(enabled);
     }
 
@@ -421,7 +421,7 @@ internal sealed class TextLabel : IndexPair
         {
             this.mData = new TextShape(true);
         }
-        this.mData.SetState(functor);
+        this.mData.SetMode(functor);
     }
 
     /// <summary>
@@ -576,7 +576,7 @@ internal sealed class TextLabel : IndexPair
         // something else or the projection is Primitive. Otherwise the normal size is used.
         if (((ISelectable)this).IsEditing())
         {
-            if (this.GetMode() != Bounds2.AutoGasMetalArcWelding ||
+            if (this.GetEditMode() != Bounds2.AutoGasMetalArcWelding ||
                 projection == DrawMode2.Primitive)
             {
                 sizeMm = this.GetInnerSize();
@@ -616,7 +616,7 @@ internal sealed class TextLabel : IndexPair
             fmt.Style = FontStyle.Regular;
         }
 
-        this.mData.Draw(dc, aPair, projection, offsetMm);
+        this.mData.Attach(dc, aPair, projection, offsetMm);
     }
     #endregion
 
@@ -634,11 +634,11 @@ internal sealed class TextLabel : IndexPair
     {
         // A selected label never reports a hit here, nor in Intersects or IsInside, so picks pass
         // through it.
-        if (!((ISelectable)this).IsVisible() || this.IsSelected() || this.mData == null)
+        if (!((ISelectable)this).IsVisible() || this.IsLocked() || this.mData == null)
         {
             return false;
         }
-        return this.mData.ContainsPoint(g, aPair, pick, scroll, zoom);
+        return this.mData.HitTest(g, aPair, pick, scroll, zoom);
     }
 
     /// <summary>
@@ -655,11 +655,11 @@ internal sealed class TextLabel : IndexPair
     /// <returns></returns>
     public override bool Intersects(Graphics g, IRefreshable aPair, Vector2 pickM, Vector2 pickP, PointF scroll, Vector2 pickOriginM, Vector2 pickEndM, PointF scrollOrigin)
     {
-        if (!((ISelectable)this).IsVisible() || this.IsSelected() || this.mData == null)
+        if (!((ISelectable)this).IsVisible() || this.IsLocked() || this.mData == null)
         {
             return false;
         }
-        return this.mData.IntersectsSegment(g, aPair, pickM, pickP, scroll, pickOriginM, pickEndM, scrollOrigin);
+        return this.mData.Intersects(g, aPair, pickM, pickP, scroll, pickOriginM, pickEndM, scrollOrigin);
     }
     #endregion
 
@@ -674,11 +674,11 @@ internal sealed class TextLabel : IndexPair
     /// <returns></returns>
     public override bool IsInside(Graphics g, IRefreshable pairType, Rectangle pickP, RectangleF pickM)
     {
-        if (!((ISelectable)this).IsVisible() || this.IsSelected() || this.mData == null)
+        if (!((ISelectable)this).IsVisible() || this.IsLocked() || this.mData == null)
         {
             return false;
         }
-        return this.mData.IntersectsRect(g, pairType, pickP, pickM);
+        return this.mData.IsInside(g, pairType, pickP, pickM);
     }
     #endregion
 
@@ -698,7 +698,7 @@ internal sealed class TextLabel : IndexPair
         }
         // This widens the caller's running bounds. A released label leaves sMin and sMax
         // unchanged.
-        this.mData.ExpandBounds(g, aPair, ref sMin, ref sMax);
+        this.mData.Drag(g, aPair, ref sMin, ref sMax);
     }
     #endregion
 
@@ -847,7 +847,7 @@ internal sealed class TextLabel : IndexPair
 
         if (this.mData != null)
         {
-            ((ISelectable)this.mData).Initialize();
+            ((ISelectable)this.mData).Commit();
         }
     }
 

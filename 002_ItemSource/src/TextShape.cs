@@ -336,12 +336,12 @@ sealed class TextShape : ReferenceSlot
                 brush = new CachedColorBrush(style.HighlightColor);
                 break;
             case DrawMode2.Primary:
-                pen = new PenSpec(style.PrimaryStyle.Color, 1);
-                brush = new CachedColorBrush(style.PrimaryStyle.Color);
+                pen = new PenSpec(style.PrimaryStyle.FillColor, 1);
+                brush = new CachedColorBrush(style.PrimaryStyle.FillColor);
                 break;
             case DrawMode2.Secondary:
-                pen = new PenSpec(style.SecondaryStyle.Color, 1);
-                brush = new CachedColorBrush(style.SecondaryStyle.Color);
+                pen = new PenSpec(style.SecondaryStyle.FillColor, 1);
+                brush = new CachedColorBrush(style.SecondaryStyle.FillColor);
                 break;
             // Modes not listed here draw nothing.
             default: return;

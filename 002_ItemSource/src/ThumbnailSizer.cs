@@ -43,8 +43,4 @@ internal sealed class ThumbnailSizer : IDisposable, IRenderSink
 		style.AddFlags(StyleConfig.StyleFlags.PaperSize);
 		style.RaiseChanged();
 	}
-
-	public void Commit()
-	{
-	}
 }

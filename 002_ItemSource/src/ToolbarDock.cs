@@ -348,7 +348,7 @@ internal sealed partial class ToolbarDock : UserControl
             if (form.ShowDialog() == DialogResult.OK)
             {
                 this.host.cru(EditorHost.ActionKind.Refresh);
-                this.host.cqy.del();
+                this.host.cqy.RefreshTree();
             }
         }
     }

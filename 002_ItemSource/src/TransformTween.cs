@@ -81,7 +81,7 @@ internal sealed class TransformTween : IDisposable, IRenderSink
 	/// 他の記録とまとめられるか
 	/// </summary>
 	/// <returns>常に false</returns>
-	public bool CanMerge()
+	public bool GetMergeable()
 	{
 		return false;
 	}

@@ -50,7 +50,7 @@ internal sealed class TreeNodeController : System.IDisposable, IRenderSink
         }
     }
     [SpecialName]
-    public bool __ne8911a240dfae208595ebee5()
+    public bool GetMergeable()
     {
         return false;
     }

@@ -1,5 +1,10 @@
 internal sealed class ViewComponent : ListEntry
 {
+	public ViewComponent(EditorHost host, string name, int index = -1)
+		: base(host, name, index)
+	{
+	}
+
 	protected override void Execute()
 	{
 		owner.jgc();

@@ -3790,7 +3790,14 @@ internal sealed partial class ViewSettings
     public interface IEntry : IComparable<IEntry>
     {
         void SetSortIndex(int index);
+        int GetWidth();
         int GetHeight();
+        HeadShape GetShape();
+        string GetLabel();
+        bool GetFlag1();
+        bool GetFlag2();
+        decimal GetOffsetX();
+        decimal GetOffsetY();
         int GetWeight();
         void WriteTo(XmlElement element);
     }

@@ -22,7 +22,7 @@ internal sealed class ViewportTransform
 
     public ViewportTransform(Size mPaperSize, Project mDocInfo, StyleConfig mDisplaySetting, ItemSequence mCanvasProp, float zoomRate = 1.01f, bool isXDac = true)
     {
-        // When set, the reference size is read from and written to canvas.ake. Otherwise this
+        // When set, the reference size is read from and written to canvas.PaperSize. Otherwise this
         // instance keeps it, starting at 841 by 594.
         this.useCanvasReference = isXDac;
         this.pageSize = mPaperSize;
@@ -64,7 +64,7 @@ internal sealed class ViewportTransform
     {
         if (this.useCanvasReference)
         {
-            return this.canvas.ake;
+            return this.canvas.PaperSize;
         }
         else
         {
@@ -76,7 +76,7 @@ internal sealed class ViewportTransform
     {
         if (this.useCanvasReference)
         {
-            this.canvas.ake = mRefSize;
+            this.canvas.PaperSize = mRefSize;
         }
         else
         {

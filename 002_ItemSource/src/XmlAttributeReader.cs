@@ -244,13 +244,13 @@ internal sealed class DrawingSurface : System.Windows.Forms.UserControl, IRefres
                 return new System.Drawing.Drawing2D.Matrix();
             }
 
-            return this.host.TransformMatrix;
+            return this.host.Transform;
         }
     }
 
     public void RefreshDocument()
     {
-        this.host.RefreshDocument();
+        this.host.cru(EditorHost.ActionKind.Redraw);
     }
 
     /// <summary>
@@ -321,7 +321,7 @@ internal sealed class DrawingSurface : System.Windows.Forms.UserControl, IRefres
                     current2.Attach(canvas, this, DrawMode2.Normal, offset);
                 }
             }
-            foreach (IShape current3 in this.source.QueryOverlay(ItemFilter.Visible))
+            foreach (IShape current3 in this.source.QuerySecondary(ItemFilter.Visible))
             {
                 if (!current3.IsLocked())
                 {

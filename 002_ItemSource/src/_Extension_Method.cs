@@ -186,12 +186,19 @@ internal abstract class HeaderBase
 
 internal interface IHitTarget
 {
-	int Priority();
 	/// <summary>
-	/// Overload pair: the parameterless form reads the priority, this one sets it.
+	/// Index of the vertex or corner being edited.
 	/// </summary>
-	void Priority(int priority);
-	void HitTest(Graphics graphics, IRefreshable view, Point point, PointF origin, ref HitInfo hit);
+	int Priority { get; set; }
+	void MeasureHit(Graphics graphics, IRefreshable view, Point point, PointF origin, ref HitInfo hit);
+	/// <summary>
+	/// Position of vertex index, NaN when there is none.
+	/// </summary>
+	PointF GetPointLocation(int index);
+	/// <summary>
+	/// Whether vertex index is a corner that can be rounded.
+	/// </summary>
+	bool HasCorner(int index);
 }
 
 internal interface IChildProvider
@@ -250,6 +257,11 @@ internal interface IRenderSink : IDisposable
 	/// Takes the change back; Release makes (or remakes) it.
 	/// </summary>
 	void Undo(EditorHost host);
+	/// <summary>
+	/// True for a record that leaves the drawing as it was, so it neither counts as a change nor
+	/// is kept when the history is compacted.
+	/// </summary>
+	bool GetMergeable();
 	void Release(EditorHost host);
 }
 

@@ -39,7 +39,7 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 	{
 		// With no style file, defaults are loaded. If the named style file fails to load, defaults
 		// are reset and the import stops before the document is touched.
-		if (string.IsNullOrEmpty(this.host.GetItemSequence().GetStyleFileName()))
+		if (string.IsNullOrEmpty(this.host.GetItemSequence().StyleFilePath))
 		{
 			this.host.GetStyleConfig().LoadDefaults(true);
 		}
@@ -127,7 +127,7 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 					// layer match it.
 					if ((ulong)this.store.ActiveGroup == (ulong)((long)i) && (ulong)this.store.Groups[i].ActiveLayer == (ulong)((long)j))
 					{
-						this.host.cqy.SelectLayer(layers[i, j]);
+						this.host.cqy.SetActiveValue(layers[i, j]);
 					}
 				}
 			}
@@ -179,13 +179,13 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 						}
 					}
 				}
-				if (this.host.cqy.GetSelectedLayer() != null)
+				if (this.host.cqy.GetActiveValue() != null)
 				{
-					this.host.cqy.GetSelectedLayer().Expand();
-					this.host.cqy.GetSelectedLayer().Parent.Expand();
+					this.host.cqy.GetActiveValue().Expand();
+					this.host.cqy.GetActiveValue().Parent.Expand();
 					// This assumes the tree is root, then group, then layer, which is how the loop
 					// above builds it.
-					this.host.cqy.GetSelectedLayer().Parent.Parent.Expand();
+					this.host.cqy.GetActiveValue().Parent.Parent.Expand();
 				}
 			}
 		}
