@@ -24,6 +24,13 @@ public static class StringResourceLoader
         { -622431867, "|" + Placeholder(-622431867) + "|*.*" },
         { -622432218, "|" + Placeholder(-622432218) + "|*.*" },
         { -622432177, "|" + Placeholder(-622432177) + "|*.*" },
+        // Element-name prefixes that SheetSettings.cs:208-216 reads back as 9 characters and a number.
+        { -622417150, Placeholder(-622417150) + "N" },
+        { -622417134, Placeholder(-622417134) + "N" },
+        // Formats of numbered element names: ViewSettings.cs:346,426,496,760,811,859.
+        { -622458077, Placeholder(-622458077) + "{0}" },
+        { -622457984, Placeholder(-622457984) + "{0}" },
+        { -622457961, Placeholder(-622457961) + "{0}" },
     };
 
     public static string LookupString(int id)

@@ -376,7 +376,7 @@ internal abstract class AnnotationLabel : EngineHolder
       width = 1;
 
     StyleConfig.PenStyle penStyle = SelectPenStyle(style, penIndex);
-    float[] dashes = penStyle.GetDashPattern();
+    float[] dashes = penStyle.cet();
     if (dashes != null)
     {
       for (int i = 0; i < dashes.Length; i++)
@@ -650,7 +650,7 @@ internal abstract class AnnotationLabel : EngineHolder
           pen = new PenSpec(cell.FillColor, cell.cel());
 
         StyleConfig.PenStyle penStyle = SelectPenStyle(style, penStyleIndex);
-        float[] dashes = penStyle.GetDashPattern();
+        float[] dashes = penStyle.cet();
         if (dashes != null)
         {
           for (int i = 0; i < dashes.Length; i++)
@@ -1061,7 +1061,7 @@ internal abstract class AnnotationLabel : EngineHolder
     // The leader is tested as a thin box: axis2 is axis1 turned 90° and rescaled to the length
     // thickness, three pixel sizes. Example: a leader 20 long gives axis1 length 10, ratio 10/3
     // and axis2 length 3.
-    float thickness = 3f * view.Style.GetPixelSize();
+    float thickness = 3f * view.Viewport.GetFitScale();
     axis1 = new Vector2((to.X - from.X) / 2f, (to.Y - from.Y) / 2f);
     float ratio = (float)Math.Sqrt(axis1.GetX() * axis1.GetX() + axis1.GetY() * axis1.GetY()) / thickness;
     axis2 = new Vector2(-axis1.GetY() / ratio, axis1.GetX() / ratio);

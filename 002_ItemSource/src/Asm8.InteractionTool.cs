@@ -29,6 +29,46 @@ internal sealed partial class InteractionTool : ItemBase
 			initialThreadId = Thread.CurrentThread.ManagedThreadId;
 		}
 
+		IEventHub IEnumerator<IEventHub>.Current
+		{
+			get { return current; }
+		}
+
+		object IEnumerator.Current
+		{
+			get { return current; }
+		}
+
+		void IEnumerator.Reset()
+		{
+			throw new NotSupportedException();
+		}
+
+		void IDisposable.Dispose()
+		{
+		}
+
+		/// <summary>
+		/// The first enumeration on the creating thread uses this stepper; any other gets a fresh
+		/// one for the same tool.
+		/// </summary>
+		IEnumerator<IEventHub> IEnumerable<IEventHub>.GetEnumerator()
+		{
+			if (state == -2 && initialThreadId == Thread.CurrentThread.ManagedThreadId)
+			{
+				state = 0;
+				return this;
+			}
+			InteractionStepper stepper = new InteractionStepper(0);
+			stepper.owner = owner;
+			return stepper;
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return ((IEnumerable<IEventHub>)this).GetEnumerator();
+		}
+
 		/// <summary>
 		/// The first call sets up a DragMonitor with its handlers and yields it. Every later call
 		/// reacts to the monitor's last mouse event and yields the monitor again. States 1 and 2
@@ -44,14 +84,14 @@ internal sealed partial class InteractionTool : ItemBase
 				state = -1;
 				owner.Host.BeginSession();
 				monitor = new DragMonitor(owner);
-				monitor.AddPrimaryHandler(new MouseEventHandler(owner.TrackDrag));
-				monitor.AddSecondaryHandler(new MouseEventHandler(owner.ShowContextMenu));
-				monitor.AddCommandHandler(new EventHandler<SelectionEventArgs2>(owner.HandleCommand));
-				monitor.AddSecondaryHandler(new EventHandler<CommandEventArgs>(owner.QueryCanCopy));
-				monitor.AddCommandHandler(new EventHandler<CommandEventArgs>(owner.ExecuteCopy));
-				monitor.AddPasteQueryHandler(new EventHandler<CommandEventArgs>(owner.QueryCanPaste));
-				monitor.AddDeleteQueryHandler(new EventHandler<CommandEventArgs>(owner.QueryCanDelete));
-				monitor.AddPrimaryHandler(new EventHandler(owner.EndSession));
+				monitor.AddMouseMove(new MouseEventHandler(owner.TrackDrag));
+				monitor.AddMouseUp(new MouseEventHandler(owner.ShowContextMenu));
+				monitor.AddKeyInput(new EventHandler<SelectionEventArgs2>(owner.HandleCommand));
+				monitor.AddBeforeUndo(new EventHandler<CommandEventArgs>(owner.QueryCanCopy));
+				monitor.AddBeforeRedo(new EventHandler<CommandEventArgs>(owner.ExecuteCopy));
+				monitor.AddBeforeCut(new EventHandler<CommandEventArgs>(owner.QueryCanPaste));
+				monitor.AddBeforePaste(new EventHandler<CommandEventArgs>(owner.QueryCanDelete));
+				monitor.AddDeselect(new EventHandler(owner.EndSession));
 				owner.FinishOperation(true);
 				current = monitor;
 				state = 1;
@@ -65,7 +105,7 @@ internal sealed partial class InteractionTool : ItemBase
 			}
 			// point is in model coordinates. The raw event Location is still passed alongside it
 			// to DragItems and SelectInRectangle.
-			point = owner.Host.GetDocument().ToModelPoint(monitor.LastMouseEvent().Location);
+			point = owner.Host.GetDocument().ViewPointToDocument(monitor.GetMouseArgs().Location);
 			// The order of branches matters: inputLocked wins over a nonzero DragMode, and
 			// DragMode wins over the layout checks.
 			if (owner.inputLocked)
@@ -86,11 +126,11 @@ internal sealed partial class InteractionTool : ItemBase
 				{
 					if (owner.Host.GetProject().Layout == Project.PaperLayout.Horizontal)
 					{
-						owner.DragItems(monitor.LastMouseEvent().Location, point, false);
+						owner.DragItems(monitor.GetMouseArgs().Location, point, false);
 					}
 					else
 					{
-						owner.SelectInRectangle(monitor.LastMouseEvent().Location, point, false);
+						owner.SelectInRectangle(monitor.GetMouseArgs().Location, point, false);
 					}
 					owner.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622427593));
 				}
@@ -110,7 +150,7 @@ internal sealed partial class InteractionTool : ItemBase
 					owner.Host.crx(owner.selectionRect);
 					owner.Host.cru(EditorHost.ActionKind.Select);
 					owner.Host.jga();
-					if (owner.Host.IsSnapEnabled())
+					if (owner.Host.cqm.IsEnabled())
 					{
 						owner.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622427536));
 					}

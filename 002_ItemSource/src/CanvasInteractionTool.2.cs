@@ -20,7 +20,7 @@ internal partial class CanvasInteractionTool : ItemBase
         // Shows the snap marker at the current cursor before any event arrives. A redraw happens
         // only when the marker is shown or hidden.
         if (Host.IsSnapEnabled()) {
-            point = Host.GetDocument().ToWorld(Host.PointToClient(Cursor.Position));
+            point = Host.GetDocument().ViewPointToDocument(Host.PointToClient(Cursor.Position));
             if (Host.TrySnap(ref point, null)) {
                 Host.SnapState.Location = point;
                 Host.IsSnapped = true;
@@ -45,7 +45,7 @@ internal partial class CanvasInteractionTool : ItemBase
         monitor.AddBeforeCut(OnBeforeCut);
         monitor.AddBeforePaste(OnBeforePaste);
         monitor.AddDeselect(HandleDeselect);
-        currentCursor.SetState(SelectionEventArgs2.ItemInfo.描画目的, false);
+        currentCursor.SetEnabledFor(SelectionEventArgs2.ItemInfo.描画目的, false);
         Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
         Host.Tools.SetToolsEnabled(true);
         EndEdit(false);
@@ -53,7 +53,7 @@ internal partial class CanvasInteractionTool : ItemBase
         while (true) {
             yield return monitor;
             // Screen location converted to world coordinates. Hit tests below get both.
-            point = Host.GetDocument().ToWorld(monitor.GetMouseArgs().Location);
+            point = Host.GetDocument().ViewPointToDocument(monitor.GetMouseArgs().Location);
             switch (phase) {
                 case EditPhase.点_機能なし:
                 case EditPhase.未操作:
@@ -85,7 +85,7 @@ internal partial class CanvasInteractionTool : ItemBase
                             if (dragState.tempPolyline == null) {
                                 dragState.tempPolyline = new PathShape(Color.Empty, new PointF[] { point, point }, false);
                             } else {
-                                dragState.tempPolyline.SetHighlighted(false);
+                                dragState.tempPolyline.SetEditing(false);
                                 dragState.tempPolyline.GetBasePath().Clear();
                                 dragState.tempPolyline.GetBasePath().Add(point);
                                 dragState.tempPolyline.GetBasePath().Add(point);
@@ -103,7 +103,7 @@ internal partial class CanvasInteractionTool : ItemBase
                             if (dragState.tempLine == null) {
                                 dragState.tempLine = new LineShape(Color.Empty, point, point);
                             } else {
-                                dragState.tempLine.SetHighlighted(false);
+                                dragState.tempLine.SetEditing(false);
                                 dragState.tempLine.SetStartPoint(point);
                                 dragState.tempLine.SetEndPoint(point);
                             }
@@ -115,7 +115,7 @@ internal partial class CanvasInteractionTool : ItemBase
                             Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426807));
                         }
                         Host.cru(EditorHost.ActionKind.高速再描画);
-                        currentCursor.SetState(SelectionEventArgs2.ItemInfo.描画目的, false);
+                        currentCursor.SetEnabledFor(SelectionEventArgs2.ItemInfo.描画目的, false);
                         Host.Tools.SetToolsEnabled(false);
                     }
                     #endregion
@@ -152,7 +152,7 @@ internal partial class CanvasInteractionTool : ItemBase
                         SetSelectedShape(null, false);
                         Host.GetItemSequence().MarkModified();
                         Host.crt(new RecordView(son, Host.cqy.GetActiveValue()));
-                        ((ISelectable)son).Activate();
+                        ((ISelectable)son).Release();
                     } else {
                         LineShape2 group = new LineShape2(
                             dragState.tempLine.GetMovedStart(),
@@ -163,7 +163,7 @@ internal partial class CanvasInteractionTool : ItemBase
                         SetSelectedShape(null, false);
                         Host.GetItemSequence().MarkModified();
                         Host.crt(new RecordView(group, Host.cqy.GetActiveValue()));
-                        ((ISelectable)group).Activate();
+                        ((ISelectable)group).Release();
                     }
                     currentCursor.Invalidate(true);
                     EndEdit(false);
@@ -202,7 +202,7 @@ internal partial class CanvasInteractionTool : ItemBase
                     SnapPoint(ref addedPoint, Host.IsSnapEnabled());
                     Host.cru(EditorHost.ActionKind.高速再描画);
                     currentCursor.Invalidate(true);
-                    currentCursor.SetState(SelectionEventArgs2.ItemInfo.描画目的, true);
+                    currentCursor.SetEnabledFor(SelectionEventArgs2.ItemInfo.描画目的, true);
                     #endregion
                     break;
                 case EditPhase.引出し線回転:
@@ -230,7 +230,7 @@ internal partial class CanvasInteractionTool : ItemBase
                             // is turned by 180 and wrapped once. For example, 270 becomes 90.
                             bool forward = resizedLabel.TryGetTextPoint(out textPoint);
                             float angle = Host.GetDocument()
-                                .AngleBetween(textPoint, monitor.GetMouseArgs().Location, Host.GetProject().IsGrayscale);
+                                .GetAngleDegrees(textPoint, monitor.GetMouseArgs().Location, Host.GetProject().IsGrayscale);
                             if (!forward) {
                                 angle = angle + 180;
                                 if (angle >= 360) {
@@ -250,7 +250,7 @@ internal partial class CanvasInteractionTool : ItemBase
                     float threshold;
                     // Five screen pixels in world units. With a pixel size of 0.2, the threshold
                     // is 1.0.
-                    threshold = 5 * Host.GetDocument().GetPixelSize();
+                    threshold = 5 * Host.GetDocument().GetFitScale();
                     using (Graphics g = Host.CreateGraphics()) {
                         // Only point or line shapes are tested. The first hit in GetShapes order
                         // wins.
@@ -259,9 +259,9 @@ internal partial class CanvasInteractionTool : ItemBase
                                 || (shape.GetKind() & ShapeKind.線) == ShapeKind.線) {
                                 if (shape.HitTest(g, Host, monitor.GetMouseArgs().Location, point, threshold)) {
                                     shape.Bind(Host);
-                                    Host.cqy.SetActiveValue(shape.GetTreeNode());
+                                    Host.cqy.SetActiveValue(shape.GetOwner());
                                     // Expanding the parent shows the selected node in the tree.
-                                    shape.GetTreeNode().Parent.Expand();
+                                    shape.GetOwner().Parent.Expand();
                                     if (null != currentCursor) {
                                         currentCursor.Invalidate(true);
                                         currentCursor.Refresh();
@@ -278,7 +278,7 @@ internal partial class CanvasInteractionTool : ItemBase
                 // This phase does not end the edit, so each click can add another element.
                 case EditPhase.フォントエレメント:
                     #region
-                    float fontElementThreshold = 5 * Host.GetDocument().GetPixelSize();
+                    float fontElementThreshold = 5 * Host.GetDocument().GetFitScale();
                     int count;
                     // If counting fails, the limit of 30 is not checked.
                     bool countSucceeded = TryCountItems(out count);
@@ -341,8 +341,8 @@ internal partial class CanvasInteractionTool : ItemBase
                     PointF endPoint = dragState.tempLine.GetMovedEnd();
                     // Stroke bounds and highlight are reset on the preview shape before it goes to
                     // the command.
-                    selectedShape.ApplyStroke(default(Bounds2));
-                    selectedShape.SetHighlighted(false);
+                    selectedShape.SetMode(default(Bounds2));
+                    selectedShape.SetEditing(false);
                     // The shape is placed on the line at pointIndex, using the moved end of the
                     // guide line.
                     Host.crt(new ShapeCreation(Host, selectedShape, ShapeCreation.Operation.線上, dragState.pointIndex, endPoint, 0, createOptions));

@@ -90,7 +90,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		PolylineShape polyline = label as PolylineShape;
 		if (arrow != null)
 		{
-			arrow.SetHandleMode(HandleMode.Single);
+			arrow.SetPointMode(HandleMode.Single);
 		}
 		else if (polyline != null)
 		{
@@ -104,7 +104,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		// When the text does not run forward, the angle is turned by 180° and wrapped back into
 		// [0, 360). For example, 270 becomes 450, then 90. HandleMouseMove repeats this step, and
 		// the two must stay the same.
-		float ang = this.Host.GetDocument().GetAngleDegrees(textPoint, this.Host.PointToClient(Cursor.Position), this.Host.GetProject().OrthoMode);
+		float ang = this.Host.GetDocument().GetAngleDegrees(textPoint, this.Host.PointToClient(Cursor.Position), this.Host.GetProject().IsGrayscale);
 		if (forward == false)
 		{
 			ang += 180;
@@ -114,8 +114,8 @@ internal partial class CanvasInteractionTool : ItemBase
 			}
 		}
 
-		label.SetPreview(false);
-		label.SetPreview(true);
+		label.SetEditing(false);
+		label.SetEditing(true);
 		label.SetSecondaryAngle(ang);
 		label.Visibility = HandleMode.None;
 
@@ -144,7 +144,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		PolylineShape polyline = label as PolylineShape;
 		if (arrow != null)
 		{
-			arrow.SetHandleMode(HandleMode.Single);
+			arrow.SetPointMode(HandleMode.Single);
 		}
 		else if (polyline != null)
 		{
@@ -156,8 +156,8 @@ internal partial class CanvasInteractionTool : ItemBase
 		// The cursor is moved onto the label's position so the first mouse move does not make the
 		// label jump.
 		Cursor.Position = this.Host.PointToScreen(this.Host.GetDocument().ToRoundedViewPoint(label.GetPosition()));
-		label.SetPreview(false);
-		label.SetPreview(true);
+		label.SetEditing(false);
+		label.SetEditing(true);
 		label.Visibility = HandleMode.None;
 
 		this.SetSelectedShape(label, false);
@@ -198,11 +198,11 @@ internal partial class CanvasInteractionTool : ItemBase
 		}
 		else if (polyline != null)
 		{
-			dimStyle = new LayoutOptions(true, polyline.GetClosed(), polyline.FirstIndex, polyline.SecondIndex);
+			dimStyle = new LayoutOptions(true, polyline.GetClosed(), polyline.FirstIndex(), polyline.SecondIndex());
 		}
 		else if (line != null)
 		{
-			dimStyle = new LayoutOptions(false, false, line.FirstIndex, line.SecondIndex);
+			dimStyle = new LayoutOptions(false, false, line.FirstIndex(), line.SecondIndex());
 		}
 		else
 		{
@@ -237,8 +237,8 @@ internal partial class CanvasInteractionTool : ItemBase
 
 		PointF ptBase = this.Host.SnapState.Location;
 
-		this.selectedShape.ApplyStroke(Bounds2.Editing);
-		this.selectedShape.SetPreview(false);
+		this.selectedShape.SetMode(Bounds2.Editing);
+		this.selectedShape.SetEditing(false);
 
 		if (arc3p != null)
 		{
@@ -340,8 +340,8 @@ internal partial class CanvasInteractionTool : ItemBase
 			return;
 		}
 
-		this.selectedShape.ApplyStroke(Bounds2.Editing);
-		this.selectedShape.SetPreview(false);
+		this.selectedShape.SetMode(Bounds2.Editing);
+		this.selectedShape.SetEditing(false);
 
 		if (arc3p != null)
 		{
@@ -360,7 +360,7 @@ internal partial class CanvasInteractionTool : ItemBase
 				return;
 			}
 			this.dragState.segmentIndex = this.dragState.pointIndex;
-			arc3p.SetHandleMode(HandleMode.None);
+			arc3p.SetPointMode(HandleMode.None);
 			arc3p.Visibility = HandleMode.Both;
 		}
 		else if (arc3pC != null && arc3pC.IsLooped() == false)
@@ -444,20 +444,20 @@ internal partial class CanvasInteractionTool : ItemBase
 		{
 			if (this.dragState.pointIndex == 0)
 			{
-				this.dragState.anchorStart = line.EndPoint;
-				this.dragState.anchorEnd = line.StartPoint;
+				this.dragState.anchorStart = line.EndPoint();
+				this.dragState.anchorEnd = line.StartPoint();
 			}
 			else if (this.dragState.pointIndex == 1)
 			{
-				this.dragState.anchorStart = line.StartPoint;
-				this.dragState.anchorEnd = line.EndPoint;
+				this.dragState.anchorStart = line.StartPoint();
+				this.dragState.anchorEnd = line.EndPoint();
 			}
 			else
 			{
 				return;
 			}
 			this.dragState.segmentIndex = this.dragState.pointIndex;
-			line.Anchor = HandleMode.None;
+			line.Anchor(HandleMode.None);
 		}
 		else if (polyline != null && polyline.GetClosed() == false)
 		{
@@ -562,9 +562,9 @@ internal partial class CanvasInteractionTool : ItemBase
 				return;
 			}
 
-			polyline.SetPreview(false);
-			polyline.SetPreview(true);
-			polyline.Settings(Bounds2.Editing);
+			polyline.SetEditing(false);
+			polyline.SetEditing(true);
+			polyline.SetMode(Bounds2.Editing);
 
 			vertL = polyline.GetControlPoints();
 			polyline.GetArrowTails()[this.dragState.pointIndex] = HandleMode.None;
@@ -587,8 +587,8 @@ internal partial class CanvasInteractionTool : ItemBase
 				return;
 			}
 
-			polyarc.SetPreview(false);
-			polyarc.SetPreview(true);
+			polyarc.SetEditing(false);
+			polyarc.SetEditing(true);
 			polyarc.SetMode(Bounds2.Editing);
 
 			vertL = polyarc.GetSelectedPoints();
@@ -630,7 +630,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		// A radius control value of 0 means free rounding: the arc is fitted through the cursor.
 		// Otherwise the value is a fixed radius in display units, scaled to document units; for
 		// example, 2 with a unit scale of 10 gives 20.
-		if (this.Host.RadiusControl.GetValue() == 0)
+		if (this.Host.RadiusControl.GetSelectedValue() == 0)
 		{
 			PointF ptCnr = this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
 			if (triCV.FitThrough(this.dragState.pointInfo, ptCnr))
@@ -645,7 +645,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		}
 		else
 		{
-			float r = this.Host.RadiusControl.GetValue() * this.Host.GetUnitScale();
+			float r = this.Host.RadiusControl.GetSelectedValue() * this.Host.GetUnitScale();
 			if (triCV.TrySetRadius(this.dragState.pointInfo, r))
 			{
 				this.dragState.handleLength = triCV.GetRadius();
@@ -681,9 +681,9 @@ internal partial class CanvasInteractionTool : ItemBase
 	{
 		IShape lin = this.selectedShape;
 		lin.Bind(this.Host);
-		this.Host.cqy.SetActiveValue(this.selectedShape.GetTreeNode());
+		this.Host.cqy.SetActiveValue(this.selectedShape.GetOwner());
 		// The parent node is expanded so the selected node can be seen.
-		this.selectedShape.GetTreeNode().Parent.Expand();
+		this.selectedShape.GetOwner().Parent.Expand();
 
 		this.currentCursor.IsAttached();
 
@@ -696,7 +696,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		bool maxMode;
 		LayoutOptions param;
 
-		if (this.Host.GetProject().IsLayoutMode)
+		if (this.Host.GetProject().SnapToGrid)
 		{
 			maxMode = this.TryCountItems(out maxCount);
 			if (maxMode)
@@ -721,7 +721,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		}
 		else
 		{
-			param = new LayoutOptions(false, false, this.Host.GetProject().ActiveFirst, this.Host.GetProject().ActiveSecond);
+			param = new LayoutOptions(false, false, this.Host.GetProject().CopiesAcross, this.Host.GetProject().CopiesDown);
 		}
 
 		this.Host.crt(new AddShapeCommand(this.Host, new IShape[] { this.selectedShape }, param, false, false));
@@ -733,7 +733,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		this.SetCurrentCursor((CellStripControl)null);
 		// The cursor control is reset to the default for the mode before the selection sequence
 		// starts.
-		this.Host.crt(this.CreateSelectionEnumerator());
+		this.Host.crt(this.Interact());
 	}
 
 	private void SetCurrentCursor(CellStripControl cursor)
@@ -838,7 +838,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			return false;
 		}
 
-		if (this.Host.GetProject().OrthoMode)
+		if (this.Host.GetProject().IsGrayscale)
 		{
 			pt = ViewportTransform.SnapEndpoint(basePT, pt, this.currentCursor.GetSelectedValue(), this.Host.GetUnitScale());
 		}
@@ -930,8 +930,8 @@ internal partial class CanvasInteractionTool : ItemBase
 		this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
 		if (this.selectedShape != null)
 		{
-			this.selectedShape.ApplyStroke(Bounds2.Normal);
-			this.selectedShape.SetPreview(false);
+			this.selectedShape.SetMode(Bounds2.Normal);
+			this.selectedShape.SetEditing(false);
 			this.selectedShape.SetVisible(false);
 			this.selectedShape.Release();
 			this.selectedShape = null;
@@ -969,15 +969,15 @@ internal partial class CanvasInteractionTool : ItemBase
 	{
 		if (this.dragState.activeShape != null)
 		{
-			this.dragState.activeShape.ApplyStroke(Bounds2.Normal);
-			this.dragState.activeShape.SetPreview(false);
+			this.dragState.activeShape.SetMode(Bounds2.Normal);
+			this.dragState.activeShape.SetEditing(false);
 		}
 		this.dragState.activeShape = shape;
 
 		if (this.dragState.activeShape != null)
 		{
 			//.. プレビュー描画
-			this.dragState.activeShape.SetPreview(true);
+			this.dragState.activeShape.SetEditing(true);
 		}
 
 		this.Host.IsSnapped = false;
@@ -1067,7 +1067,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					PointF textPoint;
 					// This must match the angle handling in HandleRotateMenuClick.
 					bool forward = label.TryGetTextPoint(out textPoint);
-					float ang = this.Host.GetDocument().GetAngleDegrees(textPoint, e.Location, this.Host.GetProject().OrthoMode);
+					float ang = this.Host.GetDocument().GetAngleDegrees(textPoint, e.Location, this.Host.GetProject().IsGrayscale);
 					if (forward == false)
 					{
 						ang += 180;
@@ -1086,7 +1086,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		case EditPhase.Rounding:
 			{
 				// A fixed radius is in use, so mouse movement must not refit the arc.
-				if (this.Host.RadiusControl.GetValue() != 0)
+				if (this.Host.RadiusControl.GetSelectedValue() != 0)
 				{
 					return;
 				}
@@ -1169,22 +1169,22 @@ internal partial class CanvasInteractionTool : ItemBase
 		{
 			if (this.dragState.segmentIndex == 0)
 			{
-				line.ControlPointA = ptCnr;
+				line.ControlPointA(ptCnr);
 			}
 			else
 			{
-				line.ControlPointB = ptCnr;
+				line.ControlPointB(ptCnr);
 			}
 		}
 		else if (arc3p != null)
 		{
 			if (this.dragState.segmentIndex == 0)
 			{
-				arc3p.SetControlPointA(ptCnr);
+				arc3p.SetMovedStart(ptCnr);
 			}
 			else
 			{
-				arc3p.SetControlPointB(ptCnr);
+				arc3p.SetMovedEnd(ptCnr);
 			}
 		}
 		else if (polyline != null)
@@ -1221,7 +1221,7 @@ internal partial class CanvasInteractionTool : ItemBase
 		{
 			DragMonitor monitor = sender as DragMonitor;
 
-			// With snapping on, right-click never opens this menu. It only starts the drag
+			// With snapping on, right-click never opens this menu. It only resumes the drag
 			// monitor, and only while something is snapped.
 			if (this.Host.IsSnapEnabled())
 			{
@@ -1233,7 +1233,7 @@ internal partial class CanvasInteractionTool : ItemBase
 				case EditPhase.HighlightMode:
 					if (this.Host.IsSnapped)
 					{
-						monitor.Start();
+						monitor.Resume();
 					}
 					break;
 				}
@@ -1256,7 +1256,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			HitInfo bestHit = default(HitInfo);
 			using (Graphics gra = this.Host.CreateGraphics())
 			{
-				foreach (IShape candidate in this.Host.GetItemSequence().EnumerateShapes(true))
+				foreach (IShape candidate in this.Host.GetItemSequence().GetShapes(true))
 				{
 					IHitTarget target = candidate as IHitTarget;
 					if (target == null)
@@ -1337,7 +1337,7 @@ internal partial class CanvasInteractionTool : ItemBase
 				}
 
 				this.selectedShape = found;
-				this.selectedShape.Select();
+				this.selectedShape.AddRef();
 				this.Host.crt(this.selectedShape, false);
 				this.dragState.otherIndex = bestHit.SegmentIndex;
 				// A corner within tolerance takes priority for pointIndex even when another
@@ -1512,7 +1512,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			}
 			else
 			{
-				this.dragState.tempPolyline.SetPreview(false);
+				this.dragState.tempPolyline.SetEditing(false);
 				this.dragState.tempPolyline.GetBasePath().Clear();
 				this.dragState.tempPolyline.GetBasePath().Add(this.dragState.lastPoint);
 				this.dragState.tempPolyline.GetBasePath().Add(this.dragState.lastPoint);
@@ -1535,7 +1535,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			}
 			else
 			{
-				this.dragState.tempLine.SetPreview(false);
+				this.dragState.tempLine.SetEditing(false);
 				this.dragState.tempLine.SetStartPoint(this.dragState.lastPoint);
 				this.dragState.tempLine.SetEndPoint(this.dragState.lastPoint);
 			}
@@ -1654,14 +1654,14 @@ internal partial class CanvasInteractionTool : ItemBase
 
 				if (this.phase == EditPhase.HighlightMode)
 				{
-					if (this.Host.GetProject().IsLayoutMode)
+					if (this.Host.GetProject().SnapToGrid)
 					{
 						StyleConfig document = this.Host.GetStyleConfig();
 						ViewSettings layout = document.layout;
 						ViewSettings.PathSelection primary = layout.PrimaryPath;
 						if (primary != null)
 						{
-							foreach (IShape shape in document.GetLayoutShapes(ItemFilter.Visible))
+							foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible))
 							{
 								if ((shape.GetKind() & ShapeKind.Line) == ShapeKind.Line
 									|| (shape.GetKind() & ShapeKind.Polyline) == ShapeKind.Polyline)
@@ -1681,14 +1681,14 @@ internal partial class CanvasInteractionTool : ItemBase
 					}
 					else
 					{
-						foreach (IShape shape in this.Host.GetItemSequence().GetShapes(ItemFilter.Visible))
+						foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible))
 						{
 							if ((shape.GetKind() & ShapeKind.Line) == ShapeKind.Line
 									|| (shape.GetKind() & ShapeKind.Polyline) == ShapeKind.Polyline)
 							{
 								IndexPair pair = shape as IndexPair;
-								if (pair != null && pair.FirstIndex == this.Host.GetProject().ActiveFirst
-									&& pair.SecondIndex == this.Host.GetProject().ActiveSecond)
+								if (pair != null && pair.FirstIndex() == this.Host.GetProject().CopiesAcross
+									&& pair.SecondIndex() == this.Host.GetProject().CopiesDown)
 								{
 									this.Host.AddHighlight(shape);
 								}
@@ -1721,7 +1721,7 @@ internal partial class CanvasInteractionTool : ItemBase
 				// straight line is built; otherwise a polyline is built.
 				this.dragState.tempPolyline.GetEditPath().RemoveAt(this.dragState.segmentIndex);
 
-				if (this.Host.GetProject().IsLayoutMode)
+				if (this.Host.GetProject().SnapToGrid)
 				{
 					if (!this.ValidateCount())
 					{
@@ -1734,7 +1734,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					{
 						// Each new label uses up the next document id.
 						label = new ArrowLine(this.Host.GetStyleConfig(), this.Host.GetStyleConfig().layout.PrimaryPath,
-								this.Host.GetItemSequence().NextId++,
+								this.Host.GetItemSequence().NextItemNumber++,
 								this.dragState.tempPolyline.GetEditPath()[0],
 								this.dragState.tempPolyline.GetEditPath()[1]);
 					}
@@ -1742,7 +1742,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					{
 						label = new PolylineShape(this.Host.GetStyleConfig(),
 								this.Host.GetStyleConfig().layout.PrimaryPath,
-								this.Host.GetItemSequence().NextId++,
+								this.Host.GetItemSequence().NextItemNumber++,
 								this.dragState.tempPolyline.GetEditPath(),
 								this.Host.GetProject().PolylineOption);
 					}
@@ -1761,15 +1761,15 @@ internal partial class CanvasInteractionTool : ItemBase
 					{
 						shape = new LineShape2(this.dragState.tempPolyline.GetEditPath()[0],
 									this.dragState.tempPolyline.GetEditPath()[1],
-									this.Host.GetProject().ActiveFirst,
-									this.Host.GetProject().ActiveSecond);
+									this.Host.GetProject().CopiesAcross,
+									this.Host.GetProject().CopiesDown);
 					}
 					else
 					{
 						shape = new PolylineShape2(this.dragState.tempPolyline.GetEditPath(),
 									this.Host.GetProject().PolylineOption,
-									this.Host.GetProject().ActiveFirst,
-									this.Host.GetProject().ActiveSecond);
+									this.Host.GetProject().CopiesAcross,
+									this.Host.GetProject().CopiesDown);
 					}
 					this.SetSelectedShape((IShape)null, false);
 
@@ -1808,7 +1808,7 @@ internal partial class CanvasInteractionTool : ItemBase
 				return;
 			}
 
-			if (this.Host.RadiusControl.GetValue() == 0)
+			if (this.Host.RadiusControl.GetSelectedValue() == 0)
 			{
 				PointF ptCnr = this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
 				if (triCV.FitThrough(this.dragState.pointInfo, ptCnr))
@@ -1819,7 +1819,7 @@ internal partial class CanvasInteractionTool : ItemBase
 			}
 			else
 			{
-				float r = this.Host.RadiusControl.GetValue() * this.Host.GetUnitScale();
+				float r = this.Host.RadiusControl.GetSelectedValue() * this.Host.GetUnitScale();
 				if (triCV.TrySetRadius(this.dragState.pointInfo, r))
 				{
 					this.dragState.handleLength = triCV.GetRadius();
@@ -1981,6 +1981,17 @@ internal partial class CanvasInteractionTool : ItemBase
 		Extending,
 		Rounding,
 		Adjusting,
+		点_機能なし = Idle,
+		未操作 = HighlightMode,
+		角度付き線分_点指定 = DrawingLine,
+		線分_点指定 = DrawingPath,
+		引出し線回転 = MovingLabel,
+		引出し線長さ変更 = RotatingLabel,
+		要素選択 = ParameterMode,
+		フォントエレメント = PlacementMode,
+		アイテム作成 = Extending,
+		回転 = Rounding,
+		移動 = Adjusting,
 	}
 
 	/// <summary>

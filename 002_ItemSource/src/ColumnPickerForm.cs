@@ -191,9 +191,9 @@ internal sealed partial class ColumnPickerForm : Form
                 {
                     if (columnChecks[i])
                     {
-                        if (i < selection.GetPath().GetLength())
+                        if (i < selection.GetPath().Count)
                         {
-                            checkedNames[i] = selection.GetPath().GetItem(i).ToString();
+                            checkedNames[i] = selection.GetPath()[i].ToString();
                         }
                         else
                         {
@@ -253,7 +253,7 @@ internal sealed partial class ColumnPickerForm : Form
                     selection = new ViewSettings.PathSelection(selection.GetCaption(), path);
                 }
                 // Each path item needs its own visible column, so longer paths cannot be shown.
-                if (path.GetLength() > columnCount)
+                if (path.Count > columnCount)
                 {
                     continue;
                 }
@@ -262,7 +262,7 @@ internal sealed partial class ColumnPickerForm : Form
                 {
                     pathComboBox.Items.Add(path);
                 }
-                else if (path.Equals(checkedNames))
+                else if (path.isOKKind(checkedNames))
                 {
                     pathComboBox.Items.Add(path);
                 }
@@ -289,7 +289,7 @@ internal sealed partial class ColumnPickerForm : Form
                     pathComboBox.Items.Clear();
                     foreach (ViewSettings.ItemPath otherPath in settings.PageTable.GetPaths(settings))
                     {
-                        if (otherPath.GetLength() <= columnCount)
+                        if (otherPath.Count <= columnCount)
                         {
                             pathComboBox.Items.Add(otherPath);
                         }
@@ -368,7 +368,7 @@ internal sealed partial class ColumnPickerForm : Form
             for (int j = 0; j < columnCount; j++)
             {
                 Cell cell = columnSheet[j, 0];
-                string text = ((j < path.GetLength()) ? path.GetItem(j).ToString() : string.Empty);
+                string text = ((j < path.Count) ? path[j].ToString() : string.Empty);
                 cell.Editor = new CheckBoxEditor(text);
                 cell.Value = (columnChecks[j] ? 1 : 0);
                 Size size = TextRenderer.MeasureText(graphics, text, columnSheet.Font);

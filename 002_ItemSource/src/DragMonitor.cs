@@ -3,8 +3,8 @@ using System.Windows.Forms;
 
 /// <summary>
 /// One step of a tool's interaction. While started it passes the canvas's mouse and key events,
-/// the option-strip events and the host commands to the handlers the tool added, and signals the
-/// step done on a left click, so the host resumes the tool's sequence.
+/// the option-strip events and the host commands to the handlers the tool added (with itself as
+/// sender), and signals the step done on a left click, so the host resumes the tool's sequence.
 /// </summary>
 internal sealed class DragMonitor : IEventHub
 {
@@ -62,6 +62,18 @@ internal sealed class DragMonitor : IEventHub
 		return pressArgs;
 	}
 
+	/// <summary>
+	/// Ends the step as a left click would, so the tool's sequence goes on with the last mouse
+	/// event.
+	/// </summary>
+	public void Resume()
+	{
+		if (signalled != null)
+		{
+			signalled((int)MouseButtons.Left);
+		}
+	}
+
 	public void Subscribe(ValueChangedHandler handler)
 	{
 		signalled += handler;
@@ -107,14 +119,14 @@ internal sealed class DragMonitor : IEventHub
 	private void OnMouseMove(object sender, MouseEventArgs e)
 	{
 		mouseArgs = e;
-		if (mouseMove != null) mouseMove(owner, e);
+		if (mouseMove != null) mouseMove(this, e);
 	}
 
 	private void OnMouseDown(object sender, MouseEventArgs e)
 	{
 		mouseArgs = e;
 		pressArgs = e;
-		if (mouseDown != null) mouseDown(owner, e);
+		if (mouseDown != null) mouseDown(this, e);
 	}
 
 	/// <summary>
@@ -123,7 +135,7 @@ internal sealed class DragMonitor : IEventHub
 	private void OnMouseUp(object sender, MouseEventArgs e)
 	{
 		mouseArgs = e;
-		if (mouseUp != null) mouseUp(owner, e);
+		if (mouseUp != null) mouseUp(this, e);
 		if (e.Button == MouseButtons.Left && signalled != null)
 		{
 			signalled((int)e.Button);
@@ -132,41 +144,41 @@ internal sealed class DragMonitor : IEventHub
 
 	private void OnKeyDown(object sender, KeyEventArgs e)
 	{
-		if (keyDown != null) keyDown(owner, e);
+		if (keyDown != null) keyDown(this, e);
 	}
 
 	private void OnKeyUp(object sender, KeyEventArgs e)
 	{
-		if (keyUp != null) keyUp(owner, e);
+		if (keyUp != null) keyUp(this, e);
 	}
 
 	private void OnKeyInput(object sender, SelectionEventArgs2 e)
 	{
-		if (keyInput != null) keyInput(owner, e);
+		if (keyInput != null) keyInput(this, e);
 	}
 
 	private void OnBeforeUndo(object sender, CommandEventArgs e)
 	{
-		if (beforeUndo != null) beforeUndo(owner, e);
+		if (beforeUndo != null) beforeUndo(this, e);
 	}
 
 	private void OnBeforeRedo(object sender, CommandEventArgs e)
 	{
-		if (beforeRedo != null) beforeRedo(owner, e);
+		if (beforeRedo != null) beforeRedo(this, e);
 	}
 
 	private void OnBeforeCut(object sender, CommandEventArgs e)
 	{
-		if (beforeCut != null) beforeCut(owner, e);
+		if (beforeCut != null) beforeCut(this, e);
 	}
 
 	private void OnBeforePaste(object sender, CommandEventArgs e)
 	{
-		if (beforePaste != null) beforePaste(owner, e);
+		if (beforePaste != null) beforePaste(this, e);
 	}
 
 	private void OnDeselect(object sender, EventArgs e)
 	{
-		if (deselect != null) deselect(owner, e);
+		if (deselect != null) deselect(this, e);
 	}
 }

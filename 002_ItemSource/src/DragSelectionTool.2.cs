@@ -18,7 +18,7 @@ internal sealed partial class DragSelectionTool : ItemBase
         // first click, so the snap gates below see a current value.
         if (this.Host.IsSnapEnabled())
         {
-            point = this.Host.GetDocument().ToModel(this.Host.PointToClient(Cursor.Position));
+            point = this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
             if (this.Host.TrySnap(ref point, null))
             {
                 this.Host.SnapState.Location = point;
@@ -31,17 +31,17 @@ internal sealed partial class DragSelectionTool : ItemBase
             this.ctrlHeld = true;
         }
         DragMonitor monitor = new DragMonitor(this);
-        monitor.AddMouseMoveHandler(new MouseEventHandler(this.HandleMouseMove));
-        monitor.AddMouseUpHandler(new MouseEventHandler(this.HandleRightClick));
-        monitor.AddKeyDownHandler(new KeyEventHandler(this.HandleKeyDown));
-        monitor.AddKeyUpHandler(new KeyEventHandler(this.HandleKeyUp));
-        monitor.AddSelectionHandler(new EventHandler<SelectionEventArgs2>(this.HandleInput));
-        monitor.AddCommandStateHandler(new EventHandler<CommandEventArgs>(this.UpdateCheckedState));
-        monitor.AddCommandHandler(new EventHandler<CommandEventArgs>(this.ClearOnRequest));
-        monitor.AddCommandVisibilityHandler(new EventHandler<CommandEventArgs>(this.UpdateVisibility));
-        monitor.AddCommandActivatedHandler(new EventHandler<CommandEventArgs>(this.MarkActive));
-        monitor.AddCancelHandler(new EventHandler(this.ClearAll));
-        this.stateController.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.LabelPlacement, false);
+        monitor.AddMouseMove(new MouseEventHandler(this.HandleMouseMove));
+        monitor.AddMouseUp(new MouseEventHandler(this.HandleRightClick));
+        monitor.AddKeyDown(new KeyEventHandler(this.HandleKeyDown));
+        monitor.AddKeyUp(new KeyEventHandler(this.HandleKeyUp));
+        monitor.AddKeyInput(new EventHandler<SelectionEventArgs2>(this.HandleInput));
+        monitor.AddBeforeUndo(new EventHandler<CommandEventArgs>(this.UpdateCheckedState));
+        monitor.AddBeforeRedo(new EventHandler<CommandEventArgs>(this.ClearOnRequest));
+        monitor.AddBeforeCut(new EventHandler<CommandEventArgs>(this.UpdateVisibility));
+        monitor.AddBeforePaste(new EventHandler<CommandEventArgs>(this.MarkActive));
+        monitor.AddDeselect(new EventHandler(this.ClearAll));
+        this.stateController.SetEnabledFor(SelectionEventArgs2.ItemInfo.LabelPlacement, false);
         this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
         this.Host.Tools.SetToolsEnabled(true);
         this.Host.cru(EditorHost.ActionKind.Started);
@@ -50,7 +50,7 @@ internal sealed partial class DragSelectionTool : ItemBase
             yield return monitor;
             // Model coordinates of the last mouse event, computed once per wake-up. Locate and
             // ResetStyle hit-test against them.
-            point = this.Host.GetDocument().ToModel(monitor.GetLastMouseEvent().Location);
+            point = this.Host.GetDocument().ViewPointToDocument(monitor.GetMouseArgs().Location);
             switch (this.currentMode)
             {
                 case ToolMode.Place:
@@ -76,7 +76,7 @@ internal sealed partial class DragSelectionTool : ItemBase
                             // Everything is deselected before the new label is committed.
                             this.Host.ClearSelection();
                             ((ISelectable)this.pendingItem).Commit();
-                            this.pendingItem.ApplyStroke(Bounds2.None);
+                            this.pendingItem.SetMode(Bounds2.None);
                             this.Host.crt(new RecordView(this.pendingItem, this.Host.cqy.GetActiveValue()));
                             this.stateController.RememberText(this.pendingItem.GetText());
                             // Clearing the pending label lets the next click start a fresh one.
@@ -110,7 +110,7 @@ internal sealed partial class DragSelectionTool : ItemBase
                         {
                             PointF location;
                             bool flag = this.hoverItem.TryGetLocation(out location);
-                            float num = this.Host.GetDocument().GetAngle(location, monitor.GetLastMouseEvent().Location, this.Host.GetProject().Orientation);
+                            float num = this.Host.GetDocument().GetAngleDegrees(location, monitor.GetMouseArgs().Location, this.Host.GetProject().IsGrayscale);
                             // When no location is returned, the angle is turned by 180 and wrapped
                             // once. For example, 270 becomes 450, then 90.
                             if (!flag)
@@ -139,18 +139,18 @@ internal sealed partial class DragSelectionTool : ItemBase
                     {
                         // The tolerance is five screen pixels in model units. For example, a pixel
                         // size of 0.2 gives 1.0.
-                        float tolerance = 5f * this.Host.GetDocument().GetPixelSize();
+                        float tolerance = 5f * this.Host.GetDocument().GetFitScale();
                         using (Graphics graphics = this.Host.CreateGraphics())
                         {
                             // Only the first label hit is used; break stops the scan.
                             foreach (IShape item in this.Host.GetItemSequence().GetItems(ItemFilter.All))
                             {
-                                if (item.GetKind() == ShapeKind.Label && item.HitTest(graphics, this.Host, monitor.GetLastMouseEvent().Location, point, tolerance))
+                                if (item.GetKind() == ShapeKind.Label && item.HitTest(graphics, this.Host, monitor.GetMouseArgs().Location, point, tolerance))
                                 {
                                     item.Bind(this.Host);
-                                    this.Host.cqy.SetActiveValue(item.GetNode());
+                                    this.Host.cqy.SetActiveValue(item.GetOwner());
                                     // The parent is expanded so the selected node is visible.
-                                    item.GetNode().Parent.Expand();
+                                    item.GetOwner().Parent.Expand();
                                     this.stateController.__n4684bae880b639ca8476b60d();
                                     break;
                                 }
@@ -161,17 +161,17 @@ internal sealed partial class DragSelectionTool : ItemBase
                     }
                 case ToolMode.ResetStyle:
                     {
-                        float tolerance2 = 5f * this.Host.GetDocument().GetPixelSize();
+                        float tolerance2 = 5f * this.Host.GetDocument().GetFitScale();
                         using (Graphics graphics2 = this.Host.CreateGraphics())
                         {
                             foreach (IShape item2 in this.Host.GetItemSequence().GetItems(ItemFilter.All))
                             {
                                 TextLabel label = item2 as TextLabel;
-                                if (label != null && item2.HitTest(graphics2, this.Host, monitor.GetLastMouseEvent().Location, point, tolerance2))
+                                if (label != null && item2.HitTest(graphics2, this.Host, monitor.GetMouseArgs().Location, point, tolerance2))
                                 {
                                     // Text and rotation are kept. Everything else reverts to the
                                     // canvas defaults, with bottom-left alignment.
-                                    CellDefinition definition2 = new CellDefinition(label.GetText(), this.Host.GetStyleConfig().DefaultIndex, this.Host.GetStyleConfig().DefaultFontName, this.Host.GetStyleConfig().DefaultItalic, this.Host.GetStyleConfig().DefaultBold, this.Host.GetStyleConfig().DefaultSize, this.Host.GetStyleConfig().DefaultBorderWidth, label.GetRotation(), false, ContentAlignment.BottomLeft);
+                                    CellDefinition definition2 = new CellDefinition(label.GetText(), this.Host.GetProject().CellCount, this.Host.GetProject().CellLabel, this.Host.GetProject().ShowCellBorders, this.Host.GetProject().ShowCellNumbers, this.Host.GetProject().CellSize, this.Host.GetProject().CellSpacingY, label.GetRotation(), false, ContentAlignment.BottomLeft);
                                     this.Host.crt(new ApplyFontCommand(this.Host, new TextLabel[]
                                     {
                                         label

@@ -90,7 +90,7 @@ sealed partial class DragSelectionTool : ItemBase
         // fire after ResetSelection or ClearAll has set selectedItem to null.
         if (selectedItem == null) { return; }
 
-        selectedItem.ApplyStroke((Bounds2)1);
+        selectedItem.SetMode((Bounds2)1);
         Host.ClearPreview();
 
         Project project = Host.GetProject();
@@ -99,15 +99,15 @@ sealed partial class DragSelectionTool : ItemBase
         // and then 90. One subtraction keeps the result below 360 only when fca returned a value
         // below 360.
         bool found = selectedItem.TryGetLocation(out location);
-        float angle = project.fca(location, Host.PointToClient(Cursor.Position), project.IsGrayscale);
+        float angle = Host.GetDocument().GetAngleDegrees(location, Host.PointToClient(Cursor.Position), project.IsGrayscale);
         if (!found)
         {
             angle += 180f;
             if (angle >= 360f) { angle -= 360f; }
         }
 
-        selectedItem.__n8f58363207dafafd4f168474(false);
-        selectedItem.__n8f58363207dafafd4f168474(true);
+        selectedItem.SetEditing(false);
+        selectedItem.SetEditing(true);
         selectedItem.SetSpacing(angle);
         selectedItem.SetFontStyleSource((HandleMode)0);
         // The right-clicked label becomes the hover label with select false, so mode 2 in
@@ -133,10 +133,10 @@ sealed partial class DragSelectionTool : ItemBase
     {
         if (selectedItem == null) { return; }
 
-        selectedItem.ApplyStroke((Bounds2)1);
+        selectedItem.SetMode((Bounds2)1);
         Host.ClearPreview();
-        selectedItem.__n8f58363207dafafd4f168474(false);
-        selectedItem.__n8f58363207dafafd4f168474(true);
+        selectedItem.SetEditing(false);
+        selectedItem.SetEditing(true);
         selectedItem.SetFontStyleSource((HandleMode)0);
         SetHoverItem(selectedItem, false);
         currentMode = (ToolMode)1;
@@ -146,7 +146,7 @@ sealed partial class DragSelectionTool : ItemBase
         ApplyPointer(selectedItem.GetOffset(), Host.IsSnapEnabled());
         // Cursor.Position is in screen coordinates, so the label's location goes through jnq and
         // then PointToScreen.
-        Cursor.Position = Host.PointToScreen(Host.GetDocument().jnq(selectedItem.GetLocation()));
+        Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(selectedItem.GetLocation()));
 
         Host.cru((EditorHost.ActionKind)1);
         stateController.__n4684bae880b639ca8476b60d((SelectionEventArgs2.ItemInfo)9, false);
@@ -180,7 +180,7 @@ sealed partial class DragSelectionTool : ItemBase
         // selectedItem can run while the dialog is open.
         if (selectedItem != null)
         {
-            ((ISelectable)selectedItem).__n4b0eef52e072b54b11389245();
+            ((ISelectable)selectedItem).Release();
             selectedItem = null;
         }
 
@@ -196,9 +196,9 @@ sealed partial class DragSelectionTool : ItemBase
     {
         if (selectedItem == null) { return; }
 
-        selectedItem.ExportTo(Host);
-        Host.cqy.SetActiveValue(((ISelectable)selectedItem).__na426e153f68ae3fcbe2e33e5());
-        ((ISelectable)selectedItem).__na426e153f68ae3fcbe2e33e5().Parent.Expand();
+        selectedItem.Bind(Host);
+        Host.cqy.SetActiveValue(((ISelectable)selectedItem).GetOwner());
+        ((ISelectable)selectedItem).GetOwner().Parent.Expand();
         stateController.__n4684bae880b639ca8476b60d();
         ResetSelection(false);
     }
@@ -266,16 +266,16 @@ sealed partial class DragSelectionTool : ItemBase
         SetHoverItem(null, false);
         Host.ClearPreview();
         Host.ClearHighlights();
-        Host.Tools.epo((ToolController.ActiveToolKind)0);
+        Host.Tools.SetActiveTool((ToolController.ActiveToolKind)0);
 
         // The right-clicked label is unstroked, hidden and released before the reference is
         // dropped.
         if (selectedItem != null)
         {
-            selectedItem.ApplyStroke((Bounds2)0);
-            selectedItem.__n8f58363207dafafd4f168474(false);
+            selectedItem.SetMode((Bounds2)0);
+            selectedItem.SetEditing(false);
             selectedItem.SetVisible(false);
-            ((ISelectable)selectedItem).__n4b0eef52e072b54b11389245();
+            ((ISelectable)selectedItem).Release();
             selectedItem = null;
         }
 
@@ -297,15 +297,15 @@ sealed partial class DragSelectionTool : ItemBase
     {
         if (hoverItem != null)
         {
-            hoverItem.ApplyStroke((Bounds2)0);
-            hoverItem.__n8f58363207dafafd4f168474(false);
+            hoverItem.SetMode((Bounds2)0);
+            hoverItem.SetEditing(false);
         }
 
         // At most one preview label exists. Any earlier preview is released before the new hover
         // label is set.
         if (pendingItem != null)
         {
-            ((ISelectable)pendingItem).__n4b0eef52e072b54b11389245();
+            ((ISelectable)pendingItem).Release();
             pendingItem = null;
         }
 
@@ -317,10 +317,10 @@ sealed partial class DragSelectionTool : ItemBase
         if (label == null)
         {
             Project project = Host.GetProject();
-            PointF point = project.fca(Host.PointToClient(Cursor.Position));
+            PointF point = Host.GetDocument().ViewPointToDocument(Host.PointToClient(Cursor.Position));
             pendingItem = new TextLabel(stateController.jcj(), project.CellLabel, project.ShowCellBorders, project.ShowCellNumbers
                 , point, ContentAlignment.BottomLeft, project.CellSize, project.CellSpacingY, project.CellSpacingX, project.CellCount);
-            pendingItem.__n8f58363207dafafd4f168474(true);
+            pendingItem.SetEditing(true);
             hoverItem = pendingItem;
             // A new preview is never selected, whatever the caller passed.
             select = false;
@@ -328,7 +328,7 @@ sealed partial class DragSelectionTool : ItemBase
 
         Host.crx((IShape)hoverItem);
 
-        if (select) { ((ISelectable)hoverItem).__n4b0eef52e072b54b11389245(); }
+        if (select) { ((ISelectable)hoverItem).Release(); }
     }
 
     /// <summary>
@@ -345,7 +345,7 @@ sealed partial class DragSelectionTool : ItemBase
             case (ToolMode)0:
             case (ToolMode)5:
                 {
-                    PointF point = project.fca(e.Location);
+                    PointF point = Host.GetDocument().ViewPointToDocument(e.Location);
                     if (!Host.IsSnapEnabled())
                     {
                         if (Host.IsSnapped) { Host.IsSnapped = false; }
@@ -359,7 +359,7 @@ sealed partial class DragSelectionTool : ItemBase
                 {
                     if (hoverItem == null) { return; }
 
-                    PointF point = project.fca(e.Location);
+                    PointF point = Host.GetDocument().ViewPointToDocument(e.Location);
                     if (!Host.IsSnapEnabled() && Host.IsSnapped) { Host.IsSnapped = false; }
                     ApplyPointer(point, Host.IsSnapEnabled());
                     Host.cru((EditorHost.ActionKind)1);
@@ -373,7 +373,7 @@ sealed partial class DragSelectionTool : ItemBase
                     {
                         PointF location;
                         bool found = hoverItem.TryGetLocation(out location);
-                        float angle = project.fca(location, e.Location, project.IsGrayscale);
+                        float angle = Host.GetDocument().GetAngleDegrees(location, e.Location, project.IsGrayscale);
                         if (!found)
                         {
                             angle += 180f;
@@ -400,13 +400,13 @@ sealed partial class DragSelectionTool : ItemBase
         // sender must be a DragMonitor, because monitor is used below without a null check.
         DragMonitor monitor = sender as DragMonitor;
 
-        // While crv() is true, a right-click never opens the menu. It only starts the monitor
+        // While crv() is true, a right-click never opens the menu. It only resumes the monitor
         // after a successful snap in modes 0, 1 or 5.
         if (Host.IsSnapEnabled())
         {
             if (currentMode == (ToolMode)0 || currentMode == (ToolMode)1 || currentMode == (ToolMode)5)
             {
-                if (Host.IsSnapped) { monitor.Start(); }
+                if (Host.IsSnapped) { monitor.Resume(); }
             }
             return;
         }
@@ -416,17 +416,17 @@ sealed partial class DragSelectionTool : ItemBase
 
         Project project = Host.GetProject();
         // The hit tolerance scales with jno(). For example, jno() = 2 gives a tolerance of 10.
-        float tolerance = 5f * project.jno();
-        PointF point = project.fca(e.Location);
+        float tolerance = 5f * Host.GetDocument().GetFitScale();
+        PointF point = Host.GetDocument().ViewPointToDocument(e.Location);
 
         using (Graphics graphics = Host.CreateGraphics())
         {
             // The first hit in akl order wins. The method returns after showing the menu, so for
             // overlapping labels only the first label is used.
-            foreach (IShape shape in project.akl((ItemFilter)3))
+            foreach (IShape shape in Host.GetItemSequence().GetItems((ItemFilter)3))
             {
                 TextLabel label = shape as TextLabel;
-                if (label != null && shape.HitTest(graphics, Host, monitor.jhj().Location, point, tolerance))
+                if (label != null && shape.HitTest(graphics, Host, monitor.GetMouseArgs().Location, point, tolerance))
                 {
                     Host.csl();
                     Host.ClearPreview();
@@ -436,12 +436,12 @@ sealed partial class DragSelectionTool : ItemBase
                     if (selectedItem != null)
                     {
                         selectedItem.SetVisible(false);
-                        ((ISelectable)selectedItem).__n4b0eef52e072b54b11389245();
+                        ((ISelectable)selectedItem).Release();
                         selectedItem = null;
                     }
 
                     selectedItem = label;
-                    ((ISelectable)selectedItem).__na426e153f68ae3fcbe2e33e5();
+                    ((ISelectable)selectedItem).AddRef();
                     Host.crt((IShape)selectedItem, false);
 
                     // コンテキストメニューを表示する
@@ -475,7 +475,7 @@ sealed partial class DragSelectionTool : ItemBase
         {
             if (currentMode == (ToolMode)0 || currentMode == (ToolMode)5 || currentMode == (ToolMode)1)
             {
-                PointF point = Host.GetDocument().fca(Host.PointToClient(Cursor.Position));
+                PointF point = Host.GetDocument().ViewPointToDocument(Host.PointToClient(Cursor.Position));
                 ApplyPointer(point, true);
                 Host.cru((EditorHost.ActionKind)1);
             }
@@ -522,7 +522,7 @@ sealed partial class DragSelectionTool : ItemBase
 
         if (hoverItem == null && e.Info == (SelectionEventArgs2.ItemInfo)16 && currentMode == (ToolMode)5)
         {
-            Host.Tools.epo((ToolController.ActiveToolKind)0);
+            Host.Tools.SetActiveTool((ToolController.ActiveToolKind)0);
             Host.ClearHighlights();
             currentMode = (ToolMode)0;
             Host.cru((EditorHost.ActionKind)3);
@@ -565,7 +565,7 @@ sealed partial class DragSelectionTool : ItemBase
             // 現在の設定と同じ書式の文字ラベルを強調する
             if (currentMode == (ToolMode)5)
             {
-                foreach (IShape shape in project.akl((ItemFilter)1))
+                foreach (IShape shape in Host.GetItemSequence().GetItems((ItemFilter)1))
                 {
                     TextLabel label = shape as TextLabel;
                     // A label matches only if every style field listed here equals the project
@@ -590,7 +590,7 @@ sealed partial class DragSelectionTool : ItemBase
             {
                 if (currentMode == (ToolMode)5)
                 {
-                    Host.Tools.epo((ToolController.ActiveToolKind)0);
+                    Host.Tools.SetActiveTool((ToolController.ActiveToolKind)0);
                     Host.ClearHighlights();
                     currentMode = (ToolMode)0;
                     Host.cru((EditorHost.ActionKind)3);
@@ -600,7 +600,7 @@ sealed partial class DragSelectionTool : ItemBase
                 // the hover label.
                 if (currentMode == (ToolMode)0) { SetHoverItem(null, true); }
 
-                PointF point = project.fca(Host.PointToClient(Cursor.Position));
+                PointF point = Host.GetDocument().ViewPointToDocument(Host.PointToClient(Cursor.Position));
                 ApplyPointer(point, Host.IsSnapEnabled());
                 Host.cru((EditorHost.ActionKind)1);
             }
@@ -644,20 +644,20 @@ sealed partial class DragSelectionTool : ItemBase
         Host.csl();
         Host.ClearPreview();
         Host.ClearHighlights();
-        Host.Tools.epo((ToolController.ActiveToolKind)0);
+        Host.Tools.SetActiveTool((ToolController.ActiveToolKind)0);
 
         if (selectedItem != null)
         {
-            selectedItem.ApplyStroke((Bounds2)0);
-            selectedItem.__n8f58363207dafafd4f168474(false);
+            selectedItem.SetMode((Bounds2)0);
+            selectedItem.SetEditing(false);
             selectedItem.SetVisible(false);
-            ((ISelectable)selectedItem).__n4b0eef52e072b54b11389245();
+            ((ISelectable)selectedItem).Release();
             selectedItem = null;
         }
 
         if (pendingItem != null)
         {
-            ((ISelectable)pendingItem).__n4b0eef52e072b54b11389245();
+            ((ISelectable)pendingItem).Release();
             pendingItem = null;
         }
 
@@ -686,7 +686,7 @@ sealed partial class DragSelectionTool : ItemBase
     {
         if (hoverItem != null)
         {
-            ((ISelectable)hoverItem).__n4b0eef52e072b54b11389245();
+            ((ISelectable)hoverItem).Release();
             hoverItem = null;
         }
 
@@ -698,8 +698,22 @@ sealed partial class DragSelectionTool : ItemBase
         if (selectedItem != null)
         {
             selectedItem.SetVisible(false);
-            ((ISelectable)selectedItem).__n4b0eef52e072b54b11389245();
+            ((ISelectable)selectedItem).Release();
             selectedItem = null;
         }
+    }
+
+    /// <summary>
+    /// What a click does: place a label, move or rotate the picked one, or one of the three
+    /// sub-modes (locate in the tree, apply the current style, highlight the same style).
+    /// </summary>
+    private enum ToolMode
+    {
+        Place = 0,
+        Move = 1,
+        Rotate = 2,
+        Locate = 3,
+        ResetStyle = 4,
+        Resume = 5,
     }
 }

@@ -18,7 +18,7 @@ internal sealed partial class EditorHost
 	}
 
 	private CursorMode cursorMode;
-	/// <summary>True while the print-area tool owns the canvas.</summary>
+	/// <summary>True while the print area is being dragged.</summary>
 	internal bool crr;
 	/// <summary>True while the snap marker shows a snapped point.</summary>
 	internal bool IsSnapped;
@@ -129,16 +129,13 @@ internal sealed partial class EditorHost
 	private ColorMode printColorMode;
 
 	/// <summary>
-	/// Colour or monochrome for the next print pass.
+	/// Colour or monochrome of the printer; the view shows the drawing so while the print-area
+	/// tool is in use.
 	/// </summary>
 	internal void SetPrintColorMode(ColorMode mode)
 	{
 		this.printColorMode = mode;
-	}
-
-	internal ColorMode GetPrintColorMode()
-	{
-		return this.printColorMode;
+		this.Invalidate();
 	}
 
 	/// <summary>
@@ -545,18 +542,23 @@ internal sealed partial class EditorHost
 		try
 		{
 			Vector2 offset = new Vector2(0f, 0f);
+			DrawMode2 mode = DrawMode2.Normal;
+			if (this.currentTool != null && this.currentTool == this.coq && this.coq.IsItemSelected())
+			{
+				mode = this.printColorMode == ColorMode.Monochrome ? DrawMode2.PrintMonochrome : DrawMode2.PrintColor;
+			}
 			canvas.Prepare();
 			foreach (IShape shape in this.GetItemSequence().GetTertiaryItems(ItemFilter.Visible))
 			{
-				shape.Attach(canvas, this, DrawMode2.Normal, offset);
+				shape.Attach(canvas, this, mode, offset);
 			}
 			foreach (IShape shape in this.GetItemSequence().GetItems(ItemFilter.Visible))
 			{
-				shape.Attach(canvas, this, DrawMode2.Normal, offset);
+				shape.Attach(canvas, this, mode, offset);
 			}
 			foreach (IShape shape in this.GetItemSequence().GetSecondaryItems(ItemFilter.Visible))
 			{
-				shape.Attach(canvas, this, DrawMode2.Normal, offset);
+				shape.Attach(canvas, this, mode, offset);
 			}
 			foreach (IShape shape in this.selection)
 			{

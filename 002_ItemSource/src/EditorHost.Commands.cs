@@ -72,6 +72,8 @@ internal sealed partial class EditorHost
 	/// Every tool; selecting one deselects the others.
 	/// </summary>
 	internal List<ItemBase> cok;
+	private ItemBase currentTool;
+	private ItemBase lastTool;
 
 	private static string Name(int id)
 	{
@@ -137,6 +139,10 @@ internal sealed partial class EditorHost
 		this.cok.Add(this.cpj);
 		this.cok.Add(this.cpk);
 		this.cok.Add(this.cpl);
+		foreach (ItemBase tool in this.cok)
+		{
+			tool.AddSelectionChanged(this.OnToolSelectionChanged);
+		}
 	}
 
 	/// <summary>
@@ -221,9 +227,26 @@ internal sealed partial class EditorHost
 		this.UpdateTitle(title, styleSource, document.IsModified);
 	}
 
+	/// <summary>
+	/// Selects a tool again: lastOther is the tool that was selected before the current one.
+	/// </summary>
 	internal void crt(iu kind)
 	{
-		this.crt(new EventArgs());
+		ItemBase previous = this.lastTool;
+		if (previous != null && previous != this.currentTool)
+		{
+			previous.SetSelected(true);
+		}
+	}
+
+	private void OnToolSelectionChanged(object sender, EventArgs e)
+	{
+		ItemBase tool = (ItemBase)sender;
+		if (tool.IsItemSelected() && tool != this.currentTool)
+		{
+			this.lastTool = this.currentTool;
+			this.currentTool = tool;
+		}
 	}
 
 	/// <summary>
@@ -231,24 +254,73 @@ internal sealed partial class EditorHost
 	/// </summary>
 	internal void UpdateView()
 	{
+		this.cqy.Refresh();
 		this.Invalidate();
 	}
 
 	/// <summary>
-	/// Undo (the Ctrl+Z / Esc command).
+	/// The undo command offered to the running tool: first asked (Cancelled blocks it, Handled
+	/// claims it), then run (Handled means the tool did its own undo step, such as dropping the
+	/// last vertex).
+	/// </summary>
+	internal event EventHandler<CommandEventArgs> BeforeUndo;
+	internal event EventHandler<CommandEventArgs> BeforeRedo;
+
+	/// <summary>
+	/// The redo command offered to the running tool, in the same two steps as undo.
+	/// </summary>
+	internal event EventHandler<CommandEventArgs> BeforeCut;
+	internal event EventHandler<CommandEventArgs> BeforePaste;
+
+	/// <summary>
+	/// Offers a command to the running tool: asked, then run. Returns true when the host is to
+	/// run it itself.
+	/// </summary>
+	private bool OfferToTool(EventHandler<CommandEventArgs> ask, EventHandler<CommandEventArgs> run)
+	{
+		CommandEventArgs query = new CommandEventArgs();
+		if (ask != null)
+		{
+			ask(this, query);
+		}
+		if (query.Cancelled && !query.Handled)
+		{
+			return false;
+		}
+		CommandEventArgs request = new CommandEventArgs();
+		if (run != null)
+		{
+			run(this, request);
+		}
+		return !query.Handled && !request.Handled && !request.Cancelled;
+	}
+
+	/// <summary>
+	/// Undo (the Ctrl+Z / Esc command): the running tool first, then the last recorded command.
 	/// </summary>
 	internal void jgc()
 	{
+		if (!this.OfferToTool(this.BeforeUndo, this.BeforeRedo))
+		{
+			this.cru(ActionKind.Overlay);
+			return;
+		}
 		ItemBase.DisposeSelected(this);
 		this.history.Undo();
 		this.cru(ActionKind.Full);
 	}
 
 	/// <summary>
-	/// Redo (the Ctrl+Y / Shift+Esc command).
+	/// Redo (the Ctrl+Y / Shift+Esc command): the running tool first, then the next recorded
+	/// command.
 	/// </summary>
 	internal void Run()
 	{
+		if (!this.OfferToTool(this.BeforeCut, this.BeforePaste))
+		{
+			this.cru(ActionKind.Overlay);
+			return;
+		}
 		ItemBase.DisposeSelected(this);
 		this.history.Redo();
 		this.cru(ActionKind.Full);

@@ -186,16 +186,13 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		this.lastSize = this.screenInfo.Size;
 		this.lastMaximize = this.screenInfo.Maximize;
 		this.BackColor = SystemColors.AppWorkspace;
+		this.MouseWheel += (sender, e) => this.OnMouseWheel(e);
 		this.CreatePanels();
 		this.CreateCommands();
 		this.CreateMenus();
 		if (!string.IsNullOrEmpty(fileToOpen))
 		{
 			this.OpenFile(fileToOpen);
-		}
-		else
-		{
-			this.cqy.ReloadTree();
 		}
 	}
 

@@ -17,16 +17,16 @@ internal sealed partial class EditorTool : ItemBase
         context.Owner = this;
         context.Shape = new DragMonitor(this);
 
-        context.Shape.efa(new MouseEventHandler(context.frc));
-        context.Shape.eew(new MouseEventHandler(context.frd));
+        context.Shape.AddMouseMove(new MouseEventHandler(context.frc));
+        context.Shape.AddMouseUp(new MouseEventHandler(context.frd));
 
         this.ResetSelection(false);
-        context.Shape.ees(new EventHandler<SelectionEventArgs2>(this.OnLoadImageRequested));
-        context.Shape.eew(new EventHandler<CommandEventArgs>(this.UpdateSaveEnabled));
-        context.Shape.ees(new EventHandler<CommandEventArgs>(this.OnToolClick));
-        context.Shape.eey(new EventHandler<CommandEventArgs>(this.UpdateDeleteEnabled));
-        context.Shape.eeu(new EventHandler<CommandEventArgs>(this.UpdateLoadEnabled));
-        context.Shape.efa(new EventHandler(this.OnDeactivate));
+        context.Shape.AddKeyInput(new EventHandler<SelectionEventArgs2>(this.OnLoadImageRequested));
+        context.Shape.AddBeforeUndo(new EventHandler<CommandEventArgs>(this.UpdateSaveEnabled));
+        context.Shape.AddBeforeRedo(new EventHandler<CommandEventArgs>(this.OnToolClick));
+        context.Shape.AddBeforeCut(new EventHandler<CommandEventArgs>(this.UpdateDeleteEnabled));
+        context.Shape.AddBeforePaste(new EventHandler<CommandEventArgs>(this.UpdateLoadEnabled));
+        context.Shape.AddDeselect(new EventHandler(this.OnDeactivate));
 
         while (true)
         {
@@ -34,7 +34,7 @@ internal sealed partial class EditorTool : ItemBase
 
             // Every phase below uses this converted location, never the raw mouse coordinates, so
             // it must be computed before the switch.
-            context.Location = this.Host.GetDocument().fca(context.Shape.jhj().Location);
+            context.Location = this.Host.GetDocument().ViewPointToDocument(context.Shape.GetMouseArgs().Location);
 
             switch (this.dragState)
             {
@@ -48,7 +48,7 @@ internal sealed partial class EditorTool : ItemBase
                         }
                         else
                         {
-                            this.selectedElement.cjo = context.Location;
+                            this.selectedElement.Offset = context.Location;
                             this.Host.csl();
 
                             if (this.selectionPolygon == null)
@@ -58,7 +58,7 @@ internal sealed partial class EditorTool : ItemBase
                                 this.selectionPolygon = new PathShape(System.Drawing.Color.Empty, new System.Drawing.PointF[4], true);
                             }
 
-                            this.selectionBounds = this.selectedElement.jfj();
+                            this.selectionBounds = this.selectedElement.GetImageBounds();
                             #region 矩形をセット
 
                             // All four corners start at the click point, so the outline begins
@@ -75,7 +75,7 @@ internal sealed partial class EditorTool : ItemBase
 
                             // The cursor is moved to corner 1, converted back to screen
                             // coordinates, so the drag carries on from that corner.
-                            Cursor.Position = this.Host.PointToScreen(this.Host.GetDocument().jnq(this.selectionPolygon.GetBasePath()[1]));
+                            Cursor.Position = this.Host.PointToScreen(this.Host.GetDocument().ToRoundedViewPoint(this.selectionPolygon.GetBasePath()[1]));
 
                             this.Host.crx(this.selectionPolygon);
                             this.Host.cru(EditorHost.ActionKind.Polygon);
@@ -106,13 +106,13 @@ internal sealed partial class EditorTool : ItemBase
 
                             this.DragHandle(1, context.Location);
 
-                            this.selectedElement.cjo = this.selectionPolygon.GetBasePath()[0];
+                            this.selectedElement.Offset = this.selectionPolygon.GetBasePath()[0];
 
                             // Only the X distance between corners 1 and 0 becomes the size, and
                             // the height is ignored. Corner X values of 10 and 60 give 50.
-                            this.selectedElement.cjp = this.selectionPolygon.GetBasePath()[1].X - this.selectionPolygon.GetBasePath()[0].X;
+                            this.selectedElement.Scale = this.selectionPolygon.GetBasePath()[1].X - this.selectionPolygon.GetBasePath()[0].X;
 
-                            this.Host.GetItemSequence().akn();
+                            this.Host.GetItemSequence().MarkModified();
 
                             this.Host.crt(new RecordView(this.selectedElement, this.Host.cqy.GetActiveValue()));
 
@@ -138,7 +138,7 @@ internal sealed partial class EditorTool : ItemBase
                                 break;
                             }
 
-                            System.Drawing.PointF position = this.selectedElement.cjo;
+                            System.Drawing.PointF position = this.selectedElement.Offset;
                             // The new position is the old one shifted by the location minus jfw().
                             // With cjo (5,5), jfw() (10,10) and a location of (30,20), the result
                             // is (25,15).
@@ -148,7 +148,7 @@ internal sealed partial class EditorTool : ItemBase
                             position.X += context.Location.X;
                             position.Y += context.Location.Y;
 
-                            this.Host.crt(new TransformTween(this.selectedElement, position, this.selectedElement.cjp, true));
+                            this.Host.crt(new TransformTween(this.selectedElement, position, this.selectedElement.Scale, true));
 
                             // Cleared only after the change is handed to the host. The early break
                             // leaves it set when ResetSelection runs.
@@ -269,7 +269,7 @@ internal sealed partial class EditorTool : ItemBase
                         #region ドラッグ距離から倍率を指定
 
                         // ダイアログを開きます
-                        if (this.overlay == null || this.selectedElement == null || ((ISelectable)this.selectedElement).__na426e153f68ae3fcbe2e33e5() == null)
+                        if (this.overlay == null || this.selectedElement == null || ((ISelectable)this.selectedElement).GetOwner() == null)
                         {
                             this.ResetSelection(true);
                         }
@@ -284,10 +284,10 @@ internal sealed partial class EditorTool : ItemBase
 
                             distance = (float)Math.Sqrt(distance);
 
-                            // The distance is divided by czr() and rounded half up through
+                            // The distance is divided by the layer aspect ratio and rounded half up through
                             // truncation, which holds because distance is never negative. 5 / 2 =
                             // 2.5 gives 3.
-                            int count = (int)((distance / ((ISelectable)this.selectedElement).__na426e153f68ae3fcbe2e33e5().czr()) + 0.5f);
+                            int count = (int)((distance / ((ISelectable)this.selectedElement).GetOwner().GetAspectRatio()) + 0.5f);
 
                             // A count of zero leaves before the dialog opens, so the ratio below
                             // never divides by zero.
@@ -296,7 +296,7 @@ internal sealed partial class EditorTool : ItemBase
                                 break;
                             }
 
-                            using (var dialog = new ValueDialog(this.Host, this.Host.PointToScreen(context.Shape.jhj().Location), count))
+                            using (var dialog = new ValueDialog(this.Host, this.Host.PointToScreen(context.Shape.GetMouseArgs().Location), count))
                             {
                                 if (dialog.ShowDialog(this.Host) == DialogResult.OK)
                                 {
@@ -305,11 +305,11 @@ internal sealed partial class EditorTool : ItemBase
                                     var ratio = ((float)dialog.SelectedValue / (float)count);
 
 
-                                    var size = this.selectedElement.cjp * ratio;
+                                    var size = this.selectedElement.Scale * ratio;
 
                                     #region 中心点の移動処理
 
-                                    var bounds = this.selectedElement.jfj();
+                                    var bounds = this.selectedElement.GetImageBounds();
 
                                     PointF center = new PointF((bounds.Left + bounds.Right) / 2f, (bounds.Top + bounds.Bottom) / 2f);
 

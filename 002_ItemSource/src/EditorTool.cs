@@ -60,7 +60,7 @@ internal sealed partial class EditorTool : ItemBase
     {
         AutoSizeHost contentHost = Host.cqi;
         contentHost.SetContent(commandSink);
-        Host.crt(GetItems());
+        Host.crt(DragRoutine());
     }
 
     /// <summary>
@@ -293,7 +293,7 @@ internal sealed partial class EditorTool : ItemBase
         Host.crx(selectionPolygon);
         // Cursor.Position takes screen coordinates, so the page point is mapped to client and then
         // to screen.
-        Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(Host.jfw()));
+        Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(Host.jfw()));
         dragState = DragPhase.Move;
         Host.cre = EditorHost.CursorMode.Cross;
         Host.cru(EditorHost.ActionKind.Overlay);
@@ -345,23 +345,23 @@ internal sealed partial class EditorTool : ItemBase
                 dragState = DragPhase.ResizeTopLeft;
                 // The pointer is moved onto the chosen corner so the first drag step starts
                 // exactly from it.
-                Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(selectionPolygon.GetBasePath()[0]));
+                Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(selectionPolygon.GetBasePath()[0]));
             }
             else
             {
                 dragState = DragPhase.ResizeBottomLeft;
-                Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(selectionPolygon.GetBasePath()[3]));
+                Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(selectionPolygon.GetBasePath()[3]));
             }
         }
         else if (cursor.Y - selectionBounds.Top < selectionBounds.Bottom - cursor.Y)
         {
             dragState = DragPhase.ResizeTopRight;
-            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(selectionPolygon.GetBasePath()[1]));
+            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(selectionPolygon.GetBasePath()[1]));
         }
         else
         {
             dragState = DragPhase.ResizeBottomRight;
-            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToClient(selectionPolygon.GetBasePath()[2]));
+            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(selectionPolygon.GetBasePath()[2]));
         }
         Host.crx(selectionPolygon);
         Host.cru(EditorHost.ActionKind.Overlay);
@@ -481,9 +481,9 @@ internal sealed partial class EditorTool : ItemBase
                     progress = new ProgressDialog(new ItemActionHandler(ApplyTextInput));
                     progress.SetStyle(ProgressBarStyle.Marquee);
                     progress.SetHeight(10);
-                    // Any result other than Completed leaves without placing, and finally still
+                    // Any result other than Succeeded leaves without placing, and finally still
                     // disposes the dialog and redraws.
-                    if (progress.RunWith(fileDialog.FileName) != ProgressResult.Completed)
+                    if (progress.RunWith(fileDialog.FileName) != ProgressResult.Succeeded)
                     {
                         return;
                     }
@@ -505,7 +505,7 @@ internal sealed partial class EditorTool : ItemBase
                 }
                 else
                 {
-                    dragState = DragPhase.Placing;
+                    dragState = DragPhase.BeginPlace;
                 }
             }
             finally
@@ -569,6 +569,126 @@ internal sealed partial class EditorTool : ItemBase
         {
             ((ISelectable)selectedElement).Release();
             selectedElement = null;
+        }
+    }
+
+    /// <summary>
+    /// Step of an image edit: first and second click of a hand placement, moving, resizing from
+    /// one of the four corners, and measuring a distance to scale by.
+    /// </summary>
+    private enum DragPhase
+    {
+        None = 0,
+        BeginPlace,
+        Placing,
+        Move,
+        Moving = Move,
+        ResizeTopLeft,
+        ResizeHandle0 = ResizeTopLeft,
+        ResizeTopRight,
+        ResizeHandle1 = ResizeTopRight,
+        ResizeBottomRight,
+        ResizeHandle2 = ResizeBottomRight,
+        ResizeBottomLeft,
+        ResizeHandle3 = ResizeBottomLeft,
+        Pan,
+        BeginScale = Pan,
+        Scaling,
+    }
+
+    /// <summary>
+    /// The state of DragRoutine: its monitor, the last click in drawing coordinates, and the mouse
+    /// handlers that show the current phase's preview and open the image menu.
+    /// </summary>
+    private sealed class DragContext
+    {
+        public EditorTool Owner;
+        public DragMonitor Shape;
+        public PointF Location;
+
+        /// <summary>
+        /// Mouse move: the outline or guide line of the running phase follows the cursor.
+        /// </summary>
+        public void frc(object sender, MouseEventArgs e)
+        {
+            EditorTool tool = this.Owner;
+            PointF point = tool.Host.GetDocument().ViewPointToDocument(e.Location);
+            switch (tool.dragState)
+            {
+                case DragPhase.Placing:
+                    tool.DragHandle(1, point);
+                    tool.Host.cru(EditorHost.ActionKind.Polygon);
+                    break;
+                case DragPhase.Move:
+                    if (tool.selectionPolygon != null)
+                    {
+                        // The outline is the image bounds shifted by the cursor's way from the
+                        // point the move started at.
+                        PointF start = tool.Host.jfw();
+                        RectangleF bounds = tool.selectionBounds;
+                        bounds.Offset(point.X - start.X, point.Y - start.Y);
+                        tool.selectionPolygon.GetBasePath()[0] = new PointF(bounds.Left, bounds.Top);
+                        tool.selectionPolygon.GetBasePath()[1] = new PointF(bounds.Right, bounds.Top);
+                        tool.selectionPolygon.GetBasePath()[2] = new PointF(bounds.Right, bounds.Bottom);
+                        tool.selectionPolygon.GetBasePath()[3] = new PointF(bounds.Left, bounds.Bottom);
+                        tool.Host.cru(EditorHost.ActionKind.Overlay);
+                    }
+                    break;
+                case DragPhase.ResizeTopLeft:
+                    tool.DragHandle(0, point);
+                    tool.Host.cru(EditorHost.ActionKind.Overlay);
+                    break;
+                case DragPhase.ResizeTopRight:
+                    tool.DragHandle(1, point);
+                    tool.Host.cru(EditorHost.ActionKind.Overlay);
+                    break;
+                case DragPhase.ResizeBottomRight:
+                    tool.DragHandle(2, point);
+                    tool.Host.cru(EditorHost.ActionKind.Overlay);
+                    break;
+                case DragPhase.ResizeBottomLeft:
+                    tool.DragHandle(3, point);
+                    tool.Host.cru(EditorHost.ActionKind.Overlay);
+                    break;
+                case DragPhase.Scaling:
+                    if (tool.overlay != null)
+                    {
+                        tool.overlay.SetEndPoint(point);
+                        tool.Host.cru(EditorHost.ActionKind.Line);
+                    }
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Right button outside any phase: picks the topmost image under the cursor and opens the
+        /// image menu for it; the menu's handlers start from the clicked point.
+        /// </summary>
+        public void frd(object sender, MouseEventArgs e)
+        {
+            EditorTool tool = this.Owner;
+            if (e.Button != MouseButtons.Right || tool.dragState != DragPhase.None)
+            {
+                return;
+            }
+            tool.ResetSelection(false);
+            PointF point = tool.Host.GetDocument().ViewPointToDocument(e.Location);
+            tool.Host.jgk(point);
+            float tolerance = 5f * tool.Host.GetDocument().GetFitScale();
+            using (Graphics g = tool.Host.CreateGraphics())
+            {
+                foreach (IShape shape in tool.Host.GetItemSequence().GetShapes(true))
+                {
+                    ImageElement image = shape as ImageElement;
+                    if (image != null && image.HitTest(g, tool.Host, e.Location, point, tolerance))
+                    {
+                        image.AddRef();
+                        tool.selectedElement = image;
+                        tool.contextMenu.Show(tool.Host, e.Location);
+                        return;
+                    }
+                }
+            }
         }
     }
 }

@@ -27,6 +27,11 @@ internal sealed class FieldTextCommand : IDisposable, IRenderSink
         }
     }
 
+    public bool GetMergeable()
+    {
+        return false;
+    }
+
     public void Undo(EditorHost host)
     {
         if (root != null)

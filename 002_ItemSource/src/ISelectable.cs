@@ -190,6 +190,10 @@ internal abstract class ISelectable : IShape
 		return locked;
 	}
 
+	/// <summary>
+	/// Sets the IsLocked flag: true keeps the shape out of drawing and picking; the tools clear it
+	/// with false when they let go of a shape.
+	/// </summary>
 	public virtual void SetVisible(bool value)
 	{
 		locked = value;

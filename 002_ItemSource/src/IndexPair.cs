@@ -79,13 +79,14 @@ internal abstract class IndexPair : EngineHolder
 	}
 
 	/// <summary>
-	/// Copies the raw indices without range checks; only the Resolve methods clamp them.
+	/// Makes the indices the current style for new lines, with the label mode off. Copies the raw
+	/// indices without range checks; only the Resolve methods clamp them.
 	/// </summary>
 	public override void Bind(IRefreshable target)
 	{
-		target.Style.CellStyleIndex = firstIndex;
-		target.Style.PenStyleIndex = secondIndex;
-		target.Style.UseDefaultStyle = false;
+		target.Project.CopiesAcross = firstIndex;
+		target.Project.CopiesDown = secondIndex;
+		target.Project.SnapToGrid = false;
 	}
 
 	public override bool CopyTo(IShape target)

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 /// Tool item that previews a mirror, scale and rotate transform of the jfx() shapes, commits or
 /// cancels it, and picks shapes by line, rectangle or click.
 /// </summary>
-internal sealed class InteractionTool : ItemBase
+internal sealed partial class InteractionTool : ItemBase
 {
     private TransformMatrix viewTransform;
     private ContextMenuStrip contextMenu;
@@ -106,7 +106,7 @@ internal sealed class InteractionTool : ItemBase
         // opacity is set to null.
         if (Host.cqv.IsLocked() == true)
         {
-            Host.GetItemSequence().akn();
+            Host.GetItemSequence().MarkModified();
             termLength = Host.cqy.GetActiveValue().GetAspectRatio();
             termLengthN = termLength;
         }
@@ -117,13 +117,13 @@ internal sealed class InteractionTool : ItemBase
                 float deltaScale = 1F;
                 // Shapes without a reference keep deltaScale 1. For example, termLength 2 against
                 // a reference ratio of 4 gives 0.5.
-                if ((termLength != 0F) && (obj.GetReference() != null))
+                if ((termLength != 0F) && (obj.GetOwner() != null))
                 {
-                    deltaScale = termLength / obj.GetReference().GetAspectRatio();
+                    deltaScale = termLength / obj.GetOwner().GetAspectRatio();
                 }
                 obj.RenderWithShadow(g, Host, Host.jfw(), viewTransform, EditorHost.MoveMode.Preview, deltaScale, Host.jfw(), false);
                 // Marks each previewed shape Transient. EndDrag(true) resets this mark to None.
-                obj.ApplyStroke(Bounds2.Transient);
+                obj.SetMode(Bounds2.Transient);
                 obj.SetOpacity(termLengthN);
             }
         }
@@ -144,8 +144,8 @@ internal sealed class InteractionTool : ItemBase
         {
             foreach (IShape obj in Host.jfx())
             {
-                obj.__n8f58363207dafafd4f168474(false);
-                obj.ApplyStroke(Bounds2.None);
+                obj.SetEditing(false);
+                obj.SetMode(Bounds2.None);
             }
         }
         else
@@ -154,7 +154,7 @@ internal sealed class InteractionTool : ItemBase
             // Without IsLocked(), ItemPainter gets a null manager.
             if (Host.cqv.IsLocked() == true)
             {
-                Host.GetItemSequence().akn();
+                Host.GetItemSequence().MarkModified();
                 drawManager = Host.cqy.GetActiveValue();
             }
             Host.crt(new ItemPainter(Host.jfx(), drawManager, true, viewTransform, Host.jfw(), a, false));
@@ -186,7 +186,7 @@ internal sealed class InteractionTool : ItemBase
         Host.cru(Host.jfw());
         // Cursor.Position is in screen coordinates, so the client point is converted with
         // PointToScreen.
-        Cursor.Position = Host.PointToScreen(Host.GetDocument().jnq(Host.jfw()));
+        Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(Host.jfw()));
         Host.cre = EditorHost.CursorMode.Placing;
         Host.cru(EditorHost.ActionKind.Redraw);
         Host.StatusBar.ShowMessage("反転軸を指定してください。");
@@ -200,7 +200,7 @@ internal sealed class InteractionTool : ItemBase
             return;
         }
         Host.csl();
-        Host.GetItemSequence().akn();
+        Host.GetItemSequence().MarkModified();
         // Commits with no transform, passing jfw() as both points.
         Host.crt(new ItemPainter(Host.jfx(), Host.cqy.GetActiveValue(), true, null, Host.jfw(), Host.jfw(), false));
     }
@@ -239,9 +239,9 @@ internal sealed class InteractionTool : ItemBase
         // Shows cqm and passes false for Duplicate, Rotate and Update before the item sequence
         // goes to crt.
         Host.cqi.SetContent(Host.cqm);
-        Host.cqm.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.Duplicate, false);
-        Host.cqm.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.Rotate, false);
-        Host.cqm.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.Update, false);
+        Host.cqm.SetEnabledFor(SelectionEventArgs2.ItemInfo.Duplicate, false);
+        Host.cqm.SetEnabledFor(SelectionEventArgs2.ItemInfo.Rotate, false);
+        Host.cqm.SetEnabledFor(SelectionEventArgs2.ItemInfo.Update, false);
         Host.crt(EnumerateItems());
     }
 
@@ -277,7 +277,7 @@ internal sealed class InteractionTool : ItemBase
             if ((bitFlag & ShapeKind.Secondary) == ShapeKind.Secondary)
             {
                 ShapeKind bitFlagG7 = bitFlag & ~ShapeKind.Secondary;
-                foreach (IShape obj in a.__n6856ecde3bfec96be531743a(ItemFilter.All))
+                foreach (IShape obj in a.QuerySecondary(ItemFilter.All))
                 {
                     if (Host.jgo(obj) == false)
                     {
@@ -382,7 +382,7 @@ internal sealed class InteractionTool : ItemBase
         // coordinates so the band stays axis-aligned. Anchor (1,1) and cursor (5,3) give (1,3) and
         // (5,1). The path needs at least four points.
         PointF pointPair1Max = selectionRect.GetBasePath()[0];
-        PointF pointS = Host.GetDocument().fca(e.Location);
+        PointF pointS = Host.GetDocument().ViewPointToDocument(e.Location);
         selectionRect.GetBasePath()[2] = pointS;
         selectionRect.GetBasePath()[1] = new PointF(pointPair1Max.X, pointS.Y);
         selectionRect.GetBasePath()[3] = new PointF(pointS.X, pointPair1Max.Y);
@@ -401,7 +401,7 @@ internal sealed class InteractionTool : ItemBase
         }
         if (Host.crv(selectionRect))
         {
-            PointF pointPair1Max = Host.GetDocument().fca(e.Location);
+            PointF pointPair1Max = Host.GetDocument().ViewPointToDocument(e.Location);
             if (Host.GetProject().Layout == Project.PaperLayout.Line)
             {
                 DragItems(e.Location, pointPair1Max, true);
@@ -612,14 +612,14 @@ internal sealed class InteractionTool : ItemBase
     private void HitTestItems(DragMonitor a, PointF pointS)
     {
         // The tolerance scales with jno(): 0.2 gives 1.0.
-        float tolerance = 5F * Host.GetDocument().jno();
+        float tolerance = 5F * Host.GetDocument().GetFitScale();
         using (Graphics g = Host.CreateGraphics())
         {
             if (Host.cqm.aqo() == true)
             {
                 foreach (IShape obj in Host.jfx())
                 {
-                    if (obj.HitTest(g, Host, a.jhj().Location, pointS, tolerance) == true)
+                    if (obj.HitTest(g, Host, a.GetMouseArgs().Location, pointS, tolerance) == true)
                     {
                         Host.crt(new ItemBatch(new IShape[] { obj }, true, Host.jfw(), false, false));
                         // Only the first hit is taken.
@@ -629,9 +629,9 @@ internal sealed class InteractionTool : ItemBase
             }
             else
             {
-                foreach (IShape obj in Host.GetItemSequence().jbv(true))
+                foreach (IShape obj in Host.GetItemSequence().GetShapes(true))
                 {
-                    if ((Host.jgo(obj) == false) && (obj.HitTest(g, Host, a.jhj().Location, pointS, tolerance) == true))
+                    if ((Host.jgo(obj) == false) && (obj.HitTest(g, Host, a.GetMouseArgs().Location, pointS, tolerance) == true))
                     {
                         if (Host.jgj() == true)
                         {
@@ -657,7 +657,7 @@ internal sealed class InteractionTool : ItemBase
     {
         Host.cry(selectionRect);
         PointF pointPair1Max = selectionRect.GetBasePath()[0];
-        Point ptC1 = Host.GetDocument().jnq(pointPair1Max);
+        Point ptC1 = Host.GetDocument().ToRoundedViewPoint(pointPair1Max);
         // ptC1 (10,40) and a (30,20) give p0 (0,10), p1 (10,0) and midpoint (20,30).
         Vector2 be3_p0 = new Vector2(0F, (ptC1.Y - a.Y) / 2F);
         Vector2 be3_p1 = new Vector2((a.X - ptC1.X) / 2F, 0F);
@@ -692,7 +692,7 @@ internal sealed class InteractionTool : ItemBase
             else
             {
                 System.Collections.Generic.List<IShape> result = new System.Collections.Generic.List<IShape>();
-                foreach (IShape obj in Host.GetItemSequence().jbv(false))
+                foreach (IShape obj in Host.GetItemSequence().GetShapes(false))
                 {
                     if ((force == true) && ((obj.GetKind() & ShapeKind.Secondary) == 0))
                     {
@@ -732,7 +732,7 @@ internal sealed class InteractionTool : ItemBase
         Host.cry(selectionRect);
         PointF pointPair1Max = selectionRect.GetBasePath()[0];
         PointF pointPair2Max = pointS;
-        Point ptC1 = Host.GetDocument().jnq(pointPair1Max);
+        Point ptC1 = Host.GetDocument().ToRoundedViewPoint(pointPair1Max);
         Point ptC2 = a;
         if (ptC1.X > ptC2.X)
         {
@@ -785,7 +785,7 @@ internal sealed class InteractionTool : ItemBase
             else
             {
                 System.Collections.Generic.List<IShape> mouseDownSelectedList = new System.Collections.Generic.List<IShape>();
-                foreach (IShape obj in Host.GetItemSequence().jbv(false))
+                foreach (IShape obj in Host.GetItemSequence().GetShapes(false))
                 {
                     if ((force == true) && ((obj.GetKind() & ShapeKind.Secondary) == 0))
                     {
@@ -818,18 +818,13 @@ internal sealed class InteractionTool : ItemBase
     }
 
     /// <summary>
-    /// Lazy iterator: each batch with mav set gets jfw() added to jpx as it is yielded. Enumerating
-    /// the sequence twice adds it twice.
+    /// Lazy iterator over the steps of InteractionStepper.
     /// </summary>
     private System.Collections.Generic.IEnumerable<IEventHub> EnumerateItems()
     {
         {
-            foreach (IEventHub be in base.jqu())
+            foreach (IEventHub be in new InteractionStepper(-2) { owner = this })
             {
-                if ((be is ItemBatch batch) && (batch.mav == true))
-                {
-                    batch.jpx += Host.jfw();
-                }
                 yield return be;
             }
         }
@@ -848,7 +843,7 @@ internal sealed class InteractionTool : ItemBase
     {
         if (selectionRect != null)
         {
-            ((ISelectable)selectionRect).__n4b0eef52e072b54b11389245();
+            ((ISelectable)selectionRect).Release();
             selectionRect = null;
         }
         if (viewTransform != null)

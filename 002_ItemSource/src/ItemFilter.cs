@@ -8,12 +8,13 @@ internal enum ItemFilter
 	/// <summary>Shapes of layers that are shown only.</summary>
 	EnabledOnly = 1,
 	Visible = EnabledOnly,
-	Selectable = EnabledOnly,
+	/// <summary>Shapes that can be picked: those of shown layers.</summary>
+	Selectable = EnabledOnly | 2,
 	Annotation = All,
 	/// <summary>This layer only, not its descendants.</summary>
-	Shallow = 2,
+	Shallow = 4,
 	/// <summary>Children last to first, own shapes after them.</summary>
-	Reverse = 4,
+	Reverse = 8,
 	/// <summary>Any of these bits gives an empty sequence.</summary>
-	Excluded = 8,
+	Excluded = 16,
 }

@@ -39,11 +39,11 @@ internal sealed partial class ItemSelectionForm : Form
         // handler follows the same rule.
         if (m_bFilterIsSet)
         {
-            sheetSelectableUnits = a.PageTable.getLatestIDUnits(a);
+            sheetSelectableUnits = a.PageTable.GetPaths(a);
         }
         else
         {
-            sheetSelectableUnits = a.ColumnTable.getLatestIDUnits(a);
+            sheetSelectableUnits = a.ColumnTable.GetPaths(a);
         }
         listBox1.Items.Clear();
         foreach (ViewSettings.ItemPath wb1 in sheetSelectableUnits)
@@ -75,11 +75,11 @@ internal sealed partial class ItemSelectionForm : Form
         {
             if (m_bFilterIsSet)
             {
-                wbDE.PageTable.clearIDCanSelectFlag(a);
+                wbDE.PageTable.Remove(a);
             }
             else
             {
-                wbDE.ColumnTable.clearIDCanSelectFlag(a);
+                wbDE.ColumnTable.Remove(a);
             }
         }
         // Rebuilt only after the loop, because clearing Items also empties the CheckedItems being

@@ -34,12 +34,6 @@ internal sealed class ItemSequence
 	/// <summary>Number the next annotation label gets.</summary>
 	public int NextItemNumber = 1;
 
-	/// <summary>Style file the drawing uses; empty for the defaults.</summary>
-	public string StyleFilePath = string.Empty;
-
-	/// <summary>The style file is a shared (registered) one, not a private copy.</summary>
-	public bool IsSharedStyle;
-
 	private bool modified;
 
 	public ItemSequence(EditorHost host)
@@ -189,14 +183,17 @@ internal sealed class ItemSequence
 		}
 		string title = Path.GetFileNameWithoutExtension(path);
 		string message;
+		// The path is set first, so the title bar the builder updates shows the new file.
+		string previous = FilePath;
+		FilePath = path;
 		using (PageLayoutBuilder builder = new PageLayoutBuilder(store, host, title))
 		{
 			if (!builder.BuildDocument(title, out message))
 			{
+				FilePath = previous;
 				return ActionKind.Version;
 			}
 		}
-		FilePath = path;
 		return ActionKind.Compleate;
 	}
 

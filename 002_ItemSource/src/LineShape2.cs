@@ -364,7 +364,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
             pentool.Width = 1.0f;
         }
         StyleConfig.PenStyle pet = ResolveFill(layerStorage);
-        float[] cso = pet.GetDashPattern();
+        float[] cso = pet.cet();
         // Each dash entry is scaled by the summary or normal factor, then divided by the pen
         // width, so pattern lengths are given relative to the width. For example, an entry of 4
         // with factor 2 and width 2 gives 4. This changes the array returned by cet() in place.

@@ -17,7 +17,7 @@ internal sealed partial class MainForm3 : Form, HostControl
 	public MainForm3(EditorHost host) : this()
 	{
 		this.host = host;
-		foreach (IShape shape in this.host.GetItemSequence().GetShapes(ItemFilter.All))
+		foreach (IShape shape in System.Linq.Enumerable.Concat(this.host.GetItemSequence().GetItems(ItemFilter.All), this.host.GetItemSequence().GetSecondaryItems(ItemFilter.All)))
 		{
 			AnnotationLabel label = shape as AnnotationLabel;
 			if (label == null)
@@ -109,7 +109,7 @@ internal sealed partial class MainForm3 : Form, HostControl
 				bool flag = false;
 				foreach (AnnotationLabel o in keyValuePair.Value)
 				{
-					if (((ISelectable)o).IsAvailable())
+					if (((ISelectable)o).IsVisible())
 					{
 						flag = true;
 						break;
@@ -141,7 +141,7 @@ internal sealed partial class MainForm3 : Form, HostControl
 				bool flag2 = false;
 				foreach (PointHandle j in keyValuePair2.Value)
 				{
-					if (((ISelectable)j).IsAvailable())
+					if (((ISelectable)j).IsVisible())
 					{
 						flag2 = true;
 						break;
@@ -186,7 +186,7 @@ internal sealed partial class MainForm3 : Form, HostControl
 						{
 							// Even in a checked group, only items that are available right now are
 							// returned.
-							if (((ISelectable)p).IsAvailable())
+							if (((ISelectable)p).IsVisible())
 								list.Add(p);
 						}
 					}
@@ -198,7 +198,7 @@ internal sealed partial class MainForm3 : Form, HostControl
 					{
 						foreach (PointHandle g in list3)
 						{
-							if (((ISelectable)g).IsAvailable())
+							if (((ISelectable)g).IsVisible())
 								list.Add(g);
 						}
 					}

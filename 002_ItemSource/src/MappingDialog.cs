@@ -399,12 +399,12 @@ internal sealed partial class MappingDialog : Form
             //コンボボックス右側が変わる。
             if (m_PINParamDialog)
             {
-                selSeg = m_formData.layout.SecondaryPath.jdp();
+                selSeg = m_formData.layout.SecondaryPath.GetPath();
                 selSegParamOk = m_formData.layout.subtitleOptions;
             }
             else
             {
-                selSeg = m_formData.layout.PrimaryPath.jdp();
+                selSeg = m_formData.layout.PrimaryPath.GetPath();
                 selSegParamOk = m_formData.layout.titleOptions;
             }
 
@@ -420,7 +420,7 @@ internal sealed partial class MappingDialog : Form
                 // stay null, which means unconstrained ("*").
                 if (selSegParamOk[i])
                 {
-                    fixedParam[i] = selSeg.jdo(i);
+                    fixedParam[i] = selSeg[i];
                 }
                 else
                 {
@@ -432,11 +432,11 @@ internal sealed partial class MappingDialog : Form
         IEnumerable<ViewSettings.ItemPath> segList;
         if (m_PINParamDialog)
         {
-            segList = m_formData.layout.PageTable.jdr(m_formData.layout);
+            segList = m_formData.layout.PageTable.GetPaths(m_formData.layout);
         }
         else
         {
-            segList = m_formData.layout.ColumnTable.jdr(m_formData.layout);
+            segList = m_formData.layout.ColumnTable.GetPaths(m_formData.layout);
         }
 
         ItemList<ComboItem2>[] newParaParamList = new ItemList<ComboItem2>[allowDblCount];
@@ -473,9 +473,9 @@ internal sealed partial class MappingDialog : Form
                 //この線分のフラグが、列に選択できる線分があるかどうか。
                 if ((flags & except) == except)
                 {
-                    if (i < seg.bzd())
+                    if (i < seg.Count)
                     {
-                        newParaParamList[i].ieu(new ComboItem2(seg.jdo(i)));
+                        newParaParamList[i].ieu(new ComboItem2(seg[i]));
                     }
                     else
                     {
@@ -552,14 +552,14 @@ internal sealed partial class MappingDialog : Form
                     roadMatrix = m_formData.layout.subtitleOptions;
                     prepCmd = (StyleConfig.StyleFlags)8;
                     postCmd = (StyleConfig.StyleFlags)(1 << 8);
-                    segList = m_formData.layout.PageTable.jdr(m_formData.layout);
+                    segList = m_formData.layout.PageTable.GetPaths(m_formData.layout);
                 }
                 else
                 {
                     roadMatrix = m_formData.layout.titleOptions;
                     prepCmd = (StyleConfig.StyleFlags)4;
                     postCmd = (StyleConfig.StyleFlags)(1 << 7);
-                    segList = m_formData.layout.ColumnTable.jdr(m_formData.layout);
+                    segList = m_formData.layout.ColumnTable.GetPaths(m_formData.layout);
                 }
 
                 if (validList != null)
@@ -622,20 +622,20 @@ internal sealed partial class MappingDialog : Form
                         {
                             // If the stored path already equals the chosen combination, it is left
                             // unchanged and no change flag is raised.
-                            if (m_formData.layout.SecondaryPath.jdp().CompareTo(seg) == 0)
+                            if (m_formData.layout.SecondaryPath.GetPath().CompareTo(seg) == 0)
                                 break;
 
-                            // The new selection keeps bzh() from the old one and takes the chosen
+                            // The new selection keeps the caption of the old one and takes the chosen
                             // combination.
-                            m_formData.layout.SecondaryPath = new ViewSettings.PathSelection(m_formData.layout.SecondaryPath.bzh(), seg);
+                            m_formData.layout.SecondaryPath = new ViewSettings.PathSelection(m_formData.layout.SecondaryPath.GetCaption(), seg);
                             updateSelSeg = true;
                         }
                         else
                         {
-                            if (m_formData.layout.PrimaryPath.jdp().CompareTo(seg) == 0)
+                            if (m_formData.layout.PrimaryPath.GetPath().CompareTo(seg) == 0)
                                 break;
 
-                            m_formData.layout.PrimaryPath = new ViewSettings.PathSelection(m_formData.layout.PrimaryPath.bzh(), seg);
+                            m_formData.layout.PrimaryPath = new ViewSettings.PathSelection(m_formData.layout.PrimaryPath.GetCaption(), seg);
                             updateSelSeg = true;
                         }
 

@@ -683,11 +683,11 @@ internal sealed partial class OptionsForm : Form
         {
             // The out argument writes straight into the field, so the previous key is replaced on
             // every lookup.
-            entry = m.PageTable.FindEntry(m, tags, out this.selectedKey);
+            entry = m.PageTable.Find(m, tags, out this.selectedKey);
         }
         else
         {
-            entry = m.ColumnTable.FindEntry(m, tags, out this.selectedKey);
+            entry = m.ColumnTable.Find(m, tags, out this.selectedKey);
         }
 
         if (full && this.selectedKey == null)
@@ -713,11 +713,11 @@ internal sealed partial class OptionsForm : Form
         {
             if (this.pageMode)
             {
-                entry = m.PageTable.ResolveEntry(m, path, out this.selectedKey);
+                entry = m.PageTable.Lookup(m, path, out this.selectedKey);
             }
             else
             {
-                entry = m.ColumnTable.ResolveEntry(m, path, out this.selectedKey);
+                entry = m.ColumnTable.Lookup(m, path, out this.selectedKey);
             }
         }
 
@@ -743,9 +743,9 @@ internal sealed partial class OptionsForm : Form
         {
             for (int j = 0; j < this.rowCount; j++)
             {
-                if (j < path.GetCount())
+                if (j < path.Count)
                 {
-                    this.rowCombos[j].Text = path.GetAt(j).ToString();
+                    this.rowCombos[j].Text = path[j].ToString();
                 }
                 else
                 {
@@ -1098,13 +1098,13 @@ internal sealed partial class OptionsForm : Form
                 {
                     if (settings.SecondaryPath.GetPath().CompareTo(this.selectedKey) != 0)
                     {
-                        settings.SecondaryPath = new PathSelection(settings.SecondaryPath.GetName(), this.selectedKey);
+                        settings.SecondaryPath = new PathSelection(settings.SecondaryPath.GetCaption(), this.selectedKey);
                         this.styleConfig.AddFlags(pathFlag);
                     }
                 }
                 else if (settings.PrimaryPath.GetPath().CompareTo(this.selectedKey) != 0)
                 {
-                    settings.PrimaryPath = new PathSelection(settings.PrimaryPath.GetName(), this.selectedKey);
+                    settings.PrimaryPath = new PathSelection(settings.PrimaryPath.GetCaption(), this.selectedKey);
                     this.styleConfig.AddFlags(pathFlag);
                 }
             }
@@ -1252,7 +1252,7 @@ internal sealed partial class OptionsForm : Form
             // currentEntry.
             if (this.pageMode)
             {
-                KeyValuePair<ItemPath, PageEntry> page = m.PageTable.Register(m, texts, new PageEntry(pageData));
+                KeyValuePair<ItemPath, PageEntry> page = m.PageTable.GetOrAdd(m, texts, new PageEntry(pageData));
                 this.currentEntry = page.Value;
                 m.ShowTotals = this.checkboxFrame.Checked;
                 m.ShowTotalsLabels = this.checkboxReverse.Checked;
@@ -1261,7 +1261,7 @@ internal sealed partial class OptionsForm : Form
             }
             else
             {
-                KeyValuePair<ItemPath, ColumnEntry> column = m.ColumnTable.Register(m, texts, new ColumnEntry(columnData));
+                KeyValuePair<ItemPath, ColumnEntry> column = m.ColumnTable.GetOrAdd(m, texts, new ColumnEntry(columnData));
                 this.currentEntry = column.Value;
                 m.ShowBorders = this.checkboxFrame.Checked;
                 m.ShowGridLines = this.checkboxNone1.Checked;

@@ -89,43 +89,43 @@ internal sealed partial class OptionsForm2 : Form
         zoomLabel.Visible = true;
         zoomNumericUpDown.Visible = true;
         zoomUnitLabel.Visible = true;
-        unitSizeNumericUpDown.Value = (decimal)this.host.GetStyleConfig().UnitSize;
-        factorNumericUpDown.Value = (decimal)this.host.GetStyleConfig().Factor;
-        scaleNumericUpDown.Value = this.host.GetStyleConfig().Scale;
-        scaleDenominatorNumericUpDown.Value = this.host.GetStyleConfig().ScaleDenominator;
+        unitSizeNumericUpDown.Value = (decimal)this.host.GetProject().GridSpacing;
+        factorNumericUpDown.Value = (decimal)this.host.GetProject().ZoomFactor;
+        scaleNumericUpDown.Value = this.host.GetProject().GridWidth;
+        scaleDenominatorNumericUpDown.Value = this.host.GetProject().GridHeight;
         // A stored step count outside 1..99 is not shown, and the designer default of 2 stays in
         // the box.
-        if (stepCountNumericUpDown.Minimum <= (decimal)this.host.GetStyleConfig().StepCount)
+        if (stepCountNumericUpDown.Minimum <= (decimal)this.host.GetProject().LineWidth)
         {
-            if ((decimal)this.host.GetStyleConfig().StepCount <= stepCountNumericUpDown.Maximum)
+            if ((decimal)this.host.GetProject().LineWidth <= stepCountNumericUpDown.Maximum)
             {
-                stepCountNumericUpDown.Value = this.host.GetStyleConfig().StepCount;
+                stepCountNumericUpDown.Value = this.host.GetProject().LineWidth;
             }
         }
-        optionCheckBox.Checked = this.host.GetStyleConfig().OptionEnabled;
-        clipboardCheckBox.Visible = this.host.GetStyleConfig().ClipboardOptionVisible;
-        clipboardCheckBox.Checked = this.host.GetStyleConfig().ClipboardOptionEnabled;
+        optionCheckBox.Checked = this.host.GetProject().ShowRulers;
+        clipboardCheckBox.Visible = this.host.GetProject().ShowHints;
+        clipboardCheckBox.Checked = this.host.GetProject().ShowTooltips;
         // A zoom ratio outside 1..4 is reset to 1 in the stored config itself, so the 100..400
         // percent box can hold it. For example, 2.5 is shown as 250.
-        if (this.host.GetStyleConfig().ZoomRatio < 1f || 4f < this.host.GetStyleConfig().ZoomRatio)
+        if (this.host.GetProject().ScaleX < 1f || 4f < this.host.GetProject().ScaleX)
         {
-            this.host.GetStyleConfig().ZoomRatio = 1f;
+            this.host.GetProject().ScaleX = 1f;
         }
-        zoomNumericUpDown.Value = (decimal)(this.host.GetStyleConfig().ZoomRatio * 100f);
+        zoomNumericUpDown.Value = (decimal)(this.host.GetProject().ScaleX * 100f);
         // Resolutions outside 100..1000, the range of the box, are written back to the config as
         // 600 before being displayed.
-        if (this.host.GetStyleConfig().HorizontalResolution < 100 || 1000 < this.host.GetStyleConfig().HorizontalResolution)
+        if (this.host.GetProject().ImageWidth < 100 || 1000 < this.host.GetProject().ImageWidth)
         {
-            this.host.GetStyleConfig().HorizontalResolution = 600;
+            this.host.GetProject().ImageWidth = 600;
         }
-        horizontalResolutionNumericUpDown.Value = this.host.GetStyleConfig().HorizontalResolution;
-        if (this.host.GetStyleConfig().VerticalResolution < 100 || 1000 < this.host.GetStyleConfig().VerticalResolution)
+        horizontalResolutionNumericUpDown.Value = this.host.GetProject().ImageWidth;
+        if (this.host.GetProject().ImageHeight < 100 || 1000 < this.host.GetProject().ImageHeight)
         {
-            this.host.GetStyleConfig().VerticalResolution = 600;
+            this.host.GetProject().ImageHeight = 600;
         }
-        verticalResolutionNumericUpDown.Value = this.host.GetStyleConfig().VerticalResolution;
-        debugTraceCheckBox.Visible = this.host.GetStyleConfig().DebugTraceVisible;
-        debugTraceCheckBox.Checked = this.host.GetStyleConfig().DebugTraceEnabled;
+        verticalResolutionNumericUpDown.Value = this.host.GetProject().ImageHeight;
+        debugTraceCheckBox.Visible = this.host.GetProject().ShowPrintHints;
+        debugTraceCheckBox.Checked = this.host.GetProject().ShowPrintTooltips;
     }
 
     protected override void Dispose(bool disposing)
@@ -658,31 +658,31 @@ internal sealed partial class OptionsForm2 : Form
 
     private void okButton_Click(object sender, EventArgs e)
     {
-        unitSizeNumericUpDown.Value = (decimal)host.GetStyleConfig().UnitSize;
+        host.GetProject().GridSpacing = (int)unitSizeNumericUpDown.Value;
         host.CommitEdits();
         // Setting DialogResult does not close the form until this handler returns, so the writes
         // below still happen.
         DialogResult = DialogResult.OK;
-        host.GetStyleConfig().Factor = (float)factorNumericUpDown.Value;
-        host.GetStyleConfig().Scale = (int)scaleNumericUpDown.Value;
-        host.GetStyleConfig().ScaleDenominator = (int)scaleDenominatorNumericUpDown.Value;
-        host.GetStyleConfig().StepCount = (int)stepCountNumericUpDown.Value;
-        if (host.GetStyleConfig().StepCount < 1)
+        host.GetProject().ZoomFactor = (float)factorNumericUpDown.Value;
+        host.GetProject().GridWidth = (int)scaleNumericUpDown.Value;
+        host.GetProject().GridHeight = (int)scaleDenominatorNumericUpDown.Value;
+        host.GetProject().LineWidth = (int)stepCountNumericUpDown.Value;
+        if (host.GetProject().LineWidth < 1)
         {
-            host.GetStyleConfig().StepCount = 2;
+            host.GetProject().LineWidth = 2;
         }
-        host.GetStyleConfig().OptionEnabled = optionCheckBox.Checked;
-        host.GetStyleConfig().ClipboardOptionVisible = clipboardCheckBox.Visible;
+        host.GetProject().ShowRulers = optionCheckBox.Checked;
+        host.GetProject().ShowHints = clipboardCheckBox.Visible;
         // A hidden clipboard checkbox always stores false, whatever its checked state.
-        host.GetStyleConfig().ClipboardOptionEnabled = (host.GetStyleConfig().ClipboardOptionVisible && clipboardCheckBox.Checked);
+        host.GetProject().ShowTooltips = (host.GetProject().ShowHints && clipboardCheckBox.Checked);
         // Percent is converted back to a ratio, so 150 is stored as 1.5.
-        host.GetStyleConfig().ZoomRatio = (float)(zoomNumericUpDown.Value / 100m);
-        host.GetStyleConfig().HorizontalResolution = (int)horizontalResolutionNumericUpDown.Value;
-        host.GetStyleConfig().VerticalResolution = (int)verticalResolutionNumericUpDown.Value;
-        host.GetStyleConfig().DebugTraceVisible = debugTraceCheckBox.Visible;
+        host.GetProject().ScaleX = (float)(zoomNumericUpDown.Value / 100m);
+        host.GetProject().ImageWidth = (int)horizontalResolutionNumericUpDown.Value;
+        host.GetProject().ImageHeight = (int)verticalResolutionNumericUpDown.Value;
+        host.GetProject().ShowPrintHints = debugTraceCheckBox.Visible;
         // As with the clipboard option, the debug trace is stored as enabled only while its
         // checkbox is visible.
-        host.GetStyleConfig().DebugTraceEnabled = (host.GetStyleConfig().DebugTraceVisible && debugTraceCheckBox.Checked);
+        host.GetProject().ShowPrintTooltips = (host.GetProject().ShowPrintHints && debugTraceCheckBox.Checked);
         // Notification comes last, after every value and the ViewOptions flag have been written.
         host.ApplySettings();
         host.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.ViewOptions);

@@ -16,7 +16,7 @@ internal sealed partial class PointEditorTool : ItemBase {
     // While the canvas is locked, the initial cursor position is checked against the lock area so
     // that the lock-area flag is correct before the first event.
     if (this.Host.IsSnapEnabled()) {
-      var pt=this.Host.GetDocument().ClientToCanvasCoord(this.Host.PointToClient(Cursor.Position));
+      var pt=this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
       if (this.Host.TrySnap(ref pt, null)) {
         this.Host.SnapState.Location=pt;
         this.Host.IsSnapped=true;
@@ -31,12 +31,12 @@ internal sealed partial class PointEditorTool : ItemBase {
     eventTask.AddMouseUp(new MouseEventHandler(this.ShowContextMenu));
     eventTask.AddKeyDown(new KeyEventHandler(this.OnKeyDown));
     eventTask.AddKeyUp(new KeyEventHandler(this.OnKeyUp));
-    eventTask.AddToolCommand(new System.EventHandler<SelectionEventArgs2>(this.OnToolCommand));
-    eventTask.AddEnabledQuery(new System.EventHandler<CommandEventArgs>(this.OnEnableCheck));
-    eventTask.AddCheckedQuery(new System.EventHandler<CommandEventArgs>(this.OnToggleCheck));
-    eventTask.AddEditableQuery(new System.EventHandler<CommandEventArgs>(this.OnEditableCheck));
-    eventTask.AddActiveQuery(new System.EventHandler<CommandEventArgs>(this.OnActiveCheck));
-    eventTask.AddClear(new System.EventHandler(this.OnClearClicked));
+    eventTask.AddKeyInput(new System.EventHandler<SelectionEventArgs2>(this.OnToolCommand));
+    eventTask.AddBeforeUndo(new System.EventHandler<CommandEventArgs>(this.OnEnableCheck));
+    eventTask.AddBeforeRedo(new System.EventHandler<CommandEventArgs>(this.OnToggleCheck));
+    eventTask.AddBeforeCut(new System.EventHandler<CommandEventArgs>(this.OnEditableCheck));
+    eventTask.AddBeforePaste(new System.EventHandler<CommandEventArgs>(this.OnActiveCheck));
+    eventTask.AddDeselect(new System.EventHandler(this.OnClearClicked));
 
     this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
     this.Host.Tools.SetToolsEnabled(true);
@@ -47,7 +47,7 @@ internal sealed partial class PointEditorTool : ItemBase {
     while (true) {
       yield return eventTask;
 
-      var point=this.Host.GetDocument().ClientToCanvasCoord(eventTask.GetEventArgs().Location);
+      var point=this.Host.GetDocument().ViewPointToDocument(eventTask.GetMouseArgs().Location);
 
       switch (this.mode) {
       case EditMode.Create:
@@ -65,14 +65,14 @@ internal sealed partial class PointEditorTool : ItemBase {
           if (!this.ValidateCount()) {
             this.ResetEditing(true);
           } else {
-            this.Host.GetItemSequence().BeginEdit();
-            ((ISelectable)this.tempPoint).Select();
+            this.Host.GetItemSequence().MarkModified();
+            ((ISelectable)this.tempPoint).Commit();
             this.tempPoint.SetMode(Bounds2.None);
             this.Host.crt(new RecordView(this.tempPoint, this.Host.cqy.GetActiveValue()));
             // The temporary point is cleared after it is recorded, so a later event cannot add it
             // twice.
             this.tempPoint=null;
-            this.Host.GetItemSequence().EditCount++;
+            this.Host.GetItemSequence().NextItemNumber++;
             this.Host.cqy.Refresh();
             this.ResetEditing(false);
           }
@@ -105,7 +105,7 @@ internal sealed partial class PointEditorTool : ItemBase {
             PointF textPoint;
             // The return value only chooses the direction; textPoint is used either way.
             bool forward=this.hoverPoint.TryGetTextPoint(out textPoint);
-            float angle=this.Host.GetDocument().ComputeAngle(textPoint, eventTask.GetEventArgs().Location, this.Host.GetProject().ViewAngle);
+            float angle=this.Host.GetDocument().GetAngleDegrees(textPoint, eventTask.GetMouseArgs().Location, this.Host.GetProject().IsGrayscale);
             // For the reverse direction the angle is flipped by half a turn, so 270 becomes 90.
             if (!forward) {
               angle+=180f;
@@ -114,7 +114,7 @@ internal sealed partial class PointEditorTool : ItemBase {
               }
             }
             this.hoverPoint.SetSecondaryAngle(angle);
-            this.selectedPoint.IsSelected(false);
+            this.selectedPoint.SetVisible(false);
             this.Host.crt(new ScalarTween(this.selectedPoint, this.hoverPoint.GetSecondaryAngle()));
           }
         } finally {
@@ -124,13 +124,13 @@ internal sealed partial class PointEditorTool : ItemBase {
 
       case EditMode.Select: {
           // The 5-pixel tolerance is scaled to canvas units, so a scale of 0.5 gives 2.5.
-          float tolerance=5f*this.Host.GetDocument().GetPixelScale();
+          float tolerance=5f*this.Host.GetDocument().GetFitScale();
           using (Graphics graphics=this.Host.CreateGraphics()) {
             foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible)) {
-              if (shape.GetKind()==ShapeKind.Label && shape.HitTest(graphics, this.Host, eventTask.GetEventArgs().Location, point, tolerance)) {
+              if (shape.GetKind()==ShapeKind.Label && shape.HitTest(graphics, this.Host, eventTask.GetMouseArgs().Location, point, tolerance)) {
                 shape.Bind(this.Host);
-                this.Host.cqy.SetActiveValue(shape.GetTreeNode());
-                shape.GetTreeNode().Parent.Expand();
+                this.Host.cqy.SetActiveValue(shape.GetOwner());
+                shape.GetOwner().Parent.Expand();
                 this.undoCommand.Complete();
                 // Only the first visible label that is hit gets selected.
                 break;
@@ -144,12 +144,12 @@ internal sealed partial class PointEditorTool : ItemBase {
         }
 
       case EditMode.Align: {
-          float tolerance=5f*this.Host.GetDocument().GetPixelScale();
+          float tolerance=5f*this.Host.GetDocument().GetFitScale();
           using (Graphics graphics=this.Host.CreateGraphics()) {
             foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible)) {
               PointHandle handle=shape as PointHandle;
-              if (handle!=null && shape.HitTest(graphics, this.Host, eventTask.GetEventArgs().Location, point, tolerance)) {
-                ViewSettings settings=this.Host.GetStyleConfig().ViewSettings;
+              if (handle!=null && shape.HitTest(graphics, this.Host, eventTask.GetMouseArgs().Location, point, tolerance)) {
+                ViewSettings settings=this.Host.GetStyleConfig().layout;
                 AlignmentOption option=new AlignmentOption(settings.SecondaryPath, false, ContentAlignment.BottomLeft);
                 this.Host.crt(new AlternateApplyAction(this.Host, new PointHandle[] { handle }, option, false, false));
                 break;

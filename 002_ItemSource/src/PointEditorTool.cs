@@ -70,7 +70,7 @@ internal sealed partial class PointEditorTool : ItemBase
             // When no text point is found, the angle is turned 180° and wrapped below 360, e.g.
             // 250 becomes 70. OnMouseMove repeats this formula so the first move does not jump.
             bool flag = this.selectedPoint.TryGetTextPoint(out ef);
-            float num = Host.GetDocument().GetAngle(ef, Host.PointToClient(Cursor.Position), Host.GetProject().Rotation);
+            float num = Host.GetDocument().GetAngleDegrees(ef, Host.PointToClient(Cursor.Position), Host.GetProject().IsGrayscale);
             if (!flag)
             {
                 num += 180f;
@@ -79,8 +79,8 @@ internal sealed partial class PointEditorTool : ItemBase
                     num -= 360f;
                 }
             }
-            this.selectedPoint.SetActive(false);
-            this.selectedPoint.SetActive(true);
+            this.selectedPoint.SetEditing(false);
+            this.selectedPoint.SetEditing(true);
             this.selectedPoint.SetSecondaryAngle(num);
             this.selectedPoint.Visibility = HandleMode.None;
             // The selected point becomes the hover point, so OnMouseMove rotates this handle.
@@ -102,8 +102,8 @@ internal sealed partial class PointEditorTool : ItemBase
             this.selectedPoint.SetMode(Bounds2.Label);
             this.selectedPoint.mode = HandleMode.Active;
             Host.ClearSelection();
-            this.selectedPoint.SetActive(false);
-            this.selectedPoint.SetActive(true);
+            this.selectedPoint.SetEditing(false);
+            this.selectedPoint.SetEditing(true);
             this.selectedPoint.Visibility = HandleMode.None;
             this.SetHoverPoint(this.selectedPoint, false);
             this.mode = EditMode.Moving;
@@ -111,7 +111,7 @@ internal sealed partial class PointEditorTool : ItemBase
             this.ApplyPoint(this.selectedPoint.GetSecondaryPosition(), Host.IsSnapEnabled(), true);
             // Puts the pointer on the point's position. The next mouse move places the label at
             // the pointer.
-            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToScreen(this.selectedPoint.GetPosition()));
+            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(this.selectedPoint.GetPosition()));
             Host.cru(EditorHost.ActionKind.Repaint);
             Host.Tools.SetToolsEnabled(false);
             Host.jga();
@@ -137,9 +137,9 @@ internal sealed partial class PointEditorTool : ItemBase
             }
             if (this.selectedPoint != null)
             {
-                this.selectedPoint.IsSelected();
+                this.selectedPoint.Release();
                 // Cleared before ResetEditing, so ResetEditing skips its own SetMode(None) and
-                // SetActive(false) on this point.
+                // SetEditing(false) on this point.
                 this.selectedPoint = null;
             }
             this.ResetEditing(false);
@@ -152,10 +152,10 @@ internal sealed partial class PointEditorTool : ItemBase
     {
         if (this.selectedPoint != null)
         {
-            this.selectedPoint.SetActive(false);
-            this.selectedPoint.SetActive(true);
+            this.selectedPoint.SetEditing(false);
+            this.selectedPoint.SetEditing(true);
             this.selectedPoint.SetMode(Bounds2.Target);
-            this.selectedPoint.AssignTarget(this.Host);
+            this.selectedPoint.Bind(this.Host);
             this.undoCommand.Reload();
             Host.ClearSelection();
             // After this, hoverPoint is the selected point, so the ApplyPoint call and the cursor
@@ -165,7 +165,7 @@ internal sealed partial class PointEditorTool : ItemBase
             this.mode = EditMode.Attaching;
             // secondary=false sets the target and puts the label at a fixed offset from it.
             this.ApplyPoint(this.hoverPoint.LocalPosition(), Host.IsSnapEnabled(), false);
-            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToScreen(this.hoverPoint.LocalPosition()));
+            Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(this.hoverPoint.LocalPosition()));
             Host.cru(EditorHost.ActionKind.Repaint);
             Host.jga();
             Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426217));
@@ -176,10 +176,10 @@ internal sealed partial class PointEditorTool : ItemBase
     {
         if (this.selectedPoint != null)
         {
-            this.selectedPoint.AssignTarget(this.Host);
-            this.Host.cqy.SetActiveValue(this.selectedPoint.GetTreeNode());
+            this.selectedPoint.Bind(this.Host);
+            this.Host.cqy.SetActiveValue(this.selectedPoint.GetOwner());
             // GetTreeNode() must have a parent here, or Expand throws.
-            this.selectedPoint.GetTreeNode().Parent.Expand();
+            this.selectedPoint.GetOwner().Parent.Expand();
             this.undoCommand.Reload();
             // ResetEditing clears selectedPoint, so it must run last.
             this.ResetEditing(true);
@@ -227,7 +227,7 @@ internal sealed partial class PointEditorTool : ItemBase
                 this.hoverPoint.TargetPosition(point);
                 // The label sits at target plus TotalsColor size: width 40 and height 12 put it at
                 // (x+40, y+12).
-                this.hoverPoint.SetSecondaryPosition(new PointF(point.X + this.Host.GetStyleConfig().layout.TotalsColor.GetWidth(), point.Y + this.Host.GetStyleConfig().layout.TotalsColor.GetHeight()));
+                this.hoverPoint.SetSecondaryPosition(new PointF(point.X + this.Host.GetStyleConfig().layout.TotalsColor.GetX(), point.Y + this.Host.GetStyleConfig().layout.TotalsColor.GetY()));
             }
         }
     }
@@ -244,9 +244,9 @@ internal sealed partial class PointEditorTool : ItemBase
         if (this.selectedPoint != null)
         {
             this.selectedPoint.SetMode(Bounds2.None);
-            this.selectedPoint.SetActive(false);
-            this.selectedPoint.IsSelected(false);
-            this.selectedPoint.IsSelected();
+            this.selectedPoint.SetEditing(false);
+            this.selectedPoint.SetVisible(false);
+            this.selectedPoint.Release();
             this.selectedPoint = null;
         }
         if (this.IsItemSelected())
@@ -264,12 +264,12 @@ internal sealed partial class PointEditorTool : ItemBase
         if (this.hoverPoint != null)
         {
             this.hoverPoint.SetMode(Bounds2.None);
-            this.hoverPoint.SetActive(false);
+            this.hoverPoint.SetEditing(false);
         }
         // A previous temp point is dropped whenever the tracked point changes.
         if (this.tempPoint != null)
         {
-            this.tempPoint.IsSelected();
+            this.tempPoint.Release();
             this.tempPoint = null;
         }
         this.hoverPoint = point;
@@ -280,16 +280,16 @@ internal sealed partial class PointEditorTool : ItemBase
         // active layer. It is never selected.
         if (point == null)
         {
-            PointF location = this.Host.GetDocument().ToWorld(this.Host.PointToClient(Cursor.Position));
-            this.tempPoint = new PointHandle(this.Host.GetStyleConfig(), this.Host.GetStyleConfig().layout.SecondaryPath, this.Host.GetStyleConfig().ActiveLayer, location);
-            this.tempPoint.SetActive(true);
+            PointF location = this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
+            this.tempPoint = new PointHandle(this.Host.GetStyleConfig(), this.Host.GetStyleConfig().layout.SecondaryPath, this.Host.GetItemSequence().NextItemNumber, location);
+            this.tempPoint.SetEditing(true);
             this.hoverPoint = this.tempPoint;
             select = false;
         }
         this.Host.crx(this.hoverPoint);
         if (select)
         {
-            this.hoverPoint.IsSelected();
+            this.hoverPoint.Release();
         }
     }
     private void OnMouseMove(object sender, MouseEventArgs e)
@@ -302,7 +302,7 @@ internal sealed partial class PointEditorTool : ItemBase
             case EditMode.Moving:
             case EditMode.Arc:
             {
-                PointF location = this.Host.GetDocument().ToWorld(e.Location);
+                PointF location = this.Host.GetDocument().ViewPointToDocument(e.Location);
                 // ApplyPoint does not touch IsSnapped when snapping is off, so a stale flag is
                 // cleared here.
                 if (!this.Host.IsSnapEnabled() && this.Host.IsSnapped)
@@ -319,7 +319,7 @@ internal sealed partial class PointEditorTool : ItemBase
                 PointF ef;
                 // hoverPoint was set by OnSelectClicked before Rotating began.
                 bool flag = this.hoverPoint.TryGetTextPoint(out ef);
-                float num = this.Host.GetDocument().GetAngle(ef, e.Location, this.Host.GetProject().Rotation);
+                float num = this.Host.GetDocument().GetAngleDegrees(ef, e.Location, this.Host.GetProject().IsGrayscale);
                 if (!flag)
                 {
                     num += 180f;
@@ -339,9 +339,9 @@ internal sealed partial class PointEditorTool : ItemBase
     {
         if (e.Button == MouseButtons.Right)
         {
-            // sender must be a DragMonitor, or Start and GetDownEvent throw.
+            // sender must be a DragMonitor, or Resume and GetPressEvent throw.
             DragMonitor monitor = sender as DragMonitor;
-            // While snapping is on, a right-click never opens the menu. It only starts a drag when
+            // While snapping is on, a right-click never opens the menu. It only resumes the drag when
             // already snapped.
             if (this.Host.IsSnapEnabled())
             {
@@ -353,7 +353,7 @@ internal sealed partial class PointEditorTool : ItemBase
                     case EditMode.Arc:
                         if (this.Host.IsSnapped)
                         {
-                            monitor.Start();
+                            monitor.Resume();
                         }
                         return;
 
@@ -366,8 +366,8 @@ internal sealed partial class PointEditorTool : ItemBase
             else if (this.mode == EditMode.None)
             {
                 // Tolerance grows with scale: scale 2 gives a tolerance of 10.
-                float num = 5f * this.Host.GetDocument().GetScale();
-                PointF location = this.Host.GetDocument().ToWorld(e.Location);
+                float num = 5f * this.Host.GetDocument().GetFitScale();
+                PointF location = this.Host.GetDocument().ViewPointToDocument(e.Location);
                 // The first point hit wins, and the loop returns at once.
                 foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Selectable))
                 {
@@ -379,7 +379,7 @@ internal sealed partial class PointEditorTool : ItemBase
                     {
                         using (Graphics g = this.Host.CreateGraphics())
                         {
-                            if (shape.HitTest(g, this.Host, monitor.GetDownEvent().Location, location, num))
+                            if (shape.HitTest(g, this.Host, monitor.GetPressEvent().Location, location, num))
                             {
                                 this.Host.csl();
                                 this.Host.ClearSelection();
@@ -387,12 +387,12 @@ internal sealed partial class PointEditorTool : ItemBase
                                 // it.
                                 if (this.selectedPoint != null)
                                 {
-                                    this.selectedPoint.IsSelected(false);
-                                    this.selectedPoint.IsSelected();
+                                    this.selectedPoint.SetVisible(false);
+                                    this.selectedPoint.Release();
                                     this.selectedPoint = null;
                                 }
                                 this.selectedPoint = item;
-                                this.selectedPoint.GetTreeNode();
+                                this.selectedPoint.GetOwner();
                                 this.Host.crt(this.selectedPoint, false);
                                 this.pointMenu.Items.Clear();
                                 // Move and rotate need non-empty label text. The other items are
@@ -426,7 +426,7 @@ internal sealed partial class PointEditorTool : ItemBase
             // Rotating is left out, so Ctrl never moves a label that is being rotated.
             if ((((this.mode == EditMode.None) || (this.mode == EditMode.Arc)) || (this.mode == EditMode.Attaching)) || (this.mode == EditMode.Moving))
             {
-                PointF location = this.Host.GetDocument().ToWorld(this.Host.PointToClient(Cursor.Position));
+                PointF location = this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
                 // Snap is forced on for this immediate update instead of asking IsSnapEnabled.
                 this.ApplyPoint(location, true, this.mode == EditMode.Moving);
                 this.Host.cru(EditorHost.ActionKind.Repaint);
@@ -527,7 +527,7 @@ internal sealed partial class PointEditorTool : ItemBase
         {
             if (e.Info == SelectionEventArgs2.ItemInfo.SnapChanged)
             {
-                PointF location = this.Host.GetDocument().ToWorld(this.Host.PointToClient(Cursor.Position));
+                PointF location = this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
                 this.ApplyPoint(location, this.Host.IsSnapEnabled(), this.mode == EditMode.Moving);
                 this.Host.cru(EditorHost.ActionKind.Repaint);
             }
@@ -579,9 +579,9 @@ internal sealed partial class PointEditorTool : ItemBase
         if (this.selectedPoint != null)
         {
             this.selectedPoint.SetMode(Bounds2.None);
-            this.selectedPoint.SetActive(false);
-            this.selectedPoint.IsSelected(false);
-            this.selectedPoint.IsSelected();
+            this.selectedPoint.SetEditing(false);
+            this.selectedPoint.SetVisible(false);
+            this.selectedPoint.Release();
             this.selectedPoint = null;
         }
         this.Host.StatusBar.ShowMessage(string.Empty);
@@ -601,7 +601,7 @@ internal sealed partial class PointEditorTool : ItemBase
     {
         if (this.hoverPoint != null)
         {
-            this.hoverPoint.IsSelected();
+            this.hoverPoint.Release();
             this.hoverPoint = null;
         }
         this.Host.IsSnapped = false;
@@ -609,9 +609,30 @@ internal sealed partial class PointEditorTool : ItemBase
         this.Host.ClearSelection();
         if (this.selectedPoint != null)
         {
-            this.selectedPoint.IsSelected(false);
-            this.selectedPoint.IsSelected();
+            this.selectedPoint.SetVisible(false);
+            this.selectedPoint.Release();
             this.selectedPoint = null;
         }
+    }
+
+    /// <summary>
+    /// What a click does; the halves of the tool name the same states differently.
+    /// </summary>
+    private enum EditMode
+    {
+        None = 0,
+        Create = None,
+        Arc = 1,
+        CreatePending = Arc,
+        Attaching = 2,
+        Move = Attaching,
+        Moving = 3,
+        Anchor = Moving,
+        Rotating = 4,
+        Rotate = Rotating,
+        Pen = 5,
+        Select = Pen,
+        Line = 6,
+        Align = Line,
     }
 }

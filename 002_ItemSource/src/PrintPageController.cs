@@ -290,21 +290,21 @@ internal sealed class PrintPageController : IRefreshable
             foreach ( var one in Items.GetItems(ItemFilter.Visible)) {
                 if ( one.IsLocked() )
                     continue;
-                if ( !one.IsHidden() ) {
+                if ( !one.IsActive() ) {
                     one.Attach( cs, this, mode, origin );
                 }
             }
             foreach ( var one in Items.GetSecondaryItems(ItemFilter.Visible)){
                 if ( one.IsLocked() )
                     continue;
-                if ( !one.IsHidden() ) {
+                if ( !one.IsActive() ) {
                     one.Attach( cs, this, mode, origin );
                 }
             }
             foreach ( var one in Items.GetTertiaryItems(ItemFilter.Visible)){
                 if ( one.IsLocked() )
                     continue;
-                if ( !one.IsHidden() ) {
+                if ( !one.IsActive() ) {
                     one.Attach( cs, this, mode, origin );
                 }
             }

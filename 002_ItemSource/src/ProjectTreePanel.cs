@@ -1701,6 +1701,8 @@ shapeHideItem});
 		// The edit is always cancelled, so the TreeView never writes the typed label into Text.
 		// The name reaches the model only through the Title, Rename and recorded commands below,
 		// and Text is emptied again at the end.
+		// The change is already made when it is recorded, so RecordCommand only adds it to the
+		// undo history and does not run it.
 		e.CancelEdit = true;
 		FilterableTreeNode folder = e.Node as FilterableTreeNode;
 		if (folder == null)
@@ -1716,7 +1718,7 @@ shapeHideItem});
 			{
 				host.GetItemSequence().Title = e.Label;
 				ItemBase.DisposeSelected(host);
-				host.crt((IRenderSink)new FieldTextCommand(root, root.displayText, e.Label));
+				host.RecordCommand((IRenderSink)new FieldTextCommand(root, root.displayText, e.Label));
 			}
 			root.displayText = null;
 			e.Node.Text = string.Empty;
@@ -1731,7 +1733,7 @@ shapeHideItem});
 				{
 					folder.Rename(defaultNodeLabel);
 					ItemBase.DisposeSelected(host);
-					host.crt((IRenderSink)new TreeNodeController(folder.Parent, folder));
+					host.RecordCommand((IRenderSink)new TreeNodeController(folder.Parent, folder));
 				}
 				else
 				{
@@ -1749,11 +1751,11 @@ shapeHideItem});
 				// recorded the same way as in the empty-label case.
 				if (folder.pendingName == null)
 				{
-					host.crt((IRenderSink)new TreeNodeController(folder.Parent, folder));
+					host.RecordCommand((IRenderSink)new TreeNodeController(folder.Parent, folder));
 				}
 				else
 				{
-					host.crt((IRenderSink)new TextChangeCommand(folder, folder.pendingName, e.Label));
+					host.RecordCommand((IRenderSink)new TextChangeCommand(folder, folder.pendingName, e.Label));
 				}
 			}
 			// pendingName is cleared after every edit, so the next edit without OnNodeRenameClick

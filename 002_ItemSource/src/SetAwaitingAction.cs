@@ -183,6 +183,26 @@ internal sealed partial class DragController : ItemBase
 		this.Host.cqi.SetContent(this.Host.cqr);
 		this.Host.crt(this.BuildSteps());
 	}
+
+	/// <summary>
+	/// The tool's step, repeated while it is active: the print area is dragged through the option
+	/// strip's events, and undo and redo are answered by the handlers below.
+	/// </summary>
+	private IEnumerable<IEventHub> BuildSteps()
+	{
+		this.ResetDrag();
+		DragMonitor monitor = new DragMonitor(this);
+		monitor.AddKeyInput(new EventHandler<SelectionEventArgs2>(this.HandleStateChange));
+		monitor.AddBeforeUndo(new EventHandler<CommandEventArgs>(this.ApplyCancelFlags));
+		monitor.AddBeforeRedo(new EventHandler<CommandEventArgs>(this.CancelOnPaint));
+		monitor.AddBeforeCut(new EventHandler<CommandEventArgs>(DragController.MarkUnhandled));
+		monitor.AddBeforePaste(new EventHandler<CommandEventArgs>(DragController.MarkHandled));
+		monitor.AddDeselect(new EventHandler(this.HandleReleased));
+		while (true)
+		{
+			yield return monitor;
+		}
+	}
 	
 	private void HandleStateChange(object a, SelectionEventArgs2 e)
 	{

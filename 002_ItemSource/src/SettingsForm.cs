@@ -134,7 +134,7 @@ internal sealed partial class SettingsForm : Form
         sheet1[6, copyBpLines.Count - 1].Value = 0;
         sheet1[7, copyBpLines.Count - 1].Value = 1;
 
-        // sheet2 rows are 0 highlight colour, 1 PrimaryStyle fill and width, 2 any fill and width,
+        // sheet2 rows are 0 highlight colour, 1 PrimaryStyle fill and width, 2 SecondaryStyle fill and width,
         // 3 grid colour, 4 background colour. set_setting reads them back by the same positions.
         sheet2[0, 0].ForeColor = settings.HighlightColor;
         sheet2[0, 0].BackColor = settings.BackgroundColor;
@@ -145,10 +145,10 @@ internal sealed partial class SettingsForm : Form
         sheet2[0, 1].Value = new ColorCellEditor.CellState(false);
         sheet2[2, 1].Value = settings.PrimaryStyle.cel() < 1 ? 1 : settings.PrimaryStyle.cel();
 
-        sheet2[0, 2].ForeColor = settings.any.FillColor;
+        sheet2[0, 2].ForeColor = settings.SecondaryStyle.FillColor;
         sheet2[0, 2].BackColor = settings.BackgroundColor;
         sheet2[0, 2].Value = new ColorCellEditor.CellState(false);
-        sheet2[2, 2].Value = settings.any.cel() < 1 ? 1 : settings.any.cel();
+        sheet2[2, 2].Value = settings.SecondaryStyle.cel() < 1 ? 1 : settings.SecondaryStyle.cel();
 
         sheet2[0, 3].ForeColor = settings.GridColor;
         sheet2[0, 3].BackColor = settings.BackgroundColor;
@@ -578,14 +578,14 @@ internal sealed partial class SettingsForm : Form
             settings.PrimaryStyle.jdw (width);
             settings.PrimaryStyle.cem (width);
 
-            settings.any.FillColor = sheet2[0, 2].ForeColor;
+            settings.SecondaryStyle.FillColor = sheet2[0, 2].ForeColor;
             int a_width;
             if (sheet2[2, 2].Value == null)
                 a_width = 1;
             else
                 int.TryParse (sheet2[2, 2].Value.ToString (), out a_width);
-            settings.any.jdw (a_width);
-            settings.any.cem (a_width);
+            settings.SecondaryStyle.jdw (a_width);
+            settings.SecondaryStyle.cem (a_width);
             settings.GridColor = sheet2[0, 3].ForeColor;
             settings.BackgroundColor = sheet2[0, 4].ForeColor;
             // OKで抜けます

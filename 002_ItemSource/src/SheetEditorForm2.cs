@@ -133,7 +133,7 @@ internal sealed partial class SheetEditorForm2 : Form
         {
             this.suppressEvents = true;
             // Node is null when np is not a FilterableTreeNode. Every later branch treats that
-            // case as the folder and uses the host settings akd, akf and akg in place of node
+            // case as the folder and uses the drawing's Title, DefaultWidth and DefaultHeight in place of node
             // values.
             this.currentNode = new BoundNode(np as FilterableTreeNode);
             if (this.currentNode.Node == null)

@@ -109,7 +109,7 @@ internal sealed class SheetMappingForm : Form {
 	public SheetMappingForm(bool pageMode, EditorHost host) : this() {
 
 		// クリップボードの利用可否
-		if (host.GetStyleConfig().AllowClipboard) {
+		if (host.GetProject().ShowTooltips) {
 			// The handler is attached only when clipboard use is allowed, so the paste and delete
 			// block applies only in that case.
 			sheet.ClippingData += Sheet_ClippingData;
@@ -406,14 +406,14 @@ internal sealed class SheetMappingForm : Form {
 		IEnumerable<ViewSettings.ItemPath> tnums;
 		if (pageMode) {
 			// ページ処理
-			tnums = settings.PageTable.EnumeratePaths(settings);
+			tnums = settings.PageTable.GetPaths(settings);
 			// 行数設定
-			sheet.MaxRows = settings.PageTable.GetCount();
+			sheet.MaxRows = settings.PageTable.Count();
 		} else {
 			// 列処理
-			tnums = settings.ColumnTable.EnumeratePaths(settings);
+			tnums = settings.ColumnTable.GetPaths(settings);
 			// 行数設定
-			sheet.MaxRows = settings.ColumnTable.GetCount();
+			sheet.MaxRows = settings.ColumnTable.Count();
 		}
 
 		// タグと各設定
@@ -430,7 +430,7 @@ internal sealed class SheetMappingForm : Form {
 			ViewSettings.ItemPath found;
 			if (pageMode) {
 				// ページの場合
-				ViewSettings.PageEntry page = settings.PageTable.Find(settings, t, out found);
+				ViewSettings.PageEntry page = settings.PageTable.Lookup(settings, t, out found);
 				entry = page;
 				sheet[1, m].Value = CellStyleIndex(page.GetPageNumber());
 				// In page mode column 2 holds the scale, range 0 to 99.99. In column mode it holds
@@ -438,7 +438,7 @@ internal sealed class SheetMappingForm : Form {
 				sheet[2, m].Value = ToDecimal(page.GetScale(), 0m);
 			} else {
 				// 列の場合
-				ViewSettings.ColumnEntry column = settings.ColumnTable.Find(settings, t, out found);
+				ViewSettings.ColumnEntry column = settings.ColumnTable.Lookup(settings, t, out found);
 				entry = column;
 				sheet[1, m].Value = CellStyleIndex(column.GetRow());
 				sheet[2, m].Value = PenStyleIndex(column.GetColumn());
@@ -812,9 +812,9 @@ internal sealed class SheetMappingForm : Form {
 
 				// 変更データ設定
 				if (pageMode) {
-					settings.PageTable.Replace(settings, t, new ViewSettings.PageEntry(pageData));
+					settings.PageTable.Add(settings, t, new ViewSettings.PageEntry(pageData));
 				} else {
-					settings.ColumnTable.Replace(settings, t, new ViewSettings.ColumnEntry(columnData));
+					settings.ColumnTable.Add(settings, t, new ViewSettings.ColumnEntry(columnData));
 				}
 			}
 

@@ -264,8 +264,8 @@ internal sealed partial class SheetSettingsForm : Form
 				{
 					if (this.columnChecked[a])
 					{
-						if (a < fi.jdp().bzd())
-							ss[a] = fi.jdp().jdo(a).ToString();
+						if (a < fi.GetPath().Count)
+							ss[a] = fi.GetPath()[a].ToString();
 						else
 							ss[a] = string.Empty;
 						isDefSect = false;
@@ -278,7 +278,7 @@ internal sealed partial class SheetSettingsForm : Form
 
 			this.captionCombo.Items.Clear();
 			if (fi != null)
-				view.TitleCaptions.ieu(fi.bzh());
+				view.TitleCaptions.ieu(fi.GetCaption());
 
 			foreach (ViewSettings.Caption item in view.TitleCaptions)
 			{
@@ -299,18 +299,18 @@ internal sealed partial class SheetSettingsForm : Form
 				this.captionCombo.SelectedItem = ViewSettings.EmptyCaption;
 			}
 			else
-				this.captionCombo.SelectedItem = fi.bzh();
+				this.captionCombo.SelectedItem = fi.GetCaption();
 
 			this.itemPathCombo.Items.Clear();
-			foreach (ViewSettings.ItemPath item in view.ColumnTable.jdr(view))
+			foreach (ViewSettings.ItemPath item in view.ColumnTable.GetPaths(view))
 			{
 				if (fi == null)
 					fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, item);
-				else if (fi.jdp() == null)
-					fi = new ViewSettings.PathSelection(fi.bzh(), item);
+				else if (fi.GetPath() == null)
+					fi = new ViewSettings.PathSelection(fi.GetCaption(), item);
 
 				// Paths with more entries than usable columns are never offered.
-				if (item.bzd() <= this.columnCount)
+				if (item.Count <= this.columnCount)
 				{
 					if (isDefSect || item.Equals((object)ss))
 						this.itemPathCombo.Items.Add(item);
@@ -319,13 +319,13 @@ internal sealed partial class SheetSettingsForm : Form
 			this.itemPathCombo.SelectedIndex = -1;
 
 			if (fi != null)
-				this.itemPathCombo.SelectedItem = fi.jdp();
+				this.itemPathCombo.SelectedItem = fi.GetPath();
 
 			// When the saved path is not among the filtered items, the list is rebuilt without the
 			// filter. Any checks are cleared, and the first item is used if nothing matches.
-			if (this.itemPathCombo.SelectedIndex < 0 && fi != null && fi.jdp() != null)
+			if (this.itemPathCombo.SelectedIndex < 0 && fi != null && fi.GetPath() != null)
 			{
-				if (view.ColumnTable.bzo(view, fi, out fi) != null)
+				if (view.ColumnTable.Resolve(view, fi, out fi) != null)
 				{
 					if (!isDefSect)
 					{
@@ -334,13 +334,13 @@ internal sealed partial class SheetSettingsForm : Form
 					}
 
 					this.itemPathCombo.Items.Clear();
-					foreach (ViewSettings.ItemPath item in view.ColumnTable.jdr(view))
+					foreach (ViewSettings.ItemPath item in view.ColumnTable.GetPaths(view))
 					{
-						if (item.bzd() <= this.columnCount)
+						if (item.Count <= this.columnCount)
 							this.itemPathCombo.Items.Add(item);
 					}
 
-					this.itemPathCombo.SelectedItem = fi.jdp();
+					this.itemPathCombo.SelectedItem = fi.GetPath();
 					if (this.itemPathCombo.SelectedIndex < 0 && this.itemPathCombo.Items.Count > 0)
 						this.itemPathCombo.SelectedIndex = 0;
 				}
@@ -366,8 +366,8 @@ internal sealed partial class SheetSettingsForm : Form
 		ViewSettings.PathSelection fi = options.Descriptor;
 		if (fi == null)
 			fi = new ViewSettings.PathSelection(item, null);
-		else if (fi.bzh().CompareTo(item) != 0)
-			fi = new ViewSettings.PathSelection(item, fi.jdp());
+		else if (fi.GetCaption().CompareTo(item) != 0)
+			fi = new ViewSettings.PathSelection(item, fi.GetPath());
 
 		options.Descriptor = fi;
 	}
@@ -379,8 +379,8 @@ internal sealed partial class SheetSettingsForm : Form
 		ViewSettings.PathSelection fi = options.Descriptor;
 		if (fi == null)
 			fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, fh);
-		else if (fi.jdp().CompareTo(fh) != 0)
-			fi = new ViewSettings.PathSelection(fi.bzh(), fh);
+		else if (fi.GetPath().CompareTo(fh) != 0)
+			fi = new ViewSettings.PathSelection(fi.GetCaption(), fh);
 
 		this.options.Descriptor = fi;
 
@@ -400,7 +400,7 @@ internal sealed partial class SheetSettingsForm : Form
 			for (int a = 0; a < this.columnCount; a++)
 			{
 				GrapeCity.Win.ElTabelleSheet.Cell cell = this.columnSheet[a, 0];
-				string b = (a < fh.bzd() ? fh.jdo(a).ToString() : string.Empty);
+				string b = (a < fh.Count ? fh[a].ToString() : string.Empty);
 				cell.Editor = new CheckBoxEditor(b);
 				cell.Value = this.columnChecked[a] ? 1 : 0;
 				Size tw = TextRenderer.MeasureText(g, b, this.columnSheet.Font);
@@ -629,8 +629,8 @@ internal sealed partial class SheetSettingsForm : Form
 			fi = this.options.Descriptor;
 			if (fi == null)
 				fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, form.selectedKey);
-			else if (fi.jdp().CompareTo(form.selectedKey) != 0)
-				fi = new ViewSettings.PathSelection(fi.bzh(), form.selectedKey);
+			else if (fi.GetPath().CompareTo(form.selectedKey) != 0)
+				fi = new ViewSettings.PathSelection(fi.GetCaption(), form.selectedKey);
 
 			this.options.Descriptor = fi;
 
@@ -648,8 +648,8 @@ internal sealed partial class SheetSettingsForm : Form
 				fi = this.options.Descriptor;
 				if (fi == null)
 					fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, dialog.pickedCombination);
-				else if (fi.jdp().CompareTo(dialog.pickedCombination) != 0)
-					fi = new ViewSettings.PathSelection(fi.bzh(), dialog.pickedCombination);
+				else if (fi.GetPath().CompareTo(dialog.pickedCombination) != 0)
+					fi = new ViewSettings.PathSelection(fi.GetCaption(), dialog.pickedCombination);
 
 				this.options.Descriptor = fi;
 
@@ -673,8 +673,8 @@ internal sealed partial class SheetSettingsForm : Form
 			ViewSettings.PathSelection fi = this.options.Descriptor;
 			if (fi == null)
 				fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, fh);
-			else if (fi.jdp().CompareTo(fh) != 0)
-				fi = new ViewSettings.PathSelection(fi.bzh(), fh);
+			else if (fi.GetPath().CompareTo(fh) != 0)
+				fi = new ViewSettings.PathSelection(fi.GetCaption(), fh);
 			this.options.Descriptor = fi;
 			if (this.options.Descriptor == null)
 				return;

@@ -27,6 +27,11 @@ internal sealed class TextChangeCommand : IDisposable, IRenderSink
         }
     }
 
+    public bool GetMergeable()
+    {
+        return false;
+    }
+
     public void Undo(EditorHost host)
     {
         if (node != null)

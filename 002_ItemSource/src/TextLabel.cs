@@ -816,12 +816,12 @@ internal sealed class TextLabel : IndexPair
     {
         // There is no null check here. A released label exports an empty size and a border width
         // of 0.
-        aPair.Style.TextSize = this.GetSize();
-        aPair.Style.FontName = this.fontName;
-        aPair.Style.Italic = this.IsItalic();
-        aPair.Style.Bold = this.IsBold();
-        aPair.Style.BorderWidth = this.GetBorderWidth();
-        aPair.Style.LayerIndex = this.FirstIndex();
+        aPair.Project.CellSize = this.GetSize();
+        aPair.Project.CellLabel = this.fontName;
+        aPair.Project.ShowCellBorders = this.IsItalic();
+        aPair.Project.ShowCellNumbers = this.IsBold();
+        aPair.Project.CellSpacingY = this.GetBorderWidth();
+        aPair.Project.CellCount = this.FirstIndex();
     }
 
     /// <summary>

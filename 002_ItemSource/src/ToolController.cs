@@ -70,6 +70,48 @@ internal sealed partial class ToolController : IChildProvider
             }
         }
     }
+    /// <summary>
+    /// Makes kind the active sub-mode: its button is selected and the others cleared; None clears
+    /// all three without running their actions.
+    /// </summary>
+    public void SetActiveTool(ActiveToolKind kind)
+    {
+        switch (kind)
+        {
+            case ActiveToolKind.Pen:
+                this.penTool.SetSelected(true);
+                break;
+            case ActiveToolKind.Line:
+                this.lineTool.SetSelected(true);
+                break;
+            case ActiveToolKind.Arc:
+                this.arcTool.SetSelected(true);
+                break;
+            default:
+                foreach (ContainerItemBase tool in this.tools)
+                {
+                    tool.jpu();
+                }
+                break;
+        }
+        this.UpdateActiveTool();
+    }
+
+    /// <summary>
+    /// The three sub-modes of the drawing tools: pick in the tree, apply the current style,
+    /// highlight shapes with the current style.
+    /// </summary>
+    public enum ActiveToolKind
+    {
+        None = 0,
+        Pen = 1,
+        Parameter = Pen,
+        Line = 2,
+        Placement = Line,
+        Arc = 3,
+        General = Arc,
+    }
+
     public bool IsPenActive()
     {
         return this.penTool.IsEnabled();

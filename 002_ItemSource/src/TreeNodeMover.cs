@@ -44,6 +44,11 @@ internal sealed class TreeNodeMover : IDisposable, IRenderSink
         }
     }
 
+    public bool GetMergeable()
+    {
+        return false;
+    }
+
     /// <summary>
     /// Takes the folder out; when it held the active folder, another folder becomes active.
     /// </summary>
