@@ -57,9 +57,9 @@ internal abstract class AnnotationLabel : EngineHolder
       // Total labels search the page table, others the column table; Find overwrites _reference
       // through its out parameter.
       if (IsTotalLabel())
-        _entry = doc.layout.PageTable.Find(doc.layout, f, out _reference);
+        _entry = doc.layout.PageTable.Resolve(doc.layout, f, out _reference);
       else
-        _entry = doc.layout.ColumnTable.Find(doc.layout, f, out _reference);
+        _entry = doc.layout.ColumnTable.Resolve(doc.layout, f, out _reference);
 
       //一覧にない場合は経路をそのまま使用します。
       if (_reference == null)
@@ -239,9 +239,9 @@ internal abstract class AnnotationLabel : EngineHolder
     }
 
     if (IsTotalLabel())
-      _entry = doc.layout.PageTable.Find(doc.layout, f, out _reference);
+      _entry = doc.layout.PageTable.Resolve(doc.layout, f, out _reference);
     else
-      _entry = doc.layout.ColumnTable.Find(doc.layout, f, out _reference);
+      _entry = doc.layout.ColumnTable.Resolve(doc.layout, f, out _reference);
 
     // Same fallback as the constructor: an unmatched path is kept as given.
     if (_reference == null)
@@ -316,7 +316,7 @@ internal abstract class AnnotationLabel : EngineHolder
     ViewSettings.ColumnEntry column = _entry as ViewSettings.ColumnEntry;
     int index = -1;
     if (column != null)
-      index = column.GetCellStyleIndex();
+      index = column.GetRow();
     return SelectCellStyle(style, index);
   }
 
@@ -329,7 +329,7 @@ internal abstract class AnnotationLabel : EngineHolder
     // With no column entry the pen style defaults to index 1, not to the fallback.
     int index = 1;
     if (column != null)
-      index = column.GetPenStyleIndex();
+      index = column.GetColumn();
     return SelectPenStyle(style, index);
   }
 
@@ -344,8 +344,8 @@ internal abstract class AnnotationLabel : EngineHolder
     int penIndex = 1;
     if (column != null)
     {
-      cellIndex = column.GetCellStyleIndex();
-      penIndex = column.GetPenStyleIndex();
+      cellIndex = column.GetRow();
+      penIndex = column.GetColumn();
     }
 
     StyleConfig.CellStyle2 cell = SelectCellStyle(style, cellIndex);
@@ -406,7 +406,7 @@ internal abstract class AnnotationLabel : EngineHolder
 
     int index = -1;
     if (page != null)
-      index = page.GetCellStyleIndex();
+      index = page.GetPageNumber();
 
     StyleConfig.CellStyle2 cell = SelectCellStyle(style, index);
 
@@ -545,15 +545,15 @@ internal abstract class AnnotationLabel : EngineHolder
     }
     else
     {
-      lineStyleIndex = _entry.GetLineStyleIndex();
-      penStyleIndex = _entry.GetPenStyleIndex();
-      head = _entry.GetHeadShape();
-      fontName = _entry.GetFontName();
-      italic = _entry.IsItalic();
-      bold = _entry.IsBold();
-      fontSize = _entry.GetFontSize();
-      margin = _entry.GetMargin();
-      textStyleIndex = _entry.GetTextStyleIndex();
+      lineStyleIndex = _entry.GetWidth();
+      penStyleIndex = _entry.GetHeight();
+      head = _entry.GetShape();
+      fontName = _entry.GetLabel();
+      italic = _entry.GetFlag1();
+      bold = _entry.GetFlag2();
+      fontSize = _entry.GetOffsetX();
+      margin = _entry.GetOffsetY();
+      textStyleIndex = _entry.GetWeight();
     }
 
     StyleConfig.CellStyle2 cell = SelectCellStyle(style, textStyleIndex);
@@ -902,11 +902,11 @@ internal abstract class AnnotationLabel : EngineHolder
     }
     else
     {
-      fontName = _entry.GetFontName();
-      italic = _entry.IsItalic();
-      bold = _entry.IsBold();
-      fontSize = _entry.GetFontSize();
-      margin = _entry.GetFontSize();
+      fontName = _entry.GetLabel();
+      italic = _entry.GetFlag1();
+      bold = _entry.GetFlag2();
+      fontSize = _entry.GetOffsetX();
+      margin = _entry.GetOffsetY();
     }
 
     FontSpec font = new FontSpec(fontName, (float)fontSize);
@@ -1110,9 +1110,9 @@ internal abstract class AnnotationLabel : EngineHolder
     // it stable during the lookup.
     ViewSettings.PathSelection reference = _reference;
     if (IsTotalLabel())
-      _entry = style.layout.PageTable.Find(style.layout, reference, out _reference);
+      _entry = style.layout.PageTable.Resolve(style.layout, reference, out _reference);
     else
-      _entry = style.layout.ColumnTable.Find(style.layout, reference, out _reference);
+      _entry = style.layout.ColumnTable.Resolve(style.layout, reference, out _reference);
 
     // On failure both fields keep what Find returned, so the previous path is not retained.
     return _reference != null && _entry != null;
@@ -1378,9 +1378,9 @@ internal abstract class AnnotationLabel : EngineHolder
     if (found)
     {
       if (IsTotalLabel())
-        _entry = style.layout.PageTable.FindByKeys(style.layout, key, parts, out _reference);
+        _entry = style.layout.PageTable.Replace(style.layout, key, parts, out _reference);
       else
-        _entry = style.layout.ColumnTable.FindByKeys(style.layout, key, parts, out _reference);
+        _entry = style.layout.ColumnTable.Replace(style.layout, key, parts, out _reference);
     }
 
     XmlAttribute offsetAttribute = attributes[StringResourceLoader.LookupString(-622450013)];
@@ -1412,11 +1412,11 @@ internal abstract class AnnotationLabel : EngineHolder
     if (_reference != null)
     {
       XmlElement element = document.CreateElement(StringResourceLoader.LookupString(-622450058));
-      XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622450101), _reference.GetKey().ToString());
+      XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622450101), _reference.GetCaption().ToString());
       // Only the reference's own parts are written, numbered from 1; LoadXml reads numbers 1 to
       // 10.
-      for (int i = 0; i < _reference.GetParts().GetCount(); i++)
-        XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622450090) + (i + 1).ToString(), _reference.GetParts().GetAt(i).ToString());
+      for (int i = 0; i < _reference.GetPath().Count; i++)
+        XmlAttributeWriter2.AppendAttribute(document, element.Attributes, StringResourceLoader.LookupString(-622450090) + (i + 1).ToString(), _reference.GetPath()[i].ToString());
       node.AppendChild(element);
     }
 
@@ -1463,9 +1463,9 @@ internal abstract class AnnotationLabel : EngineHolder
     if (parts != null)
     {
       if (IsTotalLabel())
-        _entry = style.layout.PageTable.FindByKeys(style.layout, key, parts, out _reference);
+        _entry = style.layout.PageTable.Replace(style.layout, key, parts, out _reference);
       else
-        _entry = style.layout.ColumnTable.FindByKeys(style.layout, key, parts, out _reference);
+        _entry = style.layout.ColumnTable.Replace(style.layout, key, parts, out _reference);
     }
 
     Vector2 offset = default(Vector2);
@@ -1496,12 +1496,12 @@ internal abstract class AnnotationLabel : EngineHolder
     else
     {
       ItemSequence.Write(stream, true);
-      ItemSequence.Write(stream, _reference.GetKey().ToString());
+      ItemSequence.Write(stream, _reference.GetCaption().ToString());
       // Parts are capped at 10 and padded with empty strings, so every record holds exactly 10
       // part strings.
-      for (int i = 0; i < _reference.GetParts().GetCount() && i < 10; i++)
-        ItemSequence.Write(stream, _reference.GetParts().GetAt(i).ToString());
-      for (int i = _reference.GetParts().GetCount(); i < 10; i++)
+      for (int i = 0; i < _reference.GetPath().Count && i < 10; i++)
+        ItemSequence.Write(stream, _reference.GetPath()[i].ToString());
+      for (int i = _reference.GetPath().Count; i < 10; i++)
         ItemSequence.Write(stream, string.Empty);
     }
 

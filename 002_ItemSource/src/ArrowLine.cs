@@ -493,7 +493,7 @@ internal sealed partial class ArrowLine : AnnotationLabel, IHitTarget
 			((ISelectable)line).Commit();
 		}
 	}
-	public decimal GetRealLength()
+	public decimal GetLength()
 	{
 		if (line == null)
 		{

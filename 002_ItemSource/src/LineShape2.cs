@@ -512,7 +512,7 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
         }
     }
 
-    public decimal GetLineWidth()
+    public decimal GetLength()
     {
         if (hdu == null)
         {

@@ -150,7 +150,7 @@ internal sealed partial class SheetSettingsForm : Form
 				this.spacingUnitLabel.Visible = true;
 				// The custom format ".0" keeps one decimal and drops a zero integer part, e.g. 450
 				// gives "450.0" and 0.5 gives ".5".
-				this.spacingText.Text = ofc.__n70b67f9af2299e3515efaf88().ToString(".0");
+				this.spacingText.Text = ofc.GetLength().ToString(".0");
 			}
 		}
 		finally

@@ -199,6 +199,10 @@ internal interface IHitTarget
 	/// Whether vertex index is a corner that can be rounded.
 	/// </summary>
 	bool HasCorner(int index);
+	/// <summary>
+	/// Real length of the line: drawing length over the layer scale times 1000, three decimals.
+	/// </summary>
+	decimal GetLength();
 }
 
 internal interface IChildProvider
