@@ -1179,7 +1179,7 @@ internal abstract class AnnotationLabel : EngineHolder
     else
       view.Style.layout.PrimaryPath = _reference;
 
-    view.Style.Modified = true;
+    view.Style.AddFlags(IsTotalLabel() ? StyleConfig.StyleFlags.SecondaryPath : StyleConfig.StyleFlags.PrimaryPath);
   }
 
   /// <summary>ラベルの枠を含むように範囲を広げます。</summary>

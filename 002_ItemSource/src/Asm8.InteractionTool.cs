@@ -150,7 +150,7 @@ internal sealed partial class InteractionTool : ItemBase
 					owner.Host.crx(owner.selectionRect);
 					owner.Host.cru(EditorHost.ActionKind.Select);
 					owner.Host.jga();
-					if (owner.Host.cqm.IsEnabled())
+					if (owner.Host.cqm.GetCheckedState())
 					{
 						owner.Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622427536));
 					}

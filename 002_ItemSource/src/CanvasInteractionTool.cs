@@ -1670,7 +1670,7 @@ internal partial class CanvasInteractionTool : ItemBase
 									if (label != null)
 									{
 										ViewSettings.PathSelection reference = label.GetReference();
-										if (reference != null && primary.GetKey().CompareTo(reference.GetKey()) == 0)
+										if (reference != null && primary.GetCaption().CompareTo(reference.GetCaption()) == 0)
 										{
 											this.Host.AddHighlight(shape);
 										}
@@ -1744,7 +1744,7 @@ internal partial class CanvasInteractionTool : ItemBase
 								this.Host.GetStyleConfig().layout.PrimaryPath,
 								this.Host.GetItemSequence().NextItemNumber++,
 								this.dragState.tempPolyline.GetEditPath(),
-								this.Host.GetProject().PolylineOption);
+								this.Host.GetProject().ShowLegend);
 					}
 
 					this.SetSelectedShape((IShape)null, false);
@@ -1767,7 +1767,7 @@ internal partial class CanvasInteractionTool : ItemBase
 					else
 					{
 						shape = new PolylineShape2(this.dragState.tempPolyline.GetEditPath(),
-									this.Host.GetProject().PolylineOption,
+									this.Host.GetProject().ShowLegend,
 									this.Host.GetProject().CopiesAcross,
 									this.Host.GetProject().CopiesDown);
 					}

@@ -180,6 +180,14 @@ internal sealed partial class EditorHost
 	}
 
 	/// <summary>
+	/// Records a command whose change is already made, for undo, without running it.
+	/// </summary>
+	internal void RecordCommand(IRenderSink operation)
+	{
+		this.history.Add(operation);
+	}
+
+	/// <summary>
 	/// Option-strip events posted to the running tool; its DragMonitor listens while started.
 	/// </summary>
 	internal event EventHandler<SelectionEventArgs2> SelectionPosted;

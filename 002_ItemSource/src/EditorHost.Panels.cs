@@ -36,15 +36,6 @@ internal sealed partial class EditorHost
 		internal ImageList duw;
 	}
 
-	/// <summary>
-	/// The recent values of the page navigator's value list.
-	/// </summary>
-	internal sealed class RecentValues
-	{
-		internal List<int> recentList = new List<int>();
-		internal int discodeKeieikeitaiRecentItem;
-	}
-
 	/// <summary>The layer tree.</summary>
 	internal ProjectTreePanel cqy;
 	internal ResizableHostControl ToolbarControl;
@@ -56,7 +47,6 @@ internal sealed partial class EditorHost
 	internal MessageLine StatusBar;
 	internal ImageSet cqj;
 	internal ImageSet cql;
-	internal RecentValues Setting;
 
 	internal PageNavigatorControl2 cqm;
 	internal PageNavigatorControl2 cqn;
@@ -77,7 +67,6 @@ internal sealed partial class EditorHost
 		this.cqj.hvq = new ImageList();
 		this.cql = new ImageSet();
 		this.cql.duw = new ImageList();
-		this.Setting = new RecentValues();
 		this.cqy = new ProjectTreePanel(this);
 		this.ToolbarControl = new ResizableHostControl(this, this.cqy);
 		this.SidebarDockHelper = new ToolStripDockHost(this);

@@ -498,7 +498,7 @@ internal sealed partial class EditorTool : ItemBase
                 if (Host.GetStyleConfig().AutoPlaceImage)
                 {
                     AlignElement(Host.GetStyleConfig().FitImageToWidth, Host.GetStyleConfig().ImageAlignment);
-                    Host.GetStyleConfig().NotifyChanged();
+                    Host.GetItemSequence().MarkModified();
                     Host.crt(new RecordView(selectedElement, Host.cqy.GetActiveValue()));
                     ((ISelectable)selectedElement).Release();
                     selectedElement = null;

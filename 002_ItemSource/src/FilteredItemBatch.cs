@@ -101,11 +101,11 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 			}
 			if ( this.updateView ) {
 				// Label and Group together take priority over Position or Size; with neither
-				// match, aqo is not called.
+				// match, SetFlipState is not called.
 				if ( ( ccu & ( ShapeKind.Label | ShapeKind.Group ) ) == ( ShapeKind.Label | ShapeKind.Group ) ) {
-					frame.cqn.aqo( false );
+					frame.cqn.SetFlipState( false );
 				} else if ( ( ccu & ShapeKind.Position ) == ShapeKind.Position || ( ccu & ShapeKind.Size ) == ShapeKind.Size ) {
-					frame.cqn.aqo( true );
+					frame.cqn.SetFlipState( true );
 				}
 			}
 			// Length is the original collection count, not the kept count, so cru and the redraw
@@ -147,9 +147,9 @@ internal sealed class FilteredItemBatch : System.IDisposable, IRenderSink
 			
 			if ( this.updateView ) {
 				if ( ( ccu & ( ShapeKind.Label | ShapeKind.Group ) ) == ( ShapeKind.Label | ShapeKind.Group ) ) {
-					frame.cqn.aqo( false );
+					frame.cqn.SetFlipState( false );
 				} else if ( ( ccu & ShapeKind.Position ) == ShapeKind.Position || ( ccu & ShapeKind.Size ) == ShapeKind.Size ) {
-					frame.cqn.aqo( true );
+					frame.cqn.SetFlipState( true );
 				}
 			}
 			if ( this.items.Length > 0 ) {

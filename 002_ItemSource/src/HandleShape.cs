@@ -51,11 +51,11 @@ internal sealed class HandleShape : ComponentBase
         StyleConfig style = view.Style;
         if (pen == null)
         {
-            pen = new PenSpec(style.Palette.HandleColor, 3f);
+            pen = new PenSpec(style.PrimaryStyle.FillColor, 3f);
         }
         else
         {
-            pen.SetColorAndWidth(style.Palette.HandleColor, 3f);
+            pen.SetColorAndWidth(style.PrimaryStyle.FillColor, 3f);
         }
         // The square is 8 by 8 client pixels centred on anchor, so its size does not change with
         // zoom.

@@ -562,7 +562,8 @@ internal sealed partial class InteractionTool : ItemBase
 
     /// <summary>
     /// Cancels a pending preview, then clears the lock and the mode. The prompt and the redraw
-    /// happen only when an item is selected. The prompt text depends on the layout and on aqo().
+    /// happen only when an item is selected. The prompt text depends on the layout and on the
+    /// panel's checked state.
     /// </summary>
     private void FinishOperation(bool redraw)
     {
@@ -581,7 +582,7 @@ internal sealed partial class InteractionTool : ItemBase
             {
                 case Project.PaperLayout.Line:
                 case Project.PaperLayout.Rectangle:
-                    if (Host.cqm.aqo() == true)
+                    if (Host.cqm.GetCheckedState() == true)
                     {
                         Host.StatusBar.ShowMessage("反転対象を複数選択後Enterしてください。");
                     }
@@ -591,7 +592,7 @@ internal sealed partial class InteractionTool : ItemBase
                     }
                     break;
                 default:
-                    if (Host.cqm.aqo() == true)
+                    if (Host.cqm.GetCheckedState() == true)
                     {
                         Host.StatusBar.ShowMessage("反転を実行する平面内でドラッグしてください。");
                     }
@@ -615,7 +616,7 @@ internal sealed partial class InteractionTool : ItemBase
         float tolerance = 5F * Host.GetDocument().GetFitScale();
         using (Graphics g = Host.CreateGraphics())
         {
-            if (Host.cqm.aqo() == true)
+            if (Host.cqm.GetCheckedState() == true)
             {
                 foreach (IShape obj in Host.jfx())
                 {
@@ -668,7 +669,7 @@ internal sealed partial class InteractionTool : ItemBase
         PointF tp2y = new PointF((pointPair2Max.X + pointS.X) / 2F, (pointPair2Max.Y + pointS.Y) / 2F);
         using (Graphics g = Host.CreateGraphics())
         {
-            if (Host.cqm.aqo() == true)
+            if (Host.cqm.GetCheckedState() == true)
             {
                 System.Collections.Generic.List<IShape> result = new System.Collections.Generic.List<IShape>();
                 foreach (IShape obj in Host.jfx())
@@ -763,7 +764,7 @@ internal sealed partial class InteractionTool : ItemBase
         RectangleF rc2 = new RectangleF(pointPair1Max.X, pointPair1Max.Y, (pointPair2Max.X - pointPair1Max.X), (pointPair2Max.Y - pointPair1Max.Y));
         using (Graphics g = Host.CreateGraphics())
         {
-            if (Host.cqm.aqo() == true)
+            if (Host.cqm.GetCheckedState() == true)
             {
                 System.Collections.Generic.List<IShape> powerSelectedList = new System.Collections.Generic.List<IShape>();
                 foreach (IShape obj in Host.jfx())

@@ -95,12 +95,12 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 			}
 
 			if ( this.updateView ) {
-				// Label with Group wins over Position or Size; with neither match, aqo is not
-				// called.
+				// Label with Group wins over Position or Size; with neither match,
+				// SetFlipState is not called.
 				if ( ( ccu & ( ShapeKind.Label | ShapeKind.Group ) ) == ( ShapeKind.Label | ShapeKind.Group ) ) {
-					frame.cqn.aqo( false );
+					frame.cqn.SetFlipState( false );
 				} else if ( ( ccu & ShapeKind.Position ) == ShapeKind.Position || ( ccu & ShapeKind.Size ) == ShapeKind.Size ) {
-					frame.cqn.aqo( true );
+					frame.cqn.SetFlipState( true );
 				}
 			}
 			// This tests the original count, so only an empty input skips cru and the redraw.
@@ -139,9 +139,9 @@ internal sealed class ItemBatch : System.IDisposable, IRenderSink
 
 			if ( this.updateView ) {
 				if ( ( ccu & ( ShapeKind.Label | ShapeKind.Group ) ) == ( ShapeKind.Label | ShapeKind.Group ) ) {
-					frame.cqn.aqo( false );
+					frame.cqn.SetFlipState( false );
 				} else if ( ( ccu & ShapeKind.Position ) == ShapeKind.Position || ( ccu & ShapeKind.Size ) == ShapeKind.Size ) {
-					frame.cqn.aqo( true );
+					frame.cqn.SetFlipState( true );
 				}
 			}
 			if ( this.items.Length > 0 ) {

@@ -55,68 +55,68 @@ internal sealed class ItemSortComparer : IComparer<ReportColumn>
                     // This check has to come first because Format is dereferenced just below.
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.bzh().CompareTo(y.Format.bzh());
+                        result = x.Format.GetCaption().CompareTo(y.Format.GetCaption());
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分1:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        // Level N reads jdo(N - 1), so level 1 is index 0 and level 10 is index 9.
-                        result = x.Format.jdp().jdo(0).CompareTo(y.Format.jdp().jdo(0));
+                        // Level N reads GetPath()[N - 1], so level 1 is index 0 and level 10 is index 9.
+                        result = x.Format.GetPath()[0].CompareTo(y.Format.GetPath()[0]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分2:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.jdp().jdo(1).CompareTo(y.Format.jdp().jdo(1));
+                        result = x.Format.GetPath()[1].CompareTo(y.Format.GetPath()[1]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分3:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.jdp().jdo(2).CompareTo(y.Format.jdp().jdo(2));
+                        result = x.Format.GetPath()[2].CompareTo(y.Format.GetPath()[2]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分4:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.jdp().jdo(3).CompareTo(y.Format.jdp().jdo(3));
+                        result = x.Format.GetPath()[3].CompareTo(y.Format.GetPath()[3]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分5:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.jdp().jdo(4).CompareTo(y.Format.jdp().jdo(4));
+                        result = x.Format.GetPath()[4].CompareTo(y.Format.GetPath()[4]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分6:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.jdp().jdo(5).CompareTo(y.Format.jdp().jdo(5));
+                        result = x.Format.GetPath()[5].CompareTo(y.Format.GetPath()[5]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分7:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.jdp().jdo(6).CompareTo(y.Format.jdp().jdo(6));
+                        result = x.Format.GetPath()[6].CompareTo(y.Format.GetPath()[6]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分8:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.jdp().jdo(7).CompareTo(y.Format.jdp().jdo(7));
+                        result = x.Format.GetPath()[7].CompareTo(y.Format.GetPath()[7]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分9:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.jdp().jdo(8).CompareTo(y.Format.jdp().jdo(8));
+                        result = x.Format.GetPath()[8].CompareTo(y.Format.GetPath()[8]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分10:
                     if (!TryCompareNulls(x, y, out result))
                     {
-                        result = x.Format.jdp().jdo(9).CompareTo(y.Format.jdp().jdo(9));
+                        result = x.Format.GetPath()[9].CompareTo(y.Format.GetPath()[9]);
                     }
                     break;
                 default:

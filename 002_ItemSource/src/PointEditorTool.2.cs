@@ -131,7 +131,7 @@ internal sealed partial class PointEditorTool : ItemBase {
                 shape.Bind(this.Host);
                 this.Host.cqy.SetActiveValue(shape.GetOwner());
                 shape.GetOwner().Parent.Expand();
-                this.undoCommand.Complete();
+                this.undoCommand.RefreshView();
                 // Only the first visible label that is hit gets selected.
                 break;
               }

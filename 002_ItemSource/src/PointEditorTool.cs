@@ -156,7 +156,7 @@ internal sealed partial class PointEditorTool : ItemBase
             this.selectedPoint.SetEditing(true);
             this.selectedPoint.SetMode(Bounds2.Target);
             this.selectedPoint.Bind(this.Host);
-            this.undoCommand.Reload();
+            this.undoCommand.RefreshView();
             Host.ClearSelection();
             // After this, hoverPoint is the selected point, so the ApplyPoint call and the cursor
             // move below see a non-null hoverPoint.
@@ -180,7 +180,7 @@ internal sealed partial class PointEditorTool : ItemBase
             this.Host.cqy.SetActiveValue(this.selectedPoint.GetOwner());
             // GetTreeNode() must have a parent here, or Expand throws.
             this.selectedPoint.GetOwner().Parent.Expand();
-            this.undoCommand.Reload();
+            this.undoCommand.RefreshView();
             // ResetEditing clears selectedPoint, so it must run last.
             this.ResetEditing(true);
         }
@@ -513,7 +513,7 @@ internal sealed partial class PointEditorTool : ItemBase
                             if (item != null)
                             {
                                 ViewSettings.PathSelection reference = item.GetReference();
-                                if ((reference != null) && (path.GetKey().CompareTo(reference.GetKey()) == 0))
+                                if ((reference != null) && (path.GetCaption().CompareTo(reference.GetCaption()) == 0))
                                 {
                                     this.Host.AddHighlight(shape);
                                 }

@@ -40,11 +40,11 @@ internal sealed class PointHandle2 : ComponentBase
             // up on the next paint.
             if (this.pen == null)
             {
-                this.pen = new PenSpec(config.Theme.MarkerColor, 2f);
+                this.pen = new PenSpec(config.SecondaryStyle.FillColor, 2f);
             }
             else
             {
-                this.pen.SetColorAndWidth(config.Theme.MarkerColor, 2f);
+                this.pen.SetColorAndWidth(config.SecondaryStyle.FillColor, 2f);
             }
             // The offset is added in world coordinates, before the conversion to screen pixels.
             Point point = canvas.GetTransform().ToRoundedViewPoint(new PointF(this.Position.X + offset.GetX(), this.Position.Y + offset.GetY()));

@@ -1948,9 +1948,9 @@ internal sealed partial class Project
 	/// </summary>
 	public int amf;
 
-	public int ame;
+	public bool ame;
 
-	public int amh;
+	public bool amh;
 
 	public bool alx;
 

@@ -130,7 +130,7 @@ internal sealed partial class SelectionTool : ItemBase
 
                     using (var g = tool.Host.CreateGraphics())
                     {
-                        if (tool.Host.cqm.UsesHostItems())
+                        if (tool.Host.cqm.GetCheckedState())
                         {
                             List<IShape> connectLines = new List<IShape>();
                             foreach (var item in tool.Host.jfx())
@@ -157,11 +157,11 @@ internal sealed partial class SelectionTool : ItemBase
                                     // With flag filtering on, a shape passes if it has the Primary
                                     // or the Secondary bit. With it off, the next test lets
                                     // through only shapes whose kind is exactly Geometry.
-                                    if (!tool.Host.cqm.FilterByFlags() ||
+                                    if (!tool.Host.cqm.GetFlipState() ||
                                          (item.GetKind() & ShapeKind.Primary) == ShapeKind.Primary ||
                                          (item.GetKind() & ShapeKind.Secondary) == ShapeKind.Secondary)
                                     {
-                                        if (tool.Host.cqm.FilterByFlags() ||
+                                        if (tool.Host.cqm.GetFlipState() ||
                                             item.GetKind() == ShapeKind.Geometry)
                                         {
                                             if (item.Intersects(g, tool.Host, screenHalfHeight, screenHalfWidth, screenCenter, localHalfHeight, localHalfWidth, localCenter))
@@ -246,7 +246,7 @@ internal sealed partial class SelectionTool : ItemBase
 
                     using (var g = tool.Host.CreateGraphics())
                     {
-                        if (tool.Host.cqm.UsesHostItems())
+                        if (tool.Host.cqm.GetCheckedState())
                         {
                             List<IShape> connectLines = new List<IShape>();
                             foreach (var item in tool.Host.jfx())
@@ -268,11 +268,11 @@ internal sealed partial class SelectionTool : ItemBase
                             {
                                 if (!tool.Host.jgo(item))
                                 {
-                                    if (!tool.Host.cqm.FilterByFlags() ||
+                                    if (!tool.Host.cqm.GetFlipState() ||
                                          (item.GetKind() & ShapeKind.Primary) == ShapeKind.Primary ||
                                          (item.GetKind() & ShapeKind.Secondary) == ShapeKind.Secondary)
                                     {
-                                        if (tool.Host.cqm.FilterByFlags() ||
+                                        if (tool.Host.cqm.GetFlipState() ||
                                             item.GetKind() == ShapeKind.Geometry)
                                         {
                                             if (item.IsInside(g, tool.Host, rec_flr_global, rec_flr_local))
@@ -308,7 +308,7 @@ internal sealed partial class SelectionTool : ItemBase
             {
                 using (var g = tool.Host.CreateGraphics())
                 {
-                    if (tool.Host.cqm.UsesHostItems())
+                    if (tool.Host.cqm.GetCheckedState())
                     {
                         foreach (var item in tool.Host.jfx())
                         {
@@ -331,11 +331,11 @@ internal sealed partial class SelectionTool : ItemBase
                         {
                             if (!tool.Host.jgo(item))
                             {
-                                if (!tool.Host.cqm.FilterByFlags() ||
+                                if (!tool.Host.cqm.GetFlipState() ||
                                      (item.GetKind() & ShapeKind.Primary) == ShapeKind.Primary ||
                                      (item.GetKind() & ShapeKind.Secondary) == ShapeKind.Secondary)
                                 {
-                                    if (tool.Host.cqm.FilterByFlags() ||
+                                    if (tool.Host.cqm.GetFlipState() ||
                                         item.GetKind() == ShapeKind.Geometry)
                                     {
                                         if (item.HitTest(g, tool.Host, monitor.GetMouseArgs().Location, localPoint, tolerance))

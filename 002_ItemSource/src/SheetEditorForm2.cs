@@ -1190,7 +1190,7 @@ internal sealed partial class SheetEditorForm2 : Form
             return;
         }
 
-        this.host.crt(this.undoEntries);
+        this.host.RecordCommand(this.undoEntries);
         this.DialogResult = System.Windows.Forms.DialogResult.OK;
 
         // 変更を反映して再描画する

@@ -874,4 +874,14 @@ internal sealed partial class StyleConfig
     {
         this.LoadFromFile(true, host.GetItemSequence().IsSharedStyle, host.GetItemSequence().StyleFilePath, false);
     }
+
+    /// <summary>
+    /// Image tool: fit a loaded image to the page width (else height), its alignment (0 centre,
+    /// 1 top or left, 2 bottom or right), whether a loaded image is placed at once by these, and
+    /// the folder the last image came from.
+    /// </summary>
+    public bool FitImageToWidth = true;
+    public int ImageAlignment;
+    public bool AutoPlaceImage;
+    public string LastImageDirectory;
 }

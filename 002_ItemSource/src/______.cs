@@ -283,68 +283,68 @@ internal sealed class DetailSortComparer : System.Collections.Generic.IComparer<
                 case SheetSettings.ItemSet.EKoumoku.e工事項目:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.bzh().CompareTo(y.unit.bzh());
+                        result = x.unit.GetCaption().CompareTo(y.unit.GetCaption());
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分1:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        // Level N reads jdo(N - 1).
-                        result = x.unit.jdp().jdo(0).CompareTo(y.unit.jdp().jdo(0));
+                        // Level N reads GetPath()[N - 1].
+                        result = x.unit.GetPath()[0].CompareTo(y.unit.GetPath()[0]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分2:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.jdp().jdo(1).CompareTo(y.unit.jdp().jdo(1));
+                        result = x.unit.GetPath()[1].CompareTo(y.unit.GetPath()[1]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分3:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.jdp().jdo(2).CompareTo(y.unit.jdp().jdo(2));
+                        result = x.unit.GetPath()[2].CompareTo(y.unit.GetPath()[2]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分4:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.jdp().jdo(3).CompareTo(y.unit.jdp().jdo(3));
+                        result = x.unit.GetPath()[3].CompareTo(y.unit.GetPath()[3]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分5:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.jdp().jdo(4).CompareTo(y.unit.jdp().jdo(4));
+                        result = x.unit.GetPath()[4].CompareTo(y.unit.GetPath()[4]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分6:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.jdp().jdo(5).CompareTo(y.unit.jdp().jdo(5));
+                        result = x.unit.GetPath()[5].CompareTo(y.unit.GetPath()[5]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分7:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.jdp().jdo(6).CompareTo(y.unit.jdp().jdo(6));
+                        result = x.unit.GetPath()[6].CompareTo(y.unit.GetPath()[6]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分8:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.jdp().jdo(7).CompareTo(y.unit.jdp().jdo(7));
+                        result = x.unit.GetPath()[7].CompareTo(y.unit.GetPath()[7]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分9:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.jdp().jdo(8).CompareTo(y.unit.jdp().jdo(8));
+                        result = x.unit.GetPath()[8].CompareTo(y.unit.GetPath()[8]);
                     }
                     break;
                 case SheetSettings.ItemSet.EKoumoku.e区分10:
                     if (!TryCompareNullValues(x, y, out result))
                     {
-                        result = x.unit.jdp().jdo(9).CompareTo(y.unit.jdp().jdo(9));
+                        result = x.unit.GetPath()[9].CompareTo(y.unit.GetPath()[9]);
                     }
                     break;
                 default:
