@@ -31,6 +31,11 @@ public static class StringResourceLoader
         { -622458077, Placeholder(-622458077) + "{0}" },
         { -622457984, Placeholder(-622457984) + "{0}" },
         { -622457961, Placeholder(-622457961) + "{0}" },
+        // Format of the dash-pattern attribute names: StyleConfig.cs:469,667.
+        { -622453484, Placeholder(-622453484) + "{0}" },
+        // Empty documents that the settings writers fill: Project.cs:1396, StyleConfig.cs:506.
+        { -622460125, "<" + Placeholder(-622460125) + "/>" },
+        { -622460683, "<" + Placeholder(-622460683) + "/>" },
     };
 
     public static string LookupString(int id)

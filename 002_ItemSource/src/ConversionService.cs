@@ -1,20 +1,19 @@
-using System.IO;
 using System.Windows.Forms;
 
 /// <summary>
-/// Import of a CAD drawing file into the document: the file is read into an ArrayBackedStore and
-/// PageLayoutBuilder turns it into layers and shapes.
+/// Import of a CAD drawing file chosen by the user into the document.
 /// </summary>
 internal static class ConversionService
 {
 	/// <summary>
-	/// Asks for a file and imports it. Cancelled when no file is chosen; Failed with message set
-	/// when the file cannot be read or built.
+	/// Asks for a file and expands it into a cleared layer tree. Cancelled when no file is chosen;
+	/// on failure message names the file and the drawing keeps its previous file path.
 	/// </summary>
 	public static ActionKind PickFileAndConvert(EditorHost host, out string message)
 	{
 		message = null;
-		string path;
+		ItemSequence drawing = host.GetItemSequence();
+		string previousPath = drawing.FilePath;
 		using (OpenFileDialog dialog = new OpenFileDialog())
 		{
 			dialog.CheckFileExists = true;
@@ -22,22 +21,14 @@ internal static class ConversionService
 			{
 				return ActionKind.Cancelled;
 			}
-			path = dialog.FileName;
+			drawing.FilePath = dialog.FileName;
 		}
-		ArrayBackedStore store = new ArrayBackedStore();
-		if (store.LookupWithFlag(path, false, null) != 0 || !store.IsReady())
+		ActionKind result = drawing.akl(false, true);
+		if (result != ActionKind.Succeeded)
 		{
-			message = string.Format(StringResourceLoader.LookupString(-622454012), path);
-			return ActionKind.Failed;
+			message = string.Format(StringResourceLoader.LookupString(-622454012), drawing.FilePath);
+			drawing.FilePath = previousPath;
 		}
-		string title = Path.GetFileNameWithoutExtension(path);
-		using (PageLayoutBuilder builder = new PageLayoutBuilder(store, host, title))
-		{
-			if (!builder.BuildDocument(title, out message))
-			{
-				return ActionKind.Failed;
-			}
-		}
-		return ActionKind.Succeeded;
+		return result;
 	}
 }

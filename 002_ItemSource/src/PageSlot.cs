@@ -9,9 +9,7 @@ using System.Windows.Forms;
 /// </summary>
 internal sealed class PageSlot : UserControl
 {
-	private const int Padding2 = 3;
-
-	private readonly EditorHost host;
+	private const int Gap = 3;
 
 	private int number;
 
@@ -21,7 +19,6 @@ internal sealed class PageSlot : UserControl
 
 	public PageSlot(EditorHost host, int number, FilterableTreeNode item)
 	{
-		this.host = host;
 		this.number = number;
 		this.item = item;
 		SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
@@ -30,11 +27,11 @@ internal sealed class PageSlot : UserControl
 	}
 
 	/// <summary>
-	/// Height that shows the number line and the name line at the given width.
+	/// Height that shows the number, name and scale lines; the width does not change it.
 	/// </summary>
 	public int CalculateHeight(int width)
 	{
-		return Font.Height * 3 + Padding2 * 4;
+		return Font.Height * 3 + Gap * 4;
 	}
 
 	public void SetNumber(int value)
@@ -66,13 +63,13 @@ internal sealed class PageSlot : UserControl
 		{
 			return;
 		}
-		int lineHeight = Font.Height + Padding2;
-		Rectangle line = new Rectangle(Padding2, Padding2, Math.Max(0, bounds.Width - Padding2 * 2), Font.Height);
+		int lineHeight = Font.Height + Gap;
+		Rectangle line = new Rectangle(Gap, Gap, Math.Max(0, bounds.Width - Gap * 2), Font.Height);
 		TextFormatFlags flags = TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix;
 		TextRenderer.DrawText(e.Graphics, number.ToString(), Font, line, ForeColor, flags);
 		line.Y += lineHeight;
 		TextRenderer.DrawText(e.Graphics, item.GetName(), Font, line, ForeColor, flags);
 		line.Y += lineHeight;
-		TextRenderer.DrawText(e.Graphics, item.Width.ToString() + " / " + item.Height.ToString(), Font, line, ForeColor, flags);
+		TextRenderer.DrawText(e.Graphics, item.Width.ToString() + " : " + item.Height.ToString(), Font, line, ForeColor, flags);
 	}
 }

@@ -884,4 +884,11 @@ internal sealed partial class StyleConfig
     public int ImageAlignment;
     public bool AutoPlaceImage;
     public string LastImageDirectory;
+
+    /// <summary>
+    /// Width the category check cells of the quick filter strip fill: primary for the line and
+    /// point tools' strip, secondary for the page strip.
+    /// </summary>
+    public int primaryWidth = 200;
+    public int secondaryWidth = 200;
 }
