@@ -33,6 +33,10 @@ public static class StringResourceLoader
         { -622457961, Placeholder(-622457961) + "{0}" },
         // Format of the dash-pattern attribute names: StyleConfig.cs:469,667.
         { -622453484, Placeholder(-622453484) + "{0}" },
+        // XmlAttributeParser reads back what XmlAttributeWriter2 writes as plain text: its "true"
+        // (GetBool; also XmlAttributeWriter's true) and the "," between coordinates (Separators).
+        { -622453633, "true" },
+        { -622452932, "," },
         // Empty documents that the settings writers fill: Project.cs:1396, StyleConfig.cs:506.
         { -622460125, "<" + Placeholder(-622460125) + "/>" },
         { -622460683, "<" + Placeholder(-622460683) + "/>" },

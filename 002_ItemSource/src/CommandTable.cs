@@ -32,7 +32,7 @@ internal sealed class CommandTable
         this.commandMap.Add(StringResourceLoader.LookupString(-622458212), (ITransaction)host.coz);
         this.commandMap.Add(StringResourceLoader.LookupString(-622429908), (ITransaction)host.cpa);
         this.commandMap.Add(StringResourceLoader.LookupString(-622429949), (ITransaction)host.cpb);
-        // These three actions are members of host.cpc rather than of the host, so host.cpc must
+        // These three actions are members of host.Tools rather than of the host, so host.Tools must
         // already be set when the table is built.
         this.commandMap.Add(StringResourceLoader.LookupString(-622458156), (ITransaction)host.Tools.penTool);
         this.commandMap.Add(StringResourceLoader.LookupString(-622458570), (ITransaction)host.Tools.lineTool);

@@ -171,7 +171,7 @@ sealed partial class DragSelectionTool : ItemBase
 
         using (FontPickerDialog dialog = new FontPickerDialog(Host, (ICollection<TextLabel>)new TextLabel[] { selectedItem }, definition))
         {
-            // Only OK passes the label's text on to stateController.asv. Cancel passes nothing.
+            // Only OK passes the label's text on to stateController.RememberText. Cancel passes nothing.
             if (dialog.ShowDialog() == DialogResult.OK)
             { stateController.RememberText(selectedItem.GetText()); }
         }

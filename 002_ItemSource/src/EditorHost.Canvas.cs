@@ -270,7 +270,8 @@ internal sealed partial class EditorHost
 	/// <summary>Shows the changed view settings.</summary>
 	internal void ApplySettings()
 	{
-		this.RedrawWindow();
+		this.RaiseWindowSettingEvents();
+		this.cru(ActionKind.Full);
 	}
 
 	/// <summary>

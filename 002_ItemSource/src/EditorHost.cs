@@ -179,6 +179,9 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		this.project = new Project(this);
 		this.project.OpenDocument(true);
 		this.styleConfig = new StyleConfig(this);
+		// The empty drawing has no style file: the panels below read the default style set.
+		this.styleConfig.LoadDefaults(true);
+		this.styleConfig.FlagsChanged += this.OnStyleFlagsChanged;
 		this.itemSequence = new ItemSequence(this);
 		this.view = new ViewportTransform(new Size(100, 100), this.project, this.styleConfig, this.itemSequence);
 		this.history = new DisposableRingBuffer(this, 100);
@@ -327,7 +330,7 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 	/// <summary>
 	/// Raises the window events for the settings that changed since the last call.
 	/// </summary>
-	internal void RedrawWindow()
+	private void RaiseWindowSettingEvents()
 	{
 		if (this.screenInfo.Backcolor != this.lastBackColor)
 		{
@@ -353,7 +356,15 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 				this.SizeChanged(this, EventArgs.Empty);
 			}
 		}
-		this.cru(ActionKind.Full);
+	}
+
+	/// <summary>
+	/// The style settings changed: follow the window colour and redraw.
+	/// </summary>
+	private void OnStyleFlagsChanged(StyleConfig.StyleFlags flags)
+	{
+		this.RaiseWindowSettingEvents();
+		this.Invalidate();
 	}
 
 	private void CreateMenus()

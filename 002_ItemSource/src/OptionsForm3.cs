@@ -109,7 +109,7 @@ internal sealed partial class OptionsForm3 : System.Windows.Forms.Form
             this.fHost.GetProject().StatusMode |= Project.ViewAnchor.Hidden;
         }
         // The view is redrawn once, after all four modes are updated.
-        this.fHost.RedrawWindow();
+        this.fHost.MenuGenerator.RemoveHiddenStrips();
         // Cleared so that a later close does not prompt. Apply stays disabled until a checkbox
         // changes again.
         this.fDirty = false;
