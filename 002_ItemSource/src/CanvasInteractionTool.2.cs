@@ -36,7 +36,6 @@ internal partial class CanvasInteractionTool : ItemBase
         DragMonitor monitor = new DragMonitor(this);
         monitor.AddMouseMove(HandleMouseMove);
         monitor.AddMouseUp(ShowContextMenu);
-        monitor.AddMouseDown(BeginDraw);
         monitor.AddKeyDown(HandleControlKeyDown);
         monitor.AddKeyUp(HandleControlKeyUp);
         monitor.AddKeyInput(HandleKeyInput);

@@ -33,6 +33,8 @@ internal sealed partial class EditorHost
 	private bool cursorPointSet;
 	private IEnumerator<IEventHub> sequence;
 	private IEventHub hub;
+	private bool panning;
+	private Point panFrom;
 
 	/// <summary>
 	/// The angle step of the line tools' option strip; 0 means free rotation.
@@ -275,7 +277,8 @@ internal sealed partial class EditorHost
 	}
 
 	/// <summary>
-	/// Brings shapes into view: centres the view on the point; with fit, zooms to the shapes too.
+	/// Brings shapes into view: zooms so their bounds fill the view and centres it on the point;
+	/// with fit, the view is reset first.
 	/// </summary>
 	internal void crt(ICollection<IShape> shapes, PointF center, bool fit)
 	{
@@ -283,6 +286,20 @@ internal sealed partial class EditorHost
 		if (fit)
 		{
 			v.ResetView();
+		}
+		PointF min = new PointF(float.MaxValue, float.MaxValue);
+		PointF max = new PointF(float.MinValue, float.MinValue);
+		using (Graphics g = this.CreateGraphics())
+		{
+			foreach (IShape shape in shapes)
+			{
+				shape.Drag(g, this, ref min, ref max);
+			}
+		}
+		if (min.X <= max.X && min.Y <= max.Y)
+		{
+			Size paper = v.GetViewSize();
+			v.SetZoom(Math.Min(paper.Width / Math.Max(max.X - min.X, 1f), paper.Height / Math.Max(max.Y - min.Y, 1f)));
 		}
 		PointF now = v.ViewPointToDocument(new Point(this.ClientSize.Width / 2, this.ClientSize.Height / 2));
 		PointF origin = v.GetOrigin();
@@ -338,11 +355,11 @@ internal sealed partial class EditorHost
 	}
 
 	/// <summary>
-	/// Whether points snap to the shapes' points.
+	/// Whether points snap to the shapes' points: while the Ctrl key is held.
 	/// </summary>
 	internal bool IsSnapEnabled()
 	{
-		return this.GetProject().SnapToGrid;
+		return (Control.ModifierKeys & Keys.Control) == Keys.Control;
 	}
 
 	/// <summary>
@@ -733,7 +750,35 @@ internal sealed partial class EditorHost
 	protected override void OnMouseDown(MouseEventArgs e)
 	{
 		this.Focus();
+		if (e.Button == MouseButtons.Middle)
+		{
+			this.panFrom = e.Location;
+			this.panning = true;
+		}
 		base.OnMouseDown(e);
+	}
+
+	/// <summary>
+	/// Dragging with the middle button pans the view: the drawing follows the pointer.
+	/// </summary>
+	protected override void OnMouseMove(MouseEventArgs e)
+	{
+		if (this.panning)
+		{
+			this.GetDocument().ShiftOrigin(new IntPoint(this.panFrom.X - e.X, this.panFrom.Y - e.Y));
+			this.panFrom = e.Location;
+			this.cru(ActionKind.Redraw);
+		}
+		base.OnMouseMove(e);
+	}
+
+	protected override void OnMouseUp(MouseEventArgs e)
+	{
+		if (e.Button == MouseButtons.Middle)
+		{
+			this.panning = false;
+		}
+		base.OnMouseUp(e);
 	}
 
 	protected override bool IsInputKey(Keys keyData)

@@ -68,6 +68,10 @@ internal sealed partial class EditorHost
 	internal ListEntry cqg;
 	internal ListEntry cqh;
 
+	/// <summary>Copy and paste of shapes through the clipboard (Edit menu, Ctrl+C and Ctrl+V).</summary>
+	internal ListEntry CopyCommand;
+	internal ListEntry PasteCommand;
+
 	/// <summary>
 	/// Every tool; selecting one deselects the others.
 	/// </summary>
@@ -130,6 +134,8 @@ internal sealed partial class EditorHost
 		this.cqa = new ResetStateAction(this, Name(-622443704));
 		this.cqb = new RefreshCommand2(this, Name(-622459350));
 		this.cqc = new ResultDialog(this, Name(-622446792));
+		this.CopyCommand = new ShapeCopyCommand(this, "コピー(&C)");
+		this.PasteCommand = new ShapePasteCommand(this, "貼り付け(&P)");
 		this.cok.Add(this.coq);
 		this.cok.Add(this.SelectTool);
 		this.cok.Add(this.CountTool);
@@ -263,6 +269,7 @@ internal sealed partial class EditorHost
 	internal void UpdateView()
 	{
 		this.cqy.Refresh();
+		this.UpdateTitle(this.GetItemSequence().Title, this.GetItemSequence().FilePath, this.IsModified());
 		this.Invalidate();
 	}
 

@@ -65,6 +65,8 @@ internal sealed partial class EditorHost
 	{
 		this.cqj = new ImageSet();
 		this.cqj.hvq = new ImageList();
+		this.cqj.hvq.Images.Add(CreateArrowImage(false));
+		this.cqj.hvq.Images.Add(CreateArrowImage(true));
 		this.cql = new ImageSet();
 		this.cql.duw = new ImageList();
 		this.cqy = new ProjectTreePanel(this);
@@ -79,12 +81,27 @@ internal sealed partial class EditorHost
 		this.cqo = new PageNavigatorControl(this);
 		this.cqp = new PageStripControl(this);
 		this.cqr = new CellStripControl(this, true);
-		this.LineCursor = new CellStripControl(this, false);
+		this.LineCursor = new CellStripControl(this, true);
 		this.PointCursor = new CellStripControl(this, false);
 		this.RadiusControl = new CellStripControl(this, false);
 		this.cqu = new CellStripControl2(this, true);
 		this.cqv = new CellStripControl2(this, false);
 		this.cqs = new am(this);
 		this.Toolbar = new ToolbarPanel(this);
+	}
+
+	/// <summary>
+	/// The arrow of a step button: pointing left (back) or right (forward).
+	/// </summary>
+	private static Image CreateArrowImage(bool forward)
+	{
+		Bitmap image = new Bitmap(16, 16);
+		using (Graphics g = Graphics.FromImage(image))
+		{
+			g.FillPolygon(Brushes.Black, forward
+				? new Point[] { new Point(5, 3), new Point(11, 8), new Point(5, 13) }
+				: new Point[] { new Point(11, 3), new Point(5, 8), new Point(11, 13) });
+		}
+		return image;
 	}
 }

@@ -189,7 +189,6 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		this.lastSize = this.screenInfo.Size;
 		this.lastMaximize = this.screenInfo.Maximize;
 		this.BackColor = SystemColors.AppWorkspace;
-		this.MouseWheel += (sender, e) => this.OnMouseWheel(e);
 		this.CreatePanels();
 		this.CreateCommands();
 		this.CreateMenus();
@@ -243,10 +242,12 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		get { return this.view.GetPageBounds(); }
 	}
 
+	/// <summary>
+	/// Resets the scratch matrix only: MatrixScope calls this while the view paints.
+	/// </summary>
 	public override void Refresh()
 	{
 		this.transform.Reset();
-		base.Refresh();
 	}
 
 	internal Project GetProject()
@@ -375,7 +376,9 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		this.ToolMenuItem = new ToolStripMenuItem("ツール(&T)");
 		this.HelpMenuItem = new ToolStripMenuItem("ヘルプ(&H)");
 		this.AddMenuItems(this.FileMenuItem, new ITransaction[] { this.cor, this.cqc, this.cpf, this.cpn, this.cpw });
-		this.AddMenuItems(this.EditMenuItem, new ITransaction[] { this.cot, this.cou, this.coy });
+		this.AddMenuItems(this.EditMenuItem, new ITransaction[] { this.cot, this.cou, this.coy, this.CopyCommand, this.PasteCommand });
+		((ToolStripMenuItem)this.EditMenuItem.DropDownItems[3]).ShortcutKeys = Keys.Control | Keys.C;
+		((ToolStripMenuItem)this.EditMenuItem.DropDownItems[4]).ShortcutKeys = Keys.Control | Keys.V;
 		this.AddMenuItems(this.ViewMenuItem, new ITransaction[] { this.cpd, this.cpm, this.cpp, this.cpq, this.cpr, this.cps, this.cpt, this.cpu, this.cop, this.con });
 		this.AddMenuItems(this.ToolMenuItem, new ITransaction[] { this.SelectTool, this.cph, this.cpi, this.cpj, this.cpk, this.cpl, this.CountTool, this.coz, this.coq, this.cpe });
 		this.AddMenuItems(this.HelpMenuItem, new ITransaction[] { this.cqd });
@@ -448,9 +451,9 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 	private void OnRecentFileClick(object sender, EventArgs e)
 	{
 		ToolStripMenuItem item = sender as ToolStripMenuItem;
-		if (item != null && item.Tag is string)
+		if (item != null && item.Tag is Project.Slot)
 		{
-			this.OpenFile((string)item.Tag);
+			this.OpenFile(((Project.Slot)item.Tag).FileName);
 		}
 	}
 
@@ -462,12 +465,47 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		ItemBase.DisposeSelected(this);
 		this.ClearSelection();
 		this.history.Clear();
-		this.GetItemSequence().FilePath = fileName;
-		if (this.GetItemSequence().akl(false, true) == global::ActionKind.Compleate)
+		ItemSequence document = this.GetItemSequence();
+		switch (document.Open(fileName))
 		{
+		case global::ActionKind.Compleate:
 			this.GetProject().InsertSlot(fileName, Project.SlotKind.Drawing);
+			break;
+		case global::ActionKind.IG_File:
+			MessageBox.Show(StringResourceLoader.LookupString(-622425841), StringResourceLoader.LookupString(-622425790), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			break;
+		default:
+			MessageBox.Show(StringResourceLoader.LookupString(-622425769), StringResourceLoader.LookupString(-622425718), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			break;
 		}
+		this.UpdateTitle(document.Title, document.FilePath, document.IsModified);
 		this.GetDocument().ResetView();
 		this.cru(ActionKind.Full);
+	}
+
+	/// <summary>
+	/// Saves the drawing to fileName: the unchanged state is now, and the file goes to the front of
+	/// the recent files.
+	/// </summary>
+	internal bool SaveFile(string fileName)
+	{
+		ItemSequence document = this.GetItemSequence();
+		if (!document.Save(fileName))
+		{
+			return false;
+		}
+		this.history.SetMark(false);
+		this.GetProject().InsertSlot(fileName, Project.SlotKind.Drawing);
+		this.UpdateTitle(document.Title, document.FilePath, false);
+		return true;
+	}
+
+	/// <summary>
+	/// Whether the drawing changed since it was opened or saved: a change marked on it, or a
+	/// recorded command that changes something since the unchanged state.
+	/// </summary>
+	internal bool IsModified()
+	{
+		return this.GetItemSequence().IsModified || this.history.CanDequeue();
 	}
 }

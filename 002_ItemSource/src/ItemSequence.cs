@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 
 /// <summary>
 /// The drawing: its title, file, paper, counters and modified state, the queries over the shapes
@@ -379,4 +380,236 @@ internal sealed class ItemSequence
 	public bool IsSharedStyle;
 
 	public string StyleFilePath;
+
+	// The drawing file: an archive whose first entry is the XML of the drawing, its layer tree and
+	// the shapes that save themselves (SaveXml), followed by the image files those shapes number.
+	private const string FileType = "DRAW";
+	private const string DrawingElement = "Drawing";
+	private const string LayerElement = "Layer";
+	private const string ShapeElement = "Shape";
+
+	/// <summary>
+	/// Writes the drawing to path. Shapes whose SaveXml declines (the expanded CAD geometry) are
+	/// left out.
+	/// </summary>
+	public bool Save(string path)
+	{
+		XmlDocument document = new XmlDocument();
+		XmlElement drawing = document.CreateElement(DrawingElement);
+		document.AppendChild(drawing);
+		XmlAttributeWriter2.AppendAttribute(document, drawing.Attributes, "Title", Title);
+		XmlAttributeWriter2.AppendAttribute(document, drawing.Attributes, "PaperSize", PaperSize);
+		XmlAttributeWriter2.AppendAttribute(document, drawing.Attributes, "DefaultWidth", DefaultWidth);
+		XmlAttributeWriter2.AppendAttribute(document, drawing.Attributes, "DefaultHeight", DefaultHeight);
+		XmlAttributeWriter.WriteAttribute(document, drawing.Attributes, "NextId", NextId);
+		XmlAttributeWriter2.AppendAttribute(document, drawing.Attributes, "NextItemNumber", NextItemNumber);
+		XmlAttributeWriter2.AppendAttribute(document, drawing.Attributes, "IsSharedStyle", IsSharedStyle);
+		XmlAttributeWriter2.AppendAttribute(document, drawing.Attributes, "StyleFilePath", StyleFilePath);
+		Dictionary<int, string> files = new Dictionary<int, string>();
+		TreeItemSource root = GetRoot();
+		if (root != null)
+		{
+			foreach (TreeNode node in root.Nodes)
+			{
+				FilterableTreeNode layer = node as FilterableTreeNode;
+				if (layer != null)
+				{
+					SaveLayer(drawing, layer, files);
+				}
+			}
+		}
+		using (MemoryStream stream = new MemoryStream())
+		{
+			document.Save(stream);
+			stream.Position = 0;
+			using (ArchiveWriter writer = new ArchiveWriter(path, FileType))
+			{
+				if (!writer.AddEntry(stream, 0, true))
+				{
+					return false;
+				}
+				foreach (KeyValuePair<int, string> file in files)
+				{
+					if (!writer.AddFileEntry(file.Value, file.Key.ToString(), 1, true))
+					{
+						return false;
+					}
+				}
+			}
+		}
+		FilePath = path;
+		modified = false;
+		return true;
+	}
+
+	private void SaveLayer(XmlNode parent, FilterableTreeNode layer, Dictionary<int, string> files)
+	{
+		XmlDocument document = parent.OwnerDocument;
+		XmlElement element = document.CreateElement(LayerElement);
+		XmlAttributeWriter2.AppendAttribute(document, element.Attributes, "Name", layer.GetName());
+		XmlAttributeWriter2.AppendAttribute(document, element.Attributes, "Width", layer.Width);
+		XmlAttributeWriter2.AppendAttribute(document, element.Attributes, "Height", layer.Height);
+		XmlAttributeWriter2.AppendAttribute(document, element.Attributes, "Visible", layer.IsBusy());
+		XmlAttributeWriter2.AppendAttribute(document, element.Attributes, "Active", layer.IsChecked());
+		parent.AppendChild(element);
+		List<IShape> shapes = new List<IShape>(layer.Query(ItemFilter.Shallow));
+		shapes.AddRange(layer.QuerySecondary(ItemFilter.Shallow));
+		shapes.AddRange(layer.QueryFiltered(ItemFilter.Shallow));
+		foreach (IShape shape in shapes)
+		{
+			XmlElement item = document.CreateElement(ShapeElement);
+			XmlAttributeWriter2.AppendAttribute(document, item.Attributes, "Type", shape.GetType().Name);
+			if (shape.SaveXml(item, host.GetStyleConfig(), files))
+			{
+				element.AppendChild(item);
+			}
+		}
+		foreach (TreeNode node in layer.Nodes)
+		{
+			FilterableTreeNode child = node as FilterableTreeNode;
+			if (child != null)
+			{
+				SaveLayer(element, child, files);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Reads a drawing Save wrote into the layer tree, in place of the one shown. IG_File when the
+	/// file is missing, Version when it is not a drawing.
+	/// </summary>
+	public ActionKind Open(string path)
+	{
+		if (string.IsNullOrEmpty(path) || !File.Exists(path))
+		{
+			return ActionKind.IG_File;
+		}
+		XmlDocument document = new XmlDocument();
+		Dictionary<int, string> files = new Dictionary<int, string>();
+		using (ArchiveReader reader = new ArchiveReader(path, FileType))
+		{
+			if (reader.EntryCount() == 0)
+			{
+				return ActionKind.Version;
+			}
+			using (MemoryStream stream = reader.GetEntryStream(0))
+			{
+				if (stream == null)
+				{
+					return ActionKind.Version;
+				}
+				stream.Position = 0;
+				document.Load(stream);
+			}
+			for (int i = 1; i < reader.EntryCount(); i++)
+			{
+				int number;
+				string temp = Path.GetTempFileName();
+				if (int.TryParse(reader.GetName(i), out number) && reader.ExtractToFile(i, temp))
+				{
+					files[number] = temp;
+				}
+			}
+		}
+		XmlElement drawing = document.DocumentElement;
+		if (drawing == null || drawing.Name != DrawingElement)
+		{
+			return ActionKind.Version;
+		}
+		XmlAttributeCollection attributes = drawing.Attributes;
+		Title = XmlAttributeParser.GetTrimmedValue(attributes["Title"], false);
+		PaperSize = XmlAttributeParser.GetSize(attributes["PaperSize"]);
+		DefaultWidth = XmlAttributeParser.GetInt(attributes["DefaultWidth"]);
+		DefaultHeight = XmlAttributeParser.GetInt(attributes["DefaultHeight"]);
+		NextId = XmlAttributeReader.GetAttributeULong(attributes["NextId"]);
+		NextItemNumber = XmlAttributeParser.GetInt(attributes["NextItemNumber"]);
+		IsSharedStyle = XmlAttributeParser.GetBool(attributes["IsSharedStyle"]);
+		StyleFilePath = XmlAttributeParser.GetTrimmedValue(attributes["StyleFilePath"], false);
+		host.cqy.ReloadTree();
+		TreeItemSource root = GetRoot();
+		FilterableTreeNode active = null;
+		foreach (XmlNode node in drawing.ChildNodes)
+		{
+			if (node.Name == LayerElement)
+			{
+				root.Nodes.Add(LoadLayer(node, files, ref active));
+			}
+		}
+		host.cqy.SetActiveValue(active);
+		root.Expand();
+		// Image files no shape took are dropped.
+		foreach (string file in files.Values)
+		{
+			File.Delete(file);
+		}
+		FilePath = path;
+		modified = false;
+		return ActionKind.Compleate;
+	}
+
+	private FilterableTreeNode LoadLayer(XmlNode element, Dictionary<int, string> files, ref FilterableTreeNode active)
+	{
+		XmlAttributeCollection attributes = element.Attributes;
+		FilterableTreeNode layer = new FilterableTreeNode(host, XmlAttributeParser.GetTrimmedValue(attributes["Name"], false), XmlAttributeParser.GetInt(attributes["Width"]), XmlAttributeParser.GetInt(attributes["Height"]));
+		layer.SetBusy(XmlAttributeParser.GetBool(attributes["Visible"]));
+		if (active == null && XmlAttributeParser.GetBool(attributes["Active"]))
+		{
+			active = layer;
+		}
+		foreach (XmlNode node in element.ChildNodes)
+		{
+			if (node.Name == LayerElement)
+			{
+				layer.Nodes.Add(LoadLayer(node, files, ref active));
+			}
+			else if (node.Name == ShapeElement)
+			{
+				IShape shape = CreateShape(XmlAttributeParser.GetTrimmedValue(node.Attributes["Type"], false));
+				if (shape != null && shape.LoadXml(node, host.GetStyleConfig(), files))
+				{
+					layer.AddShape(shape, false);
+				}
+			}
+		}
+		return layer;
+	}
+
+	/// <summary>
+	/// A blank shape of the named class, made by its shortest constructor with default arguments;
+	/// LoadXml then fills it.
+	/// </summary>
+	private static IShape CreateShape(string typeName)
+	{
+		Type type = typeof(ItemSequence).Assembly.GetType(typeName);
+		if (type == null || type.IsAbstract || !typeof(IShape).IsAssignableFrom(type))
+		{
+			return null;
+		}
+		System.Reflection.ConstructorInfo best = null;
+		foreach (System.Reflection.ConstructorInfo constructor in type.GetConstructors(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+		{
+			if (best == null || constructor.GetParameters().Length < best.GetParameters().Length)
+			{
+				best = constructor;
+			}
+		}
+		if (best == null)
+		{
+			return null;
+		}
+		System.Reflection.ParameterInfo[] parameters = best.GetParameters();
+		object[] arguments = new object[parameters.Length];
+		for (int i = 0; i < parameters.Length; i++)
+		{
+			if (parameters[i].IsOptional)
+			{
+				arguments[i] = parameters[i].DefaultValue;
+			}
+			else if (parameters[i].ParameterType.IsValueType)
+			{
+				arguments[i] = Activator.CreateInstance(parameters[i].ParameterType);
+			}
+		}
+		return (IShape)best.Invoke(arguments);
+	}
 }

@@ -133,7 +133,9 @@ public sealed partial class MainForm : Form, HostControl {
 	protected override void OnMouseWheel(MouseEventArgs e) {
 		// Form client to screen to presenter client coordinates, so the presenter gets the pointer
 		// in its own space.
-		Point ptClient = PointToScreen(e.Location);
+		// The pointer is read from the screen: Mono passes the wheel up from the child with the
+		// child's coordinates.
+		Point ptClient = System.Windows.Forms.Cursor.Position;
 		ptClient = presenter.PointToClient(ptClient);
 		presenter.OnMouseWheel(new HandledMouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, ptClient.X, ptClient.Y, e.Delta));
 	}

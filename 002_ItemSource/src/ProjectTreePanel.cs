@@ -944,8 +944,9 @@ shapeHideItem});
 	private void HandleDrawNode(object sender, System.Windows.Forms.DrawTreeNodeEventArgs e)
 	{
 		IElementContainer container = e.Node as IElementContainer;
+		// Mono passes plain nodes as Default, and the node clicked last as Focused.
 		if (container != null
-			&& e.State == 0)
+			&& (e.State & ~(System.Windows.Forms.TreeNodeStates.Default | System.Windows.Forms.TreeNodeStates.Focused)) == 0)
 		{
 			System.Drawing.Rectangle bounds = e.Node.Bounds;
 			// Nodes with zero height, for example inside collapsed parents, are skipped.

@@ -43,11 +43,11 @@ internal sealed partial class SelectionEventArgs2
 		stoped,
 		OSModeBar,
 		STATION_NAME,
-		PRINT_CUMULATIVE,
 		ANALYSE_LIST_CUMULATIVE,
 		MANAGE_LOOP,
 		DiscodeKeieikeitaiChanged1,
 		描画目的 = Commit,
+		PRINT_CUMULATIVE = Commit,
 		図形更新 = Update,
 		completed = Completed,
 	}

@@ -29,6 +29,14 @@ namespace StoreModel
 
 		private bool ready;
 
+		/// <summary>
+		/// The text of an image element begins with this mark; its file name and values follow,
+		/// separated by commas.
+		/// </summary>
+		internal const string ImageMark = "^@BM";
+
+		private List<NamedBlob> files = new List<NamedBlob>();
+
 		protected internal abstract StoreRecord CreateRecord();
 		protected internal abstract StoreCell CreateCell();
 		protected internal abstract IItem CreateRecordKind();
@@ -321,6 +329,7 @@ namespace StoreModel
 				SetTotal(i, ToDecimal(file.Ranges[i]));
 				SetBalance(i, ToDecimal(file.Extents[i]));
 			}
+			files = file.Files;
 			foreach (SerializableElement source in file.Header)
 			{
 				StoreElement element = CreateElement(source);
@@ -375,6 +384,12 @@ namespace StoreModel
 				return entry;
 			}
 			ExtendedRecord text = source as ExtendedRecord;
+			if (text != null && text.Caption != null && text.Caption.StartsWith(ImageMark, StringComparison.Ordinal))
+			{
+				StoreRowSource row = CreateRowSource();
+				row.Load(text, files);
+				return row;
+			}
 			if (text != null)
 			{
 				IPayload payload = CreatePayload();

@@ -45,5 +45,49 @@ namespace StoreModel
 		protected abstract double[] Values { get; set; }
 
 		protected abstract BinaryRecord Attachment { get; set; }
+
+		/// <summary>
+		/// Reads an image element from a text element whose text is the image mark, the image's
+		/// file name and its values, comma-separated ("^@BMa.bmp,100,75": file a.bmp, values 100
+		/// and 75). An image embedded in the drawing (one of files, by file name) becomes the
+		/// attachment.
+		/// </summary>
+		internal void Load(ExtendedRecord source, System.Collections.Generic.List<NamedBlob> files)
+		{
+			Group = source.Id;
+			Category = source.Flags;
+			Pitch = source.LineWidth;
+			PenWidth = source.ColorIndex;
+			LayerIndex = source.StyleIndex;
+			GroupIndex = source.FontIndex;
+			Status = source.Priority;
+			X = StoreBase.ToDecimal(source.X);
+			Y = StoreBase.ToDecimal(source.Y);
+			Width = StoreBase.ToDecimal(source.Z);
+			Height = StoreBase.ToDecimal(source.Width);
+			Color = source.Count;
+			Angle = StoreBase.ToDecimal(source.Top);
+			Spacing = StoreBase.ToDecimal(source.Bottom);
+			FontSize = StoreBase.ToDecimal(source.Left);
+			Offset = StoreBase.ToDecimal(source.Right);
+			Text = source.Label;
+			string[] parts = source.Caption.Substring(StoreBase.ImageMark.Length).Split(',');
+			Caption = parts[0];
+			double[] values = new double[parts.Length - 1];
+			for (int i = 0; i < values.Length; i++)
+			{
+				double.TryParse(parts[i + 1], out values[i]);
+			}
+			Values = values;
+			Attachment = null;
+			foreach (NamedBlob file in files)
+			{
+				if (string.Compare(System.IO.Path.GetFileName(Caption), file.Name, true) == 0)
+				{
+					Attachment = new BinaryRecord(file.Name, file.Data);
+					break;
+				}
+			}
+		}
 	}
 }

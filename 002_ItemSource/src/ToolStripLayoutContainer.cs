@@ -50,6 +50,14 @@ internal sealed class ToolStripLayoutContainer : ToolStripContainer {
         // The editor fills the content panel, so the side panels take only the space their docked
         // strips need.
         base.ContentPanel.Controls.Add(host);
+        // Mono sizes an auto-sized side panel to a single row of strips; its own layout then fits
+        // the panel to all its rows.
+        if (Type.GetType("Mono.Runtime") != null) {
+            base.TopToolStripPanel.AutoSize = false;
+            base.BottomToolStripPanel.AutoSize = false;
+            base.LeftToolStripPanel.AutoSize = false;
+            base.RightToolStripPanel.AutoSize = false;
+        }
 
         base.LeftToolStripPanel.SizeChanged += OnLeftPanelSizeChanged;
         base.RightToolStripPanel.SizeChanged += OnRightPanelSizeChanged;
@@ -237,6 +245,8 @@ internal sealed class ToolStripLayoutContainer : ToolStripContainer {
         private void ApplyLayout(List<StripLayoutEntry> entries) {
             for (Int32 index = entries.Count - 1; index >= 0; index--) {
                 ToolStripLayoutContainer.StripLayoutEntry entry = entries[index];
+                // Mono puts a panel's strips into rows by tab index rather than by join order.
+                entry.Strip.TabIndex = index;
                 switch (entry.DockSide) {
                 case Project.ViewAnchor.Top:
                     base.TopToolStripPanel.Join(entry.Strip); break;

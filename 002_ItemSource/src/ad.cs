@@ -235,6 +235,31 @@ internal sealed partial class PageLayoutBuilder : IDisposable
 			return result;
 		}
 	
+	/// <summary>
+	/// The shape for one element record: a line, a text, an image or an arc; null for any other
+	/// kind.
+	/// </summary>
+	internal IShape CreateShape(HeaderBase element)
+	{
+		if (element is RateRecord)
+		{
+			return this.CreateLine((RateRecord)element);
+		}
+		if (element is PricingRecord)
+		{
+			return this.CreateLabel((PricingRecord)element);
+		}
+		if (element is ProjectMetrics)
+		{
+			return this.CreateImage((ProjectMetrics)element);
+		}
+		if (element is ForecastSummary)
+		{
+			return this.CreateArc((ForecastSummary)element);
+		}
+		return null;
+	}
+
 	private IShape CreateLine(RateRecord record)
     {
         PointF start = new PointF((float)record.Low, (float)record.High);
