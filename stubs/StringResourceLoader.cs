@@ -4,6 +4,7 @@
 // The few ids handed only to something that takes one form of value answer a placeholder of that form.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 public static class StringResourceLoader
 {
@@ -37,9 +38,14 @@ public static class StringResourceLoader
         // (GetBool; also XmlAttributeWriter's true) and the "," between coordinates (Separators).
         { -622453633, "true" },
         { -622452932, "," },
+        // The file-name extension of packed embedded files, which SaveFile.cs:435,689 and ModelFile.cs:116,178
+        // append, compare with Path.GetExtension and cut off as three characters.
+        { -622420564, "." + Placeholder(-622420564).Substring(6) },
         // Empty documents that the settings writers fill: Project.cs:1396, StyleConfig.cs:506.
         { -622460125, "<" + Placeholder(-622460125) + "/>" },
         { -622460683, "<" + Placeholder(-622460683) + "/>" },
+        // The setup program that Project.cs:189 starts: the stand-in's file (stubs/Setup) beside the program.
+        { -622458314, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Placeholder(-622458314) + ".exe") },
     };
 
     public static string LookupString(int id)

@@ -504,9 +504,10 @@ internal sealed class ItemSequence
 			for (int i = 1; i < reader.EntryCount(); i++)
 			{
 				int number;
-				string temp = Path.GetTempFileName();
-				if (int.TryParse(reader.GetName(i), out number) && reader.ExtractToFile(i, temp))
+				if (int.TryParse(reader.GetName(i), out number))
 				{
+					string temp = Path.GetTempFileName();
+					reader.ExtractToFile(i, temp);
 					files[number] = temp;
 				}
 			}

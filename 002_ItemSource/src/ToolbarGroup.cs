@@ -117,6 +117,8 @@ sealed class ToolbarGroup : IDisposable
         strip.Items.Clear();
         for (var i = 0; i < items.Count; i++)
         { strip.Items.Add(items[i].item); }
+        // Mono widens a strip joined empty to a side panel by its padding on every layout, without end.
+        if (Type.GetType("Mono.Runtime") != null) { strip.Padding = new Padding(0); }
 
         return strip;
     }

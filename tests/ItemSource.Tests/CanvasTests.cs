@@ -1,0 +1,161 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+// The drawing view: painting the shown layers, zoom at the pointer, zoom to fit, undo and redo.
+[Collection("Project data folder")]
+public class CanvasTests
+{
+	// A drawing as the model builds it: one group, layer A with two crossing lines, layer B with a
+	// circle and a short line.
+	sealed class Drawing
+	{
+		public MainForm Form;
+		public EditorHost Host;
+		public FilterableTreeNode A, B;
+		public LineShape2 Line;
+		public LineShape2 ShortLine;
+
+		public Drawing(bool withShapes)
+		{
+			Form = new MainForm(null);
+			Form.Show();
+			Application.DoEvents();
+			Host = Form.Controls.OfType<ToolStripLayoutContainer>().Single().ContentPanel.Controls.OfType<EditorHost>().Single();
+			if (!withShapes)
+			{
+				return;
+			}
+			var group = new FilterableTreeNode(Host, "G", 1, 1);
+			Host.cqy.GetFirstFolder().Nodes.Add(group);
+			A = new FilterableTreeNode(Host, "A", 1, 1);
+			B = new FilterableTreeNode(Host, "B", 1, 1);
+			group.Nodes.Add(A);
+			group.Nodes.Add(B);
+			Host.cqy.SetActiveValue(A);
+			Line = new LineShape2(new PointF(-300, -200), new PointF(300, 200), 0, 0);
+			A.AddShape(Line, false);
+			A.AddShape(new LineShape2(new PointF(-300, 200), new PointF(300, -200), 0, 0), false);
+			B.AddShape(new PositionedShape(new PointF(100, 50), new SizeF(80, 80), 0, 0, 360, 0, 0), false);
+			ShortLine = new LineShape2(new PointF(-350, -250), new PointF(-100, -250), 0, 0);
+			B.AddShape(ShortLine, false);
+		}
+
+		// The host's own paint into a bitmap of its size.
+		public Bitmap Paint()
+		{
+			var bitmap = new Bitmap(Host.ClientSize.Width, Host.ClientSize.Height);
+			using (var g = Graphics.FromImage(bitmap))
+			{
+				typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(Host, new object[] { new PaintEventArgs(g, new Rectangle(Point.Empty, bitmap.Size)) });
+			}
+			return bitmap;
+		}
+
+		// Whether a dark pixel lies within a pixel of the drawing point.
+		public bool DarkAt(Bitmap bitmap, PointF point)
+		{
+			Point p = Host.GetDocument().ToRoundedViewPoint(point);
+			for (int dx = -1; dx <= 1; dx++)
+				for (int dy = -1; dy <= 1; dy++)
+					if (bitmap.GetPixel(p.X + dx, p.Y + dy).GetBrightness() < 0.5f)
+						return true;
+			return false;
+		}
+	}
+
+	[Fact]
+	public void TheShownLayersArePaintedAndAHiddenLayerIsNot()
+	{
+		Ui.Run(() =>
+		{
+			var d = new Drawing(true);
+			using (var shown = d.Paint())
+			{
+				Assert.True(d.DarkAt(shown, new PointF(-225, -250)));
+				Assert.True(d.DarkAt(shown, new PointF(0, 0)));
+			}
+			d.B.SetBusy(false);
+			using (var hidden = d.Paint())
+			{
+				Assert.False(d.DarkAt(hidden, new PointF(-225, -250)));
+				Assert.True(d.DarkAt(hidden, new PointF(0, 0)));
+			}
+			d.Form.Close();
+		});
+	}
+
+	[Fact]
+	public void TheWheelZoomsKeepingThePointUnderThePointer()
+	{
+		Ui.Run(() =>
+		{
+			var d = new Drawing(true);
+			var v = d.Host.GetDocument();
+			var pointer = new Point(120, 90);
+			PointF under = v.ViewPointToDocument(pointer);
+			d.Host.OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, pointer.X, pointer.Y, 120));
+			Assert.Equal(1.25f, v.GetZoom(), 3);
+			Assert.Equal(pointer, v.ToRoundedViewPoint(under));
+			d.Host.OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, pointer.X, pointer.Y, -120));
+			Assert.Equal(1f, v.GetZoom(), 3);
+			Assert.Equal(pointer, v.ToRoundedViewPoint(under));
+			// Project's limits hold: 1/GridHeight at the least.
+			for (int i = 0; i < 40; i++)
+				d.Host.OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, pointer.X, pointer.Y, -120));
+			Assert.Equal(1f / d.Host.GetProject().GridHeight, v.GetZoom(), 4);
+			d.Form.Close();
+		});
+	}
+
+	[Fact]
+	public void ZoomToFitFramesTheSelectedShapesAndLeavesAnEmptyDrawingAlone()
+	{
+		Ui.Run(() =>
+		{
+			var empty = new Drawing(false);
+			var ev = empty.Host.GetDocument();
+			empty.Host.OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, 50, 60, 120));
+			float zoom = ev.GetZoom();
+			PointF origin = ev.GetOrigin();
+			empty.Host.coy.Commit();
+			Assert.Equal(zoom, ev.GetZoom());
+			Assert.Equal(origin, ev.GetOrigin());
+			empty.Form.Close();
+
+			var d = new Drawing(true);
+			var v = d.Host.GetDocument();
+			foreach (var shape in d.B.Query(ItemFilter.All))
+				d.Host.crt(shape, true);
+			d.Host.coy.Commit();
+			// Layer B spans x -350..180 and y -250..130: the view holds all of it and is centred on it
+			// (to the pixel the centre falls on).
+			RectangleF view = v.GetViewBounds();
+			Assert.True(view.Left <= -350 && view.Right >= 180 && view.Top <= -250 && view.Bottom >= 130);
+			Assert.True(view.Width < 560 || view.Height < 400);
+			Assert.InRange(view.X + view.Width / 2, -86f, -84f);
+			Assert.InRange(view.Y + view.Height / 2, -61f, -59f);
+			d.Form.Close();
+		});
+	}
+
+	[Fact]
+	public void AChangeUndoneComesBackWithRedo()
+	{
+		Ui.Run(() =>
+		{
+			var d = new Drawing(true);
+			d.Host.crt(new ShapeCreation(d.Host, d.Line, ShapeCreation.Operation.線上, 0, new PointF(0, 280), 0, new LayoutOptions(false, false, 0, 0)));
+			Assert.Equal(3, d.A.Query(ItemFilter.All).Count());
+			d.Host.info画面情報.Find(Keys.Control | Keys.Z).Commit();
+			Assert.Equal(2, d.A.Query(ItemFilter.All).Count());
+			d.Host.info画面情報.Find(Keys.Control | Keys.Y).Commit();
+			Assert.Equal(3, d.A.Query(ItemFilter.All).Count());
+			d.Form.Close();
+		});
+	}
+}
