@@ -35,6 +35,10 @@ internal sealed partial class EditorHost
 	private IEventHub hub;
 	private bool panning;
 	private Point panFrom;
+	/// <summary>The snap marker, the grip at the cursor point and the guide lines through the pointer.</summary>
+	private readonly PointHandle2 snapMarker = new PointHandle2(PointF.Empty);
+	private readonly HandleShape grip = new HandleShape(PointF.Empty);
+	private readonly CrosshairOverlay crosshair = new CrosshairOverlay { position = new Point(-1, -1) };
 
 	/// <summary>
 	/// The angle step of the line tools' option strip; 0 means free rotation.
@@ -556,6 +560,7 @@ internal sealed partial class EditorHost
 			e.Graphics.FillRectangle(brush, paper);
 		}
 		e.Graphics.DrawRectangle(Pens.Black, paper);
+		this.PaintGrid(e.Graphics, v);
 		Canvas canvas = new Canvas(e.Graphics, this);
 		try
 		{
@@ -594,15 +599,50 @@ internal sealed partial class EditorHost
 			{
 				shape.Attach(canvas, this, DrawMode2.Editing, offset);
 			}
+			if (this.cursorPointSet)
+			{
+				this.grip.anchor = this.cursorPoint;
+				this.grip.Attach(canvas, this, DrawMode2.Normal, offset);
+			}
+			if (this.IsSnapped)
+			{
+				this.snapMarker.Position = this.SnapState.Location;
+				this.snapMarker.Attach(canvas, this, DrawMode2.Normal, offset);
+			}
+			if (this.GetProject().ShowRulers)
+			{
+				this.crosshair.Attach(canvas, this, DrawMode2.Normal, offset);
+			}
 		}
 		finally
 		{
 			((IDisposable)canvas).Dispose();
 		}
-		if (this.IsSnapped)
+	}
+
+	/// <summary>
+	/// Grid lines every GridSpacing drawing units over the paper, while Project shows the grid and
+	/// the lines stay at least two pixels apart.
+	/// </summary>
+	private void PaintGrid(Graphics g, ViewportTransform v)
+	{
+		Project project = this.GetProject();
+		float spacing = project.GridSpacing;
+		if (!project.ShowGrid || spacing <= 0f || spacing / v.GetFitScale() < 2f)
 		{
-			Point p = v.ToRoundedViewPoint(this.SnapState.Location);
-			e.Graphics.DrawRectangle(Pens.Red, p.X - 4, p.Y - 4, 8, 8);
+			return;
+		}
+		RectangleF page = v.GetPageBounds();
+		using (Pen pen = new Pen(this.GetStyleConfig().GridColor))
+		{
+			for (float x = (float)Math.Ceiling(page.Left / spacing) * spacing; x <= page.Right; x += spacing)
+			{
+				g.DrawLine(pen, v.ToRoundedViewPoint(new PointF(x, page.Top)), v.ToRoundedViewPoint(new PointF(x, page.Bottom)));
+			}
+			for (float y = (float)Math.Ceiling(page.Top / spacing) * spacing; y <= page.Bottom; y += spacing)
+			{
+				g.DrawLine(pen, v.ToRoundedViewPoint(new PointF(page.Left, y)), v.ToRoundedViewPoint(new PointF(page.Right, y)));
+			}
 		}
 	}
 
@@ -769,7 +809,19 @@ internal sealed partial class EditorHost
 			this.panFrom = e.Location;
 			this.cru(ActionKind.Redraw);
 		}
+		this.crosshair.position = e.Location;
+		if (this.GetProject().ShowRulers)
+		{
+			this.Invalidate();
+		}
 		base.OnMouseMove(e);
+	}
+
+	protected override void OnMouseLeave(EventArgs e)
+	{
+		this.crosshair.position = new Point(-1, -1);
+		this.Invalidate();
+		base.OnMouseLeave(e);
 	}
 
 	protected override void OnMouseUp(MouseEventArgs e)

@@ -303,7 +303,8 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 	{
 		ViewportTransform v = this.GetDocument();
 		PointF before = v.ViewPointToDocument(e.Location);
-		v.MultiplyZoom(e.Delta > 0 ? 1.25f : 0.8f);
+		float step = this.GetProject().ZoomFactor;
+		v.MultiplyZoom(e.Delta > 0 ? step : 1f / step);
 		PointF after = v.ViewPointToDocument(e.Location);
 		PointF origin = v.GetOrigin();
 		v.SetOrigin(new PointF(origin.X + before.X - after.X, origin.Y + before.Y - after.Y));

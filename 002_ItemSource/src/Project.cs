@@ -1245,6 +1245,8 @@ internal sealed partial class Project
 			if (string.IsNullOrEmpty(fileName))
 			{
 				string[] existing;
+				// The probe below reads DataFolder, which the setup program creates.
+				EnsureDataFolder();
 				// Fresh GUIDs rarely collide, so this usually runs once. It retries only while
 				// DataFolder already holds a file with that name and the probe suffix.
 				do

@@ -99,7 +99,8 @@ public class CanvasTests
 			var pointer = new Point(120, 90);
 			PointF under = v.ViewPointToDocument(pointer);
 			d.Host.OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, pointer.X, pointer.Y, 120));
-			Assert.Equal(1.25f, v.GetZoom(), 3);
+			// One notch zooms by Project's zoom factor.
+			Assert.Equal(d.Host.GetProject().ZoomFactor, v.GetZoom(), 3);
 			Assert.Equal(pointer, v.ToRoundedViewPoint(under));
 			d.Host.OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, pointer.X, pointer.Y, -120));
 			Assert.Equal(1f, v.GetZoom(), 3);
