@@ -41,6 +41,13 @@ public static class StringResourceLoader
         // The file-name extension of packed embedded files, which SaveFile.cs:435,689 and ModelFile.cs:116,178
         // append, compare with Path.GetExtension and cut off as three characters.
         { -622420564, "." + Placeholder(-622420564).Substring(6) },
+        // File-name extensions that callers put in place of another with GetFileNameWithoutExtension and compare
+        // with Path.GetExtension: Project.cs:576-586,1678-1682, StyleConfig.cs:141-183,533-545, SheetSettings.cs:122,274.
+        { -622459691, "." + Placeholder(-622459691) },
+        { -622458448, "." + Placeholder(-622458448) },
+        { -622458462, "." + Placeholder(-622458462) },
+        // The layer tree's label format (name, width, height): ProjectTreePanel.cs:989.
+        { -622432283, Placeholder(-622432283) + " {0} {1}x{2}" },
         // Empty documents that the settings writers fill: Project.cs:1396, StyleConfig.cs:506.
         { -622460125, "<" + Placeholder(-622460125) + "/>" },
         { -622460683, "<" + Placeholder(-622460683) + "/>" },

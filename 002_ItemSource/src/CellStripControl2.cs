@@ -299,9 +299,9 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 			{
 				var c = grid[0, e.CellName];
 				var b = c.Value;
-				if (b != null)
+				if (b == null)
 				{
-					c.Value = IsEditing();
+					c.Value = IsLocked();
 				}
 			}
 			else if (e.CellName == StringResourceLoader.LookupString(-622447058))
@@ -372,6 +372,19 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 	// CGRID のセルの内容がクリックされたときの処理
 	private void OnCellContentClick( object sender, CellEventArgs e )
 	{
+		// The mirror and copy check boxes take effect at once; the running tool redraws its preview.
+		if (e.RowIndex != 0) return;
+		var c = grid[0, e.CellName];
+		if (e.CellName == StringResourceLoader.LookupString(-622446841))
+		{
+			SetEditing(c.Value is bool && (bool)c.Value);
+		}
+		else if (e.CellName == StringResourceLoader.LookupString(-622446667))
+		{
+			SetLocked(c.Value is bool && (bool)c.Value);
+		}
+		else return;
+		host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.図形更新));
 	}
 
 	// 指定した属性の値を得る関数です。
@@ -553,6 +566,7 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 				{
 					updating = false;
 				}
+				host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.図形更新));
 			}
 			else if (e.CellName == StringResourceLoader.LookupString(-622447097))
 			{
@@ -587,6 +601,7 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 				{
 					updating = false;
 				}
+				host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.図形更新));
 			}
 			else if (e.CellName == StringResourceLoader.LookupString(-622446997))
 			{
@@ -621,6 +636,7 @@ sealed partial class CellStripControl2 : UserControl, IDisplayState
 				{
 					updating = false;
 				}
+				host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.図形更新));
 			}
 		}
 	}

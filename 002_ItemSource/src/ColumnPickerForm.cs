@@ -262,7 +262,7 @@ internal sealed partial class ColumnPickerForm : Form
                 {
                     pathComboBox.Items.Add(path);
                 }
-                else if (path.isOKKind(checkedNames))
+                else if (path.Equals(checkedNames))
                 {
                     pathComboBox.Items.Add(path);
                 }

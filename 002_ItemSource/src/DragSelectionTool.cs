@@ -119,7 +119,7 @@ sealed partial class DragSelectionTool : ItemBase
 
         Host.cru((EditorHost.ActionKind)1);
         Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426339));
-        stateController.__n4684bae880b639ca8476b60d((SelectionEventArgs2.ItemInfo)9, true);
+        stateController.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.LabelPlacement, true);
         // Other tools stay disabled until ResetSelection enables them again, and it does so only
         // when IsItemSelected() is true.
         Host.Tools.SetToolsEnabled(false);
@@ -149,7 +149,7 @@ sealed partial class DragSelectionTool : ItemBase
         Cursor.Position = Host.PointToScreen(Host.GetDocument().ToRoundedViewPoint(selectedItem.GetLocation()));
 
         Host.cru((EditorHost.ActionKind)1);
-        stateController.__n4684bae880b639ca8476b60d((SelectionEventArgs2.ItemInfo)9, false);
+        stateController.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.LabelPlacement, false);
         Host.Tools.SetToolsEnabled(false);
         Host.jga();
         Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426280));
@@ -284,7 +284,7 @@ sealed partial class DragSelectionTool : ItemBase
         if (IsItemSelected())
         {
             if (refresh) { Host.cru((EditorHost.ActionKind)3); }
-            stateController.__n4684bae880b639ca8476b60d((SelectionEventArgs2.ItemInfo)9, false);
+            stateController.__n4684bae880b639ca8476b60d(SelectionEventArgs2.ItemInfo.LabelPlacement, false);
             Host.Tools.SetToolsEnabled(true);
             Host.StatusBar.ShowMessage(StringResourceLoader.LookupString(-622426537));
         }
@@ -520,14 +520,14 @@ sealed partial class DragSelectionTool : ItemBase
 
         Project project = Host.GetProject();
 
-        if (hoverItem == null && e.Info == (SelectionEventArgs2.ItemInfo)16 && currentMode == (ToolMode)5)
+        if (hoverItem == null && e.Info == SelectionEventArgs2.ItemInfo.Refresh && currentMode == (ToolMode)5)
         {
             Host.Tools.SetActiveTool((ToolController.ActiveToolKind)0);
             Host.ClearHighlights();
             currentMode = (ToolMode)0;
             Host.cru((EditorHost.ActionKind)3);
         }
-        else if (e.Info == (SelectionEventArgs2.ItemInfo)15)
+        else if (e.Info == SelectionEventArgs2.ItemInfo.ToolChanged)
         {
             // Active tool kinds map to modes as 0→0, 1→3, 2→4 and 3→5. Any other kind falls back
             // to mode 0.
@@ -586,7 +586,7 @@ sealed partial class DragSelectionTool : ItemBase
 
         if (hoverItem != null)
         {
-            if (e.Info == (SelectionEventArgs2.ItemInfo)1 || e.Info == (SelectionEventArgs2.ItemInfo)16 || e.Info == (SelectionEventArgs2.ItemInfo)9)
+            if (e.Info == (SelectionEventArgs2.ItemInfo)1 || e.Info == SelectionEventArgs2.ItemInfo.Refresh || e.Info == SelectionEventArgs2.ItemInfo.LabelPlacement)
             {
                 if (currentMode == (ToolMode)5)
                 {

@@ -153,11 +153,12 @@ internal sealed partial class EditorHost
 	}
 
 	/// <summary>
-	/// The move mode of the transform strip: copy (Equal) when its lock cell is set.
+	/// The move mode of the transform strip: sizes kept (Equal) when its lock cell is set, else
+	/// scaled to the active layer (Preview). Never Move, the plain move the transform tool skips.
 	/// </summary>
 	internal MoveMode jfu()
 	{
-		return this.cqu.IsLocked() ? MoveMode.Equal : MoveMode.Move;
+		return this.cqu.IsLocked() ? MoveMode.Equal : MoveMode.Preview;
 	}
 
 	/// <summary>
@@ -323,6 +324,11 @@ internal sealed partial class EditorHost
 		set
 		{
 			this.cursorMode = value;
+			// Back at the normal cursor a transform is placed or dropped: its preview ends.
+			if (value == CursorMode.Normal)
+			{
+				this.previews.Clear();
+			}
 			this.jga();
 		}
 	}
@@ -403,9 +409,14 @@ internal sealed partial class EditorHost
 		return false;
 	}
 
-	/// <summary>Hides the snap marker.</summary>
+	/// <summary>Hides the snap marker and drops the temporary shapes a tool showed.</summary>
 	internal void csl()
 	{
+		if (this.overlays.Count > 0)
+		{
+			this.overlays.Clear();
+			this.Invalidate();
+		}
 		if (this.IsSnapped)
 		{
 			this.IsSnapped = false;
@@ -591,9 +602,10 @@ internal sealed partial class EditorHost
 			{
 				shape.Attach(canvas, this, DrawMode2.Highlight, offset);
 			}
+			// A shape under a transform shows its moved copy only in the secondary pass.
 			foreach (IShape shape in this.previews)
 			{
-				shape.Attach(canvas, this, DrawMode2.Preview, offset);
+				shape.Attach(canvas, this, DrawMode2.Secondary, offset);
 			}
 			foreach (IShape shape in this.overlays)
 			{

@@ -85,7 +85,7 @@ internal sealed partial class EditorHost
 	}
 
 	/// <summary>
-	/// Creates the commands and tools. cos and cqd to cqh stay null: no command class of the
+	/// Creates the commands and tools. cos, cqd and cqf to cqh stay null: no command class of the
 	/// program is theirs, so their buttons and shortcuts do nothing.
 	/// </summary>
 	private void CreateCommands()
@@ -119,7 +119,7 @@ internal sealed partial class EditorHost
 		this.cpl = new EditorTool(this);
 		this.cpm = new ShowDialogAction(this, Name(-622436163));
 		this.cpn = new OptionsCommand(this, Name(-622436681));
-		this.cpo = new ApplyOptionsState(this, Name(-622429881));
+		this.cpo = new ShortcutEditorCommand(this, Name(-622429881));
 		this.cpp = new OptionsDialogCommand3(this, Name(-622455004));
 		this.cpq = new ShowPropertiesCommand(this, Name(-622454987));
 		this.cpr = new OptionsDialogCommand(this, Name(-622429790));
@@ -134,6 +134,7 @@ internal sealed partial class EditorHost
 		this.cqa = new ResetStateAction(this, Name(-622443704));
 		this.cqb = new RefreshCommand2(this, Name(-622459350));
 		this.cqc = new ResultDialog(this, Name(-622446792));
+		this.cqe = new ApplyOptionsState(this, Name(-622429753));
 		this.CopyCommand = new ShapeCopyCommand(this, "コピー(&C)");
 		this.PasteCommand = new ShapePasteCommand(this, "貼り付け(&P)");
 		this.cok.Add(this.coq);

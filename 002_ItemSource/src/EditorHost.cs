@@ -381,7 +381,7 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		((ToolStripMenuItem)this.EditMenuItem.DropDownItems[3]).ShortcutKeys = Keys.Control | Keys.C;
 		((ToolStripMenuItem)this.EditMenuItem.DropDownItems[4]).ShortcutKeys = Keys.Control | Keys.V;
 		this.AddMenuItems(this.ViewMenuItem, new ITransaction[] { this.cpd, this.cpm, this.cpp, this.cpq, this.cpr, this.cps, this.cpt, this.cpu, this.cop, this.con });
-		this.AddMenuItems(this.ToolMenuItem, new ITransaction[] { this.SelectTool, this.cph, this.cpi, this.cpj, this.cpk, this.cpl, this.CountTool, this.coz, this.coq, this.cpe });
+		this.AddMenuItems(this.ToolMenuItem, new ITransaction[] { this.SelectTool, this.cph, this.cpi, this.cpj, this.cpk, this.cpl, this.CountTool, this.coz, this.coq, this.cpe, this.cpo });
 		this.AddMenuItems(this.HelpMenuItem, new ITransaction[] { this.cqd });
 		this.mnu短縮モード = new ToolStripMenuItem("短縮モード");
 		this.mnu短縮モード.Click += this.OnShortModeClick;

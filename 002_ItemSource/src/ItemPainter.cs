@@ -125,6 +125,8 @@ internal sealed class ItemPainter : IDisposable, IRenderSink
 			{
 				continue;
 			}
+			// The placed geometry replaces the preview the shape showed.
+			this.shapes[i].SetEditing(false);
 			if (this.target != null)
 			{
 				this.target.AddShape(this.after[i], true);

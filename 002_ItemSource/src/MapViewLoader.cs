@@ -98,6 +98,8 @@ sealed partial class MapViewLoader : ItemBase
             }
         }
         #endregion
+        // The moved copies show as the host's transform preview until OnReset clears it.
+        this.Host.crv(this.Host.jfx());
     }
 
     /// <summary>

@@ -303,6 +303,9 @@ internal sealed class ProgressDialog : IDisposable
             caller = thread;
             Guard.Assert (caller != null);
             Form =  new  ProgressDialog2 (this, caller);
+            // The handle is made here, so the caller thread can Invoke on the form as soon as it
+            // sees the lock taken.
+            IntPtr handle = Form.Handle;
             // A timeout of -1 waits without limit. The lock is taken only after Form is assigned,
             // which the polling loop in RunWith relies on.
             Monitor.TryEnter (syncLock, -1);

@@ -1,8 +1,8 @@
 internal sealed partial class Project
 {
 	/// <summary>
-	/// Where a bar or panel sits: one dock side, or Floating with the last side kept beside it;
-	/// Hidden may be added to any of them.
+	/// Where a bar or panel sits: one dock side; Floating (also named Hidden) marks a bar that is not
+	/// docked or not shown, with its last side kept beside it.
 	/// </summary>
 	[System.Flags]
 	public enum ViewAnchor
@@ -17,7 +17,7 @@ internal sealed partial class Project
 		Right = 8,
 		RIGHT = Right,
 		Floating = 16,
-		Hidden = 32,
+		Hidden = Floating,
 		HIDDEN = Hidden,
 	}
 }

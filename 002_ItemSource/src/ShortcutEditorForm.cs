@@ -42,9 +42,9 @@ internal sealed partial class ShortcutEditorForm : Form
 
     /// <summary>
     /// Which array the grid shows: 0 none, 1 Shift, 2 Ctrl, 3 Alt. StoreBindings reads it before
-    /// ShowBindings updates it, so it names the page being left.
+    /// ShowBindings updates it, so it names the page being left; -1 before the first page is shown.
     /// </summary>
-    private int selectedModifierIndex;
+    private int selectedModifierIndex = -1;
 
     private IContainer components;
 
@@ -199,6 +199,14 @@ internal sealed partial class ShortcutEditorForm : Form
         editor.ValueAsIndex = true;
         sheet.CellRange = new GrapeCity.Win.ElTabelleSheet.Range(1, 0, 1, 0, (RangeStyle)2);
         sheet.CellEditor = editor;
+        // The keys that can be bound, one grid row each with its name in column 0.
+        List<Keys> keys = new List<Keys> { Keys.Escape, Keys.Space, Keys.Delete, Keys.Insert, Keys.Home, Keys.End, Keys.PageUp, Keys.PageDown };
+        for (Keys key = Keys.F1; key <= Keys.F12; key++) { keys.Add(key); }
+        for (Keys key = Keys.A; key <= Keys.Z; key++) { keys.Add(key); }
+        for (Keys key = Keys.D0; key <= Keys.D9; key++) { keys.Add(key); }
+        bindableKeys = keys.ToArray();
+        sheet.MaxRows = bindableKeys.Length;
+        for (int row = 0; row < bindableKeys.Length; row++) { sheet[0, row].Text = bindableKeys[row].ToString(); }
         // All four arrays start all-null. Only keys found in the project table below get a
         // binding.
         plainBindings = new Project.KeyBinding[bindableKeys.Length];

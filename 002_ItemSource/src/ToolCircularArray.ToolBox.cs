@@ -46,6 +46,25 @@ internal sealed class AutoSizeHost : ToolStripControlHost
         ctl_.SetContent(state);
     }
     /// <summary>
+    /// The strip lays the host out at its set size, not at the hosted panel's measured size.
+    /// </summary>
+    public override Size GetPreferredSize(Size constrainingSize)
+    {
+        return this.Size;
+    }
+    /// <summary>
+    /// Keeps the owner strip at least as tall as the host; under Mono a horizontal strip does not
+    /// grow to a hosted control by itself.
+    /// </summary>
+    protected override void OnOwnerChanged(EventArgs e)
+    {
+        base.OnOwnerChanged(e);
+        if (this.Owner != null)
+        {
+            this.Owner.MinimumSize = new Size(0, this.Height + this.Margin.Vertical + this.Owner.Padding.Vertical);
+        }
+    }
+    /// <summary>
     /// 幅を後からセットする
     /// </summary>
     public void SetDeferredWidth(int toolWidth)

@@ -12,6 +12,8 @@ sealed partial class ToolStripHost : IDisposable
     public ToolStripHost(System.Guid identifier)
     {
         Identifier = identifier;
+        // Mono widens a strip joined empty to a side panel by its padding on every layout, without end.
+        if (Type.GetType("Mono.Runtime") != null) { toolStrip.Padding = new Padding(0); }
     }
 
     public void Dispose()

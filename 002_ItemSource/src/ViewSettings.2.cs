@@ -117,6 +117,15 @@ internal sealed partial class ViewSettings
         }
 
         /// <summary>
+        /// The path against level texts: true when every non-null entry equals the text of the
+        /// level at the same index, as isOKKind.
+        /// </summary>
+        public bool Equals(string[] names)
+        {
+            return this.isOKKind(names);
+        }
+
+        /// <summary>
         /// True when every non-null entry of kinds equals the text of the level at the same index.
         /// </summary>
         public bool isOKKind(string[] kinds)

@@ -1155,6 +1155,12 @@ internal sealed partial class ViewSettings
 
         public override bool Equals(object obj)
         {
+            // Level texts, as the path filters of the guide and alignment dialogs pass them.
+            string[] names = obj as string[];
+            if (names != null)
+            {
+                return this.Equals(names);
+            }
             ItemPath other = obj as ItemPath;
             if (other == null)
             {

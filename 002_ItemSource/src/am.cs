@@ -22,6 +22,7 @@ internal sealed class am : UserControl, IDisplayState
 		this.placementButton.Text = "配置";
 		this.placementButton.Enabled = false;
 		this.placementButton.Click += (sender, e) => this.host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.LabelPlacement));
+		this.textBox.TextChanged += (sender, e) => this.host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Refresh));
 		this.Controls.Add(this.textBox);
 		this.Controls.Add(this.placementButton);
 		this.Size = new Size(300, 30);

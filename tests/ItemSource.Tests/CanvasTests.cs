@@ -90,6 +90,33 @@ public class CanvasTests
 	}
 
 	[Fact]
+	public void TheGridShowsEveryGridSpacingWhileProjectShowsIt()
+	{
+		Ui.Run(() =>
+		{
+			var d = new Drawing(false);
+			var project = d.Host.GetProject();
+			project.GridSpacing = 100;
+			project.ShowGrid = true;
+			Point onLine = d.Host.GetDocument().ToRoundedViewPoint(new PointF(-200, 250));
+			Point between = d.Host.GetDocument().ToRoundedViewPoint(new PointF(-150, 250));
+			using (var shown = d.Paint())
+			{
+				Assert.Equal(d.Host.GetStyleConfig().GridColor.ToArgb(), shown.GetPixel(onLine.X, onLine.Y).ToArgb());
+				Assert.NotEqual(d.Host.GetStyleConfig().GridColor.ToArgb(), shown.GetPixel(between.X, between.Y).ToArgb());
+			}
+			project.ShowGrid = false;
+			using (var hidden = d.Paint())
+			{
+				Assert.NotEqual(d.Host.GetStyleConfig().GridColor.ToArgb(), hidden.GetPixel(onLine.X, onLine.Y).ToArgb());
+			}
+			// Closing saves the settings: the next start shows the grid again.
+			project.ShowGrid = true;
+			d.Form.Close();
+		});
+	}
+
+	[Fact]
 	public void TheWheelZoomsKeepingThePointUnderThePointer()
 	{
 		Ui.Run(() =>
@@ -111,6 +138,32 @@ public class CanvasTests
 			Assert.Equal(1f / d.Host.GetProject().GridHeight, v.GetZoom(), 4);
 			d.Form.Close();
 		});
+	}
+
+	[Fact]
+	public void DraggingWithTheMiddleButtonPansTheDrawingWithThePointer()
+	{
+		Ui.Run(() =>
+		{
+			var d = new Drawing(true);
+			var v = d.Host.GetDocument();
+			PointF grabbed = v.ViewPointToDocument(new Point(100, 100));
+			Mouse(d.Host, "OnMouseDown", MouseButtons.Middle, 100, 100);
+			Mouse(d.Host, "OnMouseMove", MouseButtons.Middle, 130, 90);
+			Mouse(d.Host, "OnMouseMove", MouseButtons.Middle, 160, 140);
+			Mouse(d.Host, "OnMouseUp", MouseButtons.Middle, 160, 140);
+			Assert.Equal(new Point(160, 140), v.ToRoundedViewPoint(grabbed));
+			// Moving without the button no longer pans.
+			Mouse(d.Host, "OnMouseMove", MouseButtons.None, 10, 10);
+			Assert.Equal(new Point(160, 140), v.ToRoundedViewPoint(grabbed));
+			d.Form.Close();
+		});
+	}
+
+	static void Mouse(EditorHost host, string handler, MouseButtons button, int x, int y)
+	{
+		typeof(EditorHost).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(MouseEventArgs) }, null)
+			.Invoke(host, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
 	}
 
 	[Fact]

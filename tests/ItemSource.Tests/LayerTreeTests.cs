@@ -35,6 +35,12 @@ public class LayerTreeTests
 		return host.cqy.GetFirstFolder();
 	}
 
+	static string TitleText(EditorHost host)
+	{
+		object label = Member(host.StatusDockHelper, "titleLabel");
+		return (string)label.GetType().GetProperty("Text").GetValue(label, null);
+	}
+
 	static object Member(object owner, string name)
 	{
 		return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
@@ -110,6 +116,7 @@ public class LayerTreeTests
 			EndEdit(host, root, "plan");
 			Assert.Equal("plan", host.GetItemSequence().Title);
 			Assert.Equal("plan", root.ToString());
+			Assert.StartsWith("plan", TitleText(host));
 			host.jgc();
 			Assert.Equal("", host.GetItemSequence().Title);
 			host.Run();
@@ -225,6 +232,38 @@ public class LayerTreeTests
 			Menu(host, root, "OnRootCountLinesClick");
 			Assert.True(host.CountTool.IsItemSelected());
 			Assert.Equal(new IShape[] { inner, other }, host.jfx().OrderBy(s => s == other));
+			form.Close();
+		});
+	}
+	[Fact]
+	public void TheFolderScaleDialogRescalesTheFoldersShapesWithUndo()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			FilterableTreeNode a = NewFolder(host, Root(host), "A");
+			PolylineShape2 line = new PolylineShape2(new[] { new PointF(10, 20), new PointF(30, 40) }, false, 1, 1);
+			a.AddShape(line, false);
+			Func<string> points = () => string.Join(" ", line.GetPoints().Cast<PointF>().Select(p => p.X + "," + p.Y));
+			// The user marks the folder's row, gives it the ratio 2:1 with rescaling on, applies and
+			// closes the dialog.
+			form.BeginInvoke(new Action(() =>
+			{
+				SheetEditorForm2 dialog = Application.OpenForms.OfType<SheetEditorForm2>().Single();
+				((RadioButton)Member(dialog, "rbLeft")).Checked = true;
+				GrapeCity.Win.ElTabelleSheet.Sheet sheet = (GrapeCity.Win.ElTabelleSheet.Sheet)Member(dialog, "tableSheet1");
+				sheet[1, 0].Value = 1;
+				sheet[2, 0].Value = 2;
+				typeof(SheetEditorForm2).GetMethod("cyc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+				dialog.Close();
+			}));
+			Menu(host, a, "OnNodeSheetClick");
+			Assert.Equal(new[] { 2, 1 }, new[] { a.Width, a.Height });
+			Assert.Equal("20,40 60,80", points());
+			host.jgc();
+			Assert.Equal(new[] { 1, 1 }, new[] { a.Width, a.Height });
+			Assert.Equal("10,20 30,40", points());
 			form.Close();
 		});
 	}
