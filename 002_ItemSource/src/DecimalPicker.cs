@@ -94,7 +94,7 @@ internal sealed partial class DecimalPicker : UserControl {
 	/// spinner, which sits over the combo's text area.
 	/// </summary>
 	private void ActivateSpinner(object sender, EventArgs e) {
-		PostMessage(this.Handle, 1025U, IntPtr.Zero, IntPtr.Zero);
+		this.BeginInvoke((MethodInvoker)delegate { Message message = Message.Create(this.Handle, 1025, IntPtr.Zero, IntPtr.Zero); this.WndProc(ref message); });
 		this.spinner.Value = this.GetSelectedValue();
 		this.spinner.BringToFront();
 	}

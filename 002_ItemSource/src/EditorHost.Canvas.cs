@@ -81,7 +81,7 @@ internal sealed partial class EditorHost
 	}
 
 	/// <summary>
-	/// The delete and change sounds of the object groups.
+	/// The actions of the object-group dialog on the checked groups' shapes.
 	/// </summary>
 	internal sealed class GroupSound
 	{
@@ -104,28 +104,28 @@ internal sealed partial class EditorHost
 		}
 
 		/// <summary>
-		/// Shows the shapes the delete sound is for; false when there is no sound to play, which
-		/// is the case for every group since the drawing keeps no sounds.
+		/// Removes the shapes from the drawing in one undoable step, as the delete key does.
 		/// </summary>
 		public bool PlayFor(List<IShape> shapes)
 		{
-			return this.Show(shapes);
+			this.host.crt(new LayerPainter(shapes, this.host.GetStyleConfig(), true, this.host.jfw(), false));
+			return shapes.Count > 0;
 		}
 
+		/// <summary>
+		/// Removes the labels from the lines and polylines, which stay as plain shapes with the
+		/// current line styles, in one undoable step; false when no shape has a plain form (points).
+		/// </summary>
 		public bool ChangeFor(List<IShape> shapes)
 		{
-			return this.Show(shapes);
-		}
-
-		private bool Show(List<IShape> shapes)
-		{
-			this.host.ClearSelection();
-			foreach (IShape shape in shapes)
+			List<IShape> labels = shapes.FindAll(shape => shape is ArrowLine || shape is PolylineShape);
+			if (labels.Count == 0)
 			{
-				this.host.crt(shape, false);
+				return false;
 			}
-			this.host.cru(ActionKind.Redraw);
-			return false;
+			Project project = this.host.GetProject();
+			this.host.crt(new AddShapeCommand(this.host, labels, new LayoutOptions(false, false, project.CopiesAcross, project.CopiesDown), false, false));
+			return true;
 		}
 	}
 

@@ -684,6 +684,8 @@ internal sealed partial class EditorTool : ItemBase
                     {
                         image.AddRef();
                         tool.selectedElement = image;
+                        tool.contextMenu.Items.Clear();
+                        tool.contextMenu.Items.AddRange(new ToolStripItem[] { tool.addItem, tool.deleteItem, tool.propertiesItem, tool.loadImageItem, tool.removeItem });
                         tool.contextMenu.Show(tool.Host, e.Location);
                         return;
                     }

@@ -2,8 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// A list kept sorted by a comparer (by default the items' own order). Equal items keep the order
-/// they were inserted in. Lookups go by the comparer, not by reference.
+/// A list kept sorted by a comparer (by default the items' own order), holding no two equal items.
+/// Lookups go by the comparer, not by reference.
 /// </summary>
 internal sealed class ItemList<T> : IEnumerable<T>
 {
@@ -58,10 +58,14 @@ internal sealed class ItemList<T> : IEnumerable<T>
 	}
 
 	/// <summary>
-	/// Puts item after every item that does not sort after it.
+	/// Puts item in its sorted place, unless an equal one is already there.
 	/// </summary>
 	public void ieu(T item)
 	{
+		if (Contains(item))
+		{
+			return;
+		}
 		int low = 0;
 		int high = items.Count;
 		while (low < high)

@@ -146,7 +146,7 @@ internal sealed partial class PointEditorTool : ItemBase {
       case EditMode.Align: {
           float tolerance=5f*this.Host.GetDocument().GetFitScale();
           using (Graphics graphics=this.Host.CreateGraphics()) {
-            foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible)) {
+            foreach (IShape shape in this.Host.GetItemSequence().GetSecondaryItems(ItemFilter.Visible)) {
               PointHandle handle=shape as PointHandle;
               if (handle!=null && shape.HitTest(graphics, this.Host, eventTask.GetMouseArgs().Location, point, tolerance)) {
                 ViewSettings settings=this.Host.GetStyleConfig().layout;

@@ -369,7 +369,7 @@ internal sealed partial class PointEditorTool : ItemBase
                 float num = 5f * this.Host.GetDocument().GetFitScale();
                 PointF location = this.Host.GetDocument().ViewPointToDocument(e.Location);
                 // The first point hit wins, and the loop returns at once.
-                foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Selectable))
+                foreach (IShape shape in this.Host.GetItemSequence().GetSecondaryItems(ItemFilter.Selectable))
                 {
                     PointHandle item = shape as PointHandle;
                     if (item == null)
@@ -507,7 +507,7 @@ internal sealed partial class PointEditorTool : ItemBase
                     ViewSettings.PathSelection path = settings.SecondaryPath;
                     if (path != null)
                     {
-                        foreach (IShape shape in this.Host.GetItemSequence().GetItems(ItemFilter.Visible))
+                        foreach (IShape shape in this.Host.GetItemSequence().GetSecondaryItems(ItemFilter.Visible))
                         {
                             PointHandle item = shape as PointHandle;
                             if (item != null)

@@ -134,7 +134,8 @@ public class LabelCategoryTests : IDisposable
 				ViewSettings.ItemPath key;
 				Assert.NotNull(settings.PageTable.Find(settings, new[] { "F1" }, out key));
 				Assert.Equal("F1", key.ToString());
-				Assert.Contains(settings.subtitleCaptionLists[0], c => c.ToString() == "F1");
+				// The level's caption list offers the new caption, once.
+				Assert.Single(settings.subtitleCaptionLists[0], c => c.ToString() == "F1");
 
 				floor.Text = "F2";
 				Assert.Equal(Color.Red, status.ForeColor);
