@@ -611,6 +611,11 @@ internal sealed partial class EditorHost
 			{
 				shape.Attach(canvas, this, DrawMode2.Editing, offset);
 			}
+			// The printed area of the print-area tool.
+			if (mode != DrawMode2.Normal)
+			{
+				e.Graphics.DrawRectangle(Pens.Blue, v.RectangleToRoundedView(this.coq.GetBounds()));
+			}
 			if (this.cursorPointSet)
 			{
 				this.grip.anchor = this.cursorPoint;

@@ -376,7 +376,8 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		this.ViewMenuItem = new ToolStripMenuItem("表示(&V)");
 		this.ToolMenuItem = new ToolStripMenuItem("ツール(&T)");
 		this.HelpMenuItem = new ToolStripMenuItem("ヘルプ(&H)");
-		this.AddMenuItems(this.FileMenuItem, new ITransaction[] { this.cor, this.cqc, this.cpf, this.cpn, this.cpw });
+		this.AddMenuItems(this.FileMenuItem, new ITransaction[] { this.cor, this.cqc, this.cpf, this.cpn, this.cpw, this.cpz, this.cqa });
+		this.FileMenuItem.DropDownItems.Insert(0, new ToolStripMenuItem("保存(&S)", null, this.OnSaveClick));
 		this.AddMenuItems(this.EditMenuItem, new ITransaction[] { this.cot, this.cou, this.coy, this.CopyCommand, this.PasteCommand });
 		((ToolStripMenuItem)this.EditMenuItem.DropDownItems[3]).ShortcutKeys = Keys.Control | Keys.C;
 		((ToolStripMenuItem)this.EditMenuItem.DropDownItems[4]).ShortcutKeys = Keys.Control | Keys.V;
@@ -482,6 +483,22 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		this.UpdateTitle(document.Title, document.FilePath, document.IsModified);
 		this.GetDocument().ResetView();
 		this.cru(ActionKind.Full);
+	}
+
+	/// <summary>
+	/// Saves the drawing to the file the user picks; the dialog starts at the drawing's own file.
+	/// </summary>
+	private void OnSaveClick(object sender, EventArgs e)
+	{
+		using (SaveFileDialog dialog = new SaveFileDialog())
+		{
+			dialog.FileName = this.GetItemSequence().FilePath;
+			if (dialog.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			this.SaveFile(dialog.FileName);
+		}
 	}
 
 	/// <summary>

@@ -520,6 +520,10 @@ internal sealed class ItemSequence
 		XmlAttributeCollection attributes = drawing.Attributes;
 		Title = XmlAttributeParser.GetTrimmedValue(attributes["Title"], false);
 		PaperSize = XmlAttributeParser.GetSize(attributes["PaperSize"]);
+		// The style's paper, which the paper-size dialog and the status strip show, follows the drawing's.
+		host.GetStyleConfig().PageSize = PaperSize;
+		host.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.PaperSize);
+		host.GetStyleConfig().RaiseChanged();
 		DefaultWidth = XmlAttributeParser.GetInt(attributes["DefaultWidth"]);
 		DefaultHeight = XmlAttributeParser.GetInt(attributes["DefaultHeight"]);
 		NextId = XmlAttributeReader.GetAttributeULong(attributes["NextId"]);

@@ -46,6 +46,13 @@ internal sealed class ResizableHostControl : ToolStripControlHost {
         Width = width;
     }
 
+    /// <summary>
+    /// The strip lays the host out at its set size, not at the tree panel's measured size.
+    /// </summary>
+    public override Size GetPreferredSize(Size constrainingSize) {
+        return Size;
+    }
+
     public int GetHostWidth() {
         return Width;
     }

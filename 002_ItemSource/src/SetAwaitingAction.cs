@@ -157,6 +157,8 @@ internal sealed partial class DragController : ItemBase
 	private bool dragging;
 
 	private bool moved;
+
+	private PointF dragStart;
 	
 	public DragController(EditorHost c) : base(c, "GSFillingPointRotatePropertyDialog", -1)
 	{
@@ -181,6 +183,7 @@ internal sealed partial class DragController : ItemBase
 	protected override void Apply()
 	{
 		this.Host.cqi.SetContent(this.Host.cqr);
+		this.Tracker.UpdatePrintArea();
 		this.Host.crt(this.BuildSteps());
 	}
 
@@ -192,6 +195,9 @@ internal sealed partial class DragController : ItemBase
 	{
 		this.ResetDrag();
 		DragMonitor monitor = new DragMonitor(this);
+		monitor.AddMouseDown(new MouseEventHandler(this.HandleMouseDown));
+		monitor.AddMouseMove(new MouseEventHandler(this.HandleMouseMove));
+		monitor.AddMouseUp(new MouseEventHandler(this.HandleMouseUp));
 		monitor.AddKeyInput(new EventHandler<SelectionEventArgs2>(this.HandleStateChange));
 		monitor.AddBeforeUndo(new EventHandler<CommandEventArgs>(this.ApplyCancelFlags));
 		monitor.AddBeforeRedo(new EventHandler<CommandEventArgs>(this.CancelOnPaint));
@@ -257,6 +263,56 @@ internal sealed partial class DragController : ItemBase
 		}
 	}
 	
+	/// <summary>
+	/// A left press starts dragging the print area; the right button puts it back where the drag
+	/// started.
+	/// </summary>
+	private void HandleMouseDown(object a, MouseEventArgs e)
+	{
+		if (e.Button == MouseButtons.Left)
+		{
+			this.dragStart = this.Host.GetDocument().ViewPointToDocument(e.Location);
+			this.HandleStateChange(a, new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.started));
+		}
+		else if (e.Button == MouseButtons.Right && this.dragging)
+		{
+			this.Tracker.SetOffset(new PointF(0f, 0f));
+			this.HandleStateChange(a, new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.stoped));
+		}
+	}
+
+	/// <summary>
+	/// While dragging, the area's centre (position − offset) follows the pointer.
+	/// </summary>
+	private void HandleMouseMove(object a, MouseEventArgs e)
+	{
+		if (!this.dragging)
+		{
+			return;
+		}
+		PointF point = this.Host.GetDocument().ViewPointToDocument(e.Location);
+		this.Tracker.SetOffset(new PointF(this.dragStart.X - point.X, this.dragStart.Y - point.Y));
+		this.Tracker.UpdatePrintArea();
+		this.Host.jgk(new PointF(this.Tracker.GetPosition().X - this.Tracker.GetOffset().X, this.Tracker.GetPosition().Y - this.Tracker.GetOffset().Y));
+		this.Host.cru(EditorHost.ActionKind.redraw);
+	}
+
+	/// <summary>
+	/// Releasing the left button keeps the area where it was dragged to.
+	/// </summary>
+	private void HandleMouseUp(object a, MouseEventArgs e)
+	{
+		if (e.Button != MouseButtons.Left || !this.dragging)
+		{
+			return;
+		}
+		PointF offset = this.Tracker.GetOffset();
+		this.Tracker.SetPosition(new PointF(this.Tracker.GetPosition().X - offset.X, this.Tracker.GetPosition().Y - offset.Y));
+		this.Tracker.SetOffset(new PointF(0f, 0f));
+		this.Host.jgk(this.Tracker.GetPosition());
+		this.HandleStateChange(a, new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.completed));
+	}
+
 	private void ApplyCancelFlags(object a, CommandEventArgs he)
 	{
 		// While a drag is in progress or has completed without a reset, commands are marked

@@ -342,6 +342,8 @@ internal sealed partial class SheetSettings
             filePath = ConfigFilePath;
         }
         try {
+            // The settings folder may not exist yet on a new machine.
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(filePath)));
             if (String.Compare(Path.GetExtension(filePath), ".xml", true) == 0) {
                 xmlDoc.Save(filePath);
             }

@@ -39,6 +39,8 @@ internal sealed class ThumbnailSizer : IDisposable, IRenderSink
 	{
 		StyleConfig style = host.GetStyleConfig();
 		style.PageSize = size;
+		// The drawing's paper, which the view frames.
+		host.GetDocument().SetViewSize(size);
 		style.SetHidden(true);
 		style.AddFlags(StyleConfig.StyleFlags.PaperSize);
 		style.RaiseChanged();

@@ -115,6 +115,13 @@ internal sealed class ToolStripLayoutContainer : ToolStripContainer {
         host.StatusDockHelper.SetTopPanel(base.TopToolStripPanel);
         host.StatusDockHelper.SetBottomPanel(base.BottomToolStripPanel);
         statusStrip.Layout += OnStatusLayout;
+        // Mono leaves an auto-sized strip at its old size when its host item is resized, and the
+        // item then falls into the overflow; the strip is fitted to its items after each layout.
+        if (Type.GetType("Mono.Runtime") != null) {
+            toolbarStrip.Layout += OnHostStripLayout;
+            sidebarStrip.Layout += OnHostStripLayout;
+            statusStrip.Layout += OnHostStripLayout;
+        }
     }
 
     /// <summary>
@@ -265,6 +272,17 @@ internal sealed class ToolStripLayoutContainer : ToolStripContainer {
                 case Project.ViewAnchor.Right:
                 case Project.ViewAnchor.Bottom:
                     item.Strip.Location = item.Location; break;
+                }
+            }
+            // Mono moves a strip in a side panel to the location given as is, even over the strips of
+            // another row; a strip outside its own row goes to the start of that row.
+            if (Type.GetType("Mono.Runtime") != null) {
+                foreach (var item in entries) {
+                    ToolStripPanel panel = item.Strip.Parent as ToolStripPanel;
+                    if (panel == null) { continue; }
+                    foreach (ToolStripPanelRow row in panel.Rows) {
+                        if (Array.IndexOf(row.Controls, item.Strip) >= 0 && !row.Bounds.Contains(item.Strip.Location)) { item.Strip.Location = row.Bounds.Location; }
+                    }
                 }
             }
         } // * void ApplyLayout(List<StripLayoutEntry> entries)
@@ -430,6 +448,10 @@ internal sealed class ToolStripLayoutContainer : ToolStripContainer {
         if (BottomToolStripPanel.Equals(sidebarStrip.Parent)) {
             ResizeSidebar(base.BottomToolStripPanel);
         }
+    }
+    private void OnHostStripLayout(Object sender, LayoutEventArgs e) {
+        ToolStrip strip = (ToolStrip)sender;
+        strip.Size = strip.GetPreferredSize(Size.Empty);
     }
     private void OnStatusLayout(Object sender, LayoutEventArgs e) {
         if (TopToolStripPanel.Equals(statusStrip.Parent)) {

@@ -18,6 +18,8 @@ internal sealed partial class ToolbarDock : UserControl
     {
         this.host = host;
         this.host.GetStyleConfig().FlagsChanged += this.OnFlagsChanged;
+        // The style is loaded before the dock exists, so the labels start from it here.
+        this.OnFlagsChanged(StyleConfig.StyleFlags.All);
     }
 
     public string GetTitleText()

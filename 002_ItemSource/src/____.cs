@@ -39,6 +39,20 @@ internal sealed class ResizableControlHost : ToolStripControlHost {
         }
     }
     
+    // The strip lays the host out at its set size, not at the toolbar's measured size.
+    public override Size GetPreferredSize(Size constrainingSize) {
+        return this.Size;
+    }
+    
+    // Keeps the owner strip at least as tall as the host; under Mono a horizontal strip does not
+    // grow to a hosted control by itself.
+    protected override void OnOwnerChanged(EventArgs e) {
+        base.OnOwnerChanged(e);
+        if(this.Owner!=null) {
+            this.Owner.MinimumSize = new Size(0, this.Height + this.Margin.Vertical + this.Owner.Padding.Vertical);
+        }
+    }
+    
     // タイマーイベント
     private void OnResizeTimerTick(object sender, EventArgs e) {
         (resizeTimer).Stop();

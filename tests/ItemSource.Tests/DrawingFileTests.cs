@@ -138,6 +138,40 @@ public class DrawingFileTests : IDisposable
 	}
 
 	[Fact]
+	public void TheFileMenusSaveWritesTheDrawingToTheFileItsDialogIsGiven()
+	{
+		string path = Path.Combine(folder, "menu.drw");
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			string expected = Build(host);
+			// The dialog starts at the drawing's file; the timer presses its Save button.
+			host.GetItemSequence().FilePath = path;
+			using (Timer timer = new Timer { Interval = 200 })
+			{
+				timer.Tick += (s, e) =>
+				{
+					foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.AcceptButton != null).ToArray())
+					{
+						open.AcceptButton.PerformClick();
+					}
+				};
+				timer.Start();
+				host.FileMenuItem.DropDownItems[0].PerformClick();
+			}
+			Assert.Equal("plan", TitleText(host));
+			Assert.Equal(path, host.GetProject().Slots[0].FileName);
+			form.Close();
+
+			form = new MainForm(path);
+			host = Start(form);
+			Assert.Equal(expected, Describe(host));
+			form.Close();
+		});
+	}
+
+	[Fact]
 	public void TheRecentFilesMenuListsSavedDrawingsNewestFirstAndOpensOne()
 	{
 		string first = Path.Combine(folder, "first.drw");
