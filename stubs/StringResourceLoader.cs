@@ -11,10 +11,10 @@ public static class StringResourceLoader
     // Ids whose callers take only one form of value.
     static readonly Dictionary<int, string> formed = new Dictionary<int, string>
     {
-        // Encoding.GetEncoding: ____.cs:90; StreamCodec, ArchiveReader, ArchiveWriter, MachineKeyCodec.
+        // Encoding.GetEncoding: BinarySerializer (____.cs), StreamCodec, ArchiveReader, ArchiveWriter, MachineKeyCodec.
         { -622420674, "utf-8" },
         { -622453736, "utf-8" },
-        // File-dialog filters: FileTransferForm.cs:40,83; SourceSelectorForm.cs:607,634,665 (a format string).
+        // File-dialog filters: FileTransferForm.cs:40,83; SourceSelectorForm's three browse handlers (a format string).
         { -622416925, Placeholder(-622416925) + "|*.*" },
         { -622436724, Placeholder(-622436724) + "|*.*" },
         // EditorTool.cs:464-470 joins these seven pieces into one filter.
@@ -46,9 +46,9 @@ public static class StringResourceLoader
         { -622459691, "." + Placeholder(-622459691) },
         { -622458448, "." + Placeholder(-622458448) },
         { -622458462, "." + Placeholder(-622458462) },
-        // The layer tree's label format (name, width, height): ProjectTreePanel.cs:989.
-        { -622432283, Placeholder(-622432283) + " {0} {1}x{2}" },
-        // Empty documents that the settings writers fill: Project.cs:1396, StyleConfig.cs:506.
+        // The layer tree's label format (name, width, height): ProjectTreePanel's node drawing.
+        { -622432283, Placeholder(-622432283) + " {0} {1} {2}" },
+        // Empty documents that the settings writers fill: Project.WriteSettings, StyleConfig.SaveToFile.
         { -622460125, "<" + Placeholder(-622460125) + "/>" },
         { -622460683, "<" + Placeholder(-622460683) + "/>" },
         // The setup program that Project.cs:189 starts: the stand-in's file (stubs/Setup) beside the program.

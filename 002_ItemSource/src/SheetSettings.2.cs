@@ -57,37 +57,37 @@ internal sealed partial class SheetSettings
 
         public void LoadConfig(XmlNode node) {
             XmlAttributeCollection attributes = node.Attributes;
-            LeftMargin = ReadInt(attributes, "Number", LeftMargin);
-            RightMargin = ReadInt(attributes, "File", RightMargin);
-            TopMargin = ReadInt(attributes, "FileQuantity", TopMargin);
-            BottomMargin = ReadInt(attributes, "Layer", BottomMargin);
-            ColumnWidth = ReadInt(attributes, "Id", ColumnWidth);
-            RowHeight = ReadInt(attributes, "WorkItem", RowHeight);
-            HeaderHeight = ReadInt(attributes, "Seq", HeaderHeight);
-            FooterHeight = ReadInt(attributes, "Quantity", FooterHeight);
-            ColumnCount = ReadInt(attributes, "Tally", ColumnCount);
-            RowCount = ReadInt(attributes, "Multiplier", RowCount);
-            Scale = (float)ReadDecimal(attributes, "Zoom", (decimal)Scale);
+            LeftMargin = ReadInt(attributes, "LeftMargin", LeftMargin);
+            RightMargin = ReadInt(attributes, "RightMargin", RightMargin);
+            TopMargin = ReadInt(attributes, "TopMargin", TopMargin);
+            BottomMargin = ReadInt(attributes, "BottomMargin", BottomMargin);
+            ColumnWidth = ReadInt(attributes, "ColumnWidth", ColumnWidth);
+            RowHeight = ReadInt(attributes, "RowHeight", RowHeight);
+            HeaderHeight = ReadInt(attributes, "HeaderHeight", HeaderHeight);
+            FooterHeight = ReadInt(attributes, "FooterHeight", FooterHeight);
+            ColumnCount = ReadInt(attributes, "ColumnCount", ColumnCount);
+            RowCount = ReadInt(attributes, "RowCount", RowCount);
+            Scale = (float)ReadDecimal(attributes, "Scale", (decimal)Scale);
             // 区分列は番号付きの属性 (1 から)
             for (int i = 0; i < Offsets.Length; i++) {
-                Offsets[i] = ReadInt(attributes, "Category" + (i + 1).ToString(), Offsets[i]);
+                Offsets[i] = ReadInt(attributes, "Offset" + (i + 1).ToString(), Offsets[i]);
             }
         }
 
         public void SaveConfig(XmlDocument xmlDoc, XmlElement elem) {
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Number", LeftMargin);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "File", RightMargin);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "FileQuantity", TopMargin);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Layer", BottomMargin);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Id", ColumnWidth);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "WorkItem", RowHeight);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Seq", HeaderHeight);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Quantity", FooterHeight);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Tally", ColumnCount);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Multiplier", RowCount);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Zoom", (decimal)Scale);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "LeftMargin", LeftMargin);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "RightMargin", RightMargin);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "TopMargin", TopMargin);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "BottomMargin", BottomMargin);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "ColumnWidth", ColumnWidth);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "RowHeight", RowHeight);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "HeaderHeight", HeaderHeight);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "FooterHeight", FooterHeight);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "ColumnCount", ColumnCount);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "RowCount", RowCount);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Scale", (decimal)Scale);
             for (int i = 0; i < Offsets.Length; i++) {
-                XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Category" + (i + 1).ToString(), Offsets[i]);
+                XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Offset" + (i + 1).ToString(), Offsets[i]);
             }
         }
     }
@@ -193,23 +193,23 @@ internal sealed partial class SheetSettings
         public void LoadConfig(XmlNode node, bool secondary) {
             ResetDefaults(secondary);
             XmlAttributeCollection attributes = node.Attributes;
-            Text = ReadText(attributes, "Font", Text);
+            Text = ReadText(attributes, "Text", Text);
             IsBold = XmlAttributeParser.GetBool(attributes["Bold"]);
             IsItalic = XmlAttributeParser.GetBool(attributes["Italic"]);
-            OffsetX = ReadDecimal(attributes, "Width", OffsetX);
-            OffsetY = ReadDecimal(attributes, "Height", OffsetY);
-            Width = ReadDecimal(attributes, "Spacing", Width);
-            Size = ReadInt(attributes, "Color", Size);
+            OffsetX = ReadDecimal(attributes, "OffsetX", OffsetX);
+            OffsetY = ReadDecimal(attributes, "OffsetY", OffsetY);
+            Width = ReadDecimal(attributes, "Width", Width);
+            Size = ReadInt(attributes, "Size", Size);
         }
 
         public void SaveConfig(XmlDocument xmlDoc, XmlElement elem) {
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Font", Text);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Text", Text);
             XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Bold", IsBold);
             XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Italic", IsItalic);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Width", OffsetX);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Height", OffsetY);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Spacing", Width);
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Color", Size);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "OffsetX", OffsetX);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "OffsetY", OffsetY);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Width", Width);
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Size", Size);
         }
     }
 
@@ -357,13 +357,13 @@ internal sealed partial class SheetSettings
         }
 
         public void LoadConfig(XmlNode node) {
-            SelectedItems = ReadItems(node.Attributes["Selected"], SelectedItems);
-            ExcludedItems = ReadItems(node.Attributes["Sort"], ExcludedItems);
+            SelectedItems = ReadItems(node.Attributes["SelectedItems"], SelectedItems);
+            ExcludedItems = ReadItems(node.Attributes["ExcludedItems"], ExcludedItems);
         }
 
         public void SaveConfig(XmlDocument xmlDoc, XmlElement elem) {
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Selected", WriteItems(SelectedItems));
-            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "Sort", WriteItems(ExcludedItems));
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "SelectedItems", WriteItems(SelectedItems));
+            XmlAttributeWriter2.AppendAttribute(xmlDoc, elem.Attributes, "ExcludedItems", WriteItems(ExcludedItems));
         }
 
         /// <summary>

@@ -18,13 +18,22 @@ static class Ui
 		return queue;
 	}
 
+	// Set when a body never came back (a dialog left open): the thread is blocked, and later tests fail at once.
+	static bool stuck;
+
 	public static void Run(Action body)
 	{
 		Exception failure = null;
-		using (var done = new ManualResetEventSlim())
+		if (stuck)
 		{
-			work.Add(() => { try { body(); } catch (Exception e) { failure = e; } finally { done.Set(); } });
-			done.Wait();
+			throw new TimeoutException("The UI thread is blocked by an earlier test.");
+		}
+		var done = new ManualResetEventSlim();
+		work.Add(() => { try { body(); } catch (Exception e) { failure = e; } finally { done.Set(); } });
+		if (!done.Wait(TimeSpan.FromMinutes(3)))
+		{
+			stuck = true;
+			throw new TimeoutException("The UI thread did not come back within three minutes.");
 		}
 		if (failure != null)
 		{
