@@ -48,3 +48,42 @@ static class Ui
 		return result;
 	}
 }
+
+// The tests of the collection start from an empty data folder, as on a new machine, and leave the
+// machine's own folders as they found them.
+public sealed class DataFolders : IDisposable
+{
+	readonly string[] folders = { Project.DataFolder, SheetSettings.SettingsFolder };
+	readonly string suffix = ".tests-" + Guid.NewGuid().ToString("N");
+
+	public DataFolders()
+	{
+		foreach (var folder in folders)
+		{
+			if (System.IO.Directory.Exists(folder))
+			{
+				System.IO.Directory.Move(folder, folder + suffix);
+			}
+		}
+	}
+
+	public void Dispose()
+	{
+		foreach (var folder in folders)
+		{
+			if (System.IO.Directory.Exists(folder))
+			{
+				System.IO.Directory.Delete(folder, true);
+			}
+			if (System.IO.Directory.Exists(folder + suffix))
+			{
+				System.IO.Directory.Move(folder + suffix, folder);
+			}
+		}
+	}
+}
+
+[Xunit.CollectionDefinition("Project data folder")]
+public sealed class DataFolderCollection : Xunit.ICollectionFixture<DataFolders>
+{
+}

@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+// The drawing tools as the program starts them (EditorHost's tool fields), driven by canvas mouse
+// events and the option strip's commit, with undo and redo through the host's commands.
+[Collection("Project data folder")]
+public class DrawingToolTests
+{
+	public DrawingToolTests()
+	{
+		Directory.CreateDirectory(Project.GetWorkFolderPath());
+	}
+
+	static IEnumerable<Control> Controls(Control parent)
+	{
+		foreach (Control child in parent.Controls)
+		{
+			yield return child;
+			foreach (Control grand in Controls(child))
+			{
+				yield return grand;
+			}
+		}
+	}
+
+	// The main window as Program starts it, with one shown layer made active, as the tree's "add layer" does.
+	static EditorHost Start(MainForm form, out FilterableTreeNode layer)
+	{
+		form.Show();
+		Application.DoEvents();
+		EditorHost host = Controls(form).OfType<EditorHost>().Single();
+		layer = new FilterableTreeNode(host, "L", 1, 1);
+		host.cqy.GetTreeView().Nodes[0].Nodes.Add(layer);
+		host.cqy.SetActiveValue(layer);
+		return host;
+	}
+
+	static void Mouse(EditorHost host, string name, MouseButtons button, Point p)
+	{
+		typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null)
+			.Invoke(host, new object[] { new MouseEventArgs(button, 1, p.X, p.Y, 0) });
+	}
+
+	static void Click(EditorHost host, int x, int y)
+	{
+		Point p = new Point(x, y);
+		Mouse(host, "OnMouseMove", MouseButtons.None, p);
+		Mouse(host, "OnMouseDown", MouseButtons.Left, p);
+		Mouse(host, "OnMouseUp", MouseButtons.Left, p);
+	}
+
+	static List<IShape> Shapes(FilterableTreeNode layer)
+	{
+		return layer.Query(ItemFilter.Shallow).Concat(layer.QuerySecondary(ItemFilter.Shallow)).ToList();
+	}
+
+	[Fact]
+	public void TheLineToolDrawsALineFromTwoClicksThatUndoesAndRedoes()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cph.SetSelected(true);
+			Click(host, 100, 100);
+			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(200, 150));
+			Click(host, 200, 150);
+			ArrowLine line = Assert.IsType<ArrowLine>(Shapes(layer).Single());
+			ViewportTransform view = host.GetDocument();
+			Assert.Equal(view.ViewPointToDocument(new Point(100, 100)), line.GetStartPoint());
+			Assert.Equal(view.ViewPointToDocument(new Point(200, 150)), line.GetEndPoint());
+			host.jgc();
+			Assert.Empty(Shapes(layer));
+			host.Run();
+			Assert.Same(line, Shapes(layer).Single());
+			form.Close();
+		});
+	}
+
+	[Fact]
+	public void ThePolylineToolAddsAVertexPerClickDropsTheLastOnUndoAndEndsOnCommit()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cpi.SetSelected(true);
+			Click(host, 100, 100);
+			Click(host, 200, 100);
+			Click(host, 200, 200);
+			Click(host, 300, 250);
+			// The undo key drops the last placed vertex while drawing, and the drawing goes on.
+			host.jgc();
+			Assert.Empty(Shapes(layer));
+			host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Commit));
+			PolylineShape polyline = Assert.IsType<PolylineShape>(Shapes(layer).Single());
+			ViewportTransform view = host.GetDocument();
+			Assert.Equal(new[] { view.ViewPointToDocument(new Point(100, 100)), view.ViewPointToDocument(new Point(200, 100)), view.ViewPointToDocument(new Point(200, 200)) }, polyline.GetSelectedPoints());
+			form.Close();
+		});
+	}
+	[Fact]
+	public void TheTextToolPlacesALabelWithTheStripsTextAtTheClick()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cqs.RememberText("abc");
+			host.cpk.SetSelected(true);
+			Click(host, 150, 120);
+			TextLabel label = Assert.IsType<TextLabel>(Shapes(layer).Single());
+			Assert.Equal("abc", label.GetText());
+			host.jgc();
+			Assert.Empty(Shapes(layer));
+			form.Close();
+		});
+	}
+
+	[Fact]
+	public void ThePointToolPlacesAPointAnnotationAtTheClickThatUndoes()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cpj.SetSelected(true);
+			Click(host, 180, 140);
+			Assert.IsType<PointHandle>(Shapes(layer).Single());
+			host.jgc();
+			Assert.Empty(Shapes(layer));
+			host.Run();
+			Assert.IsType<PointHandle>(Shapes(layer).Single());
+			form.Close();
+		});
+	}
+
+	// The image tool after its file dialog: a PNG read into the drawing's image store is held for
+	// placing by hand, and two clicks drag its rectangle, which keeps the picture's aspect.
+	[Fact]
+	public void TheImageToolPlacesALoadedPngByDraggingItsRectangle()
+	{
+		string png = Path.Combine(Path.GetTempPath(), "DrawingToolTests-" + Guid.NewGuid().ToString("N") + ".png");
+		using (Bitmap bitmap = new Bitmap(40, 20))
+		{
+			bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+		}
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			TempImageStore store = new TempImageStore();
+			string error;
+			Assert.True(store.ImportImage(png, out error));
+			host.cpl.SetSelected(true);
+			FieldInfo element = typeof(EditorTool).GetField("selectedElement", BindingFlags.Instance | BindingFlags.NonPublic);
+			FieldInfo phase = typeof(EditorTool).GetField("dragState", BindingFlags.Instance | BindingFlags.NonPublic);
+			element.SetValue(host.cpl, new ImageElement(store, host.GetDocument().GetPageBounds().Location, host.GetDocument().GetPageBounds().Width));
+			phase.SetValue(host.cpl, Enum.Parse(phase.FieldType, "BeginPlace"));
+			Click(host, 100, 300);
+			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(300, 200));
+			Click(host, 300, 200);
+			ImageElement image = Assert.IsType<ImageElement>(Shapes(layer).Single());
+			RectangleF bounds = image.GetImageBounds();
+			Assert.Equal(2f, bounds.Width / bounds.Height, 3);
+			host.jgc();
+			Assert.Empty(Shapes(layer));
+			host.Run();
+			Assert.Same(image, Shapes(layer).Single());
+			form.Close();
+		});
+		File.Delete(png);
+	}
+
+	// Every tool's shape goes into the drawing file and comes back when the file is opened.
+	[Fact]
+	public void TheToolsShapesAreSavedAndReopenedWithTheDrawing()
+	{
+		string path = Path.Combine(Path.GetTempPath(), "DrawingToolTests-" + Guid.NewGuid().ToString("N") + ".drw");
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cph.SetSelected(true);
+			Click(host, 100, 100);
+			Click(host, 200, 150);
+			host.cpi.SetSelected(true);
+			Click(host, 100, 200);
+			Click(host, 200, 200);
+			Click(host, 200, 300);
+			Click(host, 250, 300);
+			host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Commit));
+			host.cqs.RememberText("abc");
+			host.cpk.SetSelected(true);
+			Click(host, 300, 120);
+			host.cpj.SetSelected(true);
+			Click(host, 320, 220);
+			string[] kinds = Shapes(layer).Select(s => s.GetType().Name).OrderBy(n => n).ToArray();
+			Assert.Equal(new[] { "ArrowLine", "PointHandle", "PolylineShape", "TextLabel" }, kinds);
+			Assert.True(host.SaveFile(path));
+			form.Close();
+
+			form = new MainForm(path);
+			form.Show();
+			Application.DoEvents();
+			host = Controls(form).OfType<EditorHost>().Single();
+			IEnumerable<IShape> shapes = host.GetItemSequence().GetItems(ItemFilter.All).Concat(host.GetItemSequence().GetSecondaryItems(ItemFilter.All));
+			Assert.Equal(kinds, shapes.Select(s => s.GetType().Name).OrderBy(n => n).ToArray());
+			form.Close();
+		});
+		File.Delete(path);
+	}
+
+	// The unlicensed program (the licence stand-in refuses) allows 30 items: the tool shows the
+	// limit message and adds nothing.
+	[Fact]
+	public void PastTheThirtyItemLimitTheLineToolShowsTheLimitMessageAndAddsNothing()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			for (int i = 0; i < 31; i++)
+			{
+				layer.AddShape(new LineShape2(new PointF(i, 0), new PointF(i, 10), 1, 1), false);
+			}
+			host.cph.SetSelected(true);
+			List<string> messages = new List<string>();
+			using (Timer timer = new Timer { Interval = 200 })
+			{
+				timer.Tick += (s, e) =>
+				{
+					foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToArray())
+					{
+						messages.Add(open.Text);
+						open.Close();
+					}
+				};
+				timer.Start();
+				Click(host, 100, 100);
+			}
+			Assert.Equal(new[] { StringResourceLoader.LookupString(-622444922) }, messages);
+			Assert.Equal(31, Shapes(layer).Count);
+			form.Close();
+		});
+	}
+
+	// Splitting a polyline at an inner vertex replaces it by two pieces that meet at that vertex.
+	[Fact]
+	public void SplittingAPolylineAtAVertexGivesTwoPiecesThatUndo()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			PointF[] points = { new PointF(0, 0), new PointF(10, 0), new PointF(10, 10), new PointF(20, 10) };
+			PolylineShape2 polyline = new PolylineShape2(points, false, 1, 1);
+			layer.AddShape(polyline, false);
+			host.crt(new ShapeCreation(host, polyline, ShapeCreation.Operation.SplitAtPoint, 1, default(PointF), 0f, null));
+			List<IShape> pieces = Shapes(layer);
+			Assert.Equal(2, pieces.Count);
+			Assert.DoesNotContain(polyline, pieces);
+			host.jgc();
+			Assert.Same(polyline, Shapes(layer).Single());
+			form.Close();
+		});
+	}
+
+	// A corner between two collinear segments has no fillet (degenerate, so the tool's menu entry is
+	// disabled), and neither has an end of an open outline; a right angle takes a radius.
+	[Fact]
+	public void ACornerRoundsOnlyWhereItsSegmentsTurn()
+	{
+		PointCollection straight = new PointCollection(new[] { new PointF(0, 0), new PointF(10, 0), new PointF(20, 0) }, false);
+		Assert.True(PointCollection.ComputeArc(1, straight).IsDegenerate());
+		Assert.True(float.IsNaN(PointCollection.ComputeArc(0, straight).scale));
+		PointCollection corner = new PointCollection(new[] { new PointF(0, 0), new PointF(10, 0), new PointF(10, 10) }, false);
+		PointCollection.ArcParameters arc = PointCollection.ComputeArc(1, corner);
+		Assert.False(float.IsNaN(arc.scale) || arc.IsDegenerate());
+		PointCollection.SegmentData segment = corner.GetOrCreateSegment(1);
+		Assert.True(segment.TrySetRadius(arc, 4f));
+		Assert.Equal(4f, segment.GetRadius(), 3);
+	}
+}
