@@ -91,9 +91,10 @@ internal sealed class ShapeCreation : IDisposable, IRenderSink
 			return index == 0 ? arrow.GetStartPoint() : arrow.GetEndPoint();
 		}
 		PointCollection vertices = GetVertices(shape);
-		if (vertices != null && index >= 0 && index < vertices.Count)
+		// The index one past the last vertex (extending from the last end) stands for the last vertex.
+		if (vertices != null && index >= 0 && index <= vertices.Count)
 		{
-			return vertices[index];
+			return vertices[Math.Min(index, vertices.Count - 1)];
 		}
 		return new PointF(float.NaN, float.NaN);
 	}
