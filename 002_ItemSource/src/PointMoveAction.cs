@@ -54,6 +54,8 @@ internal sealed class PointMoveAction : IDisposable, IRenderSink
 			return;
 		}
 		this.point.TargetPosition(this.newTarget);
+		// The moved pivot becomes the point's reference vertex.
+		((ISelectable)this.point).Commit();
 		if (this.newLocal.HasValue)
 		{
 			this.point.LocalPosition(this.newLocal.Value);

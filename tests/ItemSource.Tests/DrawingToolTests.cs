@@ -295,4 +295,79 @@ public class DrawingToolTests
 		Assert.True(segment.TrySetRadius(arc, 4f));
 		Assert.Equal(4f, segment.GetRadius(), 3);
 	}
+
+	// Opens the tool's vertex menu with a right click at p and clicks the menu entry held in the named field.
+	static void MenuEntry(EditorHost host, object tool, Point p, string entry)
+	{
+		Mouse(host, "OnMouseMove", MouseButtons.None, p);
+		Mouse(host, "OnMouseDown", MouseButtons.Right, p);
+		Mouse(host, "OnMouseUp", MouseButtons.Right, p);
+		Type type = tool.GetType();
+		while (type.GetField(entry, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+		{
+			type = type.BaseType;
+		}
+		((ToolStripMenuItem)type.GetField(entry, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tool)).PerformClick();
+	}
+
+	// Extending from a polyline's last end draws a new line from that vertex to the click.
+	[Fact]
+	public void ExtendingFromThePolylinesLastEndAddsALineFromThatVertexThatUndoes()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cpi.SetSelected(true);
+			Click(host, 100, 100);
+			Click(host, 200, 100);
+			Click(host, 200, 200);
+			host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Commit));
+			host.cph.SetSelected(true);
+			MenuEntry(host, host.cph, new Point(200, 200), "removeItem");
+			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(300, 250));
+			Click(host, 300, 250);
+			ViewportTransform view = host.GetDocument();
+			ArrowLine line = Assert.IsType<ArrowLine>(Shapes(layer).Single(s => !(s is PolylineShape)));
+			Assert.Equal(view.ViewPointToDocument(new Point(200, 200)), line.GetStartPoint());
+			host.jgc();
+			Assert.IsType<PolylineShape>(Shapes(layer).Single());
+			form.Close();
+		});
+	}
+
+	// Attaching a point annotation to a target moves its reference vertex with the click, undoably.
+	[Fact]
+	public void AttachingAPointMovesItsReferenceVertexToTheClickThatUndoesAndRedoes()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cpj.SetSelected(true);
+			Click(host, 180, 140);
+			PointHandle point = Assert.IsType<PointHandle>(Shapes(layer).Single());
+			PointF before = point.LocalPosition();
+			MenuEntry(host, host.cpj, new Point(180, 140), "attachItem");
+			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(220, 180));
+			Click(host, 220, 180);
+			ViewportTransform view = host.GetDocument();
+			PointF moved = view.ViewPointToDocument(new Point(220, 180));
+			PointF from = view.ViewPointToDocument(new Point(180, 140));
+			PointF after = new PointF(before.X + moved.X - from.X, before.Y + moved.Y - from.Y);
+			Action<PointF> at = p =>
+			{
+				Assert.Equal(p.X, point.LocalPosition().X, 3);
+				Assert.Equal(p.Y, point.LocalPosition().Y, 3);
+			};
+			at(after);
+			host.jgc();
+			at(before);
+			host.Run();
+			at(after);
+			form.Close();
+		});
+	}
 }
