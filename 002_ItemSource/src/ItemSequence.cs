@@ -181,6 +181,7 @@ internal sealed class ItemSequence
 		if (replace)
 		{
 			host.cqy.ReloadTree();
+			host.ClearSelection();
 		}
 		string title = Path.GetFileNameWithoutExtension(path);
 		string message;

@@ -629,7 +629,7 @@ internal sealed partial class SheetSettingsForm : Form
 			fi = this.options.Descriptor;
 			if (fi == null)
 				fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, form.selectedKey);
-			else if (fi.GetPath().CompareTo(form.selectedKey) != 0)
+			else if (fi.GetPath() == null || fi.GetPath().CompareTo(form.selectedKey) != 0)
 				fi = new ViewSettings.PathSelection(fi.GetCaption(), form.selectedKey);
 
 			this.options.Descriptor = fi;
@@ -648,7 +648,7 @@ internal sealed partial class SheetSettingsForm : Form
 				fi = this.options.Descriptor;
 				if (fi == null)
 					fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, dialog.pickedCombination);
-				else if (fi.GetPath().CompareTo(dialog.pickedCombination) != 0)
+				else if (fi.GetPath() == null || fi.GetPath().CompareTo(dialog.pickedCombination) != 0)
 					fi = new ViewSettings.PathSelection(fi.GetCaption(), dialog.pickedCombination);
 
 				this.options.Descriptor = fi;

@@ -193,6 +193,7 @@ public class CanvasTests
 			Assert.True(view.Width < 560 || view.Height < 400);
 			Assert.InRange(view.X + view.Width / 2, -86f, -84f);
 			Assert.InRange(view.Y + view.Height / 2, -61f, -59f);
+			Assert.Equal(new Point(d.Host.ClientSize.Width / 2, d.Host.ClientSize.Height / 2), v.ToRoundedViewPoint(new PointF(-85, -60)));
 			d.Form.Close();
 		});
 	}

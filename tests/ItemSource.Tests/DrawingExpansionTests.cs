@@ -232,6 +232,12 @@ public class DrawingExpansionTests : IDisposable
 
 			host.jgc();
 			Assert.Single(Shapes(active));
+			host.crt(line, false);
+			using (Timer timer = Answer(new List<string>()))
+			{
+				host.cpx.Commit();
+			}
+			Assert.Empty(host.jfx());
 			form.Close();
 		});
 	}
