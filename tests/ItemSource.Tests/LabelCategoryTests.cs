@@ -230,6 +230,31 @@ public class LabelCategoryTests : IDisposable
 		});
 	}
 
+	// Without levels the path list is empty, so the guide form holds a selection with no path; the
+	// add button then takes the options form's key.
+	[Fact]
+	public void TheGuideFormsAddButtonWorksBeforeAnyLevelExists()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			PolylineShape2 polyline = new PolylineShape2(new[] { new PointF(0, 0), new PointF(10, 0), new PointF(10, 10) }, false, 1, 1);
+			LayoutOptions options = new LayoutOptions(true, polyline.GetClosed(), polyline.FirstIndex(), polyline.SecondIndex());
+			options.Enabled = false;
+			using (SheetSettingsForm guide = new SheetSettingsForm(host, new IShape[] { polyline }, options))
+			using (Timer timer = new Timer { Interval = 100 })
+			{
+				guide.Show();
+				timer.Tick += (s, e) => Application.OpenForms.OfType<OptionsForm>().ToList().ForEach(f => f.Close());
+				timer.Start();
+				Field<Button>(guide, "addButton").PerformClick();
+				Assert.NotNull(options.Descriptor);
+			}
+			form.Close();
+		});
+	}
+
 	[Fact]
 	public void ChangingALayersScaleRescalesItsShapesAndUndoes()
 	{
