@@ -32,6 +32,8 @@ public static class StringResourceLoader
         { -622458077, Placeholder(-622458077) + "{0}" },
         { -622457984, Placeholder(-622457984) + "{0}" },
         { -622457961, Placeholder(-622457961) + "{0}" },
+        // Format of the numbered temp-file names that TempImageStore tries in turn (ad.cs).
+        { -622453571, Placeholder(-622453571) + "{0}" },
         // Format of the dash-pattern attribute names: StyleConfig.cs:469,667.
         { -622453484, Placeholder(-622453484) + "{0}" },
         // XmlAttributeParser reads back what XmlAttributeWriter2 writes as plain text: its "true"

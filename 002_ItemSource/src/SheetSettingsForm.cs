@@ -379,7 +379,7 @@ internal sealed partial class SheetSettingsForm : Form
 		ViewSettings.PathSelection fi = options.Descriptor;
 		if (fi == null)
 			fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, fh);
-		else if (fi.GetPath().CompareTo(fh) != 0)
+		else if (fi.GetPath() == null || fi.GetPath().CompareTo(fh) != 0)
 			fi = new ViewSettings.PathSelection(fi.GetCaption(), fh);
 
 		this.options.Descriptor = fi;

@@ -169,11 +169,12 @@ public class DrawingToolTests
 			element.SetValue(host.cpl, new ImageElement(store, host.GetDocument().GetPageBounds().Location, host.GetDocument().GetPageBounds().Width));
 			phase.SetValue(host.cpl, Enum.Parse(phase.FieldType, "BeginPlace"));
 			Click(host, 100, 300);
-			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(300, 200));
-			Click(host, 300, 200);
+			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(300, 400));
+			Click(host, 300, 400);
 			ImageElement image = Assert.IsType<ImageElement>(Shapes(layer).Single());
 			RectangleF bounds = image.GetImageBounds();
 			Assert.Equal(2f, bounds.Width / bounds.Height, 3);
+			Assert.True(bounds.Width > 100, "the drag sets the image's width");
 			host.jgc();
 			Assert.Empty(Shapes(layer));
 			host.Run();

@@ -239,8 +239,9 @@ public class LabelCategoryTests : IDisposable
 		{
 			MainForm form = new MainForm(null);
 			EditorHost host = Start(form);
-			PolylineShape2 polyline = new PolylineShape2(new[] { new PointF(0, 0), new PointF(10, 0), new PointF(10, 10) }, false, 1, 1);
-			LayoutOptions options = new LayoutOptions(true, polyline.GetClosed(), polyline.FirstIndex(), polyline.SecondIndex());
+			// A labelled polyline as the polyline tool commits it, opened from the canvas tool's edit menu.
+			PolylineShape polyline = new PolylineShape(host.GetStyleConfig(), host.GetStyleConfig().layout.PrimaryPath, 1, new[] { new PointF(0, 0), new PointF(10, 0), new PointF(10, 10) }, false);
+			LayoutOptions options = new LayoutOptions(true, false, polyline.GetReference(), true, polyline.Alignment);
 			options.Enabled = false;
 			using (SheetSettingsForm guide = new SheetSettingsForm(host, new IShape[] { polyline }, options))
 			using (Timer timer = new Timer { Interval = 100 })
