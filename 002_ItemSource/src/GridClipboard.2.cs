@@ -139,14 +139,7 @@ internal static partial class GridClipboard
         static Font CreateFont(SheetSettings.TextStyle style)
         {
             FontStyle fontStyle = (style.IsBold ? FontStyle.Bold : FontStyle.Regular) | (style.IsItalic ? FontStyle.Italic : FontStyle.Regular);
-            try
-            {
-                return new Font(style.FontName, style.FontSize > 0 ? style.FontSize : 9, fontStyle);
-            }
-            catch (ArgumentException)
-            {
-                return new Font(SystemFonts.DefaultFont, fontStyle);
-            }
+            return new Font(style.FontName, style.FontSize > 0 ? style.FontSize : 9, fontStyle);
         }
 
         static string HtmlStyle(SheetSettings.TextStyle style, bool numeric)
