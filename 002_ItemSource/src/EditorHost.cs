@@ -361,10 +361,19 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 	}
 
 	/// <summary>
-	/// The style settings changed: follow the window colour and redraw.
+	/// The style settings changed: the labels take their categories' entries as they now stand,
+	/// then follow the window colour and redraw.
 	/// </summary>
 	private void OnStyleFlagsChanged(StyleConfig.StyleFlags flags)
 	{
+		foreach (IShape shape in this.itemSequence.GetItems(ItemFilter.All))
+		{
+			shape.Validate(this.styleConfig);
+		}
+		foreach (IShape shape in this.itemSequence.GetSecondaryItems(ItemFilter.All))
+		{
+			shape.Validate(this.styleConfig);
+		}
 		this.RaiseWindowSettingEvents();
 		this.Invalidate();
 	}

@@ -140,6 +140,11 @@ internal sealed class ItemPainter : IDisposable, IRenderSink
 				host.crt(this.target != null ? this.after[i] : this.shapes[i], false);
 			}
 		}
+		// A shown base point goes with the shapes to where they were put.
+		if (this.select && host.jgj())
+		{
+			host.jgk(this.offset);
+		}
 		host.cru(EditorHost.ActionKind.Modify);
 	}
 
@@ -164,6 +169,10 @@ internal sealed class ItemPainter : IDisposable, IRenderSink
 			{
 				this.before[i].CopyTo(this.shapes[i]);
 			}
+		}
+		if (this.select && host.jgj())
+		{
+			host.jgk(this.origin);
 		}
 		host.cru(EditorHost.ActionKind.Modify);
 	}

@@ -519,9 +519,13 @@ internal sealed class ItemSequence
 			return ActionKind.Version;
 		}
 		XmlAttributeCollection attributes = drawing.Attributes;
+		IsSharedStyle = XmlAttributeParser.GetBool(attributes["IsSharedStyle"]);
+		StyleFilePath = XmlAttributeParser.GetTrimmedValue(attributes["StyleFilePath"], false);
+		// The drawing's style comes first: the shapes below take their pens and categories from it.
+		host.GetStyleConfig().LoadFromFile(true, IsSharedStyle, StyleFilePath, true);
 		Title = XmlAttributeParser.GetTrimmedValue(attributes["Title"], false);
 		PaperSize = XmlAttributeParser.GetSize(attributes["PaperSize"]);
-		// The style's paper, which the paper-size dialog and the status strip show, follows the drawing's.
+		// The style keeps the drawing's paper too; the status strip shows it again.
 		host.GetStyleConfig().PageSize = PaperSize;
 		host.GetStyleConfig().AddFlags(StyleConfig.StyleFlags.PaperSize);
 		host.GetStyleConfig().RaiseChanged();
@@ -529,8 +533,6 @@ internal sealed class ItemSequence
 		DefaultHeight = XmlAttributeParser.GetInt(attributes["DefaultHeight"]);
 		NextId = XmlAttributeReader.GetAttributeULong(attributes["NextId"]);
 		NextItemNumber = XmlAttributeParser.GetInt(attributes["NextItemNumber"]);
-		IsSharedStyle = XmlAttributeParser.GetBool(attributes["IsSharedStyle"]);
-		StyleFilePath = XmlAttributeParser.GetTrimmedValue(attributes["StyleFilePath"], false);
 		host.cqy.ReloadTree();
 		TreeItemSource root = GetRoot();
 		FilterableTreeNode active = null;

@@ -12,7 +12,6 @@ internal sealed partial class SelectionEventArgs2
 		Cancel,
 		Commit,
 		Completed,
-		Confirm,
 		Duplicate,
 		Filter,
 		Hide,
@@ -50,5 +49,7 @@ internal sealed partial class SelectionEventArgs2
 		PRINT_CUMULATIVE = Commit,
 		図形更新 = Update,
 		completed = Completed,
+		// The select strip's "settings changed" (layout, direction) is the select tool's confirm.
+		Confirm = Redraw,
 	}
 }

@@ -673,10 +673,10 @@ internal sealed partial class SheetSettingsForm : Form
 			ViewSettings.PathSelection fi = this.options.Descriptor;
 			if (fi == null)
 				fi = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, fh);
-			else if (fi.GetPath().CompareTo(fh) != 0)
+			else if (fi.GetPath() == null || fi.GetPath().CompareTo(fh) != 0)
 				fi = new ViewSettings.PathSelection(fi.GetCaption(), fh);
 			this.options.Descriptor = fi;
-			if (this.options.Descriptor == null)
+			if (this.options.Descriptor.GetPath() == null)
 				return;
 
 			// Wrap ends up true only when the chosen alignment differs from the stored one, and

@@ -7,11 +7,11 @@ sealed class ShowSelectionDialog : ListEntry {
 		// The selection is disposed before the modal dialog opens.
 		ItemBase.DisposeSelected(owner);
 		PaperSizeDialog dialog = new PaperSizeDialog(new System.Drawing.Point(-1, -1), 
-			false, owner.GetStyleConfig().PageSize);
+			false, owner.GetDocument().GetViewSize());
 		try {
 			if (dialog.ShowDialog() == DialogResult.OK) {
-				owner.crt(new ThumbnailSizer(owner.GetStyleConfig().
-					PageSize, dialog.SelectedSize));
+				owner.crt(new ThumbnailSizer(owner.GetDocument().
+					GetViewSize(), dialog.SelectedSize));
 			}
 			// The redraw runs after both OK and cancel; the size change is posted only on OK.
 			owner.cru(EditorHost.ActionKind.Redraw);

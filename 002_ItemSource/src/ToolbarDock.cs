@@ -39,7 +39,7 @@ internal sealed partial class ToolbarDock : UserControl
     {
         if ((flags & StyleConfig.StyleFlags.All) == StyleConfig.StyleFlags.All || (flags & StyleConfig.StyleFlags.PaperSize) == StyleConfig.StyleFlags.PaperSize)
         {
-            Size size = this.host.GetStyleConfig().PageSize;
+            Size size = this.host.GetDocument().GetViewSize();
             // Only the five named landscape sizes get a name. Any other size, portrait included,
             // shows its width and height.
             if (size == PaperSizeDialog.PaperA0Landscape)
@@ -332,13 +332,13 @@ internal sealed partial class ToolbarDock : UserControl
             point2.Y += this.Height;
         }
         ItemBase.DisposeSelected(this.host);
-        using (PaperSizeDialog dialog = new PaperSizeDialog(point2, isTop, this.host.GetStyleConfig().PageSize))
+        using (PaperSizeDialog dialog = new PaperSizeDialog(point2, isTop, this.host.GetDocument().GetViewSize()))
         {
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 // The current size is read again after the dialog closes and passed along with the
                 // chosen size.
-                this.host.crt(new ThumbnailSizer(this.host.GetStyleConfig().PageSize, dialog.SelectedSize));
+                this.host.crt(new ThumbnailSizer(this.host.GetDocument().GetViewSize(), dialog.SelectedSize));
             }
         }
     }

@@ -187,6 +187,38 @@ public class LabelCategoryTests : IDisposable
 		});
 	}
 
+	// A label on the canvas takes its category's new style when the change is raised, as the View
+	// menu's command does once the mapping form closes.
+	[Fact]
+	public void ALabelFollowsTheStyleMappedToItsPageCategory()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			ViewSettings settings = PageLevel(host);
+			settings.PageTable.GetOrAdd(settings, new[] { "F1" }, new ViewSettings.PageEntry(new ViewSettings.PageEntryData()));
+			FilterableTreeNode layer = new FilterableTreeNode(host, "L", 1, 1);
+			host.cqy.GetTreeView().Nodes[0].Nodes.Add(layer);
+			PointHandle point = new PointHandle(host.GetStyleConfig(), new ViewSettings.PathSelection(settings, ViewSettings.SeriesKind.Page, "Head", new[] { "F1" }, false), 1, new PointF(5, 5));
+			layer.AddShape(point, false);
+			using (SheetMappingForm mapping = new SheetMappingForm(true, host))
+			{
+				mapping.Show();
+				GrapeCity.Win.ElTabelleSheet.Sheet sheet = Field<GrapeCity.Win.ElTabelleSheet.Sheet>(mapping, "sheet");
+				int row = Enumerable.Range(0, sheet.MaxRows).Single(r => sheet.Rows[r].Tag != null && sheet.Rows[r].Tag.ToString() == "F1");
+				Type(sheet, 3, row, "2");
+				Field<Button>(mapping, "_btnAccept").PerformClick();
+			}
+			host.GetStyleConfig().RaiseChanged();
+			ViewSettings.ItemPath key;
+			ViewSettings.PageEntry mapped = settings.PageTable.Find(settings, new[] { "F1" }, out key);
+			Assert.Equal(2, mapped.GetWidth());
+			Assert.Same(mapped, typeof(AnnotationLabel).GetField("_entry", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(point));
+			form.Close();
+		});
+	}
+
 	[Fact]
 	public void APolylinesGuideAttributesOfferThePathsOfTheTickedLevelAndMakeItALabelThatUndoes()
 	{
@@ -225,6 +257,31 @@ public class LabelCategoryTests : IDisposable
 			Assert.Equal("F1 B", label.GetReference().GetPath().ToString());
 			Assert.Equal("F1 B", settings.PrimaryPath.GetPath().ToString());
 			Assert.True(host.cot.Commit());
+			Assert.Same(polyline, layer.Query(ItemFilter.Shallow).Concat(layer.QuerySecondary(ItemFilter.Shallow)).Single());
+			form.Close();
+		});
+	}
+
+	// Without levels there is no path to give the label, so the guide form's OK leaves the polyline
+	// as it is.
+	[Fact]
+	public void TheGuideFormsOkBeforeAnyLevelExistsLeavesThePolylineAsItIs()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			FilterableTreeNode layer = new FilterableTreeNode(host, "L", 1, 1);
+			host.cqy.GetTreeView().Nodes[0].Nodes.Add(layer);
+			PolylineShape polyline = new PolylineShape(host.GetStyleConfig(), host.GetStyleConfig().layout.PrimaryPath, 1, new[] { new PointF(0, 0), new PointF(10, 0), new PointF(10, 10) }, false);
+			layer.AddShape(polyline, false);
+			LayoutOptions options = new LayoutOptions(true, false, polyline.GetReference(), true, polyline.Alignment);
+			options.Enabled = false;
+			using (SheetSettingsForm guide = new SheetSettingsForm(host, new IShape[] { polyline }, options))
+			{
+				guide.Show();
+				Field<Button>(guide, "okButton").PerformClick();
+			}
 			Assert.Same(polyline, layer.Query(ItemFilter.Shallow).Concat(layer.QuerySecondary(ItemFilter.Shallow)).Single());
 			form.Close();
 		});

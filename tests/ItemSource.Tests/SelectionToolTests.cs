@@ -174,11 +174,34 @@ public class SelectionToolTests
 			// The pivot (120,100) goes to (120,300) and the line turns about it.
 			Near(Model(host, 140, 300), lines[0].StartPoint());
 			Near(Model(host, 40, 300), lines[0].EndPoint());
+			// The grip (the base point) goes with the selection, and back on undo.
+			Near(Model(host, 120, 300), host.jfw());
 			host.jgc();
 			Near(Model(host, 100, 100), lines[0].StartPoint());
 			Near(Model(host, 200, 100), lines[0].EndPoint());
+			Near(Model(host, 120, 100), host.jfw());
 			host.Run();
 			Near(Model(host, 140, 300), lines[0].StartPoint());
+			form.Close();
+		});
+	}
+
+	// The select strip's layout switch (here through its shortcut command) reaches the select tool, whose
+	// prompt follows the new mode.
+	[Fact]
+	public void TheSelectStripsModeSwitchGivesTheSelectToolsPromptForThatMode()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			LineShape2[] lines;
+			EditorHost host = Start(form, out layer, out lines);
+			host.SelectTool.SetSelected(true);
+			Assert.Equal("反転対象を選択してください。", host.StatusDockHelper.GetTitleText());
+			host.col.Commit();
+			Assert.Equal(Project.PaperLayout.Line, host.GetProject().Layout);
+			Assert.Equal("反転軸を指定してください。", host.StatusDockHelper.GetTitleText());
 			form.Close();
 		});
 	}
