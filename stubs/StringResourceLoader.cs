@@ -50,6 +50,10 @@ public static class StringResourceLoader
         { -622458462, "." + Placeholder(-622458462) },
         // The layer tree's label format (name, width, height): ProjectTreePanel's node drawing.
         { -622432283, Placeholder(-622432283) + " {0} {1} {2}" },
+        // The recent-files entries (number, file name; the tenth without a number): RecentFilesMenu.cs:41.
+        { -622426009, Placeholder(-622426009) + " {0} {1}" },
+        { -622426090, Placeholder(-622426090) + " {0} {1}" },
+        { -622426103, Placeholder(-622426103) + " {0}" },
         // Empty documents that the settings writers fill: Project.WriteSettings, StyleConfig.SaveToFile.
         { -622460125, "<" + Placeholder(-622460125) + "/>" },
         { -622460683, "<" + Placeholder(-622460683) + "/>" },

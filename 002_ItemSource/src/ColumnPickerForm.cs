@@ -346,7 +346,7 @@ internal sealed partial class ColumnPickerForm : Form
         {
             selection = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, path);
         }
-        else if (selection.GetPath().CompareTo(path) != 0)
+        else if (selection.GetPath() == null || selection.GetPath().CompareTo(path) != 0)
         {
             selection = new ViewSettings.PathSelection(selection.GetCaption(), path);
         }
@@ -466,7 +466,7 @@ internal sealed partial class ColumnPickerForm : Form
             {
                 selection = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, form.selectedKey);
             }
-            else if (selection.GetPath().CompareTo(form.selectedKey) != 0)
+            else if (selection.GetPath() == null || selection.GetPath().CompareTo(form.selectedKey) != 0)
             {
                 selection = new ViewSettings.PathSelection(selection.GetCaption(), form.selectedKey);
             }
@@ -487,7 +487,7 @@ internal sealed partial class ColumnPickerForm : Form
                 {
                     selection = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, dialog.pickedCombination);
                 }
-                else if (selection.GetPath().CompareTo(dialog.pickedCombination) != 0)
+                else if (selection.GetPath() == null || selection.GetPath().CompareTo(dialog.pickedCombination) != 0)
                 {
                     selection = new ViewSettings.PathSelection(selection.GetCaption(), dialog.pickedCombination);
                 }
@@ -510,14 +510,14 @@ internal sealed partial class ColumnPickerForm : Form
         {
             selection = new ViewSettings.PathSelection(ViewSettings.EmptyCaption, path);
         }
-        else if (selection.GetPath().CompareTo(path) != 0)
+        else if (selection.GetPath() == null || selection.GetPath().CompareTo(path) != 0)
         {
             selection = new ViewSettings.PathSelection(selection.GetCaption(), path);
         }
         alignmentOption.Source = selection;
-        // If Source is null, nothing is saved or applied and DialogResult is not set, so the
+        // If Source has no path, nothing is saved or applied and DialogResult is not set, so the
         // dialog stays open.
-        if (alignmentOption.Source == null)
+        if (alignmentOption.Source.GetPath() == null)
         {
             return;
         }

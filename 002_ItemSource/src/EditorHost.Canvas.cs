@@ -602,10 +602,17 @@ internal sealed partial class EditorHost
 			{
 				shape.Attach(canvas, this, DrawMode2.Highlight, offset);
 			}
-			// A shape under a transform shows its moved copy only in the secondary pass.
+			// A shape under a transform shows its moved copy only in the secondary pass; while it is
+			// being placed, the copy follows the pointer from the grip, where the click puts it.
+			Vector2 shift = offset;
+			if (this.cursorMode == CursorMode.Placing && this.crosshair.position.X >= 0)
+			{
+				PointF at = v.ViewPointToDocument(this.crosshair.position);
+				shift = new Vector2(at.X - this.cursorPoint.X, at.Y - this.cursorPoint.Y);
+			}
 			foreach (IShape shape in this.previews)
 			{
-				shape.Attach(canvas, this, DrawMode2.Secondary, offset);
+				shape.Attach(canvas, this, DrawMode2.Secondary, shift);
 			}
 			foreach (IShape shape in this.overlays)
 			{
@@ -830,6 +837,12 @@ internal sealed partial class EditorHost
 		if (this.GetProject().ShowRulers)
 		{
 			this.Invalidate();
+		}
+		// Mono with no window manager leaves the focus, which the wheel follows, on a closed dialog;
+		// the pointer over the drawing takes it back.
+		if (Type.GetType("Mono.Runtime") != null && !this.FindForm().ContainsFocus)
+		{
+			this.Focus();
 		}
 		base.OnMouseMove(e);
 	}

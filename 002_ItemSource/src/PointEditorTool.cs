@@ -531,8 +531,8 @@ internal sealed partial class PointEditorTool : ItemBase
                 this.ApplyPoint(location, this.Host.IsSnapEnabled(), this.mode == EditMode.Moving);
                 this.Host.cru(EditorHost.ActionKind.Repaint);
             }
-            // A path change rebinds the hover point only in None mode.
-            if ((this.mode == EditMode.None) && (e.Info == SelectionEventArgs2.ItemInfo.PathChanged))
+            // A path change in the strip (its Filter event) rebinds the hover point only in None mode.
+            if ((this.mode == EditMode.None) && (e.Info == SelectionEventArgs2.ItemInfo.Filter))
             {
                 this.hoverPoint.Bind(this.Host.GetStyleConfig(), this.Host.GetStyleConfig().layout.SecondaryPath);
                 this.Host.cru(EditorHost.ActionKind.Repaint);

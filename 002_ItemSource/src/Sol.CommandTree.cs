@@ -52,6 +52,7 @@ internal sealed class RecordView : IDisposable, IRenderSink
     {
         if (shape != null)
         {
+            host.jgp(shape);
             if (node != null)
                 node.RemoveShape(shape);
             host.cru(EditorHost.ActionKind.TreeView);

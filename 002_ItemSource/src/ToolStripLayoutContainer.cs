@@ -402,9 +402,8 @@ internal sealed class ToolStripLayoutContainer : ToolStripContainer {
     }
 
     /// <summary>
-    /// Panel resizes reach the toolbar only through the left and right panels, and the sidebar only
-    /// through the top and bottom panels. The status strip is resized only from its own Layout
-    /// event.
+    /// Panel resizes reach the toolbar only through the left and right panels, and the sidebar and
+    /// the status strip only through the top and bottom panels.
     /// </summary>
     private void OnLeftPanelSizeChanged(Object sender, EventArgs e) {
         if (LeftToolStripPanel.Equals(toolbarStrip.Parent)) {
@@ -420,11 +419,13 @@ internal sealed class ToolStripLayoutContainer : ToolStripContainer {
         if (TopToolStripPanel.Equals(sidebarStrip.Parent)) {
             ResizeSidebar(base.TopToolStripPanel);
         }
+        if (TopToolStripPanel.Equals(statusStrip.Parent)) { ResizeStatus(base.TopToolStripPanel); }
     }
     private void OnBottomPanelSizeChanged(Object sender, EventArgs e) {
         if (BottomToolStripPanel.Equals(sidebarStrip.Parent)) {
             ResizeSidebar(base.BottomToolStripPanel);
         }
+        if (BottomToolStripPanel.Equals(statusStrip.Parent)) { ResizeStatus(base.BottomToolStripPanel); }
     }
 
     /// <summary>

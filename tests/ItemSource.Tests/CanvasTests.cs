@@ -160,6 +160,26 @@ public class CanvasTests
 		});
 	}
 
+	// The wheel goes to the control that has the focus; a closed dialog leaves it nowhere under Mono.
+	[Fact]
+	public void AfterADialogClosesThePointerOverTheDrawingGivesItTheFocusBackForTheWheel()
+	{
+		Ui.Run(() =>
+		{
+			var d = new Drawing(false);
+			var label = (Label)typeof(ToolbarDock).GetField("paperSizeLabel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d.Host.StatusDockHelper);
+			using (var timer = new Timer { Interval = 100 })
+			{
+				timer.Tick += (s, e) => { timer.Stop(); Application.OpenForms.OfType<PaperSizeDialog>().Single().Close(); };
+				timer.Start();
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(label, new object[] { EventArgs.Empty });
+			}
+			Mouse(d.Host, "OnMouseMove", MouseButtons.None, 50, 50);
+			Assert.True(d.Form.ContainsFocus);
+			d.Form.Close();
+		});
+	}
+
 	static void Mouse(EditorHost host, string handler, MouseButtons button, int x, int y)
 	{
 		typeof(EditorHost).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(MouseEventArgs) }, null)

@@ -56,6 +56,23 @@ public class DockedStripTests
 	}
 
 	[Fact]
+	public void TheStatusStripFollowsTheWindowWhenItGrows()
+	{
+		Ui.Run(() =>
+		{
+			var form = Start();
+			var container = Container(form);
+			var status = Host(form).StatusControl;
+			var size = form.Size;
+			form.Size = new Size(form.Width + 200, form.Height);
+			Pump();
+			Assert.Equal(container.BottomToolStripPanel.Width - status.Owner.Left, status.Width);
+			form.Size = size;
+			form.Close();
+		});
+	}
+
+	[Fact]
 	public void TheLayerTreeStaysInItsStripWhenTheWindowGrowsOrItsEdgeIsDragged()
 	{
 		Ui.Run(() =>

@@ -78,6 +78,8 @@ public class DrawingToolTests
 			Assert.Equal(view.ViewPointToDocument(new Point(200, 150)), line.GetEndPoint());
 			host.jgc();
 			Assert.Empty(Shapes(layer));
+			// The undone line is no longer drawn as selected either.
+			Assert.False(host.jgo(line));
 			host.Run();
 			Assert.Same(line, Shapes(layer).Single());
 			form.Close();
@@ -368,6 +370,60 @@ public class DrawingToolTests
 			at(before);
 			host.Run();
 			at(after);
+			form.Close();
+		});
+	}
+
+	static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+	}
+
+	static void Key(Control control, string name, EventArgs e)
+	{
+		typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+	}
+
+	// A path picked in the point tool's strip (its Filter event) goes to the next point placed, not
+	// only to the ones after it.
+	[Fact]
+	public void APathPickedInThePointStripGoesToTheNextPointPlaced()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			// A page level and its entry F1, as the level editor and the options form add them.
+			using (SheetEditorForm levels = new SheetEditorForm(true, host.GetStyleConfig(), host.GetItemSequence()))
+			{
+				levels.Show();
+				GrapeCity.Win.ElTabelleSheet.Sheet sheet = Field<GrapeCity.Win.ElTabelleSheet.Sheet>(levels, "sheet");
+				sheet.ActivePosition = new GrapeCity.Win.ElTabelleSheet.Position(0, 1);
+				Key(sheet, "OnKeyDown", new KeyEventArgs(Keys.Space));
+				sheet.ActivePosition = new GrapeCity.Win.ElTabelleSheet.Position(1, 1);
+				Key(sheet, "OnKeyPress", new KeyPressEventArgs('F'));
+				sheet.Controls.OfType<TextBox>().Single().Text = "Floor";
+				Key(sheet, "OnKeyDown", new KeyEventArgs(Keys.Up));
+				Field<Button>(levels, "applyButton").PerformClick();
+			}
+			using (OptionsForm options = new OptionsForm(true, host.GetStyleConfig(), host.GetItemSequence()))
+			{
+				options.Show();
+				Field<ComboBox[]>(options, "rowCombos")[0].Text = "F1";
+				Field<Button>(options, "buttonPaste").PerformClick();
+			}
+			host.cpj.SetSelected(true);
+			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(150, 150));
+			// The strip's path cell, picked from its list as the grid does it.
+			List<ViewSettings.ItemPath> paths = Field<List<ViewSettings.ItemPath>>(Field<object>(host.cqp, "panel"), "paths");
+			GrapeCity.Win.MultiRow.GcMultiRow grid = Field<GrapeCity.Win.MultiRow.GcMultiRow>(host.cqp, "multiRow");
+			SelectableComboBoxCell cell = (SelectableComboBoxCell)grid[0, StringResourceLoader.LookupString(-622450884)];
+			cell.SetSelectedIndex(paths.FindIndex(p => p.ToString() == "F1"));
+			typeof(GrapeCity.Win.MultiRow.GcMultiRow).GetMethod("CommitUserValue", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { cell, 0, cell.Value });
+			Click(host, 180, 140);
+			PointHandle point = Assert.IsType<PointHandle>(Shapes(layer).Single());
+			Assert.Equal("F1", point.GetReference().GetPath().ToString());
 			form.Close();
 		});
 	}

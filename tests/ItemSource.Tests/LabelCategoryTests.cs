@@ -287,6 +287,33 @@ public class LabelCategoryTests : IDisposable
 		});
 	}
 
+	// The point tool's properties form, too, holds a selection with no path before any level exists.
+	[Fact]
+	public void ThePointFormsOkBeforeAnyLevelExistsLeavesThePointAsItIs()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			FilterableTreeNode layer = new FilterableTreeNode(host, "L", 1, 1);
+			host.cqy.GetTreeView().Nodes[0].Nodes.Add(layer);
+			host.cqy.SetActiveValue(layer);
+			host.cpj.SetSelected(true);
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(host, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 180, 140, 0) });
+			typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(host, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 180, 140, 0) });
+			PointHandle point = layer.QuerySecondary(ItemFilter.Shallow).Concat(layer.Query(ItemFilter.Shallow)).OfType<PointHandle>().Single();
+			AlignmentOption option = new AlignmentOption(point.GetReference(), true, point.Alignment);
+			option.Visible = false;
+			using (ColumnPickerForm picker = new ColumnPickerForm(host, (ICollection<PointHandle>)new[] { point }, option))
+			{
+				picker.Show();
+				Field<Button>(picker, "okButton").PerformClick();
+			}
+			Assert.Same(point, layer.QuerySecondary(ItemFilter.Shallow).Concat(layer.Query(ItemFilter.Shallow)).Single());
+			form.Close();
+		});
+	}
+
 	// Without levels the path list is empty, so the guide form holds a selection with no path; the
 	// add button then takes the options form's key.
 	[Fact]
