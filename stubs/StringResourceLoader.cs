@@ -54,6 +54,12 @@ public static class StringResourceLoader
         { -622426009, Placeholder(-622426009) + " {0} {1}" },
         { -622426090, Placeholder(-622426090) + " {0} {1}" },
         { -622426103, Placeholder(-622426103) + " {0}" },
+        // Number formats: the tally grid's amounts (TallyGridControl.cs:274,545: none, or one with the
+        // decimals as {0}) and the labels' quantities (AnnotationLabel.cs:484,1165 add the digit count; :1138).
+        { -622415529, "F0" },
+        { -622415542, "F{0}" },
+        { -622450116, "F" },
+        { -622450065, "F" },
         // Empty documents that the settings writers fill: Project.WriteSettings, StyleConfig.SaveToFile.
         { -622460125, "<" + Placeholder(-622460125) + "/>" },
         { -622460683, "<" + Placeholder(-622460683) + "/>" },

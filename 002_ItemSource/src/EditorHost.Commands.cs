@@ -230,8 +230,8 @@ internal sealed partial class EditorHost
 	}
 
 	/// <summary>
-	/// Takes a new style source for the drawing (a settings entry key, or a file when shared) and
-	/// shows it with the drawing's title.
+	/// Takes a new style source for the drawing (a settings entry key, or a file when shared); the
+	/// drawing is modified, which its title shows.
 	/// </summary>
 	internal void crt(string title, bool isSharedStyle, string styleSource)
 	{
@@ -239,7 +239,7 @@ internal sealed partial class EditorHost
 		document.IsSharedStyle = isSharedStyle;
 		document.StyleFilePath = styleSource;
 		document.MarkModified();
-		this.UpdateTitle(title, styleSource, document.IsModified);
+		this.UpdateTitle(title, document.FilePath, document.IsModified);
 	}
 
 	/// <summary>

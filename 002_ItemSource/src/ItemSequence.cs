@@ -196,6 +196,8 @@ internal sealed class ItemSequence
 				return ActionKind.Version;
 			}
 		}
+		// The view frames the paper the drawing names, as opening a drawing does.
+		host.GetDocument().ResetView();
 		return ActionKind.Compleate;
 	}
 

@@ -141,6 +141,8 @@ public class DrawingExpansionTests : IDisposable
 			Assert.Empty(messages);
 			ItemSequence drawing = host.GetItemSequence();
 			Assert.Equal(new Size(420, 297), drawing.PaperSize);
+			// The canvas frames that paper.
+			Assert.Equal(new RectangleF(-210, -148.5f, 420, 297), host.GetDocument().GetPageBounds());
 			// The status strip's paper label (and the paper dialog) read the drawing's paper.
 			Assert.Equal(StringResourceLoader.LookupString(-622434676), ((Label)typeof(ToolbarDock).GetField("paperSizeLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(host.StatusDockHelper)).Text);
 			Assert.Equal("drawing", drawing.Title);

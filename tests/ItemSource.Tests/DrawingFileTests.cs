@@ -138,6 +138,29 @@ public class DrawingFileTests : IDisposable
 	}
 
 	[Fact]
+	public void ADrawingOpensWithTheStyleProfileItWasSavedWith()
+	{
+		string path = Path.Combine(folder, "styled.drw");
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			// A shared style file, kept by its path (the file's own extension, the encrypted form).
+			string styles = Path.Combine(folder, "styles" + StringResourceLoader.LookupString(-622459691));
+			host.GetStyleConfig().BackgroundColor = Color.Olive;
+			Assert.True(host.GetStyleConfig().SaveToFile(true, true, styles));
+			host.crt("styled", true, styles);
+			Assert.True(host.SaveFile(path));
+			form.Close();
+
+			form = new MainForm(path);
+			host = Start(form);
+			Assert.Equal(Color.Olive.ToArgb(), host.GetStyleConfig().BackgroundColor.ToArgb());
+			form.Close();
+		});
+	}
+
+	[Fact]
 	public void TheFileMenusSaveWritesTheDrawingToTheFileItsDialogIsGiven()
 	{
 		string path = Path.Combine(folder, "menu.drw");

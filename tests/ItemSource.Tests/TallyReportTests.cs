@@ -132,16 +132,16 @@ public class TallyReportTests : IDisposable
 			using (PropertiesDialog dialog = new PropertiesDialog(host))
 			{
 				dialog.Show();
-				// Each label's length in metres with its category (the copied amounts use a hidden format).
+				// Each label's length in metres with its category.
 				Assert.Equal(new[] { "1 F1", "2 F2", "3 F1" }, Field<ReportTabsControl>(dialog, "tabs").GetRecords().Select(r => r.amount + " " + r.unit.GetPath()));
 				// The point annotations' summary table: one line per category with its count.
 				Assert.Equal(new[] { "Sub\tA\t2", "Sub\tB\t1" }, Lines(Copy(dialog, 1, 1)));
-				// The labels' pick-up list: layer, number, work item, category, seq.
+				// The labels' pick-up list: layer, number, work item, category, seq, amount.
 				string list = Copy(dialog, 0, 0);
 				Assert.Equal("Floor", list.Split('\n')[0].Split('\t')[3]);
-				Assert.Equal(new[] { "L\t1\tHead\tF1", "L\t2\tHead\tF2", "L\t3\tHead\tF1" }, Lines(list).Select(l => string.Join("\t", l.Split('\t').Take(4))));
-				// The labels' summary table groups by category.
-				Assert.Equal(new[] { "F1", "F2" }, Lines(Copy(dialog, 0, 2)).Select(l => l.Split('\t')[1]));
+				Assert.Equal(new[] { "L\t1\tHead\tF1\t0\t1.0", "L\t2\tHead\tF2\t0\t2.0", "L\t3\tHead\tF1\t0\t3.0" }, Lines(list));
+				// The labels' summary table sums the amounts by category.
+				Assert.Equal(new[] { "Head\tF1\t4.0", "Head\tF2\t2.0" }, Lines(Copy(dialog, 0, 2)));
 				// The table's other formats go with the text (Mono's clipboard drops the image).
 				Assert.Subset(new HashSet<string>(Clipboard.GetDataObject().GetFormats()), new HashSet<string> { DataFormats.CommaSeparatedValue, DataFormats.Html, "XML Spreadsheet" });
 			}
