@@ -8,17 +8,12 @@ internal sealed partial class SelectionEventArgs2
 		None = 0,
 		Add,
 		Angle,
-		Apply,
 		Cancel,
 		Commit,
 		Completed,
-		Duplicate,
 		Filter,
-		Hide,
 		LabelPlacement,
 		LoadImage,
-		Lock,
-		Move,
 		Options,
 		PathChanged,
 		Redraw,
@@ -26,7 +21,6 @@ internal sealed partial class SelectionEventArgs2
 		Remove,
 		Replace,
 		Reverse,
-		Rotate,
 		Select,
 		SnapChanged,
 		Style,
@@ -51,5 +45,14 @@ internal sealed partial class SelectionEventArgs2
 		completed = Completed,
 		// The select strip's "settings changed" (layout, direction) is the select tool's confirm.
 		Confirm = Redraw,
+		// The command that confirms a strip's input asks for and posts the same value.
+		Apply = Redraw,
+		// The select strip's two buttons, in the order every caller lists them: the select tool's
+		// Duplicate and Rotate, which a pick enables as Move and Lock (Move and Hide on the other strip).
+		Duplicate = Add,
+		Move = Add,
+		Rotate = Remove,
+		Lock = Remove,
+		Hide = Replace,
 	}
 }

@@ -206,6 +206,37 @@ public class SelectionToolTests
 		});
 	}
 
+	// The select strip's two buttons, off until a pick: the first drops the selection (one undo step),
+	// the second takes the next click as the grip.
+	[Fact]
+	public void TheSelectStripsButtonsDropTheSelectionAndSetTheGripAtTheNextClick()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			LineShape2[] lines;
+			EditorHost host = Start(form, out layer, out lines);
+			host.SelectTool.SetSelected(true);
+			GcMultiRow grid = (GcMultiRow)typeof(PageNavigatorControl2).GetField("cell_iaarrange", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(host.cqm);
+			Action<int> press = id => typeof(PageNavigatorControl2).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(host.cqm, new object[] { grid, new CellEventArgs(0, 0, StringResourceLoader.LookupString(id), CellScope.Row) });
+			Assert.False(grid[0, StringResourceLoader.LookupString(-622443266)].Enabled);
+			Click(host, 150, 101);
+			Assert.True(grid[0, StringResourceLoader.LookupString(-622443266)].Enabled);
+			press(-622443266);
+			Assert.Empty(host.jfx());
+			host.jgc();
+			Assert.Same(lines[0], host.jfx().Single());
+			press(-622443190);
+			Assert.Equal("角度を確定後「Enter」で終了します。", host.StatusDockHelper.GetTitleText());
+			Click(host, 400, 300);
+			Near(Model(host, 400, 300), host.jfw());
+			Assert.Same(lines[0], host.jfx().Single());
+			form.Close();
+		});
+	}
+
 	// Rotation 90 typed in the transform strip: each click adds a copy of the selection turned a
 	// quarter about its pivot and put at the click, as one undo step; the original stays.
 	[Fact]
