@@ -6,8 +6,8 @@ using System.Collections.Generic;
 /// HasAlignment the shape becomes an annotation on the options' path (ArrowLine, PolylineShape)
 /// with its alignment; otherwise a plain shape with the cell and pen style indices Left and Top
 /// (LineShape2, PolylineShape2). For polylines (IsVisible) IsEnabled tells whether the line is
-/// closed. Each shape is replaced in its layer by a new one with the same id; Release puts the new
-/// shapes in, Undo the old ones back.
+/// closed. Each shape is replaced in its layer (and the selection) by a new one with the same id;
+/// Release puts the new shapes in, Undo the old ones back.
 /// </summary>
 internal sealed class AddShapeCommand : IDisposable, IRenderSink
 {
@@ -189,6 +189,12 @@ internal sealed class AddShapeCommand : IDisposable, IRenderSink
         }
         for (int i = 0; i < nodes.Length; i++)
         {
+            // A selected shape hands its place in the selection to its replacement.
+            if (host.jgo(removed[i]))
+            {
+                host.jgp(removed[i]);
+                host.crt(added[i], false);
+            }
             nodes[i].RemoveShape(removed[i]);
             nodes[i].AddShape(added[i], false);
         }

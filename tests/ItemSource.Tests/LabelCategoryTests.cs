@@ -230,6 +230,7 @@ public class LabelCategoryTests : IDisposable
 			host.cqy.GetTreeView().Nodes[0].Nodes.Add(layer);
 			PolylineShape2 polyline = new PolylineShape2(new[] { new PointF(0, 0), new PointF(10, 0), new PointF(10, 10) }, false, 1, 1);
 			layer.AddShape(polyline, false);
+			host.crt(polyline, false);
 			ViewSettings settings = Levels(host, false, "Floor", "Room");
 			foreach (string[] names in new[] { new[] { "F1", "A" }, new[] { "F1", "B" }, new[] { "F2", "A" } })
 			{
@@ -255,6 +256,7 @@ public class LabelCategoryTests : IDisposable
 			}
 			PolylineShape label = Assert.IsType<PolylineShape>(layer.Query(ItemFilter.Shallow).Concat(layer.QuerySecondary(ItemFilter.Shallow)).Single());
 			Assert.Equal("F1 B", label.GetReference().GetPath().ToString());
+			Assert.Same(label, host.jfx().Single());
 			Assert.Equal("F1 B", settings.PrimaryPath.GetPath().ToString());
 			Assert.True(host.cot.Commit());
 			Assert.Same(polyline, layer.Query(ItemFilter.Shallow).Concat(layer.QuerySecondary(ItemFilter.Shallow)).Single());
