@@ -840,7 +840,7 @@ internal sealed partial class EditorHost
 		}
 		// Mono with no window manager leaves the focus, which the wheel follows, on a closed dialog;
 		// the pointer over the drawing takes it back.
-		if (Type.GetType("Mono.Runtime") != null && !this.FindForm().ContainsFocus)
+		if (!this.FindForm().ContainsFocus && Type.GetType("Mono.Runtime") != null)
 		{
 			this.Focus();
 		}
