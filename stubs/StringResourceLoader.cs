@@ -60,6 +60,8 @@ public static class StringResourceLoader
         { -622415542, "F{0}" },
         { -622450116, "F" },
         { -622450065, "F" },
+        // DecimalPicker's row format (DecimalPicker.cs:34, formatted with a decimal at :337-339).
+        { -622434512, "{0}" },
         // Empty documents that the settings writers fill: Project.WriteSettings, StyleConfig.SaveToFile.
         { -622460125, "<" + Placeholder(-622460125) + "/>" },
         { -622460683, "<" + Placeholder(-622460683) + "/>" },

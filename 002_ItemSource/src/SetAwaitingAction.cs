@@ -274,7 +274,7 @@ internal sealed partial class DragController : ItemBase
 			this.dragStart = this.Host.GetDocument().ViewPointToDocument(e.Location);
 			this.HandleStateChange(a, new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.started));
 		}
-		else if (e.Button == MouseButtons.Right && this.dragging)
+		else if ((e.Button & MouseButtons.Right) == MouseButtons.Right && this.dragging)
 		{
 			this.Tracker.SetOffset(new PointF(0f, 0f));
 			this.HandleStateChange(a, new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.stoped));

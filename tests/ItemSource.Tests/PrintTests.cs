@@ -143,4 +143,24 @@ public class PrintTests
 		string text = File.ReadAllText(pdf, System.Text.Encoding.GetEncoding(28591));
 		Assert.Single(Regex.Matches(text, @"/Type\s*/Page\b").Cast<Match>());
 	}
+
+	// Mono reports a right press during a left drag as Left|Right: it cancels the drag.
+	[Fact]
+	public void ARightPressDuringTheAreasDragPutsItBack()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			Assert.True(host.coq.TryActivate());
+			RectangleF start = host.coq.GetBounds();
+			Point from = host.GetDocument().ToRoundedViewPoint(new PointF(0, 0));
+			Raise(host, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+			Raise(host, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, from.X + 80, from.Y + 40, 0));
+			Assert.NotEqual(start, host.coq.GetBounds());
+			Raise(host, "OnMouseDown", new MouseEventArgs(MouseButtons.Left | MouseButtons.Right, 1, from.X + 80, from.Y + 40, 0));
+			Assert.Equal(start, host.coq.GetBounds());
+			form.Close();
+		});
+	}
 }

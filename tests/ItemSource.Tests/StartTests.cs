@@ -64,7 +64,7 @@ public class StartTests : IDisposable
 			var container = Container(form);
 			var host = Host(form);
 			Assert.True(form.Visible);
-			Assert.Contains(" Version " + Application.ProductVersion, form.Text);
+			Assert.EndsWith(" Version 1.0.0", form.Text);
 			// Default layout: menu bar on top, layer tree on the right, status strip at the bottom.
 			Assert.Same(container.TopToolStripPanel, form.MainMenuStrip.Parent);
 			Assert.Equal(new[] { host.FileMenuItem, host.EditMenuItem, host.ViewMenuItem, host.ToolMenuItem, host.HelpMenuItem }, form.MainMenuStrip.Items.Cast<ToolStripItem>());
