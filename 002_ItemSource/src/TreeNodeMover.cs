@@ -61,6 +61,8 @@ internal sealed class TreeNodeMover : IDisposable, IRenderSink
                 linkedNode.Release();
             }
             index = movingNode.Index;
+            foreach (IShape shape in movingNode.Query(ItemFilter.All)) host.jgp(shape);
+            foreach (IShape shape in movingNode.QuerySecondary(ItemFilter.All)) host.jgp(shape);
             linkedNode = movingNode.DetachAndFindActive();
             movingNode.RemoveSelf();
             if (linkedNode != null)

@@ -139,6 +139,27 @@ public class LayerTreeTests
 	}
 
 	[Fact]
+	public void DeletingAFolderDropsTheShapesOfItsSubtreeFromTheSelection()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			FilterableTreeNode a = NewFolder(host, Root(host), "A");
+			FilterableTreeNode b = NewFolder(host, a, "B");
+			TextLabel label = new TextLabel("note", "Sans", false, true, new PointF(7, 8), ContentAlignment.MiddleCenter, new SizeF(3, 3), 9f, 0f, 1);
+			b.AddShape(label, false);
+			Menu(host, b, "OnNodeSelectAllClick");
+			Assert.Equal(new IShape[] { label }, host.jfx());
+			Menu(host, a, "OnNodeMoveClick");
+			Assert.Empty(host.jfx());
+			host.jgc();
+			Assert.Equal(new IShape[] { label }, host.GetItemSequence().GetItems(ItemFilter.All));
+			form.Close();
+		});
+	}
+
+	[Fact]
 	public void NewFoldersCanBeMadeDownToTheSeventhLevel()
 	{
 		Ui.Run(() =>
