@@ -387,9 +387,10 @@ internal sealed partial class EditorHost : UserControl, IRefreshable
 		this.HelpMenuItem = new ToolStripMenuItem("ヘルプ(&H)");
 		this.AddMenuItems(this.FileMenuItem, new ITransaction[] { this.cor, this.cqc, this.cpf, this.cpn, this.cpw, this.cpz, this.cqa });
 		this.FileMenuItem.DropDownItems.Insert(0, new ToolStripMenuItem("保存(&S)", null, this.OnSaveClick));
-		this.AddMenuItems(this.EditMenuItem, new ITransaction[] { this.cot, this.cou, this.coy, this.CopyCommand, this.PasteCommand });
-		((ToolStripMenuItem)this.EditMenuItem.DropDownItems[3]).ShortcutKeys = Keys.Control | Keys.C;
-		((ToolStripMenuItem)this.EditMenuItem.DropDownItems[4]).ShortcutKeys = Keys.Control | Keys.V;
+		this.AddMenuItems(this.EditMenuItem, new ITransaction[] { this.cot, this.cou, this.coy });
+		// Added with their keys: Mono runs a menu item's shortcut only if the item had it when added.
+		this.EditMenuItem.DropDownItems.Add(new ToolStripMenuItem(this.CopyCommand.ToString(), null, (sender, e) => this.CopyCommand.Commit()) { ShortcutKeys = Keys.Control | Keys.C });
+		this.EditMenuItem.DropDownItems.Add(new ToolStripMenuItem(this.PasteCommand.ToString(), null, (sender, e) => this.PasteCommand.Commit()) { ShortcutKeys = Keys.Control | Keys.V });
 		this.AddMenuItems(this.ViewMenuItem, new ITransaction[] { this.cpd, this.cpm, this.cpp, this.cpq, this.cpr, this.cps, this.cpt, this.cpu, this.cop, this.con });
 		this.AddMenuItems(this.ToolMenuItem, new ITransaction[] { this.SelectTool, this.cph, this.cpi, this.cpj, this.cpk, this.cpl, this.CountTool, this.coz, this.coq, this.cpe, this.cpo });
 		this.AddMenuItems(this.HelpMenuItem, new ITransaction[] { this.cqd });

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -82,7 +83,8 @@ public class CommandTests : IDisposable
 
 	static bool PressKey(MainForm form, Keys keys)
 	{
-		var message = new Message();
+		// As a key pressed on the canvas reaches the window: the message comes from the canvas.
+		var message = new Message { HWnd = Host(form).Handle };
 		var processCmdKey = typeof(MainForm).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic);
 		return (bool)processCmdKey.Invoke(form, new object[] { message, keys });
 	}
@@ -168,6 +170,31 @@ public class CommandTests : IDisposable
 			Assert.Equal(0, first.Undone);
 			Assert.True(PressKey(form, Keys.Z | Keys.Control));
 			Assert.Equal(1, first.Undone);
+			form.Close();
+		});
+	}
+
+	[Fact]
+	public void CtrlCAndCtrlVOnTheCanvasCopyAndPasteTheSelectedShapesAndUndo()
+	{
+		Ui.Run(() =>
+		{
+			var form = Start();
+			var host = Host(form);
+			var layer = new FilterableTreeNode(host, "L", 1, 1);
+			host.cqy.GetTreeView().Nodes[0].Nodes.Add(layer);
+			host.cqy.SetActiveValue(layer);
+			foreach (var y in new[] { 0f, 5f })
+			{
+				var line = new LineShape2(new PointF(0, y), new PointF(10, y), 1, 1);
+				layer.AddShape(line, false);
+				host.crt(line, false);
+			}
+			Assert.True(PressKey(form, Keys.C | Keys.Control));
+			Assert.True(PressKey(form, Keys.V | Keys.Control));
+			Assert.Equal(4, layer.Query(ItemFilter.Shallow).Count());
+			host.jgc();
+			Assert.Equal(2, layer.Query(ItemFilter.Shallow).Count());
 			form.Close();
 		});
 	}
