@@ -642,6 +642,9 @@ internal sealed partial class EditorHost
 		{
 			((IDisposable)canvas).Dispose();
 		}
+		PenSpec.ClearCache();
+		CachedColorBrush.ClearCache();
+		FontSpec.ClearCache();
 	}
 
 	/// <summary>

@@ -89,6 +89,27 @@ public class CanvasTests
 		});
 	}
 
+	// A new drawing reloads the default (solid) pens; every shape here draws with pen style 0. The
+	// pointer is away (on the View menu), so no guide line is drawn after the shapes.
+	[Fact]
+	public void AfterTheReloadTheShapesAreDrawnWithTheProfilesPenAtOnce()
+	{
+		Ui.Run(() =>
+		{
+			var d = new Drawing(true);
+			typeof(Control).GetMethod("OnMouseLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d.Host, new object[] { EventArgs.Empty });
+			d.Host.GetStyleConfig().PenStyles[0].cet(new[] { 1f, 9f });
+			d.Paint().Dispose();
+			Assert.True(d.Host.cpd.Commit());
+			using (var solid = d.Paint())
+			{
+				for (float x = -340; x <= -110; x += 5)
+					Assert.True(d.DarkAt(solid, new PointF(x, -250)));
+			}
+			d.Form.Close();
+		});
+	}
+
 	[Fact]
 	public void TheGridShowsEveryGridSpacingWhileProjectShowsIt()
 	{
