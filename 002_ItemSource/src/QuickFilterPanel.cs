@@ -114,16 +114,19 @@ internal sealed class QuickFilterPanel
             if (active)
             {
                 Refresh();
+                host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
             }
             OnChanged(this, new EventArgs());
             return;
         }
         if ((flags & StyleConfig.StyleFlags.Columns) == StyleConfig.StyleFlags.Columns
-            || (flags & StyleConfig.StyleFlags.Pages) == StyleConfig.StyleFlags.Pages)
+            || (flags & StyleConfig.StyleFlags.Pages) == StyleConfig.StyleFlags.Pages
+            || (flags & StyleConfig.StyleFlags.PageSelection) == StyleConfig.StyleFlags.PageSelection)
         {
             if (active)
             {
                 Refresh();
+                host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
             }
             OnChanged(this, new EventArgs());
             return;

@@ -342,6 +342,52 @@ public class LabelCategoryTests : IDisposable
 		});
 	}
 
+	// An entry made current in the View menu's options form reaches the point tool's strip and the
+	// next point placed.
+	[Fact]
+	public void AnEntryMadeCurrentInTheOptionsFormReachesThePointStripAndTheNextPoint()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			FilterableTreeNode layer = new FilterableTreeNode(host, "L", 1, 1);
+			host.cqy.GetTreeView().Nodes[0].Nodes.Add(layer);
+			host.cqy.SetActiveValue(layer);
+			Levels(host, true, "Floor", "Kind");
+			// The command's modal form: the rows' entry is registered and is current once it closes.
+			Action<string> options = kind =>
+			{
+				using (Timer timer = new Timer { Interval = 100 })
+				{
+					timer.Tick += (s, e) =>
+					{
+						timer.Stop();
+						OptionsForm dialog = Application.OpenForms.OfType<OptionsForm>().Single();
+						Field<ComboBox[]>(dialog, "rowCombos")[0].Text = "Room";
+						Field<ComboBox[]>(dialog, "rowCombos")[1].Text = kind;
+						Field<Button>(dialog, "buttonPaste").PerformClick();
+						dialog.Close();
+					};
+					timer.Start();
+					host.cpp.OnSourceChanged(EventArgs.Empty);
+				}
+			};
+			options("Door");
+			options("Wall");
+			host.cpj.SetSelected(true);
+			GrapeCity.Win.MultiRow.GcMultiRow grid = Field<GrapeCity.Win.MultiRow.GcMultiRow>(host.cqp, "multiRow");
+			Assert.Equal("Room Wall", grid[0, StringResourceLoader.LookupString(-622450884)].Value.ToString());
+			options("Door");
+			Assert.Equal("Room Door", grid[0, StringResourceLoader.LookupString(-622450884)].Value.ToString());
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(host, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 180, 140, 0) });
+			typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(host, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 180, 140, 0) });
+			PointHandle point = layer.QuerySecondary(ItemFilter.Shallow).Concat(layer.Query(ItemFilter.Shallow)).OfType<PointHandle>().Single();
+			Assert.Equal("Room Door", point.GetReference().GetPath().ToString());
+			form.Close();
+		});
+	}
+
 	[Fact]
 	public void ChangingALayersScaleRescalesItsShapesAndUndoes()
 	{
