@@ -365,17 +365,17 @@ internal partial class CanvasInteractionTool : ItemBase
                     PointCollection.SegmentData segment = points.GetOrCreateSegment(dragState.pointIndex);
                     // With no segment, nothing is executed and the rotation phase continues.
                     if (segment != null) {
-                        // A step of 0 means free rotation toward the mouse. Otherwise the handle
-                        // turns by the step scaled to units. A failed set keeps the previous
-                        // handle length.
-                        if (Host.AngleSettings.GetAngleStep() == 0) {
-                            if (segment.TrySetFromPoint(dragState.pointInfo, point)) {
-                                dragState.handleLength = segment.GetHandleLength();
+                        // As in the preview: a radius of 0 fits the arc through the click,
+                        // otherwise the radius is scaled to units. A failed set keeps the
+                        // previous radius.
+                        if (Host.RadiusControl.GetSelectedValue() == 0) {
+                            if (segment.FitThrough(dragState.pointInfo, point)) {
+                                dragState.handleLength = segment.GetRadius();
                             }
                         } else {
-                            float step = Host.AngleSettings.GetAngleStep() * Host.GetUnitScale();
-                            if (segment.TrySetFromAngle(dragState.pointInfo, step)) {
-                                dragState.handleLength = segment.GetHandleLength();
+                            float radius = Host.RadiusControl.GetSelectedValue() * Host.GetUnitScale();
+                            if (segment.TrySetRadius(dragState.pointInfo, radius)) {
+                                dragState.handleLength = segment.GetRadius();
                             }
                         }
                         Host.crt(new ShapeCreation(
@@ -387,8 +387,8 @@ internal partial class CanvasInteractionTool : ItemBase
                             dragState.handleLength,
                             null
                             ));
-                        // Flags the angle settings as changed after the rotation command.
-                        Host.AngleSettings.SetChanged(true);
+                        // Keeps the used radius at the front of the radius strip's recent values.
+                        Host.RadiusControl.CommitSelection(true);
                         EndEdit(false);
                     }
                     #endregion

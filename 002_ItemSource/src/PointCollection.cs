@@ -544,15 +544,6 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
             return this.maxRadius;
         }
 
-        public float GetHandleLength()
-        {
-            if (this.radius <= 0f)
-            {
-                return 0f;
-            }
-            return this.radius / (float)Math.Tan(this.angle * Math.PI / 180d);
-        }
-
         public void Translate(Vector2 offset)
         {
             this.center.X += offset.GetX();
@@ -626,33 +617,6 @@ internal sealed partial class PointCollection : ICollection<PointF>, IList<Point
             float along = ((point.X - corner.center.X) * bisector.X + (point.Y - corner.center.Y) * bisector.Y) / length;
             // The arc crosses the bisector at handle × (scale − tangentHalfAngle) from the corner.
             return SetHandle(corner, along / (corner.scale - corner.tangentHalfAngle));
-        }
-
-        /// <summary>
-        /// Sets the handle length to the point's distance from the corner.
-        /// </summary>
-        public bool TrySetFromPoint(ArcParameters corner, PointF point)
-        {
-            float dx = point.X - corner.center.X;
-            float dy = point.Y - corner.center.Y;
-            return SetHandle(corner, (float)Math.Sqrt(dx * dx + dy * dy));
-        }
-
-        /// <summary>
-        /// Sets the handle length to the nearest multiple of step.
-        /// </summary>
-        public bool TrySetFromAngle(ArcParameters corner, float step)
-        {
-            if (!(step > 0f))
-            {
-                return false;
-            }
-            float handle = (float)Math.Round(GetHandleLength() / step) * step;
-            if (handle <= 0f)
-            {
-                handle = step;
-            }
-            return SetHandle(corner, handle);
         }
     }
 

@@ -340,6 +340,34 @@ public class DrawingToolTests
 		});
 	}
 
+	// Free rounding (radius control at 0): the click commits the corner the preview showed at the pointer.
+	[Fact]
+	public void ARoundedCornerIsCommittedWithThePreviewsRadius()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cpi.SetSelected(true);
+			Click(host, 100, 100);
+			Click(host, 200, 100);
+			Click(host, 200, 200);
+			host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Commit));
+			host.cph.SetSelected(true);
+			MenuEntry(host, host.cph, new Point(200, 100), "joinItem");
+			Cursor.Position = host.PointToScreen(new Point(170, 130));
+			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(170, 130));
+			object drag = typeof(CanvasInteractionTool).GetField("dragState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(host.cph);
+			float preview = (float)drag.GetType().GetField("handleLength").GetValue(drag);
+			Click(host, 170, 130);
+			PolylineShape polyline = Assert.IsType<PolylineShape>(Shapes(layer).Single());
+			Assert.True(preview > 0f);
+			Assert.Equal(preview, polyline.GetPointAt(1).GetRadius(), 3);
+			form.Close();
+		});
+	}
+
 	// Attaching a point annotation to a target moves its reference vertex with the click, undoably.
 	[Fact]
 	public void AttachingAPointMovesItsReferenceVertexToTheClickThatUndoesAndRedoes()
