@@ -201,13 +201,13 @@ internal sealed partial class MappingDialog : Form
         ButtonCell buttonCancel = new GrapeCity.Win.MultiRow.ButtonCell();
 
         buttonOk.Location = new System.Drawing.Point(124, 12);
-        buttonOk.Name = "button3";
+        buttonOk.Name = "button2";
         buttonOk.Size = new System.Drawing.Size(75, 23);
         buttonOk.TabIndex = x++;
         buttonOk.Value = "OK";
 
         buttonCancel.Location = new System.Drawing.Point(205, 12);
-        buttonCancel.Name = "button2";
+        buttonCancel.Name = "button3";
         buttonCancel.Size = new System.Drawing.Size(75, 23);
         buttonCancel.TabIndex = x++;
         buttonCancel.Value = "CANCEL";

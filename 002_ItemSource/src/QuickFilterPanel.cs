@@ -105,7 +105,7 @@ internal sealed class QuickFilterPanel
 
     private void OnFlagsChanged(StyleConfig.StyleFlags flags)
     {
-        // Caption, column or page changes rebuild the lists only while the panel is active, but
+        // Caption, column, page or current-entry changes rebuild the lists only while the panel is active, but
         // listeners are told in every case. The first matching group wins. PanelWidth on its own
         // only re-lays out, and Refresh already does that for the other groups.
         if ((flags & StyleConfig.StyleFlags.Titles) == StyleConfig.StyleFlags.Titles
@@ -121,7 +121,8 @@ internal sealed class QuickFilterPanel
         }
         if ((flags & StyleConfig.StyleFlags.Columns) == StyleConfig.StyleFlags.Columns
             || (flags & StyleConfig.StyleFlags.Pages) == StyleConfig.StyleFlags.Pages
-            || (flags & StyleConfig.StyleFlags.PageSelection) == StyleConfig.StyleFlags.PageSelection)
+            || (flags & StyleConfig.StyleFlags.PageSelection) == StyleConfig.StyleFlags.PageSelection
+            || (flags & StyleConfig.StyleFlags.ColumnSelection) == StyleConfig.StyleFlags.ColumnSelection)
         {
             if (active)
             {
