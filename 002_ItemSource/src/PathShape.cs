@@ -893,13 +893,13 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
   /// Whether edge index (from vertex index to the next) is drawn in this pass.
   /// </summary>
   public bool IsVisibleControlPoint(int index) {
-   return IsDrawn(owner.edgeStyles, index);
+   return IsDrawn(owner.vertexStyles, index);
   }
   /// <summary>
   /// Whether the rounded corner at vertex index is drawn in this pass.
   /// </summary>
   public bool IsIncludedControlPoint(int index) {
-   return IsDrawn(owner.vertexStyles, index);
+   return IsDrawn(owner.edgeStyles, index);
   }
  }
  private sealed partial class DrawJob {

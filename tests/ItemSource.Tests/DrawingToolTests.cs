@@ -368,6 +368,35 @@ public class DrawingToolTests
 		});
 	}
 
+	// Sliding a polyline's last segment: the canvas shows the segment at its slid end while the pointer moves.
+	[Fact]
+	public void ASlidSegmentIsDrawnAtThePointerWhileSliding()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cpi.SetSelected(true);
+			Click(host, 100, 100);
+			Click(host, 200, 100);
+			Click(host, 200, 200);
+			host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Commit));
+			host.cph.SetSelected(true);
+			MenuEntry(host, host.cph, new Point(200, 150), "selectItem");
+			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(230, 260));
+			using (Bitmap bitmap = new Bitmap(host.ClientSize.Width, host.ClientSize.Height))
+			{
+				using (Graphics g = Graphics.FromImage(bitmap))
+				{
+					typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(host, new object[] { new PaintEventArgs(g, new Rectangle(Point.Empty, bitmap.Size)) });
+				}
+				Assert.NotEqual(bitmap.GetPixel(207, 243).ToArgb(), bitmap.GetPixel(200, 243).ToArgb());
+			}
+			form.Close();
+		});
+	}
+
 	// Attaching a point annotation to a target moves its reference vertex with the click, undoably.
 	[Fact]
 	public void AttachingAPointMovesItsReferenceVertexToTheClickThatUndoesAndRedoes()
