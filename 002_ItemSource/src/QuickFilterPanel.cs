@@ -121,8 +121,7 @@ internal sealed class QuickFilterPanel
         }
         if ((flags & StyleConfig.StyleFlags.Columns) == StyleConfig.StyleFlags.Columns
             || (flags & StyleConfig.StyleFlags.Pages) == StyleConfig.StyleFlags.Pages
-            || (flags & StyleConfig.StyleFlags.PageSelection) == StyleConfig.StyleFlags.PageSelection
-            || (flags & StyleConfig.StyleFlags.ColumnSelection) == StyleConfig.StyleFlags.ColumnSelection)
+            || (flags & StyleConfig.StyleFlags.PageSelection) == StyleConfig.StyleFlags.PageSelection)
         {
             if (active)
             {
