@@ -105,7 +105,7 @@ internal sealed class QuickFilterPanel
 
     private void OnFlagsChanged(StyleConfig.StyleFlags flags)
     {
-        // Caption, column, page or current-entry changes rebuild the lists only while the panel is active, but
+        // Caption, column or page changes rebuild the lists only while the panel is active, but
         // listeners are told in every case. The first matching group wins. PanelWidth on its own
         // only re-lays out, and Refresh already does that for the other groups.
         if ((flags & StyleConfig.StyleFlags.Titles) == StyleConfig.StyleFlags.Titles
@@ -120,13 +120,11 @@ internal sealed class QuickFilterPanel
             return;
         }
         if ((flags & StyleConfig.StyleFlags.Columns) == StyleConfig.StyleFlags.Columns
-            || (flags & StyleConfig.StyleFlags.Pages) == StyleConfig.StyleFlags.Pages
-            || (flags & StyleConfig.StyleFlags.PageSelection) == StyleConfig.StyleFlags.PageSelection)
+            || (flags & StyleConfig.StyleFlags.Pages) == StyleConfig.StyleFlags.Pages)
         {
             if (active)
             {
                 Refresh();
-                host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Filter));
             }
             OnChanged(this, new EventArgs());
             return;
