@@ -239,6 +239,7 @@ internal sealed partial class PointEditorTool : ItemBase
         this.SetHoverPoint(null, false);
         this.Host.ClearSelection();
         this.Host.ClearHighlights();
+        this.Host.Tools.SetActiveTool(ToolController.ActiveToolKind.None);
         // Tools are disabled first and only turned back on while this tool is selected.
         this.Host.Tools.SetToolsEnabled(false);
         if (this.selectedPoint != null)

@@ -397,6 +397,23 @@ public class DrawingToolTests
 		});
 	}
 
+	// A locate click ends the point tool's locate mode, and its button comes up with it, as the text tool's does.
+	[Fact]
+	public void ThePointToolsLocateButtonComesUpAfterTheLocateClick()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			FilterableTreeNode layer;
+			EditorHost host = Start(form, out layer);
+			host.cpj.SetSelected(true);
+			host.Tools.penTool.SetSelected(true);
+			Click(host, 180, 140);
+			Assert.False(host.Tools.penTool.IsItemSelected());
+			form.Close();
+		});
+	}
+
 	// Attaching a point annotation to a target moves its reference vertex with the click, undoably.
 	[Fact]
 	public void AttachingAPointMovesItsReferenceVertexToTheClickThatUndoesAndRedoes()
