@@ -299,6 +299,17 @@ public class DrawingToolTests
 		Assert.Equal(4f, segment.GetRadius(), 3);
 	}
 
+	// A polyline (100,100)-(200,100)-(200,200) drawn and committed with the polyline tool, then the canvas tool.
+	static void DrawCornerThenCanvasTool(EditorHost host)
+	{
+		host.cpi.SetSelected(true);
+		Click(host, 100, 100);
+		Click(host, 200, 100);
+		Click(host, 200, 200);
+		host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Commit));
+		host.cph.SetSelected(true);
+	}
+
 	// Opens the tool's vertex menu with a right click at p and clicks the menu entry held in the named field.
 	static void MenuEntry(EditorHost host, object tool, Point p, string entry)
 	{
@@ -322,12 +333,7 @@ public class DrawingToolTests
 			MainForm form = new MainForm(null);
 			FilterableTreeNode layer;
 			EditorHost host = Start(form, out layer);
-			host.cpi.SetSelected(true);
-			Click(host, 100, 100);
-			Click(host, 200, 100);
-			Click(host, 200, 200);
-			host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Commit));
-			host.cph.SetSelected(true);
+			DrawCornerThenCanvasTool(host);
 			MenuEntry(host, host.cph, new Point(200, 200), "removeItem");
 			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(300, 250));
 			Click(host, 300, 250);
@@ -349,12 +355,7 @@ public class DrawingToolTests
 			MainForm form = new MainForm(null);
 			FilterableTreeNode layer;
 			EditorHost host = Start(form, out layer);
-			host.cpi.SetSelected(true);
-			Click(host, 100, 100);
-			Click(host, 200, 100);
-			Click(host, 200, 200);
-			host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Commit));
-			host.cph.SetSelected(true);
+			DrawCornerThenCanvasTool(host);
 			MenuEntry(host, host.cph, new Point(200, 100), "joinItem");
 			Cursor.Position = host.PointToScreen(new Point(170, 130));
 			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(170, 130));
@@ -377,12 +378,7 @@ public class DrawingToolTests
 			MainForm form = new MainForm(null);
 			FilterableTreeNode layer;
 			EditorHost host = Start(form, out layer);
-			host.cpi.SetSelected(true);
-			Click(host, 100, 100);
-			Click(host, 200, 100);
-			Click(host, 200, 200);
-			host.crt(new SelectionEventArgs2(SelectionEventArgs2.ItemInfo.Commit));
-			host.cph.SetSelected(true);
+			DrawCornerThenCanvasTool(host);
 			MenuEntry(host, host.cph, new Point(200, 150), "selectItem");
 			Mouse(host, "OnMouseMove", MouseButtons.None, new Point(230, 260));
 			using (Bitmap bitmap = new Bitmap(host.ClientSize.Width, host.ClientSize.Height))
