@@ -26,13 +26,14 @@ internal sealed partial class StyleConfig
 		Pages = 1L << 10,
 		PageTable = 1L << 11,
 		PageStyles = 1L << 12,
-		PageLayout = 1L << 13,
+		// The options form's row ticks: the strips rebuild on Pages and Columns for them.
+		PageLayout = Pages,
 		// The current entry's path: MappingDialog raises 1 << 8 (page) or 1 << 7 (title) for it.
 		PageSelection = Subtitles,
 		Columns = 1L << 15,
 		ColumnTable = 1L << 16,
 		ColumnStyles = 1L << 17,
-		ColumnLayout = 1L << 18,
+		ColumnLayout = Columns,
 		ColumnSelection = Titles,
 		PrimaryPath = 1L << 20,
 		SecondaryPath = 1L << 21,

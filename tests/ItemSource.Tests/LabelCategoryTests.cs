@@ -388,6 +388,49 @@ public class LabelCategoryTests : IDisposable
 		});
 	}
 
+	// A level ticked in the options form shows ticked in the point strip once the form closes.
+	[Fact]
+	public void ALevelTickedInTheOptionsFormShowsInThePointStrip()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			PageLevel(host);
+			Action<bool> options = tick =>
+			{
+				using (Timer timer = new Timer { Interval = 100 })
+				{
+					timer.Tick += (s, e) =>
+					{
+						timer.Stop();
+						OptionsForm dialog = Application.OpenForms.OfType<OptionsForm>().Single();
+						if (tick)
+						{
+							Field<CheckBox[]>(dialog, "rowChecks")[0].Checked = true;
+						}
+						else
+						{
+							Field<ComboBox[]>(dialog, "rowCombos")[0].Text = "Hall";
+							Field<Button>(dialog, "buttonPaste").PerformClick();
+						}
+						dialog.Close();
+					};
+					timer.Start();
+					host.cpp.OnSourceChanged(EventArgs.Empty);
+				}
+			};
+			options(false);
+			host.cpj.SetSelected(true);
+			GrapeCity.Win.MultiRow.GcMultiRow grid = Field<GrapeCity.Win.MultiRow.GcMultiRow>(host.cqp, "multiRow");
+			string checkCell = ((string[])typeof(QuickFilterPanel).GetField("checkCellNames", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))[0];
+			Assert.Equal(false, grid[0, checkCell].Value);
+			options(true);
+			Assert.Equal(true, grid[0, checkCell].Value);
+			form.Close();
+		});
+	}
+
 	[Fact]
 	public void ChangingALayersScaleRescalesItsShapesAndUndoes()
 	{
