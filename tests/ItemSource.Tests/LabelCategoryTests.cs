@@ -91,6 +91,23 @@ public class LabelCategoryTests : IDisposable
 		return settings;
 	}
 
+	// The View menu's options form as its command runs it (modal): edit acts on the open form, which then closes.
+	static void Options(EditorHost host, Action<OptionsForm> edit)
+	{
+		using (Timer timer = new Timer { Interval = 100 })
+		{
+			timer.Tick += (s, e) =>
+			{
+				timer.Stop();
+				OptionsForm dialog = Application.OpenForms.OfType<OptionsForm>().Single();
+				edit(dialog);
+				dialog.Close();
+			};
+			timer.Start();
+			host.cpp.OnSourceChanged(EventArgs.Empty);
+		}
+	}
+
 	static ViewSettings PageLevel(EditorHost host)
 	{
 		return Levels(host, true, "Floor");
@@ -355,24 +372,13 @@ public class LabelCategoryTests : IDisposable
 			host.cqy.GetTreeView().Nodes[0].Nodes.Add(layer);
 			host.cqy.SetActiveValue(layer);
 			Levels(host, true, "Floor", "Kind");
-			// The command's modal form: the rows' entry is registered and is current once it closes.
-			Action<string> options = kind =>
+			// The rows' entry is registered and is current once the form closes.
+			Action<string> options = kind => Options(host, dialog =>
 			{
-				using (Timer timer = new Timer { Interval = 100 })
-				{
-					timer.Tick += (s, e) =>
-					{
-						timer.Stop();
-						OptionsForm dialog = Application.OpenForms.OfType<OptionsForm>().Single();
-						Field<ComboBox[]>(dialog, "rowCombos")[0].Text = "Room";
-						Field<ComboBox[]>(dialog, "rowCombos")[1].Text = kind;
-						Field<Button>(dialog, "buttonPaste").PerformClick();
-						dialog.Close();
-					};
-					timer.Start();
-					host.cpp.OnSourceChanged(EventArgs.Empty);
-				}
-			};
+				Field<ComboBox[]>(dialog, "rowCombos")[0].Text = "Room";
+				Field<ComboBox[]>(dialog, "rowCombos")[1].Text = kind;
+				Field<Button>(dialog, "buttonPaste").PerformClick();
+			});
 			options("Door");
 			options("Wall");
 			host.cpj.SetSelected(true);
@@ -397,35 +403,16 @@ public class LabelCategoryTests : IDisposable
 			MainForm form = new MainForm(null);
 			EditorHost host = Start(form);
 			PageLevel(host);
-			Action<bool> options = tick =>
+			Options(host, dialog =>
 			{
-				using (Timer timer = new Timer { Interval = 100 })
-				{
-					timer.Tick += (s, e) =>
-					{
-						timer.Stop();
-						OptionsForm dialog = Application.OpenForms.OfType<OptionsForm>().Single();
-						if (tick)
-						{
-							Field<CheckBox[]>(dialog, "rowChecks")[0].Checked = true;
-						}
-						else
-						{
-							Field<ComboBox[]>(dialog, "rowCombos")[0].Text = "Hall";
-							Field<Button>(dialog, "buttonPaste").PerformClick();
-						}
-						dialog.Close();
-					};
-					timer.Start();
-					host.cpp.OnSourceChanged(EventArgs.Empty);
-				}
-			};
-			options(false);
+				Field<ComboBox[]>(dialog, "rowCombos")[0].Text = "Hall";
+				Field<Button>(dialog, "buttonPaste").PerformClick();
+			});
 			host.cpj.SetSelected(true);
 			GrapeCity.Win.MultiRow.GcMultiRow grid = Field<GrapeCity.Win.MultiRow.GcMultiRow>(host.cqp, "multiRow");
 			string checkCell = ((string[])typeof(QuickFilterPanel).GetField("checkCellNames", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))[0];
 			Assert.Equal(false, grid[0, checkCell].Value);
-			options(true);
+			Options(host, dialog => Field<CheckBox[]>(dialog, "rowChecks")[0].Checked = true);
 			Assert.Equal(true, grid[0, checkCell].Value);
 			form.Close();
 		});
