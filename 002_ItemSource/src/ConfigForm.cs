@@ -155,7 +155,7 @@ internal sealed partial class ConfigForm : Form
                 {
                     // SourcePath is taken relative to the work folder. If it is rooted,
                     // Path.Combine returns it unchanged.
-                    using (FileStream fs = new FileStream(Path.Combine(workFolder, image.SourcePath), FileMode.Open))
+                    using (FileStream fs = new FileStream(Path.Combine(workFolder, image.SourcePath), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         image.Data = new byte[fs.Length];
                         fs.Read(image.Data, 0, (int)fs.Length);
