@@ -75,9 +75,20 @@ internal sealed class DisposableRingBuffer : IDisposable
 		if (Head == Mark)
 			return false;
 
+		int pos = Head;
+		bool changed = false;
+		while (pos != Mark && Slots[pos] != null)
+		{
+			if (!Slots[pos].GetMergeable())
+				changed = true;
+			pos = (pos + 1) % Capacity;
+		}
+		if (pos == Mark)
+			return changed;
+
 		// Walks backward from the newest undo entry. For example, with Head 0 and Capacity 8 it
 		// starts at slot 7.
-		int pos = (Head > 0) ? (Head - 1) : (Capacity - 1);
+		pos = (Head > 0) ? (Head - 1) : (Capacity - 1);
 		while (Slots[pos] != null)
 		{
 			if (!Slots[pos].GetMergeable())
@@ -119,6 +130,7 @@ internal sealed class DisposableRingBuffer : IDisposable
 		// The first pass packs non-empty redo entries forward from Head. The second pass packs
 		// undo entries backward from Head-1. Both stop at the first null.
 		int j = this.Head;
+		int mark = this.Mark;
 		while (this.Slots[i] != null)
 		{
 			//何の操作もしないオブジェクトは消す
@@ -139,6 +151,8 @@ internal sealed class DisposableRingBuffer : IDisposable
 				j = (j + 1) % this.Capacity;
 			}
 			i = (i + 1) % this.Capacity;
+			if (i == this.Mark)
+				mark = j;
 		}
 
 		//後からバキューム
@@ -163,8 +177,12 @@ internal sealed class DisposableRingBuffer : IDisposable
 				//次の掃き出し開始点へ
 				j = (j + this.Capacity - 1) % this.Capacity;
 			}
+			if (i == this.Mark)
+				mark = (j + 1) % this.Capacity;
 			i = (i + this.Capacity - 1) % this.Capacity;
 		}
+
+		this.Mark = mark;
 
 		//作業完了
 		return;

@@ -277,6 +277,11 @@ public class DrawingFileTests : IDisposable
 			Assert.True(host.cou.Commit());
 			Assert.Empty(Root(host).Nodes);
 			Assert.Equal("plan *", TitleText(host));
+			// Saved with the change, an undo takes the drawing away from what was saved.
+			Assert.True(host.SaveFile(Path.Combine(folder, "plan.drw")));
+			Assert.Equal("plan", TitleText(host));
+			Assert.True(host.cot.Commit());
+			Assert.Equal("plan *", TitleText(host));
 			form.Close();
 		});
 	}
