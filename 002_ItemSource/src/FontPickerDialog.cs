@@ -51,6 +51,7 @@ internal sealed class FontPickerDialog : Form
 
     protected override void Dispose(bool disposing)
     {
+        if (disposing && this.MyApplication != null) { this.MyApplication.GetStyleConfig().FlagsChanged -= this.ModelChanged; }
         if (disposing && this.components != null) { this.components.Dispose(); }
 
         base.Dispose(disposing);
@@ -790,7 +791,7 @@ internal sealed class FontPickerDialog : Form
             // Values outside 1..Count show the first entry.
             this.cb_cur_lineSpacingStyle.SelectedIndex = this.myTextInfo.TabIndex - 1;
         }
-        else
+        else if (this.withStyleList.Count > 0)
         {
             this.cb_cur_lineSpacingStyle.SelectedIndex = 0;
         }
