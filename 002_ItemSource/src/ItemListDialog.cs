@@ -23,7 +23,7 @@ internal sealed class ItemListDialog : Form
     /// <summary>
     /// A comma also starts a new entry, so an entry can never contain a comma.
     /// </summary>
-    private readonly char[] splitSeparator_ = { '\n', ',' };
+    private readonly char[] splitSeparator_ = { '\r', '\n', ',' };
 
     // ダイアログステータス
     private DialogResult dialogResult_;

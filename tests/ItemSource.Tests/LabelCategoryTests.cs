@@ -419,6 +419,39 @@ public class LabelCategoryTests : IDisposable
 	}
 
 	[Fact]
+	public void CaptionsListedInTheLevelEditorsPickerAreTakenOnePerLine()
+	{
+		Ui.Run(() =>
+		{
+			MainForm form = new MainForm(null);
+			EditorHost host = Start(form);
+			ViewSettings settings = PageLevel(host);
+			using (SheetEditorForm levels = new SheetEditorForm(true, host.GetStyleConfig(), host.GetItemSequence()))
+			{
+				levels.Show();
+				using (Timer timer = new Timer { Interval = 100 })
+				{
+					timer.Tick += (s, e) =>
+					{
+						timer.Stop();
+						ItemListDialog list = Application.OpenForms.OfType<ItemListDialog>().Single();
+						Field<TextBox>(list, "text_").Text = "Hall\r\nRoom\r\n";
+						Field<Button>(list, "okButton_").PerformClick();
+						list.Close();
+					};
+					timer.Start();
+					GrapeCity.Win.ElTabelleSheet.Sheet sheet = Field<GrapeCity.Win.ElTabelleSheet.Sheet>(levels, "sheet");
+					sheet.ActivePosition = new GrapeCity.Win.ElTabelleSheet.Position(2, 1);
+					Key(sheet, "OnKeyDown", new KeyEventArgs(Keys.F4));
+				}
+				Field<Button>(levels, "applyButton").PerformClick();
+			}
+			Assert.Equal(new[] { "Hall", "Room" }, settings.subtitleCaptionLists[0].Take(2).Select(caption => caption.ToString()));
+			form.Close();
+		});
+	}
+
+	[Fact]
 	public void ChangingALayersScaleRescalesItsShapesAndUndoes()
 	{
 		Ui.Run(() =>
