@@ -341,7 +341,7 @@ internal sealed class LineShape : ReferenceSlot, IHitTarget
         {
             PointF[] points = new PointF[3];
             points[0] = sp;
-            points[1] = bend.Value;
+            points[1] = new PointF(bend.Value.X + pos.GetX(), bend.Value.Y + pos.GetY());
             points[2] = ep;
             // With a bend, the line is drawn as a three-point polyline through it.
             g.DrawPolyline(pen, points, false);
