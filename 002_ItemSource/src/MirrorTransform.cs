@@ -69,7 +69,7 @@ internal sealed class MirrorTransform : MatrixTransform
 			else if (this.m_degree <= 135.0F)
 			{
 				//原点を中心に反回転させて、X軸を中心に反転させる
-				matrix.Rotate(-(90.0F - this.m_degree) * 2.0F, order);
+				matrix.Rotate(-(this.m_degree - 90.0F) * 2.0F, order);
 				matrix.Scale(-1.0F, 1.0F, order);
 			}
 			//135°～180°なら
