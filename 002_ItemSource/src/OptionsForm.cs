@@ -977,8 +977,17 @@ internal sealed partial class OptionsForm : Form
 
                 // Init(false) rebuilds the lists and layout and clears both the modified flags and
                 // updating, so updating is set again before the controls are refilled.
+                bool[] rowStates = new bool[this.rowChecks.Length];
+                for (int j = 0; j < this.rowChecks.Length; j++)
+                {
+                    rowStates[j] = this.rowChecks[j].Checked;
+                }
                 this.Init(false);
                 this.updating = true;
+                for (int j = 0; j < this.rowChecks.Length; j++)
+                {
+                    this.rowChecks[j].Checked = rowStates[j];
+                }
                 this.LoadOptions();
                 this.ShowEntry(entry);
 

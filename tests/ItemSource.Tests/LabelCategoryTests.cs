@@ -414,6 +414,23 @@ public class LabelCategoryTests : IDisposable
 			Assert.Equal(false, grid[0, checkCell].Value);
 			Options(host, dialog => Field<CheckBox[]>(dialog, "rowChecks")[0].Checked = true);
 			Assert.Equal(true, grid[0, checkCell].Value);
+			// The tick stays when the form takes up the level editor's changes (applied, then closed).
+			Options(host, dialog =>
+			{
+				using (Timer timer = new Timer { Interval = 100 })
+				{
+					timer.Tick += (s, e) =>
+					{
+						timer.Stop();
+						SheetEditorForm levels = Application.OpenForms.OfType<SheetEditorForm>().Single();
+						Field<Button>(levels, "applyButton").PerformClick();
+						Field<Button>(levels, "cancelButton").PerformClick();
+					};
+					timer.Start();
+					Field<Button>(dialog, "buttonReload").PerformClick();
+				}
+			});
+			Assert.Equal(true, grid[0, checkCell].Value);
 			form.Close();
 		});
 	}
