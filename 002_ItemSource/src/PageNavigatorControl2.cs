@@ -501,7 +501,9 @@ internal sealed partial class PageNavigatorControl2 : UserControl, IDisplayState
 				this.cell_iaarrange[0, StringResourceLoader.LookupString(-622443266)].Enabled = Enabled;
 				break;
 			case SelectionEventArgs2.ItemInfo.Remove:
-			// Setting either Remove or Replace changes only the Replace cell.
+				this.cell_iaarrange[0, StringResourceLoader.LookupString(-622443190)].Enabled = Enabled;
+				// Setting Remove also changes the Replace cell, as setting Replace does.
+				goto case SelectionEventArgs2.ItemInfo.Replace;
 			case SelectionEventArgs2.ItemInfo.Replace:
 				this.cell_iaarrange[0, StringResourceLoader.LookupString(-622443345)].Enabled = Enabled;
 				break;
