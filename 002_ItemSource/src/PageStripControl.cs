@@ -337,6 +337,8 @@ internal sealed class PageStripControl : UserControl, IDisplayState
 		// 表示領域の左端とする
 		multiRow.FirstDisplayedCellPosition =
 			new CellPosition(0, rangedCellName);
+		scrollLeft = multiRow[0, rangedCellName].Left;
+		ScheduleButtonUpdate();
 	}
 
 	/// <summary>左端スクロール矢印ボタンをクリックしたときに発生する</summary>
