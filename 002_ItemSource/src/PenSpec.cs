@@ -404,7 +404,7 @@ internal sealed partial class PenSpec: IComparable<PenSpec>
          if (cachedPen != null)
             cachedPen.Dispose ();
          cachedPen = CreatePen ();
-         cachedSpec = this;
+         cachedSpec = new PenSpec (this);
       }
       return cachedPen;
    }
