@@ -356,9 +356,9 @@ internal sealed partial class PickupSettingsForm : Form
                 settings.SecondaryTables.Add(table);
             }
         }
-        // True after any mismatch or rebuild, and also whenever the previous list ended fully
-        // consumed. SaveSettings stores this flag in settings.IsStale.
-        return result || previous.Count == 0;
+        // True after any mismatch or rebuild, and also whenever tables were left over in the
+        // previous list. SaveSettings stores this flag in settings.IsStale.
+        return result || previous.Count != 0;
     }
 
     //              ■拾い設定情報を拾い表情報にセット
@@ -605,6 +605,7 @@ internal sealed partial class PickupSettingsForm : Form
             // current.
             if (secondaryIndex < 0)
             {
+                modified = true;
                 secondaryCurrent = null;
                 secondaryItemList.Items.Clear();
                 secondaryNameText.Text = string.Empty;
@@ -1217,7 +1218,7 @@ internal sealed partial class PickupSettingsForm : Form
             }
         }
         // Same rule as the secondary list; SaveSettings stores this flag in settings.IsLoaded.
-        return result || previous.Count == 0;
+        return result || previous.Count != 0;
     }
 
     //              ■拾い設定情報を拾い表情報にセット
@@ -1451,6 +1452,7 @@ internal sealed partial class PickupSettingsForm : Form
             }
             if (primaryIndex < 0)
             {
+                modified = true;
                 primaryCurrent = null;
                 primaryItemList.Items.Clear();
                 primaryNameText.Text = string.Empty;

@@ -290,6 +290,61 @@ public class TallyReportTests : IDisposable
 	}
 
 	[Fact]
+	public void DeletingTheLastTableLeftInTheSettingsFormAsksToSaveOnClose()
+	{
+		if (Directory.Exists(SheetSettings.SettingsFolder))
+		{
+			Directory.Delete(SheetSettings.SettingsFolder, true);
+		}
+		try
+		{
+			Ui.Run(() =>
+			{
+				MainForm form = new MainForm(null);
+				EditorHost host = Start(form);
+				Build(host, 3);
+				using (PropertiesDialog dialog = new PropertiesDialog(host))
+				{
+					dialog.Show();
+					List<string> messages = new List<string>();
+					using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+					{
+						timer.Tick += (s, e) =>
+						{
+							timer.Stop();
+							PickupSettingsForm settings = Application.OpenForms.OfType<PickupSettingsForm>().Single();
+							ListBox tables = Field<ListBox>(settings, "primaryTableList");
+							// The delete button (on a tab page that is not shown).
+							Action delete = () => typeof(PickupSettingsForm).GetMethod("OnPrimaryDeleteClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { null, EventArgs.Empty });
+							tables.SelectedIndex = 0;
+							while (tables.Items.Count > 1)
+							{
+								delete();
+							}
+							Field<Button>(settings, "saveButton").PerformClick();
+							delete();
+							messages.AddRange(Answering(() => Field<Button>(settings, "closeButton").PerformClick()));
+						};
+						timer.Start();
+						Field<Button>(dialog, "cancelButton").PerformClick();
+					}
+					Assert.Equal(new[] { StringResourceLoader.LookupString(-622454641) }, messages);
+					Assert.Empty(dialog.settingsModel.Cache.PrimaryTables);
+					dialog.Close();
+				}
+				form.Close();
+			});
+		}
+		finally
+		{
+			if (Directory.Exists(SheetSettings.SettingsFolder))
+			{
+				Directory.Delete(SheetSettings.SettingsFolder, true);
+			}
+		}
+	}
+
+	[Fact]
 	public void TheTallySettingsExportToAFileAndImportBack()
 	{
 		string path = Path.Combine(folder, "tally.xml");
