@@ -648,6 +648,7 @@ internal sealed partial class PolylineShape : AnnotationLabel, IHitTarget
         StyleConfig.CellStyle2 cellStyle = ResolveItemStyle(config);
         StyleConfig.PenStyle penStyle = ResolveLevelStyle(config);
         IList<PointF> points = _geometry.GetBasePath();
+        if (points.Count == 0) return true;
         // The first run starts where vertex 0's fillet ends, so a rounded first corner is not
         // drawn twice. An empty path has no points[0] to read.
         PointF start = points[0];
