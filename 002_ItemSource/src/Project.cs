@@ -367,6 +367,16 @@ internal sealed partial class Project
 		copy.SidebarMode = this.SidebarMode;
 		copy.StatusLocation = this.StatusLocation;
 		copy.StatusMode = this.StatusMode;
+		copy.Hotkeys.Clear();
+		foreach (KeyValuePair<Keys, KeyBinding> hotkey in this.Hotkeys)
+		{
+			copy.Hotkeys.Add(hotkey.Key, new KeyBinding(hotkey.Value.CommandName, hotkey.Value.Command, hotkey.Value.Options));
+		}
+		copy.PrintTitle = this.PrintTitle;
+		copy.PrintHeader = this.PrintHeader;
+		copy.PrintFooter = this.PrintFooter;
+		copy.PrintSubtitle = this.PrintSubtitle;
+		copy.PrintNotes = this.PrintNotes;
 		copy.CurrentKeyIsTitle = this.CurrentKeyIsTitle;
 		copy.CurrentKey = this.CurrentKey;
 		copy.Entries.Clear();
