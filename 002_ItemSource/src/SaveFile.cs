@@ -414,6 +414,7 @@ sealed class SaveFile
 				Header.SerializeEntries(serializer);
 				Footer.SerializeValues(serializer);
 
+				Files.Clear();
 				uint fileCount;
 				serializer.Read(out fileCount);
 				// Each attached file is a name, an int byte length, then the raw bytes.
@@ -679,9 +680,9 @@ sealed class SaveFile
 				Header.SerializeEntries(serializer);
 				Footer.SerializeValues(serializer);
 
+				serializer.Write((uint)Files.Count);
 				if (Files.Count > 0)
 				{
-					serializer.Write((uint)Files.Count);
 					foreach (NamedBlob file in Files)
 					{
 						// Every name gets the extension Load checks to decompress the data and
