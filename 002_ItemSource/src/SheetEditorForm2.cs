@@ -504,12 +504,12 @@ internal sealed partial class SheetEditorForm2 : Form
         // タイル一列の高さに対して、ペインにタイル表示できる行数が大体分かる
         int r = (this.flowPanel1.Height - 3) / (ith + 3);
         // ペイン行数からスクロールマックス算定
-        int m = this.siblingNodes.Count / this.columnCount - r;
+        int m = (this.siblingNodes.Count + this.columnCount - 1) / this.columnCount - r;
         // スクロールをカレント値で初期化します
         int i = this.tileScrollBar.Value;
-        // m is the last scroll row that still fills the pane, and integer division drops a partial
-        // last row. With 9 items, 2 columns and r 3, m = 4 - 3 = 1, so a saved Value of 2 is
-        // pulled back to 1.
+        // m is the last scroll row that still fills the pane, and a partial last row counts as a
+        // row. With 9 items, 2 columns and r 3, m = 5 - 3 = 2, so a saved Value of 3 is
+        // pulled back to 2.
         try
         {
             this.suppressScroll = true;
