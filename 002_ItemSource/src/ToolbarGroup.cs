@@ -214,6 +214,9 @@ sealed class ToolbarGroup : IDisposable
             var ml = strip.Items[second];
             strip.Items.RemoveAt(second);
             strip.Items.Insert(first, ml);
+            var mf = strip.Items[first + 1];
+            strip.Items.RemoveAt(first + 1);
+            strip.Items.Insert(second, mf);
             isDirty = true;
         }
     }
