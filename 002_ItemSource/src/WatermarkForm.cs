@@ -338,7 +338,7 @@ sealed internal partial class WatermarkForm : Form
 			{
 				this.CurrentWatermark.Extent = new Size(46, 36);
 			}
-			else if (this.imageRadio.Checked)
+			else if (this.imageRadio.Checked && this.selectedImage != null)
 			{
 				// The image choice sizes the button to the picture plus 6 pixels, clamped to the
 				// size boxes' 10 to 999 range. For example, a 32×32 picture gives 38×38.
