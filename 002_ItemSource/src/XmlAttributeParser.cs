@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Drawing;
 using System.Xml;
 
@@ -110,7 +111,7 @@ internal static class XmlAttributeParser
 			string[] array = _node.Value.Split(XmlAttributeParser.Separators, StringSplitOptions.None);
 			float num;
 			float num2;
-			if (array.Length == 2 && float.TryParse(array[0], out num) && float.TryParse(array[1], out num2))
+			if (array.Length == 2 && float.TryParse(array[0], NumberStyles.Float, CultureInfo.InvariantCulture, out num) && float.TryParse(array[1], NumberStyles.Float, CultureInfo.InvariantCulture, out num2))
 			{
 				return new PointF(num, num2);
 			}
@@ -140,7 +141,7 @@ internal static class XmlAttributeParser
 			string[] array = _node.Value.Split(XmlAttributeParser.Separators, StringSplitOptions.None);
 			float width;
 			float height;
-			if (array.Length == 2 && float.TryParse(array[0], out width) && float.TryParse(array[1], out height))
+			if (array.Length == 2 && float.TryParse(array[0], NumberStyles.Float, CultureInfo.InvariantCulture, out width) && float.TryParse(array[1], NumberStyles.Float, CultureInfo.InvariantCulture, out height))
 			{
 				return new SizeF(width, height);
 			}
@@ -174,7 +175,7 @@ internal static class XmlAttributeParser
 			float y;
 			float width;
 			float height;
-			if (array.Length == 4 && float.TryParse(array[0], out x) && float.TryParse(array[1], out y) && float.TryParse(array[2], out width) && float.TryParse(array[3], out height))
+			if (array.Length == 4 && float.TryParse(array[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(array[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y) && float.TryParse(array[2], NumberStyles.Float, CultureInfo.InvariantCulture, out width) && float.TryParse(array[3], NumberStyles.Float, CultureInfo.InvariantCulture, out height))
 			{
 				return new RectangleF(x, y, width, height);
 			}
@@ -204,7 +205,7 @@ internal static class XmlAttributeParser
 			string[] array = _node.Value.Split(XmlAttributeParser.Separators, StringSplitOptions.None);
 			float a;
 			float b;
-			if (array.Length == 2 && float.TryParse(array[0], out a) && float.TryParse(array[1], out b))
+			if (array.Length == 2 && float.TryParse(array[0], NumberStyles.Float, CultureInfo.InvariantCulture, out a) && float.TryParse(array[1], NumberStyles.Float, CultureInfo.InvariantCulture, out b))
 			{
 				return new Vector2(a, b);
 			}

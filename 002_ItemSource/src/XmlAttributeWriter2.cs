@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Globalization;
 using System.Xml;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -129,10 +130,10 @@ internal static class XmlAttributeWriter2
 	{
 		//新しい属性を登録する
 		XmlAttribute attr = document.CreateAttribute(name);
-		// Same "X,Y" layout as Point, with each float in its default ToString form.
-		attr.Value = value.X.ToString()
+		// Same "X,Y" layout as Point, with each float in its default ToString form under the invariant culture.
+		attr.Value = value.X.ToString(CultureInfo.InvariantCulture)
 					+ ","
-					+ value.Y.ToString();
+					+ value.Y.ToString(CultureInfo.InvariantCulture);
 		attributes.Append(attr);
 	}
 
@@ -165,9 +166,9 @@ internal static class XmlAttributeWriter2
 	{
 		//新しい属性を登録する
 		XmlAttribute attr = document.CreateAttribute(name);
-		attr.Value = value.Width.ToString()
+		attr.Value = value.Width.ToString(CultureInfo.InvariantCulture)
 					+ ","
-					+ value.Height.ToString();
+					+ value.Height.ToString(CultureInfo.InvariantCulture);
 		attributes.Append(attr);
 	}
 
@@ -206,13 +207,13 @@ internal static class XmlAttributeWriter2
 		//新しい属性を登録する
 		XmlAttribute attr = document.CreateAttribute(name);
 		// Same four-field layout as Rectangle, with float components.
-		attr.Value = value.X.ToString()
+		attr.Value = value.X.ToString(CultureInfo.InvariantCulture)
 					+ ","
-					+ value.Y.ToString()
+					+ value.Y.ToString(CultureInfo.InvariantCulture)
 					+ ","
-					+ value.Width.ToString()
+					+ value.Width.ToString(CultureInfo.InvariantCulture)
 					+ ","
-					+ value.Height.ToString();
+					+ value.Height.ToString(CultureInfo.InvariantCulture);
 		attributes.Append(attr);
 	}
 
@@ -246,9 +247,9 @@ internal static class XmlAttributeWriter2
 		//新しい属性を登録する
 		XmlAttribute attr = document.CreateAttribute(name);
 		// Coordinates are taken through GetX/GetY and written as "X,Y".
-		attr.Value = value.GetX().ToString()
+		attr.Value = value.GetX().ToString(CultureInfo.InvariantCulture)
 					+ ","
-					+ value.GetY().ToString();
+					+ value.GetY().ToString(CultureInfo.InvariantCulture);
 		attributes.Append(attr);
 	}
 	#endregion
