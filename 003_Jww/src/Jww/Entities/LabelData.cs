@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace Jww.Entities;
 
 public abstract class LabelData : CommonData
@@ -63,8 +65,8 @@ public abstract class LabelData : CommonData
 		for (int i = 0; i < array2.Length; i++)
 		{
 			int num = i + 1;
-			// A field that fails to parse becomes 0. Parsing uses the current culture.
-			double.TryParse(array[num], out array2[i]);
+			// A field that fails to parse becomes 0. Parsing uses the invariant culture.
+			double.TryParse(array[num], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out array2[i]);
 		}
 		Values = array2;
 		// Format is always null after loading.
