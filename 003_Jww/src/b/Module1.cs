@@ -400,7 +400,7 @@ namespace b {
 		}
 
 		internal unsafe static bool StringEquals(ATL.cn* str1, char* psz2) {
-			return CompareNativeString(str1, psz2) != 0;
+			return CompareNativeString(str1, psz2) == 0;
 		}
 
 		internal unsafe static g.CData* GetFirstData(eb* list) {
@@ -896,6 +896,9 @@ namespace b {
 					FlushBlock(s, buffer, maxStart - blockStart, 0);
 					*(int*)((byte*)s + 88) = *(int*)((byte*)s + 104);
 					FlushPending(*(int*)((byte*)s + 4));
+					if (*(int*)(*(int*)((byte*)s + 4) + 16) == 0) {
+						return block_state.need_more;
+					}
 				}
 				blockStart = (uint)*(int*)((byte*)s + 88);
 				uint length = (uint)*(int*)((byte*)s + 104) - blockStart;
@@ -910,6 +913,9 @@ namespace b {
 					FlushBlock(s, buffer, length, 0);
 					*(int*)((byte*)s + 88) = *(int*)((byte*)s + 104);
 					FlushPending(*(int*)((byte*)s + 4));
+					if (*(int*)(*(int*)((byte*)s + 4) + 16) == 0) {
+						return block_state.need_more;
+					}
 				}
 			}
 			// Flush value 0 returns asking for more input without emitting a block. Value 4 marks
@@ -927,6 +933,9 @@ namespace b {
 			FlushBlock(s, buffer, (uint)*(int*)((byte*)s + 104) - blockStart, eof);
 			*(int*)((byte*)s + 88) = *(int*)((byte*)s + 104);
 			FlushPending(*(int*)((byte*)s + 4));
+			if (*(int*)(*(int*)((byte*)s + 4) + 16) == 0) {
+				return flush == 4 ? block_state.finish_started : block_state.need_more;
+			}
 			if (flush != 4) {
 				return block_state.block_done;
 			}
