@@ -13,8 +13,8 @@ internal sealed partial class PointEditorTool : ItemBase {
     this.ResetEditing(false);
     this.ctrlPressed=false;
 
-    // While the canvas is locked, the initial cursor position is checked against the lock area so
-    // that the lock-area flag is correct before the first event.
+    // While Ctrl is held (snapping), the initial cursor position is snapped so that the snap flag
+    // is correct before the first event.
     if (this.Host.IsSnapEnabled()) {
       var pt=this.Host.GetDocument().ViewPointToDocument(this.Host.PointToClient(Cursor.Position));
       if (this.Host.TrySnap(ref pt, null)) {
