@@ -376,7 +376,7 @@ internal abstract class AnnotationLabel : EngineHolder
       width = 1;
 
     StyleConfig.PenStyle penStyle = SelectPenStyle(style, penIndex);
-    float[] dashes = penStyle.cet();
+    float[] dashes = penStyle.DashPattern();
     if (dashes != null)
     {
       for (int i = 0; i < dashes.Length; i++)
@@ -650,7 +650,7 @@ internal abstract class AnnotationLabel : EngineHolder
           pen = new PenSpec(cell.FillColor, cell.cel());
 
         StyleConfig.PenStyle penStyle = SelectPenStyle(style, penStyleIndex);
-        float[] dashes = penStyle.cet();
+        float[] dashes = penStyle.DashPattern();
         if (dashes != null)
         {
           for (int i = 0; i < dashes.Length; i++)

@@ -364,10 +364,10 @@ internal sealed class LineShape2 : IndexPair, IHitTarget
             pentool.Width = 1.0f;
         }
         StyleConfig.PenStyle pet = ResolveFill(layerStorage);
-        float[] cso = pet.cet();
+        float[] cso = pet.DashPattern();
         // Each dash entry is scaled by the summary or normal factor, then divided by the pen
         // width, so pattern lengths are given relative to the width. For example, an entry of 4
-        // with factor 2 and width 2 gives 4. This changes the array returned by cet() in place.
+        // with factor 2 and width 2 gives 4. DashPattern() gives a copy, so the stored pattern stays.
         if (cso != null)
         {
             for (int i = 0; i < cso.Length; i++)

@@ -524,13 +524,12 @@ internal sealed class ValuedComboCellType : SelectableComboBoxCell
 		        // GDI+ measures dash pattern entries in multiples of the pen width. This pen is 3
 		        // wide, so each entry is divided by 3 to keep the pattern lengths in pixels. For
 		        // example, {6, 3} becomes {2, 1}, which still draws a 6 px dash and a 3 px gap.
-		        float[] _fary = _Item.Source.cet();
+		        float[] _fary = _Item.Source.DashPattern();
 	            if(_fary != null)
 	            {
 		            for(int i=0; i<_fary.Length; i++)
 		            {
-		                // This changes the array returned by cet() in place, so the division
-		                // happens again on every draw.
+		                // DashPattern() gives a copy, so the stored pattern stays as it is.
 		                _fary[i] /= 3.0F;
 		            }
 		        }

@@ -1463,7 +1463,7 @@ internal sealed partial class OptionsForm : Form
                 }
                 // GDI+ dash lengths are multiples of the pen width, so dividing by 3 for the
                 // 3-pixel pen keeps the sample at the style's own lengths.
-                pattern = current.Source.cet();
+                pattern = current.Source.DashPattern();
                 if (pattern != null)
                 {
                     for (j = 0; j < pattern.Length; j++)

@@ -2529,9 +2529,8 @@ internal sealed partial class PickupSettingsForm : Form
                 // GDI+ scales dash pattern entries by the pen width. Dividing by the width of 3
                 // keeps the drawn dashes as long in pixels as the stored values. Example: {6, 3}
                 // becomes {2, 1}, which draws a 6-pixel dash and a 3-pixel gap. A null pattern is
-                // passed through unchanged. The division changes the array returned by cet()
-                // itself.
-                float[] pattern = row.Style.cet();
+                // passed through unchanged. DashPattern() gives a copy, so the stored pattern stays.
+                float[] pattern = row.Style.DashPattern();
                 if (pattern != null)
                 {
                     for (int i = 0; i < pattern.Length; i++)

@@ -419,7 +419,7 @@ internal class PolylineShape2 : IndexPair, IHitTarget
 			pen.Width = 1f;
 		}
 		StyleConfig.PenStyle penStyle = GetPenStyle(view);
-		float[] dashes = penStyle.cet();
+		float[] dashes = penStyle.DashPattern();
 		if (dashes != null)
 		{
 			for (int i = 0; i < dashes.Length; i++)

@@ -260,7 +260,7 @@ internal sealed class PositionedShape : IndexPair {
 			f.Width = 1f;
 		}
 		StyleConfig.PenStyle g = GetFillStyle(b);
-		float[] h = g.cet();
+		float[] h = g.DashPattern();
 		if (h != null) {
 			for (int i = 0; i < h.Length; ++i) {
 				if (c == DrawMode2.SpecificBlock || c == DrawMode2.BlockInBlock) {

@@ -81,9 +81,9 @@ internal sealed partial class SheetEditorForm3 : System.Windows.Forms.Form {
         // Row i-1 shows styles[i], and styles[0] is skipped. The extra row at index styles.Count-1
         // is the placeholder for adding a style.
         for (int i = 1; i < styles.Count; i++) {
-          var dash = styles[i].cet();
+          var dash = styles[i].DashPattern();
 
-          sheet[0, i - 1].Value = new CellColorEditor.CellEditorState(false, styles[i].cet());
+          sheet[0, i - 1].Value = new CellColorEditor.CellEditorState(false, styles[i].DashPattern());
 
           if (dash == null) {
             sheet[3, i - 1].Value = 0;
@@ -129,7 +129,7 @@ internal sealed partial class SheetEditorForm3 : System.Windows.Forms.Form {
           SetDashColumnEditor(4 + c);
         }
         for (int i = 1; i < styles.Count; i++) {
-          float[] pattern = styles[i].cet();
+          float[] pattern = styles[i].DashPattern();
           int patternLength;
           if (pattern == null) {
             patternLength = 0;
@@ -564,7 +564,7 @@ internal sealed partial class SheetEditorForm3 : System.Windows.Forms.Form {
             styles.Add(new StyleConfig.PenStyle(pattern, System.Drawing.Drawing2D.DashCap.Flat, (float)width, (float)interval, value_of_shape));
           }
           else {
-            styles[index + 1].cet(pattern);
+            styles[index + 1].SetDashPattern(pattern);
             styles[index + 1].cet((float)width);
             styles[index + 1].ceu((float)interval);
             styles[index + 1].Order = value_of_shape;

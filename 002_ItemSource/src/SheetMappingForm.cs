@@ -973,7 +973,7 @@ internal sealed class SheetMappingForm : Form {
 					imgitem2.cachedPen.SetStartCap(LineCap.Flat);
 					imgitem2.cachedPen.SetEndCap(LineCap.Flat);
 				}
-				float[] pat = imgitem2.sourceValue.cet();
+				float[] pat = imgitem2.sourceValue.DashPattern();
 				if (pat != null) {
 					// 線幅 3 に合わせてパターンを縮める
 					for (int i = 0; i < pat.Length; i++) {

@@ -511,7 +511,7 @@ internal sealed partial class SheetSettingsForm : Form
 					aa.FieldPen.SetEndCap(LineCap.Flat);
 				}
 
-				float[] a = aa.SourceField.cet();
+				float[] a = aa.SourceField.DashPattern();
 				if (a != null)
 				{
 					// GDI+ scales dash lengths by pen width. Dividing by the width of 3 keeps the

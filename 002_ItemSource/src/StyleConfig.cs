@@ -851,7 +851,7 @@ internal sealed partial class StyleConfig
         /// <summary>
         /// A copy of the dash pattern, null for a solid line; callers scale the copy for drawing.
         /// </summary>
-        public float[] cet()
+        public float[] DashPattern()
         {
             return dashPattern == null ? null : (float[])dashPattern.Clone();
         }
@@ -859,7 +859,7 @@ internal sealed partial class StyleConfig
         /// <summary>
         /// The pattern is copied, as in the constructor.
         /// </summary>
-        public void cet(float[] pattern)
+        public void SetDashPattern(float[] pattern)
         {
             dashPattern = pattern == null ? null : (float[])pattern.Clone();
         }

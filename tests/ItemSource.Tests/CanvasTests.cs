@@ -98,7 +98,7 @@ public class CanvasTests
 		{
 			var d = new Drawing(true);
 			typeof(Control).GetMethod("OnMouseLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d.Host, new object[] { EventArgs.Empty });
-			d.Host.GetStyleConfig().PenStyles[0].cet(new[] { 1f, 9f });
+			d.Host.GetStyleConfig().PenStyles[0].SetDashPattern(new[] { 1f, 9f });
 			d.Paint().Dispose();
 			Assert.True(d.Host.cpd.Commit());
 			using (var solid = d.Paint())

@@ -69,7 +69,7 @@ public class StyleTests : IDisposable
 	static void Change(StyleConfig style)
 	{
 		style.CellStyles[2].FillColor = Color.FromArgb(64, 0, 64);
-		style.PenStyles[2].cet(new[] { 10f, 3f });
+		style.PenStyles[2].SetDashPattern(new[] { 10f, 3f });
 		style.PenStyles[2].CapStyle = System.Drawing.Drawing2D.DashCap.Round;
 		style.BackgroundColor = Color.FromArgb(1, 2, 3);
 		style.HighlightColor = Color.FromArgb(4, 5, 6);
@@ -83,7 +83,7 @@ public class StyleTests : IDisposable
 	static void AssertChanged(StyleConfig style)
 	{
 		Assert.Equal(Color.FromArgb(64, 0, 64).ToArgb(), style.CellStyles[2].FillColor.ToArgb());
-		Assert.Equal(new[] { 10f, 3f }, style.PenStyles[2].cet());
+		Assert.Equal(new[] { 10f, 3f }, style.PenStyles[2].DashPattern());
 		Assert.Equal(System.Drawing.Drawing2D.DashCap.Round, style.PenStyles[2].CapStyle);
 		Assert.Equal(Color.FromArgb(1, 2, 3).ToArgb(), style.BackgroundColor.ToArgb());
 		Assert.Equal(Color.FromArgb(4, 5, 6).ToArgb(), style.HighlightColor.ToArgb());
