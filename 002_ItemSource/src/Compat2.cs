@@ -37,7 +37,7 @@ internal sealed class PropertiesDialog : System.Windows.Forms.Form {
     private System.ComponentModel.IContainer components;
     private ReportTabsControl tabs;
     private System.Windows.Forms.Button okButton;
-    private System.Windows.Forms.Button cancelButton;
+    private System.Windows.Forms.Button settingsButton;
     private System.Windows.Forms.Button copyButton;
     private System.Windows.Forms.Label hintLabel;
 
@@ -69,7 +69,7 @@ internal sealed class PropertiesDialog : System.Windows.Forms.Form {
     private void InitializeComponent() {
         tabs = new ReportTabsControl();
         okButton = new System.Windows.Forms.Button();
-        cancelButton = new System.Windows.Forms.Button();
+        settingsButton = new System.Windows.Forms.Button();
         copyButton = new System.Windows.Forms.Button();
         hintLabel = new System.Windows.Forms.Label();
         this.SuspendLayout();
@@ -96,14 +96,14 @@ internal sealed class PropertiesDialog : System.Windows.Forms.Form {
         // 
         // btnCancel
         // 
-        cancelButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-        cancelButton.Location = new System.Drawing.Point(511, 10);
-        cancelButton.Name = "btnCancel";
-        cancelButton.Size = new System.Drawing.Size(75, 27);
-        cancelButton.TabIndex = 4;
-        cancelButton.Text = "Cancel";
-        cancelButton.UseVisualStyleBackColor = true;
-        cancelButton.Click += OnSettingsClick;
+        settingsButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+        settingsButton.Location = new System.Drawing.Point(511, 10);
+        settingsButton.Name = "btnCancel";
+        settingsButton.Size = new System.Drawing.Size(75, 27);
+        settingsButton.TabIndex = 4;
+        settingsButton.Text = "Cancel";
+        settingsButton.UseVisualStyleBackColor = true;
+        settingsButton.Click += OnSettingsClick;
         // 
         // button3
         // 
@@ -134,7 +134,7 @@ internal sealed class PropertiesDialog : System.Windows.Forms.Form {
         this.ClientSize = new System.Drawing.Size(734, 462);
         this.Controls.Add(hintLabel);
         this.Controls.Add(copyButton);
-        this.Controls.Add(cancelButton);
+        this.Controls.Add(settingsButton);
         this.Controls.Add(okButton);
         this.Controls.Add(tabs);
         this.Name = "frmAttribute";

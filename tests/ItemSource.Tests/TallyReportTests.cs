@@ -266,8 +266,8 @@ public class TallyReportTests : IDisposable
 							Field<Button>(settings, "closeButton").PerformClick();
 						};
 						timer.Start();
-						// The dialog's settings button (named cancel) opens the settings form.
-						Field<Button>(dialog, "cancelButton").PerformClick();
+						// The dialog's settings button (its caption reads Cancel) opens the settings form.
+						Field<Button>(dialog, "settingsButton").PerformClick();
 					}
 					Assert.Equal(new[] { StringResourceLoader.LookupString(-622418074) }, messages);
 					Assert.Equal(size, dialog.settingsModel.Cache.HeaderStyle.FontSize);
@@ -326,7 +326,7 @@ public class TallyReportTests : IDisposable
 							messages.AddRange(Answering(() => Field<Button>(settings, "closeButton").PerformClick()));
 						};
 						timer.Start();
-						Field<Button>(dialog, "cancelButton").PerformClick();
+						Field<Button>(dialog, "settingsButton").PerformClick();
 					}
 					Assert.Equal(new[] { StringResourceLoader.LookupString(-622454641) }, messages);
 					Assert.Empty(dialog.settingsModel.Cache.PrimaryTables);
