@@ -229,10 +229,11 @@ public class TallyReportTests : IDisposable
 		});
 	}
 
-	[Fact]
-	public void ATableRenamedInTheSettingsFormRenamesItsTabAndIsKeptInTheSettingsFileAndAnOutOfRangeHeaderSizeIsRefused()
+	// The report of three labels on a new machine (no tally settings folder yet), its settings form opened from the
+	// report's settings button (its caption reads Cancel): edit acts on the open settings form, shown on the report
+	// once that form has closed, closed after the report has closed too.
+	static void TallySettings(Action<PropertiesDialog, PickupSettingsForm> edit, Action<PropertiesDialog> shown, Action closed = null)
 	{
-		// A new machine: the tally settings folder does not exist yet.
 		if (Directory.Exists(SheetSettings.SettingsFolder))
 		{
 			Directory.Delete(SheetSettings.SettingsFolder, true);
@@ -247,36 +248,20 @@ public class TallyReportTests : IDisposable
 				using (PropertiesDialog dialog = new PropertiesDialog(host))
 				{
 					dialog.Show();
-					int size = dialog.settingsModel.Cache.HeaderStyle.FontSize;
-					List<string> messages = new List<string>();
 					using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
 					{
 						timer.Tick += (s, e) =>
 						{
 							timer.Stop();
-							PickupSettingsForm settings = Application.OpenForms.OfType<PickupSettingsForm>().Single();
-							Field<ListBox>(settings, "primaryTableList").SelectedIndex = 0;
-							Field<TextBox>(settings, "primaryNameText").Text = "Mine";
-							ComboBox header = Field<ComboBox>(settings, "headerSizeCombo");
-							typeof(PickupSettingsForm).GetMethod("OnHeaderSizeEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { header, EventArgs.Empty });
-							header.Text = "500";
-							messages.AddRange(Answering(() => typeof(PickupSettingsForm).GetMethod("OnHeaderSizeValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { header, new System.ComponentModel.CancelEventArgs() })));
-							Assert.Equal(size.ToString(), header.Text);
-							Field<Button>(settings, "saveButton").PerformClick();
-							Field<Button>(settings, "closeButton").PerformClick();
+							edit(dialog, Application.OpenForms.OfType<PickupSettingsForm>().Single());
 						};
 						timer.Start();
-						// The dialog's settings button (its caption reads Cancel) opens the settings form.
 						Field<Button>(dialog, "settingsButton").PerformClick();
 					}
-					Assert.Equal(new[] { StringResourceLoader.LookupString(-622418074) }, messages);
-					Assert.Equal(size, dialog.settingsModel.Cache.HeaderStyle.FontSize);
-					Assert.Equal("Mine", Field<TabControl>(Field<ReportTabsControl>(dialog, "tabs"), "primaryTabs").TabPages[0].Text);
+					shown(dialog);
 					dialog.Close();
 				}
-				SheetSettings saved = new SheetSettings();
-				Assert.True(saved.LoadConfig(true));
-				Assert.Equal("Mine", saved.PrimaryTables[0].Name);
+				closed?.Invoke();
 				form.Close();
 			});
 		}
@@ -290,58 +275,57 @@ public class TallyReportTests : IDisposable
 	}
 
 	[Fact]
+	public void ATableRenamedInTheSettingsFormRenamesItsTabAndIsKeptInTheSettingsFileAndAnOutOfRangeHeaderSizeIsRefused()
+	{
+		int size = 0;
+		List<string> messages = new List<string>();
+		TallySettings((dialog, settings) =>
+		{
+			size = dialog.settingsModel.Cache.HeaderStyle.FontSize;
+			Field<ListBox>(settings, "primaryTableList").SelectedIndex = 0;
+			Field<TextBox>(settings, "primaryNameText").Text = "Mine";
+			ComboBox header = Field<ComboBox>(settings, "headerSizeCombo");
+			typeof(PickupSettingsForm).GetMethod("OnHeaderSizeEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { header, EventArgs.Empty });
+			header.Text = "500";
+			messages.AddRange(Answering(() => typeof(PickupSettingsForm).GetMethod("OnHeaderSizeValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { header, new System.ComponentModel.CancelEventArgs() })));
+			Assert.Equal(size.ToString(), header.Text);
+			Field<Button>(settings, "saveButton").PerformClick();
+			Field<Button>(settings, "closeButton").PerformClick();
+		}, dialog =>
+		{
+			Assert.Equal(new[] { StringResourceLoader.LookupString(-622418074) }, messages);
+			Assert.Equal(size, dialog.settingsModel.Cache.HeaderStyle.FontSize);
+			Assert.Equal("Mine", Field<TabControl>(Field<ReportTabsControl>(dialog, "tabs"), "primaryTabs").TabPages[0].Text);
+		}, () =>
+		{
+			SheetSettings saved = new SheetSettings();
+			Assert.True(saved.LoadConfig(true));
+			Assert.Equal("Mine", saved.PrimaryTables[0].Name);
+		});
+	}
+
+	[Fact]
 	public void DeletingTheLastTableLeftInTheSettingsFormAsksToSaveOnClose()
 	{
-		if (Directory.Exists(SheetSettings.SettingsFolder))
+		List<string> messages = new List<string>();
+		TallySettings((dialog, settings) =>
 		{
-			Directory.Delete(SheetSettings.SettingsFolder, true);
-		}
-		try
-		{
-			Ui.Run(() =>
+			ListBox tables = Field<ListBox>(settings, "primaryTableList");
+			// The delete button (on a tab page that is not shown).
+			Action delete = () => typeof(PickupSettingsForm).GetMethod("OnPrimaryDeleteClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { null, EventArgs.Empty });
+			tables.SelectedIndex = 0;
+			while (tables.Items.Count > 1)
 			{
-				MainForm form = new MainForm(null);
-				EditorHost host = Start(form);
-				Build(host, 3);
-				using (PropertiesDialog dialog = new PropertiesDialog(host))
-				{
-					dialog.Show();
-					List<string> messages = new List<string>();
-					using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
-					{
-						timer.Tick += (s, e) =>
-						{
-							timer.Stop();
-							PickupSettingsForm settings = Application.OpenForms.OfType<PickupSettingsForm>().Single();
-							ListBox tables = Field<ListBox>(settings, "primaryTableList");
-							// The delete button (on a tab page that is not shown).
-							Action delete = () => typeof(PickupSettingsForm).GetMethod("OnPrimaryDeleteClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { null, EventArgs.Empty });
-							tables.SelectedIndex = 0;
-							while (tables.Items.Count > 1)
-							{
-								delete();
-							}
-							Field<Button>(settings, "saveButton").PerformClick();
-							delete();
-							messages.AddRange(Answering(() => Field<Button>(settings, "closeButton").PerformClick()));
-						};
-						timer.Start();
-						Field<Button>(dialog, "settingsButton").PerformClick();
-					}
-					Assert.Equal(new[] { StringResourceLoader.LookupString(-622454641) }, messages);
-					Assert.Empty(dialog.settingsModel.Cache.PrimaryTables);
-					dialog.Close();
-				}
-				form.Close();
-			});
-		}
-		finally
-		{
-			if (Directory.Exists(SheetSettings.SettingsFolder))
-			{
-				Directory.Delete(SheetSettings.SettingsFolder, true);
+				delete();
 			}
-		}
+			Field<Button>(settings, "saveButton").PerformClick();
+			delete();
+			messages.AddRange(Answering(() => Field<Button>(settings, "closeButton").PerformClick()));
+		}, dialog =>
+		{
+			Assert.Equal(new[] { StringResourceLoader.LookupString(-622454641) }, messages);
+			Assert.Empty(dialog.settingsModel.Cache.PrimaryTables);
+		});
 	}
 
 	[Fact]
