@@ -149,7 +149,8 @@ partial class LzwCodec
             var mw = output as MemoryStream;
             if (mw != null)
             {
-                mw.Capacity = (int)length;
+                // 見出しの長さは確かめられないため、読み込むデータの長さを超えては確保しません。
+                mw.Capacity = (int)System.Math.Min(length, (uint)limit);
             }
         }
         uint c_prev;

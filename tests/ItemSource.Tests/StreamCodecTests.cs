@@ -77,6 +77,23 @@ public class StreamCodecTests
 	}
 
 	[Fact]
+	public void ALengthHeaderBeyondTheDataIsNotTakenAsTheBufferSize()
+	{
+		// The same bare LZW codes, but the header declares 2^31 bytes (0xFFFF, then 32 bits).
+		var data = Sample();
+		var codes = new MemoryStream();
+		Assert.True(new LzwCodec().Compress(new MemoryStream(data), codes, null));
+		var file = new MemoryStream();
+		file.Write(Encoding.UTF8.GetBytes("OLD!"), 0, 4);
+		file.Write(new byte[] { 0xFF, 0xFF, 0x80, 0, 0, 0 }, 0, 6);
+		file.Write(codes.ToArray(), 2, (int)codes.Length - 2);
+
+		var output = new MemoryStream();
+		Assert.True(StreamCodec.Decrypt(new MemoryStream(file.ToArray()), output, "SIGN"));
+		Assert.Equal(data, output.ToArray());
+	}
+
+	[Fact]
 	public void AnEmptyFileReadsAsEmptyData()
 	{
 		var output = new MemoryStream(new byte[] { 1, 2, 3 });
