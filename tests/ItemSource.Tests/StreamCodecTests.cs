@@ -60,8 +60,10 @@ public class StreamCodecTests
 		}
 	}
 
-	[Fact]
-	public void DataWithoutTheSignatureIsReadAsBareLzw()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void DataWithoutTheSignatureIsReadAsBareLzw(bool headerBeyondTheData)
 	{
 		// Older files hold four signature bytes and LZW codes with no kind byte.
 		var data = Sample();
@@ -69,24 +71,16 @@ public class StreamCodecTests
 		Assert.True(new LzwCodec().Compress(new MemoryStream(data), codes, null));
 		var file = new MemoryStream();
 		file.Write(Encoding.UTF8.GetBytes("OLD!"), 0, 4);
-		codes.WriteTo(file);
-
-		var output = new MemoryStream();
-		Assert.True(StreamCodec.Decrypt(new MemoryStream(file.ToArray()), output, "SIGN"));
-		Assert.Equal(data, output.ToArray());
-	}
-
-	[Fact]
-	public void ALengthHeaderBeyondTheDataIsNotTakenAsTheBufferSize()
-	{
-		// The same bare LZW codes, but the header declares 2^31 bytes (0xFFFF, then 32 bits).
-		var data = Sample();
-		var codes = new MemoryStream();
-		Assert.True(new LzwCodec().Compress(new MemoryStream(data), codes, null));
-		var file = new MemoryStream();
-		file.Write(Encoding.UTF8.GetBytes("OLD!"), 0, 4);
-		file.Write(new byte[] { 0xFF, 0xFF, 0x80, 0, 0, 0 }, 0, 6);
-		file.Write(codes.ToArray(), 2, (int)codes.Length - 2);
+		if (headerBeyondTheData)
+		{
+			// The same codes, but the header declares 2^31 bytes (0xFFFF, then 32 bits): not a buffer size to take.
+			file.Write(new byte[] { 0xFF, 0xFF, 0x80, 0, 0, 0 }, 0, 6);
+			file.Write(codes.ToArray(), 2, (int)codes.Length - 2);
+		}
+		else
+		{
+			codes.WriteTo(file);
+		}
 
 		var output = new MemoryStream();
 		Assert.True(StreamCodec.Decrypt(new MemoryStream(file.ToArray()), output, "SIGN"));
