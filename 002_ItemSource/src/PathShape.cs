@@ -426,14 +426,14 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
    if (item != null)
     ptPrev = item.GetEnd();
    // The connector from the previous point to pt1 is tested only when it exists: always on closed
-   // paths, and on open paths from the second vertex.
+   // paths, and on open paths from the second vertex. At i == 0 it is the closing edge, the last index.
    if (i != 0 || isClosed) {
     float dv0x = ptPrevPrev.X - ptPos.X;
     float dv0y = ptPrevPrev.Y - ptPos.Y;
     float dv0xdv0x_dv0ydv0y = dv0x * dv0x + dv0y * dv0y;
     if (dv0xdv0x_dv0ydv0y < closestParam.SegmentDistance) {
      closestParam.SegmentDistance = dv0xdv0x_dv0ydv0y;
-     closestParam.SegmentIndex = i - 1;
+     closestParam.SegmentIndex = i == 0 ? pis.Count - 1 : i - 1;
     }
     dv0x = ptPrevPrev.X - pt1.X;
     dv0y = ptPrevPrev.Y - pt1.Y;
@@ -450,7 +450,7 @@ internal sealed partial class PathShape : ReferenceSlot, IHitTarget {
       dv0xdv0x_dv0ydv0y = x * x + y * y;
       if (dv0xdv0x_dv0ydv0y < closestParam.SegmentDistance) {
        closestParam.SegmentDistance = dv0xdv0x_dv0ydv0y;
-       closestParam.SegmentIndex = i - 1;
+       closestParam.SegmentIndex = i == 0 ? pis.Count - 1 : i - 1;
       }
       if (FloatComparer.AlmostEqual(dv0xdv0x_dv0ydv0y, 0f))
        return;

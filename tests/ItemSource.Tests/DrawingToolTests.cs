@@ -299,6 +299,18 @@ public class DrawingToolTests
 		Assert.Equal(4f, segment.GetRadius(), 3);
 	}
 
+	// The canvas tool's pick on a closed outline's closing edge, from (0,10) back to (0,0), names the last segment.
+	[Fact]
+	public void APickOnAClosedOutlinesClosingEdgeGivesItsLastSegment()
+	{
+		PointF[] points = { new PointF(0, 0), new PointF(10, 0), new PointF(10, 10), new PointF(0, 10) };
+		PolylineShape2 outline = new PolylineShape2(points, true, 1, 1);
+		HitInfo hit = new HitInfo { PointDistance = float.MaxValue, SegmentDistance = float.MaxValue, CornerDistance = float.MaxValue };
+		outline.MeasureHit(null, null, Point.Empty, new PointF(0, 5), ref hit);
+		Assert.Equal(0f, hit.SegmentDistance);
+		Assert.Equal(3, hit.SegmentIndex);
+	}
+
 	// A polyline (100,100)-(200,100)-(200,200) drawn and committed with the polyline tool, then the canvas tool.
 	static void DrawCornerThenCanvasTool(EditorHost host)
 	{
