@@ -279,7 +279,7 @@ internal sealed class TreeItemSource : TreeItemBase
             {
                 continue;
             }
-            // AddRef is still called on every later child, but its result is discarded.
+            // DetachAndFindActive is still called on every later child, but its result is discarded.
             if (result != null)
             {
                 cj.DetachAndFindActive();
